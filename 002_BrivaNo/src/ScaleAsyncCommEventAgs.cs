@@ -1,0 +1,18 @@
+using System;
+namespace BrivaNo
+{
+    /// <summary>
+    /// Reports the communication state together with the raw answer text from the scale.
+    /// </summary>
+    public class ScaleAsyncCommEventAgs : EventArgs
+    {
+        public ScaleAsyncCommEventAgs(ScaleComSateEnum state, string answer)
+        {
+            this.State = state;
+            this.Answer = answer;
+        }
+        public ScaleComSateEnum State { get; set; }
+        
+        public string Answer {get; set;}
+    }
+}
