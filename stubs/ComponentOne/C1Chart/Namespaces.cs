@@ -1,0 +1,2 @@
+// Stand-in for ComponentOne: placeholder so the namespace exists (the callers import it but use none of its types).
+namespace C1.Win.C1Chart.Axis2DProperties { internal class NamespacePlaceholder { } }
