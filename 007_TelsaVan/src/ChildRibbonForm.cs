@@ -24,11 +24,11 @@ namespace TelsaVan
                     this.Icon = TelsaVan.Properties.Resources.winsd9_form_icon;
                     break;
 
-                case WSD9AppVersion.AppVersionEnum.LANRELIAVersion:
+                case WSD9AppVersion.AppVersionEnum.FMDVersion:
                     this.Icon = TelsaVan.Properties.Resources.winsd9_form_icon;
                     break;
 
-                case WSD9AppVersion.AppVersionEnum.SYMEDORVersion:
+                case WSD9AppVersion.AppVersionEnum.RFIVersion:
                     this.Icon = TelsaVan.Properties.Resources.winsd9_badger_icon;
                     break;
 

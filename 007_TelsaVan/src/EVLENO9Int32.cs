@@ -7,7 +7,7 @@ namespace TelsaVan
     /// A 32-bit integer viewed as four overlapping bytes, converted to and from bytes, hex and
     /// text.
     /// </summary>
-    public class EVLENO9Int32
+    public class WSD9Int32
     {
         [StructLayout(LayoutKind.Explicit, Size = 4)]
         public struct Int32Converter
@@ -27,29 +27,29 @@ namespace TelsaVan
         public Int32Converter Int32Conv;
         public const int Length = 4;
 
-        public EVLENO9Int32()
+        public WSD9Int32()
         {
             Int32Conv.Value = 0;
         }
 
-        public EVLENO9Int32(Int32 value)
+        public WSD9Int32(Int32 value)
         {
             Int32Conv.Value = value;
         }
 
-        public EVLENO9Int32(byte[] value)
+        public WSD9Int32(byte[] value)
         {
             TryParse(value);
         }
-        public EVLENO9Int32(byte[] value, int startIndex)
+        public WSD9Int32(byte[] value, int startIndex)
         {
             TryParse(value, startIndex);
         }
-        public EVLENO9Int32(byte[] value, int startIndex, ComEndianness endianness)
+        public WSD9Int32(byte[] value, int startIndex, ComEndianness endianness)
         {
             TryParse(value, startIndex, endianness);
         }
-        public EVLENO9Int32(string value)
+        public WSD9Int32(string value)
         {
             TryParse(value);
         }
@@ -193,7 +193,7 @@ namespace TelsaVan
         {
             // The text passes through lsCFix before parsing. On failure, Int32.TryParse sets the
             // value to 0.
-            return Int32.TryParse(EVLENO9Utility.lsCFix(value), out Int32Conv.Value);
+            return Int32.TryParse(WSD9Utility.lsCFix(value), out Int32Conv.Value);
         }
 
         /// <summary>

@@ -6,19 +6,19 @@ namespace TelsaVan
     /// One selectable list, wrapping a List node. Its elements are loaded from the "Elements" child
     /// when the list is constructed.
     /// </summary>
-    public class EVLENO9List
+    public class WSD9List
     {
-        public EVLENO9ListElements mListElements;
+        public WSD9ListElements mListElements;
         private bool mChanged;
-        private EVLENO9Lists mParent;
+        private WSD9Lists mParent;
         private XmlNode mBaseNode;
 
-        public EVLENO9List(XmlNode listNode, EVLENO9Lists parent)
+        public WSD9List(XmlNode listNode, WSD9Lists parent)
         {
             mBaseNode = listNode;
             mParent = parent;
 
-            mListElements = new EVLENO9ListElements(EVLENO9Xml.GetNode(mBaseNode, "Elements"), this);
+            mListElements = new WSD9ListElements(WSD9Xml.GetNode(mBaseNode, "Elements"), this);
         }
 
         /// <summary>
@@ -27,31 +27,31 @@ namespace TelsaVan
         public void SetChangedFlag(bool Changed)
         {
             mChanged = Changed;
-            foreach(EVLENO9ListElement le in mListElements)
+            foreach(WSD9ListElement le in mListElements)
             {
                 le.Changed = true;
             }
         }
 
         public XmlNode BaseNode { get { return mBaseNode; } }
-        public EVLENO9Lists Parent { get { return mParent; } }
+        public WSD9Lists Parent { get { return mParent; } }
 
         public bool Changed { get { return mChanged; } set { mChanged = value; } }
 
-        public EVLENO9ListElements ListElements { get { return mListElements; } }
+        public WSD9ListElements ListElements { get { return mListElements; } }
 
         /// <summary>
         /// Setting the ID marks the list as changed. Reindex uses this setter.
         /// </summary>
         public int ListID
         {
-            get { return EVLENO9Utility.lsCInt(EVLENO9Xml.GetAttributeValue(mBaseNode, "ID")); }
-            set { mChanged = true; EVLENO9Xml.SetAttributeValue(mBaseNode, "ID", value.ToString()); }
+            get { return WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(mBaseNode, "ID")); }
+            set { mChanged = true; WSD9Xml.SetAttributeValue(mBaseNode, "ID", value.ToString()); }
         }
         public string Title
         {
-            get { return EVLENO9Xml.GetAttributeValue(mBaseNode, "Title"); }
-            set { mChanged = true; EVLENO9Xml.SetAttributeValue(mBaseNode, "Title", value); }
+            get { return WSD9Xml.GetAttributeValue(mBaseNode, "Title"); }
+            set { mChanged = true; WSD9Xml.SetAttributeValue(mBaseNode, "Title", value); }
         }
     }
 }

@@ -9,54 +9,54 @@ namespace TelsaVan
     /// Thin wrapper over one Element node. Every property reads and writes the XML attribute
     /// directly, and every setter marks the element as changed.
     /// </summary>
-    public class EVLENO9ListElement
+    public class WSD9ListElement
     {
         private bool mChanged;
-        private EVLENO9ListElements mParent;
+        private WSD9ListElements mParent;
         private XmlNode mBaseNode;
 
-        public EVLENO9ListElement(XmlNode listElementNode, EVLENO9ListElements parent)
+        public WSD9ListElement(XmlNode listElementNode, WSD9ListElements parent)
         {
             mBaseNode = listElementNode;
             mParent = parent;
         }
         public XmlNode BaseNode { get { return mBaseNode; } }
-        public EVLENO9ListElements Parent { get { return mParent; } }
+        public WSD9ListElements Parent { get { return mParent; } }
 
         public bool Changed { get { return mChanged; } set { mChanged = value; } }
 
         public int ElementID
         {
             // The ID is parsed from the attribute text on each read. It is not cached.
-            get { return EVLENO9Utility.lsCInt(EVLENO9Xml.GetAttributeValue(mBaseNode, "ID")); }
-            set { mChanged = true; EVLENO9Xml.SetAttributeValue(mBaseNode, "ID", value.ToString()); }
+            get { return WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(mBaseNode, "ID")); }
+            set { mChanged = true; WSD9Xml.SetAttributeValue(mBaseNode, "ID", value.ToString()); }
         }
         public string Title
         {
-            get { return EVLENO9Xml.GetAttributeValue(mBaseNode, "Title"); }
-            set { mChanged = true; EVLENO9Xml.SetAttributeValue(mBaseNode, "Title", value); }
+            get { return WSD9Xml.GetAttributeValue(mBaseNode, "Title"); }
+            set { mChanged = true; WSD9Xml.SetAttributeValue(mBaseNode, "Title", value); }
         }
         public string Value
         {
-            get { return EVLENO9Xml.GetAttributeValue(mBaseNode, "Value"); }
-            set { mChanged = true; EVLENO9Xml.SetAttributeValue(mBaseNode, "Value", value); }
+            get { return WSD9Xml.GetAttributeValue(mBaseNode, "Value"); }
+            set { mChanged = true; WSD9Xml.SetAttributeValue(mBaseNode, "Value", value); }
         }
         public string Tag
         {
-            get { return EVLENO9Xml.GetAttributeValue(mBaseNode, "Tag"); }
-            set { mChanged = true; EVLENO9Xml.SetAttributeValue(mBaseNode, "Tag", value); }
+            get { return WSD9Xml.GetAttributeValue(mBaseNode, "Tag"); }
+            set { mChanged = true; WSD9Xml.SetAttributeValue(mBaseNode, "Tag", value); }
         }
     }
 
     /// <summary>
     /// Elements of one list, built from the "Element" children of its "Elements" node.
     /// </summary>
-    public class EVLENO9ListElements : List<EVLENO9ListElement>
+    public class WSD9ListElements : List<WSD9ListElement>
     {
-        private EVLENO9List mParent;
+        private WSD9List mParent;
         private XmlNode mBaseNode;
        
-        public EVLENO9ListElements(XmlNode listElementsNode, EVLENO9List parent)
+        public WSD9ListElements(XmlNode listElementsNode, WSD9List parent)
         {
             mBaseNode = listElementsNode;
             mParent = parent;
@@ -65,7 +65,7 @@ namespace TelsaVan
 
         private XmlNodeList GetElements()
         {
-            return EVLENO9Xml.GetNodes(mBaseNode, "Element");
+            return WSD9Xml.GetNodes(mBaseNode, "Element");
         }
 
         private bool CreateElements()
@@ -77,14 +77,14 @@ namespace TelsaVan
 
             foreach (XmlNode listElementNode in listElementNodes)
             {
-                EVLENO9ListElement listElement = new EVLENO9ListElement(listElementNode, this);
+                WSD9ListElement listElement = new WSD9ListElement(listElementNode, this);
                 this.Add(listElement);
             }
 
             return true;
         }
 
-        public EVLENO9ListElement GetElement(int ElementID)
+        public WSD9ListElement GetElement(int ElementID)
         {
             if (ElementID < 0 || ElementID >= this.Count) return null;
 
@@ -96,11 +96,11 @@ namespace TelsaVan
         /// uses the current culture and ignores case, and the first match wins. For example, an
         /// element with an empty Title and a Value of "5" is found by "5".
         /// </summary>
-        public EVLENO9ListElement GetElement(string Title)
+        public WSD9ListElement GetElement(string Title)
         {
-            EVLENO9ListElement listElement = null;
+            WSD9ListElement listElement = null;
 
-            foreach (EVLENO9ListElement temp in this)
+            foreach (WSD9ListElement temp in this)
             {
                 if (temp.Title != String.Empty)
                 {
@@ -135,7 +135,7 @@ namespace TelsaVan
             return listElement;
         }
 
-        public EVLENO9ListElement AddElement()
+        public WSD9ListElement AddElement()
         {
             if (BaseNode == null) return null;
 
@@ -143,14 +143,14 @@ namespace TelsaVan
             // at 0..Count-1.
             int ElementID = this.Count;
 
-            XmlNode listElementNode = EVLENO9Xml.CreateNode(BaseNode, "Element");
+            XmlNode listElementNode = WSD9Xml.CreateNode(BaseNode, "Element");
 
-            EVLENO9Xml.CreateAttribute(listElementNode, "ID", ElementID.ToString());
-            EVLENO9Xml.CreateAttribute(listElementNode, "Title",  String.Format("Element{0}", ElementID.ToString()));
-            EVLENO9Xml.CreateAttribute(listElementNode, "Value", "");
-            EVLENO9Xml.CreateAttribute(listElementNode, "Tag", "");
+            WSD9Xml.CreateAttribute(listElementNode, "ID", ElementID.ToString());
+            WSD9Xml.CreateAttribute(listElementNode, "Title",  String.Format("Element{0}", ElementID.ToString()));
+            WSD9Xml.CreateAttribute(listElementNode, "Value", "");
+            WSD9Xml.CreateAttribute(listElementNode, "Tag", "");
 
-            EVLENO9ListElement listElement = new EVLENO9ListElement(listElementNode, this);
+            WSD9ListElement listElement = new WSD9ListElement(listElementNode, this);
             // Flagged so that a newly added element is picked up by Changed checks.
             listElement.Changed = true;
 
@@ -168,7 +168,7 @@ namespace TelsaVan
             // entries in this collection.
             if (listElementsNode.ChildNodes.Count <= 1) return false;
 
-            EVLENO9ListElement listElement = GetElement(elementID);
+            WSD9ListElement listElement = GetElement(elementID);
             if (listElement == null) return false;
 
             try
@@ -202,6 +202,6 @@ namespace TelsaVan
 
 
         public XmlNode BaseNode { get { return mBaseNode; } }
-        public EVLENO9List Parent { get { return mParent; } }
+        public WSD9List Parent { get { return mParent; } }
     }
 }

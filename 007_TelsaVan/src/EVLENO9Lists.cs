@@ -9,12 +9,12 @@ namespace TelsaVan
     /// Lists owned by a transmitter, read from the "Lists" child of the base node. Each child of
     /// that node becomes one list.
     /// </summary>
-    public class EVLENO9Lists : List<EVLENO9List>
+    public class WSD9Lists : List<WSD9List>
     {
         private IWSD9Transmitter mParent;
         private XmlNode mBaseNode;
 
-        public EVLENO9Lists(XmlNode listsNode, IWSD9Transmitter parent)
+        public WSD9Lists(XmlNode listsNode, IWSD9Transmitter parent)
         {
             mBaseNode = listsNode;
             mParent = parent;
@@ -23,7 +23,7 @@ namespace TelsaVan
 
         private XmlNode GetLists()
         {
-            return EVLENO9Xml.GetNode(mBaseNode, "Lists");
+            return WSD9Xml.GetNode(mBaseNode, "Lists");
         }
 
         private bool CreateLists()
@@ -36,7 +36,7 @@ namespace TelsaVan
             // under "Lists" would also become entries.
             foreach (XmlNode listNode in listsNode)
             {
-                EVLENO9List list = new EVLENO9List(listNode, this);
+                WSD9List list = new WSD9List(listNode, this);
                 this.Add(list);
             }
 
@@ -47,7 +47,7 @@ namespace TelsaVan
         /// Private overload that looks up by position. The public string overload reaches it when
         /// the text is numeric.
         /// </summary>
-        private EVLENO9List GetList(int ListID)
+        private WSD9List GetList(int ListID)
         {
             if (ListID < 0 || ListID >= this.Count) return null;
 
@@ -58,9 +58,9 @@ namespace TelsaVan
         /// Text that parses as an integer is always treated as an index, so a list titled "3" can
         /// never be found by its title. Title matching ignores case and returns the first hit.
         /// </summary>
-        public EVLENO9List GetList(string ListNameOrIndex)
+        public WSD9List GetList(string ListNameOrIndex)
         {
-            EVLENO9List list = null;
+            WSD9List list = null;
 
             int idx = 0;
             if (Int32.TryParse(ListNameOrIndex, out idx))
@@ -68,7 +68,7 @@ namespace TelsaVan
                 return GetList(idx);
             }
 
-            foreach (EVLENO9List temp in this)
+            foreach (WSD9List temp in this)
             {
                 if (temp.Title.Equals(ListNameOrIndex, StringComparison.OrdinalIgnoreCase))
                 {
@@ -80,7 +80,7 @@ namespace TelsaVan
             return list;
         }
 
-        public EVLENO9List AddList()
+        public WSD9List AddList()
         {
             XmlNode listsNode = GetLists();
 
@@ -91,16 +91,16 @@ namespace TelsaVan
             // "List3".
             int ListID = listsNode.ChildNodes.Count;
 
-            XmlNode listNode = EVLENO9Xml.CreateNode(listsNode, "List");
+            XmlNode listNode = WSD9Xml.CreateNode(listsNode, "List");
             if (listNode == null) return null;
 
-            EVLENO9Xml.CreateAttribute(listNode, "ID", ListID.ToString());
-            EVLENO9Xml.CreateAttribute(listNode, "Title", String.Format("List{0}", ListID.ToString()));
+            WSD9Xml.CreateAttribute(listNode, "ID", ListID.ToString());
+            WSD9Xml.CreateAttribute(listNode, "Title", String.Format("List{0}", ListID.ToString()));
             // Every new list starts with one element (ID 0) so that it is never empty.
             // RemoveElement refuses to take away the last one.
             CreateBaseElement(listNode);
 
-            EVLENO9List list = new EVLENO9List(listNode, this);
+            WSD9List list = new WSD9List(listNode, this);
             // Marks the new list and its seeded element as changed, so a save picks them up.
             list.SetChangedFlag(true);
 
@@ -114,14 +114,14 @@ namespace TelsaVan
         /// </summary>
         public XmlNode CreateBaseElement(XmlNode listsNode)
         {
-            XmlNode listElementsNode = EVLENO9Xml.CreateNode(listsNode, "Elements");
-            XmlNode baseElement = EVLENO9Xml.CreateNode(listElementsNode, "Element");
+            XmlNode listElementsNode = WSD9Xml.CreateNode(listsNode, "Elements");
+            XmlNode baseElement = WSD9Xml.CreateNode(listElementsNode, "Element");
 
             int elementID = 0;
-            EVLENO9Xml.CreateAttribute(baseElement, "ID", elementID.ToString());
-            EVLENO9Xml.CreateAttribute(baseElement, "Title", String.Format("Element{0}", elementID.ToString()));
-            EVLENO9Xml.CreateAttribute(baseElement, "Value", "");
-            EVLENO9Xml.CreateAttribute(baseElement, "Tag", "");
+            WSD9Xml.CreateAttribute(baseElement, "ID", elementID.ToString());
+            WSD9Xml.CreateAttribute(baseElement, "Title", String.Format("Element{0}", elementID.ToString()));
+            WSD9Xml.CreateAttribute(baseElement, "Value", "");
+            WSD9Xml.CreateAttribute(baseElement, "Tag", "");
 
             return baseElement;
         }
@@ -132,7 +132,7 @@ namespace TelsaVan
 
             if (listsNode == null) return false;
 
-            EVLENO9List list = GetList(listID);
+            WSD9List list = GetList(listID);
             if (list == null) return false;
 
             try
@@ -176,11 +176,11 @@ namespace TelsaVan
             {
                 bool changed = false;
 
-                foreach (EVLENO9List list in this)
+                foreach (WSD9List list in this)
                 {
                     if (list.Changed) { changed = true; break; }
 
-                    foreach (EVLENO9ListElement listElement in list.ListElements)
+                    foreach (WSD9ListElement listElement in list.ListElements)
                     {
                         if (listElement.Changed) { changed = true; break; }
                     }
@@ -191,11 +191,11 @@ namespace TelsaVan
             }
             set 
             {
-                foreach (EVLENO9List list in this)
+                foreach (WSD9List list in this)
                 {
                     list.Changed = value;
 
-                    foreach (EVLENO9ListElement listElement in list.ListElements)
+                    foreach (WSD9ListElement listElement in list.ListElements)
                     {
                         listElement.Changed = value;
                     }

@@ -7,12 +7,12 @@ namespace TelsaVan
     /// Protocols of a transmitter, with one of them marked active. Changing the active protocol
     /// raises OnProtcolChanged.
     /// </summary>
-    public class EVLENO9Protocols : List<IWSD9Protocol>
+    public class WSD9Protocols : List<IWSD9Protocol>
     {
         private IWSD9Transmitter mParent = null;
         private IWSD9Protocol mActive = null;
 
-        public EVLENO9Protocols(IWSD9Transmitter parent)
+        public WSD9Protocols(IWSD9Transmitter parent)
         {
             mParent = parent;
         }
@@ -47,7 +47,7 @@ namespace TelsaVan
                 mActive = value;
                 if (OnProtcolChanged != null)
                 {
-                    OnProtcolChanged(this, new EVLENO9ProtocolsEventArgs(mActive));
+                    OnProtcolChanged(this, new WSD9ProtocolsEventArgs(mActive));
                 }
             } 
         }
@@ -56,15 +56,15 @@ namespace TelsaVan
         /// <summary>
         /// Carries the newly active protocol and the local time of the change.
         /// </summary>
-        public class EVLENO9ProtocolsEventArgs : EventArgs
+        public class WSD9ProtocolsEventArgs : EventArgs
         {
-            public EVLENO9ProtocolsEventArgs()
+            public WSD9ProtocolsEventArgs()
             {
                 DateStamp = DateTime.Now;
                 NewProtcol = null;
             }
 
-            public EVLENO9ProtocolsEventArgs(IWSD9Protocol protocol)
+            public WSD9ProtocolsEventArgs(IWSD9Protocol protocol)
             {
                 DateStamp = DateTime.Now;
                 NewProtcol = protocol;
@@ -73,7 +73,7 @@ namespace TelsaVan
             public DateTime DateStamp { get; set; }
             public IWSD9Protocol NewProtcol { get; set; }
         }
-        public delegate void OnProtocolChangedEventHandler(object Sender, EVLENO9ProtocolsEventArgs args);
+        public delegate void OnProtocolChangedEventHandler(object Sender, WSD9ProtocolsEventArgs args);
         public event OnProtocolChangedEventHandler OnProtcolChanged;
 
 

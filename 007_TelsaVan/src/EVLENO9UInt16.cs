@@ -7,7 +7,7 @@ namespace TelsaVan
     /// A 16-bit unsigned integer viewed as two overlapping bytes. Transfers are big-endian, most
     /// significant byte first.
     /// </summary>
-    public class EVLENO9UInt16
+    public class WSD9UInt16
     {
         [StructLayout(LayoutKind.Explicit, Size = 4)]
         public struct UInt16Converter
@@ -23,29 +23,29 @@ namespace TelsaVan
         public UInt16Converter UInt16Conv;
         public const int Length = 2;
 
-        public EVLENO9UInt16()
+        public WSD9UInt16()
         {
             UInt16Conv.Value = 0;
         }
 
-        public EVLENO9UInt16(UInt16 value)
+        public WSD9UInt16(UInt16 value)
         {
             UInt16Conv.Value = value;
         }
 
-        public EVLENO9UInt16(byte[] value)
+        public WSD9UInt16(byte[] value)
         {
             TryParse(value);
         }
-        public EVLENO9UInt16(byte[] value, int startIndex)
+        public WSD9UInt16(byte[] value, int startIndex)
         {
             TryParse(value, startIndex);
         }
-        public EVLENO9UInt16(byte[] value, int startIndex, ComEndianness endianness)
+        public WSD9UInt16(byte[] value, int startIndex, ComEndianness endianness)
         {
             TryParse(value, startIndex, endianness);
         }
-        public EVLENO9UInt16(string value)
+        public WSD9UInt16(string value)
         {
             TryParse(value);
         }

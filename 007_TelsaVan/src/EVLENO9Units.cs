@@ -9,32 +9,32 @@ namespace TelsaVan
     /// One measurement unit backed by a Unit node, holding ID, Title, Slope, Offset and UnitSystem
     /// attributes. Setters write the XML and mark the unit as changed.
     /// </summary>
-    public class EVLENO9Unit
+    public class WSD9Unit
     {
         private bool mChanged;
-        private EVLENO9Units mParent;
+        private WSD9Units mParent;
         private XmlNode mBaseNode;
 
-        public EVLENO9Unit(XmlNode unitNode, EVLENO9Units parent)
+        public WSD9Unit(XmlNode unitNode, WSD9Units parent)
         {
             mBaseNode = unitNode;
             mParent = parent;
         }
 
         public XmlNode BaseNode { get { return mBaseNode; } }
-        public EVLENO9Units Parent { get { return mParent; } }
+        public WSD9Units Parent { get { return mParent; } }
 
         public bool Changed { get { return mChanged; } set { mChanged = value; } }
 
         public int UnitID 
         { 
-            get { return EVLENO9Utility.lsCInt(EVLENO9Xml.GetAttributeValue(mBaseNode, "ID")); } 
-            set { mChanged = true; EVLENO9Xml.SetAttributeValue(mBaseNode, "ID", value.ToString()); } 
+            get { return WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(mBaseNode, "ID")); } 
+            set { mChanged = true; WSD9Xml.SetAttributeValue(mBaseNode, "ID", value.ToString()); } 
         }
         public string Title 
         { 
-            get { return EVLENO9Xml.GetAttributeValue(mBaseNode, "Title"); } 
-            set { mChanged = true; EVLENO9Xml.SetAttributeValue(mBaseNode, "Title", value); } 
+            get { return WSD9Xml.GetAttributeValue(mBaseNode, "Title"); } 
+            set { mChanged = true; WSD9Xml.SetAttributeValue(mBaseNode, "Title", value); } 
         }
         /// <summary>
         /// Parsed from the attribute on every read. A new unit starts with a Slope of "1.0" and an
@@ -42,32 +42,32 @@ namespace TelsaVan
         /// </summary>
         public double Slope 
         { 
-            get { return EVLENO9Utility.lsCDbl(EVLENO9Xml.GetAttributeValue(mBaseNode, "Slope")); } 
+            get { return WSD9Utility.lsCDbl(WSD9Xml.GetAttributeValue(mBaseNode, "Slope")); } 
             // value.ToString() uses the current culture, so the decimal separator written depends
             // on the machine's settings.
-            set { mChanged = true; EVLENO9Xml.SetAttributeValue(mBaseNode, "Slope", value.ToString()); } 
+            set { mChanged = true; WSD9Xml.SetAttributeValue(mBaseNode, "Slope", value.ToString()); } 
         }
         public double Offset 
         { 
-            get { return EVLENO9Utility.lsCDbl(EVLENO9Xml.GetAttributeValue(mBaseNode, "Offset")); } 
-            set { mChanged = true; EVLENO9Xml.SetAttributeValue(mBaseNode, "Offset", value.ToString()); } 
+            get { return WSD9Utility.lsCDbl(WSD9Xml.GetAttributeValue(mBaseNode, "Offset")); } 
+            set { mChanged = true; WSD9Xml.SetAttributeValue(mBaseNode, "Offset", value.ToString()); } 
         }
-        public EVLENO9Utility.UnitSystemEnum UnitSystem
+        public WSD9Utility.UnitSystemEnum UnitSystem
         {
             get 
             {
                 string tmp = String.Empty;
                 // A missing attribute reads as AllUnits. Text that is not an enum name also falls
                 // back to AllUnits through the catch, so this getter never throws on bad data.
-                tmp = EVLENO9Xml.GetAttributeValue(mBaseNode, "UnitSystem", EVLENO9Utility.UnitSystemEnum.AllUnits.ToString());
-                EVLENO9Utility.UnitSystemEnum unitSystem = EVLENO9Utility.UnitSystemEnum.AllUnits;
+                tmp = WSD9Xml.GetAttributeValue(mBaseNode, "UnitSystem", WSD9Utility.UnitSystemEnum.AllUnits.ToString());
+                WSD9Utility.UnitSystemEnum unitSystem = WSD9Utility.UnitSystemEnum.AllUnits;
                 try
                 {
-                    unitSystem = (EVLENO9Utility.UnitSystemEnum)Enum.Parse(typeof(EVLENO9Utility.UnitSystemEnum), tmp);
+                    unitSystem = (WSD9Utility.UnitSystemEnum)Enum.Parse(typeof(WSD9Utility.UnitSystemEnum), tmp);
                 }
                 catch
                 {
-                    unitSystem = EVLENO9Utility.UnitSystemEnum.AllUnits;
+                    unitSystem = WSD9Utility.UnitSystemEnum.AllUnits;
                 }
                 return unitSystem;
             }
@@ -76,7 +76,7 @@ namespace TelsaVan
                 mChanged = true;
                 // This setter uses ModifyAttributeValue, unlike the others, which use
                 // SetAttributeValue.
-                EVLENO9Xml.ModifyAttributeValue(mBaseNode, "UnitSystem", value.ToString()); 
+                WSD9Xml.ModifyAttributeValue(mBaseNode, "UnitSystem", value.ToString()); 
             }
         }
     }
@@ -84,12 +84,12 @@ namespace TelsaVan
     /// <summary>
     /// Units of one dimension, built from the "Unit" children of its base node.
     /// </summary>
-    public class EVLENO9Units : List<EVLENO9Unit>
+    public class WSD9Units : List<WSD9Unit>
     {
-        private EVLENO9Dimension mParent;
+        private WSD9Dimension mParent;
         private XmlNode mBaseNode;
 
-        public EVLENO9Units(XmlNode unitsNode, EVLENO9Dimension parent)
+        public WSD9Units(XmlNode unitsNode, WSD9Dimension parent)
         {
             mBaseNode = unitsNode;
             mParent = parent;
@@ -98,7 +98,7 @@ namespace TelsaVan
 
         private XmlNodeList GetUnits()
         {
-            return EVLENO9Xml.GetNodes(mBaseNode, "Unit");
+            return WSD9Xml.GetNodes(mBaseNode, "Unit");
         }
 
         private bool CreateUntis()
@@ -109,14 +109,14 @@ namespace TelsaVan
 
             foreach (XmlNode unitNode in unitNodes)
             {
-                EVLENO9Unit unit = new EVLENO9Unit(unitNode, this);
+                WSD9Unit unit = new WSD9Unit(unitNode, this);
                 this.Add(unit);
             }
 
             return true;
         }
 
-        public EVLENO9Unit GetUnit(int UnitID)
+        public WSD9Unit GetUnit(int UnitID)
         {
             if (UnitID < 0 || UnitID >= this.Count) return null;
 
@@ -127,10 +127,10 @@ namespace TelsaVan
         /// The search text is trimmed but the stored titles are not. Comparison is exact and
         /// case-sensitive, and the first match is returned. A null unitTitle throws.
         /// </summary>
-        public EVLENO9Unit GetUnit(string unitTitle)
+        public WSD9Unit GetUnit(string unitTitle)
         {
-            EVLENO9Unit unit = null;
-            List<EVLENO9Unit> units = this.Where(u => u.Title.Equals(unitTitle.Trim())).ToList();
+            WSD9Unit unit = null;
+            List<WSD9Unit> units = this.Where(u => u.Title.Equals(unitTitle.Trim())).ToList();
             if (units.Count > 0)
             {
                 unit = units[0];
@@ -138,7 +138,7 @@ namespace TelsaVan
             return unit;
         }
 
-        public EVLENO9Unit AddUnit()
+        public WSD9Unit AddUnit()
         {
             if (BaseNode == null) return null;
 
@@ -146,16 +146,16 @@ namespace TelsaVan
             // unique while Reindex keeps IDs contiguous.
             int UnitID = this.Count;
 
-            XmlNode unitNode = EVLENO9Xml.CreateNode(BaseNode, "Unit");
+            XmlNode unitNode = WSD9Xml.CreateNode(BaseNode, "Unit");
 
-            EVLENO9Xml.CreateAttribute(unitNode, "ID", UnitID.ToString());
-            EVLENO9Xml.CreateAttribute(unitNode, "Title", String.Format("Unit{0}", UnitID.ToString()));
-            EVLENO9Xml.CreateAttribute(unitNode, "Slope", "1.0");
-            EVLENO9Xml.CreateAttribute(unitNode, "Offset", "0.0");
+            WSD9Xml.CreateAttribute(unitNode, "ID", UnitID.ToString());
+            WSD9Xml.CreateAttribute(unitNode, "Title", String.Format("Unit{0}", UnitID.ToString()));
+            WSD9Xml.CreateAttribute(unitNode, "Slope", "1.0");
+            WSD9Xml.CreateAttribute(unitNode, "Offset", "0.0");
             // New units apply to all unit systems until they are narrowed.
-            EVLENO9Xml.CreateAttribute(unitNode, "UnitSystem", EVLENO9Utility.UnitSystemEnum.AllUnits.ToString());
+            WSD9Xml.CreateAttribute(unitNode, "UnitSystem", WSD9Utility.UnitSystemEnum.AllUnits.ToString());
 
-            EVLENO9Unit unit = new EVLENO9Unit(unitNode, this);
+            WSD9Unit unit = new WSD9Unit(unitNode, this);
             unit.Changed = true;
 
             this.Add(unit);
@@ -171,7 +171,7 @@ namespace TelsaVan
             // Refuses to remove the last remaining unit node.
             if (unitsNode.ChildNodes.Count <= 1) return false;
 
-            EVLENO9Unit unit = GetUnit(unitID);
+            WSD9Unit unit = GetUnit(unitID);
             if (unit == null) return false;
 
             try
@@ -201,6 +201,6 @@ namespace TelsaVan
         }
 
         public XmlNode BaseNode { get { return mBaseNode; } }
-        public EVLENO9Dimension Parent { get { return mParent; } }
+        public WSD9Dimension Parent { get { return mParent; } }
     }
 }

@@ -9,12 +9,12 @@ namespace TelsaVan
     /// Collection of variables built from the "var" children of one XML node. Each entry wraps its
     /// own XML node, so edits go straight into the shared document.
     /// </summary>
-    public class EVLENO9Variables : List<EVLENO9Variable>
+    public class WSD9Variables : List<WSD9Variable>
     {
-        private EVLENO9Item mParent;
+        private WSD9Item mParent;
         private XmlNode mBaseNode;
 
-        public EVLENO9Variables(XmlNode VariablesNode, EVLENO9Item Parent)
+        public WSD9Variables(XmlNode VariablesNode, WSD9Item Parent)
         {
             mBaseNode = VariablesNode;
             mParent = Parent;
@@ -24,7 +24,7 @@ namespace TelsaVan
 
         private XmlNodeList GetVariables()
         {
-            return EVLENO9Xml.GetNodes(mBaseNode, "var");
+            return WSD9Xml.GetNodes(mBaseNode, "var");
         }
 
         private bool CreateVariables()
@@ -37,7 +37,7 @@ namespace TelsaVan
 
             foreach (XmlNode varNode in varNodes)
             {
-                EVLENO9Variable variable = new EVLENO9Variable(varNode, this);
+                WSD9Variable variable = new WSD9Variable(varNode, this);
                 this.Add(variable);
             }
 
@@ -48,7 +48,7 @@ namespace TelsaVan
         /// The index is the position in this list, not an ID attribute read from XML. Out-of-range
         /// values return null instead of throwing.
         /// </summary>
-        public EVLENO9Variable GetVariable(int VariableID)
+        public WSD9Variable GetVariable(int VariableID)
         {
             if (VariableID < 0 || VariableID >= this.Count) return null;
 
@@ -75,7 +75,7 @@ namespace TelsaVan
         {
             if (mBaseNode == null) return false;
 
-            EVLENO9Variable variable = GetVariable(variableID);
+            WSD9Variable variable = GetVariable(variableID);
             if (variable == null) return false;
 
             try
@@ -98,7 +98,7 @@ namespace TelsaVan
             get
             {
                 bool isChanged = false;
-                foreach (EVLENO9Variable variable in this)
+                foreach (WSD9Variable variable in this)
                 {
                     isChanged |= variable.Changed;
                 }
@@ -106,13 +106,13 @@ namespace TelsaVan
             }
             set
             {
-                foreach (EVLENO9Variable variable in this)
+                foreach (WSD9Variable variable in this)
                 {
                     variable.Changed = value;
                 }
             }
         }
 
-        public EVLENO9Item Parent { get { return mParent; } }
+        public WSD9Item Parent { get { return mParent; } }
     }
 }

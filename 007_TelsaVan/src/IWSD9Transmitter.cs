@@ -173,4 +173,10 @@ namespace TelsaVan
 	public delegate void OnNoAnswerEventHandler(Object Sender, WSD9TxmComEventArgs args);
 	public delegate void OnReadClockEventHandler(Object sender, WSD9SyncClockEventArgs e);
 	public delegate void OnReceivedEventHandler(Object Sender, WSD9TxmComEventArgs args);
+	public delegate void OnReceivingEventHandler(Object Sender, WSD9TxmComEventArgs args);
+	public delegate void OnSendingEventHandler(Object Sender, WSD9TxmComEventArgs args);
+	public delegate void OnSentEventHandler(Object Sender, WSD9TxmComEventArgs args);
+	public delegate void OnSyncClockEventHandler(Object sender, WSD9SyncClockEventArgs e);
+	public delegate void OnTransmitterFoundEventHandler(Object Sender, WSD9AutoConnectEventArgs args);
+	public delegate void OnTransmitterNotFoundEventHandler(Object Sender, WSD9AutoConnectEventArgs args);
 }

@@ -231,6 +231,9 @@ namespace TelsaVan
                     // Item id is bank and item combined, for example bank 2 item 5 gives 2 * 256 +
                     // 5 = 517.
                     int id = mComHistoryEntry.CmdBankID * 256 + mComHistoryEntry.CmdItemID;
+                    // Item references in simulation expressions (ITM<id>) resolve against the
+                    // items of the transmitter being simulated.
+                    WSD9Utility.Simulation.Items = mComHistoryEntry.Transmitter.Items;
                     mComHistoryEntry.AnswItemID = id;
                     mComHistoryEntry.AnswAddress = mComHistoryEntry.Transmitter.ComAddress;
                     // Only the item whose id matches the requested one is simulated and marked not

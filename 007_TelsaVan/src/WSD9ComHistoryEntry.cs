@@ -7,6 +7,15 @@ namespace TelsaVan
 	/// </summary>
 	public class WSD9ComHistoryEntry
 	{
+		/// <summary>
+		/// Byte sizes of the ModBus frame fields: an answer is address, function letter, byte
+		/// count, data, then a two-byte CRC.
+		/// </summary>
+		public const int AnswAddressSize = 1;
+		public const int AnswLetterSize = 1;
+		public const int AnswNoOfBytesSize = 1;
+		public const int CrcSize = 2;
+
 		#region Construction and Initialization
 		/// <summary>
 		/// Initializes a new instance of the <see cref="T:WSD9ComHistoryEntry"/> class.

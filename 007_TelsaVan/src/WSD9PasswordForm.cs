@@ -6,8 +6,6 @@ namespace TelsaVan
     using C1.Win.C1InputPanel;
     using C1.Win.C1Ribbon;
 
-    using SD.LanguagePack.Localization;
-
     using TelsaVan.Properties;
 
     public partial class WSD9PasswordForm : ChildRibbonForm

@@ -3,9 +3,7 @@ using System.Xml;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Shiny;
-using lsEncryption;
-using WSD9MeterCalibrator;
+using TelsaVan.lsEncryption;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1Sizer;
 using SolsaVio;
@@ -14,7 +12,6 @@ using C1.Win.C1Ribbon;
 using C1.Win.C1Input;
 using C1.Win.C1Themes;
 using C1.Win.C1Win7Pack;
-using TelsaVan.TelsaVanrary;
 
 namespace TelsaVan
 {

@@ -851,7 +851,7 @@ namespace TelsaVan
                      }
                      variable.SimulatedValue =
                         (ulong)((ulong)variable.SimulatedValue + (ulong)variable.SimulationIncrement +
-                           Math.Abs(GetRandomValue((long)variable.SimulationDeviationMax)));
+                           Math.Abs(GetRandomValue((long)(ulong)variable.SimulationDeviationMax)));
                      variable.Value = variable.SimulatedValue;
                      ret = true;
                      break;

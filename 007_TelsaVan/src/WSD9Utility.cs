@@ -41,6 +41,19 @@ namespace TelsaVan
                 WriteAccessDenied = 1,  // '2', '3', read only
         }
 
+        /// <summary>
+        /// Bit fields of an item's Access value: bits 0 to 2 the write password level, bits 3 to 5
+        /// the read (current) password level, bit 6 an item that changes the password, bit 7 a
+        /// value shown masked.
+        /// </summary>
+        public enum AccessRightsEnum
+        {
+            WritePasswordLevel = 0x07,
+            CurrentPasswordLevel = 0x38,
+            UnsignedPWChange = 0x40,
+            PasswordVisible = 0x80,
+        }
+
         public enum ItemDisplayMode
         {
             ValueOnly = 0,
@@ -314,7 +327,7 @@ namespace TelsaVan
             set{mHostLanguage = value;}
         }
 
-        public static VisualStyle HostVisualStyle
+        public static C1.Win.C1Ribbon.VisualStyle HostVisualStyle
         {
             get { return mHostVisualStyle; }
             set { mHostVisualStyle = value; }
@@ -336,7 +349,7 @@ namespace TelsaVan
         private static C1.Win.C1Ribbon.C1Ribbon mHostApplicationRibbon = null;
         private static C1.Win.C1Ribbon.RibbonTab mHostApplicationFunctionsRibbonTab = null;
         private static WSD9Language mHostLanguage = null;
-        private static VisualStyle mHostVisualStyle = VisualStyle.Office2007Blue;
+        private static C1.Win.C1Ribbon.VisualStyle mHostVisualStyle = C1.Win.C1Ribbon.VisualStyle.Office2007Blue;
         #endregion
         /*====================================================================================================================*/
 
@@ -692,7 +705,7 @@ namespace TelsaVan
                     case "byte": value = lsCByte(source); break;
                     // Out-of-range values wrap in the cast. Example: 70000 becomes 4464.
                     case "uint": value = (ushort)lsCUint(source); break;// cast as 16 bit variable
-                    case "ulong": value = (ushort)lsCULong(source); break;
+                    case "ulong": value = lsCULong(source); break;
                     case "float": value = lsCFloat(source); break;
                     case "string": value = source; break;
                     case "errhist": value = source; break;
