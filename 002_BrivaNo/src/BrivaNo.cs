@@ -287,7 +287,7 @@ namespace BrivaNo
         /// <param name="e"></param>
         private void onReadParentItemComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ceSuccess)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 Protocols.Active.ReadTxm(this, e.Entry.ItemUser, e.Entry.ItemUser, onReadUserItemComplete, e.Entry.OnCompleteUser);
             }
@@ -297,7 +297,7 @@ namespace BrivaNo
                 {
                     e.Entry.OnCompleteUser(this,
                                        new WSD9AsyncCom.WSD9AsyncCommEventArgs(
-                                            WSD9ComHistoryEntry.ComErrorEnum.ceCriticalError, e.Entry));
+                                            WSD9ComHistoryEntry.ComErrorEnum.UnkownError, e.Entry));
                 }
             }
         }
@@ -311,7 +311,7 @@ namespace BrivaNo
         {
             bool bDoSendErrorMessageBack = false;
 
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ceSuccess)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if ((e.Entry.Item.Access & 64) == 64)
                 {
@@ -327,8 +327,8 @@ namespace BrivaNo
                 bDoSendErrorMessageBack = true;
                 // On access denied the host may set Cancel, for example after a password was
                 // entered. The same item is then read again through this handler, and no error is
-                // reported yet. All other failures reach the user as ceCriticalError.
-                if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ceAccessDenied)
+                // reported yet. All other failures reach the user as UnkownError.
+                if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.AccessDenied)
                 {
                     if (OnItemReadDenied != null)
                     {
@@ -348,7 +348,7 @@ namespace BrivaNo
                     {
                         e.Entry.OnCompleteUser(this,
                                            new WSD9AsyncCom.WSD9AsyncCommEventArgs(
-                                                WSD9ComHistoryEntry.ComErrorEnum.ceCriticalError, e.Entry));
+                                                WSD9ComHistoryEntry.ComErrorEnum.UnkownError, e.Entry));
                     }
                 }
             }
@@ -362,7 +362,7 @@ namespace BrivaNo
         /// <param name="e"></param>
         private void onReadSWVersionComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ceSuccess)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 WSD9Item parentItem = null;
                 //cehck for parent Item
@@ -386,7 +386,7 @@ namespace BrivaNo
                 {
                     e.Entry.OnCompleteUser(this,
                                        new WSD9AsyncCom.WSD9AsyncCommEventArgs(
-                                            WSD9ComHistoryEntry.ComErrorEnum.ceCriticalError, e.Entry));
+                                            WSD9ComHistoryEntry.ComErrorEnum.UnkownError, e.Entry));
                 }
             }
         }
@@ -482,7 +482,7 @@ namespace BrivaNo
         /// <param name="e"></param>        
         private void onWriteParentItemComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ceSuccess)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 Protocols.Active.WriteTxm(this, e.Entry.ItemUser, e.Entry.ItemUser, onWriteUserItemComplete,
                                           e.Entry.OnCompleteUser);
@@ -493,7 +493,7 @@ namespace BrivaNo
                 {
                     e.Entry.OnCompleteUser(this,
                                        new WSD9AsyncCom.WSD9AsyncCommEventArgs(
-                                            WSD9ComHistoryEntry.ComErrorEnum.ceCriticalError, e.Entry));
+                                            WSD9ComHistoryEntry.ComErrorEnum.UnkownError, e.Entry));
                 }
             }
         }
@@ -509,7 +509,7 @@ namespace BrivaNo
         {
             bool bDoSendErrorMessageBack = false;
 
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ceSuccess)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if ((e.Entry.Item.Access & 64) == 64)
                 {
@@ -523,7 +523,7 @@ namespace BrivaNo
             else
             {
                 bDoSendErrorMessageBack = true;
-                if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ceAccessDenied)
+                if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.AccessDenied)
                 {
                     if (OnItemWriteDenied != null)
                     {
@@ -549,7 +549,7 @@ namespace BrivaNo
                     {
                         e.Entry.OnCompleteUser(this,
                                            new WSD9AsyncCom.WSD9AsyncCommEventArgs(
-                                                WSD9ComHistoryEntry.ComErrorEnum.ceCriticalError, e.Entry));
+                                                WSD9ComHistoryEntry.ComErrorEnum.UnkownError, e.Entry));
                     }
                 }
             }
@@ -562,7 +562,7 @@ namespace BrivaNo
         /// <param name="e"></param>
         private void onWriteSWVersionComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ceSuccess)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 //Get the parent item
                 WSD9Item parentItem = null;
@@ -588,7 +588,7 @@ namespace BrivaNo
                 {
                     e.Entry.OnCompleteUser(this,
                                        new WSD9AsyncCom.WSD9AsyncCommEventArgs(
-                                            WSD9ComHistoryEntry.ComErrorEnum.ceCriticalError, e.Entry));
+                                            WSD9ComHistoryEntry.ComErrorEnum.UnkownError, e.Entry));
                 }
             }
         }
@@ -825,7 +825,7 @@ namespace BrivaNo
                 mAutoConCommands = null;
                 return;
             }
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ceSuccess)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 RaiseOnTransmitterFound(ComPort, BaudRate, mAutoConCommands.Index);
                 RaiseOnAutoConnectFinished(ComPort, BaudRate, mAutoConCommands.Index);
@@ -978,11 +978,11 @@ namespace BrivaNo
             {
                 return "?";
             }
-            if (ItemDisplayMode != WSD9Utility.ItemDisplayMode.NameOnly && lVar.Value == null)
+            if (ItemDisplayMode != WSD9Utility.ItemDisplayMode.UnitOnly && lVar.Value == null)
             {
                 return "?";
             }
-            if (ItemDisplayMode != WSD9Utility.ItemDisplayMode.NameOnly && Item.Dirty)
+            if (ItemDisplayMode != WSD9Utility.ItemDisplayMode.UnitOnly && Item.Dirty)
             {
                 return "?";
             }
@@ -995,7 +995,7 @@ namespace BrivaNo
                 case "ulong":
                 case "float":
                     // Numeric variables bound to a list show the title of a list element instead
-                    // of the number. In NameOnly mode the result is blanked afterwards.
+                    // of the number. In UnitOnly mode the result is blanked afterwards.
                     if (lVar.List != string.Empty && lVar.Value != null)
                     {
                         RetVal = "?";
@@ -1047,7 +1047,7 @@ namespace BrivaNo
                                     RetVal = lle.Title;
                                     break;
                             }
-                            if (ItemDisplayMode == WSD9Utility.ItemDisplayMode.NameOnly)
+                            if (ItemDisplayMode == WSD9Utility.ItemDisplayMode.UnitOnly)
                             {
                                 RetVal = string.Empty;
                             }
@@ -1067,10 +1067,10 @@ namespace BrivaNo
 
                             switch (ItemDisplayMode)
                             {
-                                case WSD9Utility.ItemDisplayMode.NameValue:
+                                case WSD9Utility.ItemDisplayMode.ValueOnly:
                                     RetVal = PasswordControl(Item, ToUnit(lVar, lUnit));
                                     break;
-                                case WSD9Utility.ItemDisplayMode.NameOnly:
+                                case WSD9Utility.ItemDisplayMode.UnitOnly:
                                     RetVal = lUnit.Title;
                                     break;
                                 case WSD9Utility.ItemDisplayMode.ValueAndUnit:
@@ -1082,10 +1082,10 @@ namespace BrivaNo
                         {
                             switch (ItemDisplayMode)
                             {
-                                case WSD9Utility.ItemDisplayMode.NameValue:
+                                case WSD9Utility.ItemDisplayMode.ValueOnly:
                                     RetVal = PasswordControl(Item, lVar.Value.ToString());
                                     break;
-                                case WSD9Utility.ItemDisplayMode.NameOnly:
+                                case WSD9Utility.ItemDisplayMode.UnitOnly:
                                     RetVal = string.Empty;
                                     break;
                                 case WSD9Utility.ItemDisplayMode.ValueAndUnit:
@@ -1100,10 +1100,10 @@ namespace BrivaNo
                 default:
                     switch (ItemDisplayMode)
                     {
-                        case WSD9Utility.ItemDisplayMode.NameValue:
+                        case WSD9Utility.ItemDisplayMode.ValueOnly:
                             RetVal = PasswordControl(Item, lVar.Value.ToString());
                             break;
-                        case WSD9Utility.ItemDisplayMode.NameOnly:
+                        case WSD9Utility.ItemDisplayMode.UnitOnly:
                             RetVal = string.Empty;
                             break;
                         case WSD9Utility.ItemDisplayMode.ValueAndUnit:
@@ -1950,7 +1950,7 @@ namespace BrivaNo
             {
                 mMasstrack.Clear();
                 // all items not in itemlist:
-                var lNotIn = Items.Where(item => item.MasstrackType == WSD9Item.MasstrackTypeEnum.File).ToList();        
+                var lNotIn = Items.Where(item => item.MasstrackType == WSD9Item.MasstrackTypeEnum.Constant).ToList();        
                 if (lNotIn != null)
                 {
                     foreach (var lItem in lNotIn.ToList())
@@ -1965,7 +1965,7 @@ namespace BrivaNo
                 }
 
                 // all items in itemlist:
-                var lIn = Items.Where(item => item.MasstrackType == WSD9Item.MasstrackTypeEnum.Field).ToList();
+                var lIn = Items.Where(item => item.MasstrackType == WSD9Item.MasstrackTypeEnum.Variable).ToList();
                 if (lIn != null)
                 {
                     foreach (var lItem in lIn.ToList())
@@ -2113,7 +2113,7 @@ namespace BrivaNo
         /// <param name="e"></param>
         private void onSynchDateComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ceSuccess)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 //syncronize time
                 //get pc clock again from date item tag
@@ -2133,11 +2133,11 @@ namespace BrivaNo
             {
                 if (OnSyncClock != null)
                 {
-                    var lArgs = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.Error,
+                    var lArgs = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.NoAnswer,
                                                          (DateTime)e.Entry.ItemUser.Tag);
-                    if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ceAccessDenied)
+                    if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.AccessDenied)
                     {
-                        lArgs.State = WSD9SyncClockEventArgs.SyncClockEnum.AccessDenied;
+                        lArgs.State = WSD9SyncClockEventArgs.SyncClockEnum.WriteProtected;
                     }
                     OnSyncClock(this, lArgs);
                 }
@@ -2146,7 +2146,7 @@ namespace BrivaNo
 
         private void onSynchTimeComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ceSuccess)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 //success
                 if (OnSyncClock != null)
@@ -2160,11 +2160,11 @@ namespace BrivaNo
             {
                 if (OnSyncClock != null)
                 {
-                    var lArgs = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.Error,
+                    var lArgs = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.NoAnswer,
                                                          (DateTime)e.Entry.Item.Tag);
-                    if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ceAccessDenied)
+                    if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.AccessDenied)
                     {
-                        lArgs.State = WSD9SyncClockEventArgs.SyncClockEnum.AccessDenied;
+                        lArgs.State = WSD9SyncClockEventArgs.SyncClockEnum.WriteProtected;
                     }
                     OnSyncClock(this, lArgs);
                 }
@@ -2186,7 +2186,7 @@ namespace BrivaNo
 
         private void onReadDateComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ceSuccess)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 TxmTime = Items.GetItem(ITEMID_TIME);
                 TxmTime.Tag = null;
@@ -2198,7 +2198,7 @@ namespace BrivaNo
             {
                 if (OnReadClock != null)
                 {
-                    var lArgs = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.Error,
+                    var lArgs = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.NoAnswer,
                                                             DateTime.MinValue);
                     OnReadClock(this, lArgs);
                 }
@@ -2208,13 +2208,13 @@ namespace BrivaNo
 
         /// <summary>
         /// Reports Success with the parsed clock only when both texts are at least 8 characters
-        /// long. Otherwise it reports Error with DateTime.MinValue.
+        /// long. Otherwise it reports NoAnswer with DateTime.MinValue.
         /// </summary>
         private void onReadTimeComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             DateTime lClock = DateTime.MinValue;
-            var lArgs = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.Error, lClock);
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ceSuccess)
+            var lArgs = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.NoAnswer, lClock);
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 //read clock!
                 if (TxmDate != null && TxmTime != null &&
@@ -2265,7 +2265,7 @@ namespace BrivaNo
             {
                 if (OnReadClock != null)
                 {
-                    lArgs.State = WSD9SyncClockEventArgs.SyncClockEnum.Error;
+                    lArgs.State = WSD9SyncClockEventArgs.SyncClockEnum.NoAnswer;
                     OnReadClock(this, lArgs);
                 }
             }
@@ -2369,7 +2369,7 @@ namespace BrivaNo
             if (lConfigChanged != null)
             {
                 lConfigChanged.Tag = true;
-                if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.ceSuccess)
+                if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.Ok)
                 {
                     lConfigChanged.BaseValue = (int)0;
                 }

@@ -82,7 +82,7 @@ namespace BrivaNo
             txtPW.PasswordChar = this.PasswordChar;
 
             // decide if write or read access was denied
-            if (mMode == WSD9Utility.AccessDeniedEnum.DeniedRead)
+            if (mMode == WSD9Utility.AccessDeniedEnum.ReadAccessDenied)
             {
                 chkClearPW.Text = mLocalizer.GetText(HSecPasswordDialog, HKeyClearPwRead);
                 lblInfo.Text = mLocalizer.GetText(HSecPasswordDialog, HKeyReadAccessDenied);
@@ -149,7 +149,7 @@ namespace BrivaNo
         /// <param name="e"></param>
         private void OnModifyPasswordComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.Success)
+            if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 Finish(false);
                 return;
@@ -183,7 +183,7 @@ namespace BrivaNo
         private void OnClearPasswordComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             
-            if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.Success)
+            if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 Finish(false);
                 return;

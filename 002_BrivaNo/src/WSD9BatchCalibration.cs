@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 
-using TelsaVan.WSD9AsyncCom;
+using static TelsaVan.WSD9AsyncCom;
 
 namespace BrivaNo
 {
@@ -600,7 +600,7 @@ namespace BrivaNo
 
         private void onReadMeterZeroComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NO_Error)
+            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if (this.itmMeterZero.BaseValue != null)
                 {
@@ -623,7 +623,7 @@ namespace BrivaNo
 
         private void onWriteBatchTypeComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result != TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NO_Error)
+            if (e.Result != TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 this.mTimer.Stop();
                 this.CalculateDuration();
@@ -638,7 +638,7 @@ namespace BrivaNo
 
         private void onWriteBatchSetpointComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NO_Error)
+            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 //reset the current flow correction
                 this.itmFlowFactor.BaseValue = 0;
@@ -659,7 +659,7 @@ namespace BrivaNo
 
         private void onReadFlowFactorComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NO_Error)
+            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 this.FlowFactor = TelsaVan.WSD9Utility.lsCDbl(this.itmFlowFactor.BaseValue.ToString());
 
@@ -682,7 +682,7 @@ namespace BrivaNo
 
         private void onStartBatchComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NO_Error)
+            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 //enable the PID if not delayed
                 if (this.PIDEnable & this.PIDDelayedStart)
@@ -713,7 +713,7 @@ namespace BrivaNo
         {
             bool error = true;
 
-            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NO_Error)
+            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if (e.Entry.Item.BaseValue != null)
                 {
@@ -837,7 +837,7 @@ namespace BrivaNo
 
         private void onTxmStatusComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NO_Error)
+            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // A cleared batch bit means the transmitter has finished the batch; oversampling
                 // begins and the PID is switched off.
@@ -861,7 +861,7 @@ namespace BrivaNo
 
         private void onReadBatchCounterComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NO_Error)
+            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // we need the batch time, so read it
                 this.Value = TelsaVan.WSD9Utility.lsCDbl(this.itmBatchCounter.BaseValue.ToString());
@@ -883,7 +883,7 @@ namespace BrivaNo
 
         private void onReadBatchTimerComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NO_Error)
+            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 this.State = MeasurementStateEnum.Ready;
                 this.mTimer.Stop();
@@ -920,7 +920,7 @@ namespace BrivaNo
 
         private void onItemListComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NO_Error)
+            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Non-short-circuit AND: IsAllItemsRead is evaluated even when the batch counter
                 // is still dirty.
@@ -1673,7 +1673,7 @@ namespace BrivaNo
 
         private void onReadBatchTypeComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NO_Error)
+            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 this.BatchType = (BatchTypeEnum)TelsaVan.WSD9Utility.lsCInt(this.itmBatchType.BaseValue);
 
@@ -1722,7 +1722,7 @@ namespace BrivaNo
 
         private void onWritePIDSetPointComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NO_Error)
+            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // check for delayed start
                 if (!this.PIDDelayedStart)
@@ -1746,7 +1746,7 @@ namespace BrivaNo
 
         private void onWritePIDEnableComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NO_Error)
+            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 TelsaVan.WSD9Item item = e.Entry.Item;
 
@@ -1810,7 +1810,7 @@ namespace BrivaNo
 
         private void onReadCurOutSetupComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NO_Error)
+            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 TelsaVan.WSD9Item itmCurrout = e.Entry.Item;
 
@@ -1897,7 +1897,7 @@ namespace BrivaNo
 
         private void onWriteCurOutSetupComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NO_Error)
+            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 TelsaVan.WSD9Item itmCurrout = e.Entry.Item;
 
@@ -2002,7 +2002,7 @@ namespace BrivaNo
 
         private void onReadAppControlComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NO_Error)
+            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // At least 16 variables are required before variables 5 and 6 are accessed; a
                 // shorter item is left alone.

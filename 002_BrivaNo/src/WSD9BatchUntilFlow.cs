@@ -287,7 +287,7 @@ namespace BrivaNo
         /// </summary>
         private void onReadMeterZeroComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.SUCCESS)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if (itmMeterZero.BaseValue != null)
                 {
@@ -306,7 +306,7 @@ namespace BrivaNo
 
         private void onWriteBatchTypeComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.SUCCESS)
+            if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 mTimer.Stop();
                 CalculateDuration();
@@ -322,7 +322,7 @@ namespace BrivaNo
         /// </summary>
         private void onWriteBatchSetpointComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.SUCCESS)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 itmFlowFactor.BaseValue = (int)0;
                 Transmitter.ReadTxm(itmFlowFactor, onReadFlowFactorComplete);
@@ -339,7 +339,7 @@ namespace BrivaNo
 
         private void onReadFlowFactorComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.SUCCESS)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Writing 1 to the start item only takes effect once the remote and application
                 // control bits from EnableRemoteControlBatchAPP are in place.
@@ -364,7 +364,7 @@ namespace BrivaNo
         /// </summary>
         private void onStartBatchComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.SUCCESS)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if (PIDEnable == true && PIDDelayedStart == true)
                 {
@@ -392,7 +392,7 @@ namespace BrivaNo
         private void onReadStatusComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             bool fail = true;
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.SUCCESS)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if (e.Entry.Item.BaseValue != null)
                 {
@@ -425,7 +425,7 @@ namespace BrivaNo
         /// </summary>
         private void onTxmStatusComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.SUCCESS)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if ((WSD9Utility.lsCInt(e.Entry.Item.BaseValue.ToString()) & MASK_BATCH) == 0)
                 {
@@ -463,7 +463,7 @@ namespace BrivaNo
         /// </summary>
         private void onReadBatchCounterComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.SUCCESS)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 Value = WSD9Utility.lsCDbl(itmBatchCounter.BaseValue.ToString());
                 itmBatchTime.Dirty = true;
@@ -481,7 +481,7 @@ namespace BrivaNo
 
         private void onReadBatchTimerComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.SUCCESS)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 State = MeasurementStateEnum.Ready;
                 mTimer.Stop();
@@ -518,7 +518,7 @@ namespace BrivaNo
         /// </summary>
         private void onItemListComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.SUCCESS)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if (itmBatchCounter.Dirty == false && IsAllItemsRead() == true)
                 {
@@ -1213,7 +1213,7 @@ namespace BrivaNo
         #region START PID
         private void onReadBatchTypeComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.SUCCESS)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 BatchType = (BatchTypeEnum)WSD9Utility.lsCInt(itmBatchType.BaseValue);
                 // An unknown batch type raises a start error, but the PID setpoint is still
@@ -1254,7 +1254,7 @@ namespace BrivaNo
 
         private void onWritePIDSetPointComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.SUCCESS)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // enable PID control except it will be enabled later
                 if (PIDDelayedStart == false)
@@ -1279,7 +1279,7 @@ namespace BrivaNo
         /// </summary>
         private void onWritePIDEnableComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.SUCCESS)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 WSD9Item itm = e.Entry.Item;
 
@@ -1325,7 +1325,7 @@ namespace BrivaNo
 
         private void onReadCurOutSetupComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.SUCCESS)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 WSD9Item itmCurSetup = e.Entry.Item;
                 if (itmCurSetup == null)
@@ -1373,7 +1373,7 @@ namespace BrivaNo
         /// </summary>
         private void onWriteCurOutSetupComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if ((e.Result == WSD9ComHistoryEntry.ComErrorEnum.SUCCESS) &&
+            if ((e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) &&
                 (EnableConstantPumpCurrent == true))
             {
                 if (EnableConstantPumpCurrent1 == true)
@@ -1396,7 +1396,7 @@ namespace BrivaNo
         
         private void onReadCurrentSetupComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.SUCCESS)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 WSD9Item itmCurSetup = e.Entry.Item;
                 // Each channel gets its own constant current as the alternate output, and the
@@ -1438,7 +1438,7 @@ namespace BrivaNo
         /// </summary>
         private void onWriteCurrentSetupComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if ((e.Result == WSD9ComHistoryEntry.ComErrorEnum.SUCCESS)) 
+            if ((e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)) 
             {
                 switch (e.Entry.Item.ItemID)
                 {
@@ -1535,7 +1535,7 @@ namespace BrivaNo
         {
             const int VARID_CONTROL_BATCHMACHINE = 5;
             const int VARID_CONTROL_NOBATCHPCSCR = 6;
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.SUCCESS)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if ((itmAPPControl != null) && (itmAPPControl.Variables.Count >= (int)MASK_BATCH))
                 {

@@ -273,7 +273,7 @@ namespace BrivaNo
 
         private void onItemListComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Only the callback that completes the last outstanding item records a sample, so
                 // each tick adds at most one sample.

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Xml;
 using TelsaVan;
 using C1.Win.C1Ribbon;
-using TelsaVan.WSD9AsyncCom;
+using static TelsaVan.WSD9AsyncCom;
 
 namespace BrivaNo
 {
@@ -118,7 +118,7 @@ namespace BrivaNo
                 return;
             }
 
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ErrorNone)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Each completed read calls back here, once per item, so this can run twice per
                 // update. The LEDs and text change only when neither item is still marked Dirty; a

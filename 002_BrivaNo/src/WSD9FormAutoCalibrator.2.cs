@@ -46,7 +46,12 @@ namespace BrivaNo
             PhaseCorrection,
             Selected,
             Duration,
-            Note
+            Note,
+            /// <summary>
+            /// Count is last, so its value equals the number of real columns; new columns must go
+            /// before it to keep indices contiguous.
+            /// </summary>
+            Count
         }
 
         #endregion Inner Types
@@ -164,7 +169,7 @@ namespace BrivaNo
             this.UntitledCount++;
             // The format is text from the localizer, then the counter with no padding, then the
             // extension. A count of 3 gives e.g. "Untitled3.ext".
-            string fileName = string.Format("{0}{1:D}.{2}", this.GetText(HKeytxtUntitledCal), this.UntitledCount, this.defCalibrationFileExtension);
+            string fileName = string.Format("{0}{1:D}.{2}", this.GetText(HKeytxtUntitledCal), this.UntitledCount, defCalibrationFileExtension);
             this.Measurements.FileName = Path.Combine(this.Settings.AppFolderCalibration, fileName);
             return this.Measurements.FileName;
         }

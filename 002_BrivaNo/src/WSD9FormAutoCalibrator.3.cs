@@ -265,7 +265,7 @@ namespace BrivaNo
 		/// Asks whether to restart from the given uncalibrated point; the displayed number is
 		/// one-based and zero padded, for example index 4 shows as "05".
 		/// </summary>
-		bool ContinueFromThisCalibrationPoint(TelsaVan.IWSD9Measurement notCalibratedPoint)
+		bool ContinueFromThisCalibrationPoint(IWSD9Measurement notCalibratedPoint)
 		{
 			bool result = false;
 			string pointName = string.Format("{0:D2}, {1}", (notCalibratedPoint.Index + 1),
@@ -469,7 +469,7 @@ namespace BrivaNo
 		private void onReadFinalEmptyingDigitalOutputsComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
 		{
 			string logMsg = string.Empty;
-			if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Success)
+			if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
 			{
 				if (CurrentScale != null)
 				{
@@ -492,7 +492,7 @@ namespace BrivaNo
 		private void onWriteFinalEmptyingDigitalOutputsComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
 		{
 			string logMsg = string.Empty;
-			if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Success)
+			if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
 			{
 				// The emptying period is timed from a confirmed write, not from the time the
 				// command was requested.
@@ -552,7 +552,7 @@ namespace BrivaNo
 		}
 		private void onWriteFinalDigitalOutputBackComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
 		{
-			if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Success)
+			if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
 			{
 				AppendLog("Emptying catch container complete.");
 				// The state machine moves on only after the output has been reset successfully; on
@@ -596,7 +596,7 @@ namespace BrivaNo
 				// unchanged.
 				TelsaVan.WSD9Item shiftItem = Transmitter.Items.GetItem(ITMID_DTZERO).Clone();
 				shiftItem.BaseValue = tZeroShift;
-				string tauShiftValue = Transmitter.GetItemValue(shiftItem, 0, TelsaVan.WSD9Utility.ItemDisplayMode.Force7Digets);
+				string tauShiftValue = Transmitter.GetItemValue(shiftItem, 0, TelsaVan.WSD9Utility.ItemDisplayMode.ValueAndUnit);
 				sb.AppendFormat(LogZeroPhaseShift, tauShiftValue);
 				ZeroShiftRLabel.Text = string.Format(GetText(HKeyZeroPhaseRLabel), tauShiftValue);
 			}
@@ -640,7 +640,7 @@ namespace BrivaNo
 			CurrentScale.OnGetMassComplete -= CurrentScale_OnStableMeasuredMassReadComplete;
 			switch (e.State)
 			{
-				case ScaleState.ExecutedOk:
+				case ScaleComSateEnum.Ok:
 					switch (e.StabiltyResults.State)
 					{
 						case ScaleStabilityStateEnum.Idle:
@@ -694,11 +694,11 @@ namespace BrivaNo
 		{
 			ShowProgressBar(GetText(HKeymsgTaringScale));
 
-			CurrentScale.SendCommand(Functions.Calibrator.Scales.ScaleCommandsEnum.TareCommand, OnSendTareCommandComplete);
+			CurrentScale.SendCommand(ScaleCommandsEnum.TareCommand, OnSendTareCommandComplete);
 			AppendLog(LogSendTareScaleCommand);
 		}
 
-		void OnSendTareCommandComplete(object sender, Functions.Calibrator.Scales.ScaleAsyncCommEventAgs e)
+		void OnSendTareCommandComplete(object sender, ScaleAsyncCommEventAgs e)
 		{
 			if (this.IsDisposed)
 				return;
@@ -706,16 +706,16 @@ namespace BrivaNo
 
 			// check if tare mass is in scale
 
-			CurrentScale.SendCommand(Functions.Calibrator.Scales.ScaleCommandsEnum.ReadCommand, OnVerifyMassCommandComplete);
+			CurrentScale.SendCommand(ScaleCommandsEnum.ReadCommand, OnVerifyMassCommandComplete);
 			string logMsg = string.Format(LogVerifyTaredMass);
 			AppendLog(logMsg);
 		}
 
-		void OnVerifyMassCommandComplete(object sender, Functions.Calibrator.Scales.ScaleAsyncCommEventAgs e)
+		void OnVerifyMassCommandComplete(object sender, ScaleAsyncCommEventAgs e)
 		{
 			if (this.IsDisposed)
 				return;
-			if (e.State == Functions.Calibrator.Scales.ScaleState.ExecutedOk)
+			if (e.State == ScaleComSateEnum.Ok)
 			{
 				string logMsg = string.Format(LogTaredScale, GetMassInBatchCounterUnit(CurrentScale.Mass));
 				AppendLog(logMsg);
@@ -750,7 +750,7 @@ namespace BrivaNo
 			string logMsg = string.Empty;
 			switch (e.State)
 			{
-				case ScaleState.ExecutedOk:
+				case ScaleComSateEnum.Ok:
 					switch (e.StabiltyResults.State)
 					{
 						case ScaleStabilityStateEnum.Idle:
@@ -801,7 +801,7 @@ namespace BrivaNo
 			AppendLog(logMsg);
 		}
 
-		bool HandleGetNextMeasurementPoint(WSD9Measurements measurements, TelsaVan.IWSD9Measurement measurementPoint)
+		bool HandleGetNextMeasurementPoint(WSD9Measurements measurements, IWSD9Measurement measurementPoint)
 		{
 			bool result = false;
 			if ((object)measurements == null || (object) measurementPoint == null)

@@ -7,7 +7,7 @@ using BrivaNo.Functions.Calibrator;
 using BrivaNo.Functions.Calibrator.Scales;
 using BrateTra;
 using TelsaVan;
-using TelsaVan.WSD9AsyncCom;
+using static TelsaVan.WSD9AsyncCom;
 using SolsaVio;
 using WSD9Wizard;
 
@@ -397,7 +397,7 @@ namespace BrivaNo
             WSD9Item itmDigitalOutput = transmitter.Items.GetItem(ITMID_DIGITALOUTPUTS);
             // The current outputs are read first, so that the write in the completion handler
             // changes only the emptying bit.
-            result = transmitter.ReadTxm(itmDigitalOutput, new OnCompleteEventHandler(onReadDigitalOutputsComplete), false);
+            result = transmitter.ReadTxm(itmDigitalOutput, new WSD9AsyncCom.OnCompleteEventHandler(onReadDigitalOutputsComplete), false);
             AppendLog(LogReadTxmDigitalOut);
             return result;
         }
@@ -405,7 +405,7 @@ namespace BrivaNo
         void onReadDigitalOutputsComplete(object sender, WSD9AsyncCommEventArgs e)
         {
             string s = string.Empty;
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoErr)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if (CurrentScale != null)
                 {
@@ -417,7 +417,7 @@ namespace BrivaNo
                     // outputs read from the transmitter keep their state when the byte is written
                     // back.
                     item.BaseValue = ModifyDigitalOuput(digitalOutputs, CurrentScale.EmptyingDigitalOut, CurrentScale.EmptyingLevel);
-                    e.Entry.Transmitter.WriteTxm(item, new OnCompleteEventHandler(onWriteDigitalOutputsComplete), false);
+                    e.Entry.Transmitter.WriteTxm(item, new WSD9AsyncCom.OnCompleteEventHandler(onWriteDigitalOutputsComplete), false);
                     digitalOutputs = WSD9Utility.lsCInt(item.BaseValue.ToString());
                     s = string.Format(LogWriteDigitalOutputs, digitalOutputs);
                     AppendLog(s);
@@ -430,7 +430,7 @@ namespace BrivaNo
         void onWriteDigitalOutputsComplete(object sender, WSD9AsyncCommEventArgs e)
         {
             string s = string.Empty;
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoErr)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // start emptying timer
                 this.EmptyingTimer.Start();
@@ -465,7 +465,7 @@ namespace BrivaNo
                     itmDigitalOuput.BaseValue = ModifyDigitalOuput(digitalOutput, CurrentScale.EmptyingDigitalOut, 0x0);
                 else
                     itmDigitalOuput.BaseValue = ModifyDigitalOuput(digitalOutput, CurrentScale.EmptyingDigitalOut, 0x1);
-                Transmitter.WriteTxm(itmDigitalOuput, new OnCompleteEventHandler(onWriteDigitalOutputBackComplete), false);
+                Transmitter.WriteTxm(itmDigitalOuput, new WSD9AsyncCom.OnCompleteEventHandler(onWriteDigitalOutputBackComplete), false);
                 digitalOutput = WSD9Utility.lsCInt(itmDigitalOuput.BaseValue.ToString());
                 string s = string.Format(LogWriteDigitalOutputs, digitalOutput);
                 AppendLog(s);
@@ -488,7 +488,7 @@ namespace BrivaNo
 
         void onWriteDigitalOutputBackComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoErr)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 AppendLog("Emptying catch container complete.");
                 // The state machine advances only after the restore write succeeds. A failed reply
@@ -616,7 +616,7 @@ namespace BrivaNo
                     if (itmDTZERO != null)
                     {
                         itmDTZERO.BaseValue = stat.Average;
-                        transmitter.WriteTxm(itmDTZERO, new OnCompleteEventHandler(OnWriteMeterZeroComplete));
+                        transmitter.WriteTxm(itmDTZERO, new WSD9AsyncCom.OnCompleteEventHandler(OnWriteMeterZeroComplete));
                     }
                 }
                 else
@@ -635,7 +635,7 @@ namespace BrivaNo
 
         private void OnWriteMeterZeroComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoErr)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // measrement points new data flags
                 Measurements.RemoveMeasurementPointsNewDataFlag(0, MeasurementPoint.Index - 1);

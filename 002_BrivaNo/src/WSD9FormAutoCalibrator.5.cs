@@ -461,24 +461,24 @@ namespace BrivaNo
                 switch (element.Item.ItemID)
                 {
                     case 65:
-                        element.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.Visible;
+                        element.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.ShowOnY1;
                         element.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.Hidden;
                         success = true;
                         break;
                     case 60:
-                        element.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.Amplified;
+                        element.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.ShowOnY2;
                         element.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.Hidden;
                         success = true;
                         break;
                     case 183:
                     case 185:
                         element.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.Hidden;
-                        element.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.Visible;
+                        element.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.ShowOnY1;
                         success = true;
                         break;
                     case 184:
                         element.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.Hidden;
-                        element.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.Amplified;
+                        element.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.ShowOnY2;
                         success = true;
                         break;
                     default:

@@ -420,7 +420,7 @@ namespace BrivaNo
             Column col = fgMeasurements.Grid.Cols[column.ToString()];
             if (item != null)
             {
-                if (resolution == ResolutionEnum.Increment)
+                if (resolution == ResolutionEnum.Incerement)
                 {
                     // The limit of 8 matches the cap in GetDecimalsFormat, so the stored decimals
                     // never go above what the format can show.

@@ -11,7 +11,6 @@ using C1.Win.C1Ribbon;
 using C1.Win.C1SuperTooltip;
 using C1.Win.C1Command;
 using C1FlexGroup;
-using TelsaVan.Output;
 
 namespace BrivaNo
 {

@@ -80,7 +80,7 @@ namespace BrivaNo
         private RibbonButton butReadScale;
         private RibbonLabel lblProgress;
         private RibbonProgressBar pbarProgress;
-        private C1FlexGroup.C1FlexGroup fgMeasurements;
+        private global::C1FlexGroup.C1FlexGroup fgMeasurements;
         private RibbonButton rbutClearPointData;
         private RibbonBottomToolBar ribbonBottomToolBar1;
         private RibbonTopToolBar ribbonTopToolBar1;

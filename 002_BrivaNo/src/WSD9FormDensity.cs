@@ -1114,7 +1114,7 @@ namespace BrivaNo
         if (decimals > 8)
           decimals = 8;
 
-        result = Math.Round(WSD9Utility.lsCDbl(transmitter.ToUnit(value, variable, unit)), decimals).ToString();
+        result = Math.Round(WSD9Utility.lsCDbl(transmitter.ToUnit(value, variable, unit, true)), decimals).ToString();
       }
       else
       {
@@ -1126,7 +1126,7 @@ namespace BrivaNo
 
     private void ShowItemValue(InputNumericBox inbBox, InputLabel unitLabel, WSD9Item item, WSD9ComHistoryEntry.ComErrorEnum result)
     {
-      if (result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+      if (result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
       {
         // A negative Decimals value means no fixed format, so the box uses its default display.
         if (item.Variables[0].Decimals < 0)

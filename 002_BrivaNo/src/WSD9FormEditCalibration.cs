@@ -770,7 +770,7 @@ namespace BrivaNo
         private void onWriteChangedItemConplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             string text = string.Empty;
-            if (ComErrorEnum.NoError == e.Result)
+            if (ComErrorEnum.Ok == e.Result)
             {
                 text = GetText(HKeymsgWasUpdated);
             }
@@ -1019,7 +1019,7 @@ namespace BrivaNo
         /// </summary>
         private void onDownloadComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (ComErrorEnum.NoError == e.Result)
+            if (ComErrorEnum.Ok == e.Result)
             {
                 if (false == itmDTzero.Dirty && false == itmFlowFactor.Dirty && false == itmMassFlowMaximum.Dirty && false == itmMeterFactor.Dirty)
                 {
@@ -1060,7 +1060,7 @@ namespace BrivaNo
         /// <param name="e"> Event parameters </param>
         private void onReadSensorSizeComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (ComErrorEnum.NoError == e.Result)
+            if (ComErrorEnum.Ok == e.Result)
             {
                 // The size is stored before the next read because ShowCalibration selects the
                 // combo entry from itmSensorSize.
@@ -1080,7 +1080,7 @@ namespace BrivaNo
         /// <param name="e"> Event parameters </param>
         private void onReadFlowMaximumComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (ComErrorEnum.NoError == e.Result)
+            if (ComErrorEnum.Ok == e.Result)
             {
                 Measurements.MeterInfo.MaxFlowRate.Value = WSD9Utility.lsCDbl(itmMassFlowMaximum.BaseValue);
                 // The minimum flow rate is set to a tenth of the maximum, for example 200 gives
@@ -1101,7 +1101,7 @@ namespace BrivaNo
         /// <param name="e"> Event parameters </param>
         private void onReadFlowFactorComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (ComErrorEnum.NoError == e.Result)
+            if (ComErrorEnum.Ok == e.Result)
             {
                 Measurements.MeterInfo.FlowFactor.Value = WSD9Utility.lsCDbl(itmFlowFactor.BaseValue);
                 Transmitter.ReadTxm(itmMeterFactor, onReadMeterFactorComplete);
@@ -1119,7 +1119,7 @@ namespace BrivaNo
         /// <param name="e"></param>
         private void onReadMeterFactorComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (ComErrorEnum.NoError == e.Result)
+            if (ComErrorEnum.Ok == e.Result)
             {
                 Measurements.MeterInfo.MeterFactor.Value = WSD9Utility.lsCDbl(itmMeterFactor.BaseValue);
                 Transmitter.ReadTxm(itmDensityAlpha, onReadTxmDensitAlphaComplete);
@@ -1137,7 +1137,7 @@ namespace BrivaNo
         /// <param name="e"></param>
         private void onReadTxmDensitAlphaComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (ComErrorEnum.NoError == e.Result)
+            if (ComErrorEnum.Ok == e.Result)
             {
                 Measurements.MeterInfo.DensityAlpha.Value = WSD9Utility.lsCDbl(itmDensityAlpha.BaseValue);
                 Transmitter.ReadTxm(itmDensityBeta, onReadTxmDensitBetaComplete);
@@ -1155,7 +1155,7 @@ namespace BrivaNo
         /// <param name="e"></param>
         private void onReadTxmDensitBetaComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (ComErrorEnum.NoError == e.Result)
+            if (ComErrorEnum.Ok == e.Result)
             {
                 Measurements.MeterInfo.DensityBeta.Value = WSD9Utility.lsCDbl(itmDensityBeta.BaseValue);
                 Transmitter.ReadTxm(itmTxmSerialNumber, onReadTxmSerialNumberComplete);
@@ -1238,7 +1238,7 @@ namespace BrivaNo
 
         private void onUpdateFlowMaximumComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (ComErrorEnum.NoError == e.Result)
+            if (ComErrorEnum.Ok == e.Result)
             {
                 Measurements.MeterInfo.MaxFlowRate.Value = WSD9Utility.lsCDbl(itmMassFlowMaximum.BaseValue);
                 // Same ten percent rule as the initial read, for example a maximum of 50 gives a
@@ -1251,7 +1251,7 @@ namespace BrivaNo
         }
         private void onUpdateFlowFactorComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (ComErrorEnum.NoError == e.Result)
+            if (ComErrorEnum.Ok == e.Result)
             {
                 Measurements.MeterInfo.FlowFactor.Value = WSD9Utility.lsCDbl(itmFlowFactor.BaseValue);
                 inbFlowFactor.Value = (decimal)Measurements.MeterInfo.FlowFactor.ToUnit();
@@ -1261,7 +1261,7 @@ namespace BrivaNo
 
         private void onUpdateMeterFactorComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (ComErrorEnum.NoError == e.Result)
+            if (ComErrorEnum.Ok == e.Result)
             {
                 Measurements.MeterInfo.MeterFactor.Value = WSD9Utility.lsCDbl(itmMeterFactor.BaseValue);
                 inbMeterFactor.Value = (decimal)Measurements.MeterInfo.MeterFactor.ToUnit();
@@ -1271,7 +1271,7 @@ namespace BrivaNo
 
         private void onUpdateDensityAlphaComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (ComErrorEnum.NoError == e.Result)
+            if (ComErrorEnum.Ok == e.Result)
             {
                 Measurements.MeterInfo.DensityAlpha.Value = WSD9Utility.lsCDbl(itmDensityAlpha.BaseValue);
                 inbDensityA.Value = (decimal)Measurements.MeterInfo.DensityAlpha.ToUnit();
@@ -1281,7 +1281,7 @@ namespace BrivaNo
 
         private void onUpdateDensityBetaComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (ComErrorEnum.NoError == e.Result)
+            if (ComErrorEnum.Ok == e.Result)
             {
                 Measurements.MeterInfo.DensityBeta.Value = WSD9Utility.lsCDbl(itmDensityBeta.BaseValue);
                 inbDensityB.Value = (decimal)Measurements.MeterInfo.DensityBeta.ToUnit();

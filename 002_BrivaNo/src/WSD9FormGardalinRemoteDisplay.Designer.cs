@@ -231,7 +231,7 @@ namespace BrivaNo
             this.dmxDisplay.Size = new System.Drawing.Size(226, 75);
             this.dmxDisplay.StatusByte = ((byte)(0));
             this.dmxDisplay.TabIndex = 0;
-            this.dmxDisplay.TextAlign = WSD9DMXDisplay.DMXDisplayBase.TextAlignEnum.Right;
+            this.dmxDisplay.TextAlign = WSD9DMXDisplay.DMXDisplayBase.TextAlignEnum.MiddleRight;
             // 
             // butEnter
             // 

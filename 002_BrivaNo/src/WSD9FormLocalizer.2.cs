@@ -5,14 +5,7 @@ namespace BrivaNo
     /// <summary>
     /// Die Option-Klasse
     /// </summary>
-    public partial class WSD9FormLocalizer : TelsaVan.WSD9Option
+    public partial class WSD9FormLocalizer
     {
-        #region Constants
-
-        /// <summary>
-        /// Section name used for this form's texts in the translation data.
-        /// </summary>
-        private const string HSecForm = "BrivaNo";
-        #endregion
     }
 }

@@ -27,7 +27,7 @@ using Timer = System.Windows.Forms.Timer;
 
 namespace BrivaNo
 {
-    public class WSD9FormLocalizer : ChildRibbonForm
+    public partial class WSD9FormLocalizer : ChildRibbonForm
     {
         #region Nested types
 
@@ -442,7 +442,7 @@ namespace BrivaNo
         {
             // A failed write-enable write returns the form to Idle and is reported both in a
             // message box and in the log.
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.none)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // start timer 
                 EEWriteTimer.Start();
@@ -669,7 +669,7 @@ namespace BrivaNo
         /// </summary>
         private void onWriteEEPageIndexComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.none)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 Transmitter.WriteTxm(EEPageData, onWriteEEPageDataComplete);
             }
@@ -689,7 +689,7 @@ namespace BrivaNo
         {
             // Keeps the text as written, because the following read overwrites
             // EEPageData.BaseValue with the device's contents.
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.none)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 WrittenPageData = EEPageData.BaseValue.ToString();
 
@@ -716,7 +716,7 @@ namespace BrivaNo
             // Compares the page with what was written, moves to the next page index and chooses
             // the section by page count. The first 40 pages are symbols and the rest are lists.
             // After 64 pages it either finishes the run or queues the next file.
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.none)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // check validity
                 CheckEEPageDataValid(WrittenPageData, EEPageData.BaseValue.ToString());

@@ -396,8 +396,8 @@ namespace BrivaNo
             AddItemToList(ItmIdPhaseRaw, Color.Cyan);
 
             // make chart visible
-            ItemList[0].VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.LeftAxis;
-            ItemList[1].VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.LeftAxis;
+            ItemList[0].VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.ShowOnY1;
+            ItemList[1].VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.ShowOnY1;
 
             // the file number
             DefaultFileIndex++;
@@ -548,7 +548,7 @@ namespace BrivaNo
             }
 
             // something wrong
-            if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.OK)
+            if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 tmrNewSession.Stop();
 
@@ -633,7 +633,7 @@ namespace BrivaNo
             // memory size.
             ShowData(fgItems, e.Entry.AnswString);
 
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.OK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // The record count is derived from the answer length. 16384 bytes / 8 / 4 = 512.
                 var record = $"{e.Entry.AnswString.Length/DataLoggerItemCountInRecord/DataLoggerByteCountInItem:D}";
@@ -1082,7 +1082,7 @@ namespace BrivaNo
 
                     grid.Cols[index].Caption = item.Title;
 
-                    var value = element.Transmitter.GetItemValue(item, 0, WSD9Utility.ItemDisplayMode.Normal);
+                    var value = element.Transmitter.GetItemValue(item, 0, WSD9Utility.ItemDisplayMode.UnitOnly);
                     grid.SetData(1, index, value);
                 }
             }
@@ -1143,7 +1143,7 @@ namespace BrivaNo
                     // it back formatted, so the item's current value is overwritten for each cell.
                     Transmitter.ToBase(baseValue.ToString(), variable, unit);
 
-                    var value = Transmitter.GetItemValue(element.Item, 0, WSD9Utility.ItemDisplayMode.Base);
+                    var value = Transmitter.GetItemValue(element.Item, 0, WSD9Utility.ItemDisplayMode.ValueOnly);
 
                     grid.SetData(row.Index, itemIndex + 3, value);
 
@@ -1218,7 +1218,7 @@ namespace BrivaNo
                             data = GetFloat(answer, itemStartIndex);
                             element.Item.Dirty = false;
                             element.Item.Variables[0].Value = data;
-                            var value = Transmitter.GetItemValue(element.Item, 0, WSD9Utility.ItemDisplayMode.Base);
+                            var value = Transmitter.GetItemValue(element.Item, 0, WSD9Utility.ItemDisplayMode.ValueOnly);
 
                             grid.SetData(row.Index, col, value);
                             col++;

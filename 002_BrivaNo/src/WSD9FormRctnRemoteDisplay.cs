@@ -378,7 +378,7 @@ namespace BrivaNo
 
             // Any result other than success, whatever the cause, replaces the screen with a
             // four-row, 20-character no-reply message and turns both LEDs off.
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Successfully)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // The new row and character counts are set on the display before the rows are
                 // written, so that SetText works on the layout the device reported.
@@ -1332,7 +1332,7 @@ namespace BrivaNo
             // 
             this.dmxDisplay.CharacterCount = ((byte)(20));
             this.dmxDisplay.CursorPosition = ((byte)(255));
-            this.dmxDisplay.DisplayColor = WSD9DMXDisplay.DMXDisplayBase.DisplayColorEnum.Medium;
+            this.dmxDisplay.DisplayColor = WSD9DMXDisplay.DMXDisplayBase.DisplayColorEnum.Blue;
             this.dmxDisplay.ErrorByte = ((byte)(0));
             this.dmxDisplay.FileName = null;
             this.dmxDisplay.Location = new System.Drawing.Point(130, 68);
@@ -1346,7 +1346,7 @@ namespace BrivaNo
             this.dmxDisplay.Size = new System.Drawing.Size(351, 117);
             this.dmxDisplay.StatusByte = ((byte)(0));
             this.dmxDisplay.TabIndex = 0;
-            this.dmxDisplay.TextAlign = WSD9DMXDisplay.DMXDisplayBase.TextAlignEnum.Middle;
+            this.dmxDisplay.TextAlign = WSD9DMXDisplay.DMXDisplayBase.TextAlignEnum.MiddleCenter;
             // 
             // toolBarInputPanel
             // 

@@ -16,7 +16,7 @@ namespace BrivaNo
         //------------------------------------------------------------------------
 
         // Main Form context
-        private WSD9Utility.ShowModeEnum mShoMode = WSD9Utility.ShowModeEnum.Hide;
+        private WSD9Utility.ShowModeEnum mShoMode = WSD9Utility.ShowModeEnum.Modeless;
         private string mDisplayName = "Density Calibrator";
         private WSD9Settings mSettings = null;
         private WSD9Localizer mLocalizer = null;

@@ -196,7 +196,7 @@ namespace BrivaNo
         /// </summary>
         private void onReadTransmitterTypeComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Success)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // A type value of 0 means the device does not support the home screen.
                 if (WSD9Utility.lsCInt(e.Entry.Item.BaseValue) == 0)

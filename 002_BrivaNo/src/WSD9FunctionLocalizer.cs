@@ -113,7 +113,7 @@ namespace BrivaNo
                 mChanged  = true;
             }
         }
-        private WSD9Utility.ShowModeEnum mShowMode = WSD9Utility.ShowModeEnum.Generel;
+        private WSD9Utility.ShowModeEnum mShowMode = WSD9Utility.ShowModeEnum.Modeless;
 
         /// <summary>
         /// Anzeigename des Plugins
@@ -317,8 +317,8 @@ namespace BrivaNo
             // initializer.
             mVersionDate  = new DateTime(2016, 5, 10, 18, 15, 00);
             mVersion      = "9.16.10510.1815";
-            mSmallImage   = BrivaNo.Properties.Resources.LocalizerSmall;
-            mLargeImage   = BrivaNo.Properties.Resources.LocalizerLarge;
+            mSmallImage   = Properties.Resources.LocalizerSmall;
+            mLargeImage   = Properties.Resources.LocalizerLarge;
         }
 
 

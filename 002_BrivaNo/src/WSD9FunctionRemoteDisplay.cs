@@ -25,7 +25,7 @@ namespace BrivaNo
 		private TelsaVan.WSD9Settings mSettings = null;
 		private TelsaVan.WSD9Localizer mLocalizer = null;
 		private C1.Win.C1Ribbon.RibbonTab mHostRibbonTab = null;
-		private WSD9Utility.ShowModeEnum mShoMode = WSD9Utility.ShowModeEnum.WSD9ShowModeEDITOR;
+		private WSD9Utility.ShowModeEnum mShoMode = WSD9Utility.ShowModeEnum.Modeless;
 		private bool mChanged = false;
 		private int mIndex = 0;
 		private IWSD9Transmitter mTransmitter = null;
@@ -146,7 +146,7 @@ namespace BrivaNo
         {
             // A value of 0 selects the RCTN window and any non-zero value selects the GARDALIN window.
             // For example, a read value of 1 opens GARDALIN.
-            if(e.Result==WSD9ComHistoryEntry.ComErrorEnum.WSD9ComErrorNone)
+            if(e.Result==WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {//Show form.
                 if(0==WSD9Utility.lsCInt(e.Entry.Item.BaseValue))
                 {

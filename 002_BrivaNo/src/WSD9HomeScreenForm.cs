@@ -325,8 +325,8 @@ namespace BrivaNo
 
                 // Value and unit are fetched separately so they can go into their own columns.
                 // Index 0 is passed for both.
-                string value = Transmitter.GetItemValue(member.DisplayItem, 0, WSD9Utility.ItemDisplayMode.WithoutUnit);
-                string unit = Transmitter.GetItemValue(member.DisplayItem, 0, WSD9Utility.ItemDisplayMode.OnlyUnit);
+                string value = Transmitter.GetItemValue(member.DisplayItem, 0, WSD9Utility.ItemDisplayMode.ValueOnly);
+                string unit = Transmitter.GetItemValue(member.DisplayItem, 0, WSD9Utility.ItemDisplayMode.UnitOnly);
                 grid.SetData(rowIndex, (int)ColIdMembers.Value, value);
                 grid.SetData(rowIndex, (int)ColIdMembers.Unit, unit);
 

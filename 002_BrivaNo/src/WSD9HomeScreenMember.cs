@@ -106,7 +106,7 @@ namespace BrivaNo
 
         private void OnSelectorItemReadComplete(Object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Success)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 WSD9Item item = GetDisplayItem(e);
 

@@ -220,7 +220,7 @@ namespace BrivaNo{
             }
             // Every start forces Start/Stop batching before anything else is sent. A failed write
             // aborts the point through OnStartError.
-            itmBatchType.BaseValue = (byte)BatchControlTypeEnum.BATCH_TYPE_SAND;
+            itmBatchType.BaseValue = (byte)BatchTypeEnum.StartStopBatching;
             Transmitter.WriteTxm(itmBatchType,onWriteBatchTypeComplete);
             // Reads the application control item and sets the start and stop permission flags to
             // match RemoteBatchControl.
@@ -275,7 +275,7 @@ namespace BrivaNo{
             return Duration;
         }
         private void onReadMeterZeroComplete(object sender, WSD9AsyncCommEventArgs e) {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None) {
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) {
                 if (itmMeterZero.BaseValue != null) {
                     MeterZero = WSD9Utility.lsCDbl(itmMeterZero.BaseValue.ToString());
                 }
@@ -289,7 +289,7 @@ namespace BrivaNo{
     
         private void onWriteBatchTypeComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.None) {
+            if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.Ok) {
                 mTimer.Stop();
                 CalculateDuration();
                 State = MeasurementStateEnum.Error;
@@ -299,7 +299,7 @@ namespace BrivaNo{
 
         private void onWriteBatchSetpointComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None) {
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) {
                 // The item value is zeroed before the read so that a stale value from an earlier
                 // point cannot be taken as this point's flow factor.
                 itmFlowFactor.BaseValue = 0;
@@ -314,7 +314,7 @@ namespace BrivaNo{
 
         private void onReadFlowFactorComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None) {
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) {
                 FlowFactor = WSD9Utility.lsCDbl(itmFlowFactor.BaseValue.ToString());
                 // Under remote control the batch is not started from here. The status is read only
                 // to see whether the operator has already started it.
@@ -337,7 +337,7 @@ namespace BrivaNo{
 
         private void onStartBatchComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None) {
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) {
                 // With delayed start, the PID is enabled only once the batch has really started.
                 // The status read follows in parallel and does not wait for the enable write.
                 if (PIDEnable && PIDDelayedStart) {
@@ -356,7 +356,7 @@ namespace BrivaNo{
         private void onReadStatusComplete(object sender, WSD9AsyncCommEventArgs e)
         {
             bool error = true;
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None) {
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) {
                 // A status read with null or with the batch bit clear leaves the state unchanged;
                 // under remote control that is not an error, because the timer keeps polling in
                 // WaitingForBatchStart until the operator starts the batch on the transmitter.
@@ -444,7 +444,7 @@ namespace BrivaNo{
         }
         private void onTxmStatusComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None) {
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) {
                 int v = WSD9Utility.lsCInt(e.Entry.Item.BaseValue.ToString());
                 // When the batch bit drops, the batch is over. The point then moves into
                 // oversampling and the PID is switched off for batch types that need it.
@@ -461,7 +461,7 @@ namespace BrivaNo{
         }
         private void onReadBatchCounterComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None) {
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) {
                 // Value holds the final batch total that is compared against ReferenceValue in
                 // GetErrorValue.
                 Value = WSD9Utility.lsCDbl(itmBatchCounter.BaseValue.ToString());
@@ -479,7 +479,7 @@ namespace BrivaNo{
 
         private void onReadBatchTimerComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None) {
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) {
                 State = MeasurementStateEnum.Ready;
                 mTimer.Stop();
                 // Dirty is still set if the read did not refresh the item. In that case the PC
@@ -503,7 +503,7 @@ namespace BrivaNo{
         }
         public event OnUpdatedEventHandler OnUpdated;
         private void onItemListComplete(object sender, WSD9AsyncCommEventArgs e) {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None) {
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) {
                 // Samples and updates are only emitted once the whole item list and the batch
                 // counter have been read for this round. Otherwise a sample would mix old and new
                 // values.
@@ -1028,7 +1028,7 @@ namespace BrivaNo{
         }
 
         private void onReadBatchTypeComplete(object sender, WSD9AsyncCommEventArgs e) {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None) {
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) {
                 // The batch type decides when the PID is enabled: after the batch starts
                 // (delayed), or as soon as the setpoint is written.
                 BatchType = (BatchTypeEnum)WSD9Utility.lsCInt(itmBatchType.BaseValue);
@@ -1062,7 +1062,7 @@ namespace BrivaNo{
             }
         }
         private void onWritePIDSetPointComplete(object sender, WSD9AsyncCommEventArgs e) {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None) {
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) {
                 if (!PIDDelayedStart) {
                     itmPIDEnable.BaseValue = 1;
                     Transmitter.WriteTxm(itmPIDEnable, onWritePIDEnableComplete);
@@ -1075,7 +1075,7 @@ namespace BrivaNo{
             }
         }
         private void onWritePIDEnableComplete(object sender, WSD9AsyncCommEventArgs e) {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None) {
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) {
                 WSD9Item itm = e.Entry.Item;
                 if (itm != null) {
                     // The value just written decides the action: 0 returns the output to its
@@ -1106,7 +1106,7 @@ namespace BrivaNo{
         }
 
         private void onReadCurOutSetupComplete(object sender, WSD9AsyncCommEventArgs e) {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None) {
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) {
                 WSD9Item itm = e.Entry.Item;
                 if (itm == null) return;
                 bool writeData = false;
@@ -1173,7 +1173,7 @@ namespace BrivaNo{
         }
 
         private void onWriteCurOutSetupComplete(object sender, WSD9AsyncCommEventArgs e) {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None) {
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) {
                 WSD9Item itm = e.Entry.Item;
                 if (itm == null) return;
                 switch (itm.ItemID) {
@@ -1267,7 +1267,7 @@ namespace BrivaNo{
         }
 
         private void onReadAppControlComplete(object sender, WSD9AsyncCommEventArgs e) {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None) {
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) {
                 // MASK_BATCH is 16, so at least 16 variables are required before indexes 5 and 6
                 // are touched.
                 if (itmAPPControl != null && itmAPPControl.Variables.Count >= MASK_BATCH) {

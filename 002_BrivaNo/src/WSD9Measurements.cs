@@ -9,7 +9,6 @@ using System.Drawing;
 
 using TelsaVan;
 
-using BrivaNo.Forms.Calibrator;
 using BrivaNo.Functions.Calibrator.Scales;
 using BrivaNo.Functions.SensorSizeTable;
 

@@ -120,7 +120,7 @@ namespace BrivaNo
         public WSD9ProtocolModBus(WSD9ComHistory comHistory)
 		{
 			mComHistory = comHistory;
-			CommandType = CommandTypeEnum.Unknown;
+			CommandType = CommandTypeEnum.UnkownCommand;
 		}
 
 		//=====================================================================================
@@ -144,7 +144,7 @@ namespace BrivaNo
 
 				WSD9ComHistoryEntry entry = new WSD9ComHistoryEntry();
 
-				CommandType = CommandTypeEnum.Read;
+				CommandType = CommandTypeEnum.ReadCommand;
 
 				item.Dirty = true;
 
@@ -215,7 +215,7 @@ namespace BrivaNo
 
 				entry.AnswBuffer = new byte[answLength];
 
-				transmitter.ComServer.Execute(entry, WSD9AsyncCom.ModeEnum.ExecuteImmediately);
+				transmitter.ComServer.Execute(entry, WSD9AsyncCom.ModeEnum.ModBus);
 
 				isOk = true;
 			}
@@ -243,7 +243,7 @@ namespace BrivaNo
 
 				WSD9ComHistoryEntry entry = new WSD9ComHistoryEntry();
 
-				CommandType = CommandTypeEnum.Read;
+				CommandType = CommandTypeEnum.ReadCommand;
 
 				// Register reads are not tied to one item, so the transmitter's default item is
 				// marked dirty and carries the entry.
@@ -310,7 +310,7 @@ namespace BrivaNo
 
 				entry.AnswBuffer = new byte[answLength];
 
-				transmitter.ComServer.Execute(entry, WSD9AsyncCom.ModeEnum.ExecuteImmediately);
+				transmitter.ComServer.Execute(entry, WSD9AsyncCom.ModeEnum.ModBus);
 
 				isOk = true;
 			}
@@ -343,7 +343,7 @@ namespace BrivaNo
 
 			WSD9ComHistoryEntry entry = new WSD9ComHistoryEntry();
 
-			CommandType = CommandTypeEnum.Read;
+			CommandType = CommandTypeEnum.ReadCommand;
 
 			// This path has no try/catch, unlike the other requests, so exceptions reach the
 			// caller.
@@ -412,7 +412,7 @@ namespace BrivaNo
 
 			entry.AnswBuffer = new byte[answLength];
 
-			transmitter.ComServer.Execute(entry, WSD9AsyncCom.ModeEnum.ExecuteImmediately);
+			transmitter.ComServer.Execute(entry, WSD9AsyncCom.ModeEnum.ModBus);
 
 			return true;
 		}
@@ -433,7 +433,7 @@ namespace BrivaNo
 		{
 			bool isOk = false;
 
-			CommandType = CommandTypeEnum.Unknown;
+			CommandType = CommandTypeEnum.UnkownCommand;
 
 			return isOk;
 		}
@@ -460,7 +460,7 @@ namespace BrivaNo
 			{
 				WSD9ComHistoryEntry entry = new WSD9ComHistoryEntry();
 
-				CommandType = CommandTypeEnum.Write;
+				CommandType = CommandTypeEnum.WriteCommand;
 
 				item.Dirty = true;
 
@@ -545,7 +545,7 @@ namespace BrivaNo
 				int answLength = 8;
 				entry.AnswBuffer = new byte[answLength];
 
-				transmitter.ComServer.Execute(entry, WSD9AsyncCom.ModeEnum.ExecuteImmediately);
+				transmitter.ComServer.Execute(entry, WSD9AsyncCom.ModeEnum.ModBus);
 
 				isOk = true;
 			}
@@ -569,17 +569,17 @@ namespace BrivaNo
 
 			// Only answers without a transport error are decoded. Otherwise the items are marked
 			// dirty so they are polled again, and the transport error is recorded.
-			if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None)
+			if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
 			{
 				if ((isOk = ProcessAnswer(e.Entry)) == true)
 				{
 					// Conversion runs only after address, function and CRC checks pass. A failed
-					// conversion is reported separately as ConvertAnswerError.
+					// conversion is reported separately as DataLength.
 					isOk = ConvertAnswer(e); // The first item (item) is the item we are currently requesting from the transmitter
 					if (!isOk)
 					{
-						e.Entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ConvertAnswerError;
-						e.Result = WSD9ComHistoryEntry.ComErrorEnum.ConvertAnswerError;
+						e.Entry.Error = WSD9ComHistoryEntry.ComErrorEnum.DataLength;
+						e.Result = WSD9ComHistoryEntry.ComErrorEnum.DataLength;
 					}
 				}
 				else
@@ -623,7 +623,7 @@ namespace BrivaNo
 
 			if (entry.Transmitter.ComAddress != txInByteCmdTxmAddr)
 			{
-				entry.Error = WSD9ComHistoryEntry.ComErrorEnum.WrongAddress; // Wrong txm returned answer
+				entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ComAddress; // Wrong txm returned answer
 				return isOk;
 			}
 
@@ -639,37 +639,37 @@ namespace BrivaNo
 				switch (opCode)
 				{
 					case ModBusExceptionEnum.NotImplemented:
-						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ModbusException;
+						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.Command;
 						break;
 					case ModBusExceptionEnum.IllegalItemID:
-						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ModbusIllegalAddress;
+						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.NotDefinedItem;
 						break;
 					case ModBusExceptionEnum.AccessDenied:
-						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.NotAvailable;
+						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.AccessDenied;
 						break;
 					case ModBusExceptionEnum.DeviceFailure:
-						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ModbusException;
+						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.Command;
 						break;
 					case ModBusExceptionEnum.Acknowledge:
-						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ModbusException;
+						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.Command;
 						break;
 					case ModBusExceptionEnum.Busy:
-						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ModbusDeviceBusy;
+						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.TxmBusy;
 						break;
 					case ModBusExceptionEnum.AnckonledgeNegative:
-						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ModbusException;
+						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.Command;
 						break;
 					case ModBusExceptionEnum.ParityError:
-						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ModbusParityError;
+						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ParityError;
 						break;
 					case ModBusExceptionEnum.GatewayNoPath:
-						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ModbusException;
+						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.Command;
 						break;
 					case ModBusExceptionEnum.GatewayDeviceNotResponding:
-						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.WrongAnswer;
+						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ShortTxmAnswer;
 						break;
 					default:
-						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ModbusException;
+						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.Command;
 						break;
 				}
 
@@ -742,7 +742,7 @@ namespace BrivaNo
 			}
 			else
 			{
-				entry.Error = WSD9ComHistoryEntry.ComErrorEnum.WrongAnswerFormat; // Wrong txm returned answer
+				entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ShortTxmAnswer; // Wrong txm returned answer
 				return false;
 			}
 
@@ -755,13 +755,13 @@ namespace BrivaNo
 			{
 				// A CRC mismatch is recorded only if no earlier error was set, so the first error
 				// found is kept.
-				if (entry.Error == WSD9ComHistoryEntry.ComErrorEnum.None)
+				if (entry.Error == WSD9ComHistoryEntry.ComErrorEnum.Ok)
 				{
 					entry.Error = WSD9ComHistoryEntry.ComErrorEnum.CheckSumError; // Wrong CSum returned answer
 				}
 			}
 
-			isOk = entry.Error == WSD9ComHistoryEntry.ComErrorEnum.None;
+			isOk = entry.Error == WSD9ComHistoryEntry.ComErrorEnum.Ok;
 
 			return isOk;
 		}
@@ -877,21 +877,21 @@ namespace BrivaNo
 				if ((entry.CmdBankID * 256 + entry.CmdItemID) != entry.AnswItemID)
 				{
 					comState = ComStateEnum.Idle;
-					entry.Error = WSD9ComHistoryEntry.ComErrorEnum.WrongAnswer;
+					entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ShortTxmAnswer;
 					isOk = false;
 				}
 				// Verify address in answer with transmitter address 
 				else if (entry.CmdTxmAddress != entry.AnswAddress)
 				{
 					comState = ComStateEnum.Idle;
-					entry.Error = WSD9ComHistoryEntry.ComErrorEnum.WrongAnswer;
+					entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ShortTxmAnswer;
 					isOk = false;
 				}
 				// Verify that item exist in transmitter object 
 				else if (entry.Transmitter.Items.GetItem(entry.AnswItemID) == null)
 				{
 					comState = ComStateEnum.Idle;
-					entry.Error = WSD9ComHistoryEntry.ComErrorEnum.WrongAnswer;
+					entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ShortTxmAnswer;
 					isOk = false;
 				}
 				else
@@ -927,16 +927,16 @@ namespace BrivaNo
 				{
 					if ((entry.AnswError & (int)TxmAnswerErrorEnum.SensorError) == (int)TxmAnswerErrorEnum.SensorError)
 					{
-						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.NotAvailable;
+						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.UnkownError;
 					}
 					else
 					{
-						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.IllegalAnswerFormat;
+						entry.Error = WSD9ComHistoryEntry.ComErrorEnum.DataLength;
 					}
 				}
 				else
 				{
-					entry.Error = WSD9ComHistoryEntry.ComErrorEnum.None;
+					entry.Error = WSD9ComHistoryEntry.ComErrorEnum.Ok;
 
 					isOk = true;
 				}

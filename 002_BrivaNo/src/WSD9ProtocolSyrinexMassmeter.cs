@@ -39,7 +39,7 @@ namespace BrivaNo
         {
             mComHistory = comHistory;
             // CommandType records the kind of the most recent request built by this instance.
-            this.CommandType = TelsaVan.CommandTypeEnum.Clear;
+            this.CommandType = TelsaVan.CommandTypeEnum.UnkownCommand;
         }
 
         public bool ReadTxm(IWSD9Transmitter transmitter, WSD9Item item, WSD9AsyncCom.OnCompleteEventHandler onComplete)
@@ -54,7 +54,7 @@ namespace BrivaNo
             {
                 WSD9ComHistoryEntry entry = new WSD9ComHistoryEntry();
 
-                this.CommandType = TelsaVan.CommandTypeEnum.Read;
+                this.CommandType = TelsaVan.CommandTypeEnum.ReadCommand;
                 item.Dirty = true;
                 entry.Item = item;
                 entry.ItemUser = itemUser;
@@ -73,7 +73,7 @@ namespace BrivaNo
                 // address 1 and ItemID 0x1A3 (419) give SOH '1' 'A' "A3" "1" CR. The bank takes
                 // one hex digit, so ItemIDs above 0xFFF do not fit this frame.
                 entry.CmdString = string.Format("{0}{1}{2}{3:X02}{4:X01}{5}", (char)mStartCharacter, (char)(entry.CmdTxmAddress + (byte)0x30), entry.CmdLetter, entry.CmdItemID, entry.CmdBankID, (char)mAnswerTerminationCharacter);
-                transmitter.ComServer.Execute(entry, WSD9AsyncCom.ModeEnum.Asynchrone);
+                transmitter.ComServer.Execute(entry, WSD9AsyncCom.ModeEnum.SyrinexMassMeter);
                 result = true;
             }
             catch (Exception ex)
@@ -93,7 +93,7 @@ namespace BrivaNo
             {
                 WSD9ComHistoryEntry entry = new WSD9ComHistoryEntry();
 
-                this.CommandType = TelsaVan.CommandTypeEnum.Read;
+                this.CommandType = TelsaVan.CommandTypeEnum.ReadCommand;
                 entry.Item = transmitter.Items[0];
                 entry.ItemUser = null;
                 entry.Transmitter = transmitter;
@@ -107,7 +107,7 @@ namespace BrivaNo
                 entry.OnCompleteUser = onCompleteUser;
                 entry.OnCompleteTransmitter = onCompleteTransmitter;
                 entry.CmdString = string.Format("{0}{1}{2}{3}", (char)mStartCharacter, (char)(entry.CmdTxmAddress + (byte)0x30), entry.CmdLetter, (char)mAnswerTerminationCharacter);
-                transmitter.ComServer.Execute(entry, WSD9AsyncCom.ModeEnum.Asynchrone);
+                transmitter.ComServer.Execute(entry, WSD9AsyncCom.ModeEnum.SyrinexMassMeter);
                 result = true;
             }
             catch (Exception ex)
@@ -128,7 +128,7 @@ namespace BrivaNo
             {
                 WSD9ComHistoryEntry entry = new WSD9ComHistoryEntry();
 
-                this.CommandType = TelsaVan.CommandTypeEnum.Read;
+                this.CommandType = TelsaVan.CommandTypeEnum.ReadCommand;
                 entry.Item = transmitter.Items[0];
                 entry.ItemUser = null;
                 entry.Transmitter = transmitter;
@@ -163,7 +163,7 @@ namespace BrivaNo
                 // The control word is sent as four hex digits, so only its low 16 bits fit the
                 // field as intended.
                 entry.CmdString = string.Format("{0}{1}{2}{3:X04}{4}", (char)mStartCharacter, (char)(entry.CmdTxmAddress + (byte)0x30), entry.CmdLetter, controlWord, (char)mAnswerTerminationCharacter);
-                transmitter.ComServer.Execute(entry, WSD9AsyncCom.ModeEnum.Asynchrone);
+                transmitter.ComServer.Execute(entry, WSD9AsyncCom.ModeEnum.SyrinexMassMeter);
                 result = true;
             }
             catch (Exception ex)
@@ -184,7 +184,7 @@ namespace BrivaNo
             {
                 WSD9ComHistoryEntry entry = new WSD9ComHistoryEntry();
 
-                this.CommandType = TelsaVan.CommandTypeEnum.Write;
+                this.CommandType = TelsaVan.CommandTypeEnum.WriteCommand;
 
                 item.Dirty = true;
                 entry.Item = item;
@@ -207,7 +207,7 @@ namespace BrivaNo
                 // This is the same frame as a read, with the encoded variable data inserted before
                 // the terminator.
                 entry.CmdString = string.Format("{0}{1}{2}{3:X02}{4:X01}{5}{6}", (char)mStartCharacter, (char)(entry.CmdTxmAddress + (byte)0x30), entry.CmdLetter, entry.CmdItemID, entry.CmdBankID, entry.CmdData, (char)mAnswerTerminationCharacter);
-                transmitter.ComServer.Execute(entry, WSD9AsyncCom.ModeEnum.Asynchrone);
+                transmitter.ComServer.Execute(entry, WSD9AsyncCom.ModeEnum.SyrinexMassMeter);
 
                 result = true;
             }
@@ -219,13 +219,13 @@ namespace BrivaNo
 
         /// <summary>
         /// The answer is parsed first and converted only when parsing succeeded. A conversion
-        /// failure is reported as VariableError. The history entry is updated in every case,
+        /// failure is reported as DataLength. The history entry is updated in every case,
         /// including timeouts.
         /// </summary>
         public bool Validate(WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             bool result = false;
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Success)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 result = ProcessAnswer(e.Entry);
                 if (result)
@@ -234,8 +234,8 @@ namespace BrivaNo
                     if (!result)
                     {
                         // Variable error (Convert answer not successful)
-                        e.Entry.Error = WSD9ComHistoryEntry.ComErrorEnum.VariableError;
-                        e.Result = WSD9ComHistoryEntry.ComErrorEnum.VariableError;
+                        e.Entry.Error = WSD9ComHistoryEntry.ComErrorEnum.DataLength;
+                        e.Result = WSD9ComHistoryEntry.ComErrorEnum.DataLength;
                     }
                 }
                 else
@@ -266,7 +266,7 @@ namespace BrivaNo
         public bool ProcessAnswer(WSD9ComHistoryEntry entry)
         {
             bool result = false;
-            // An empty answer string is treated as WrongAnswer, and every answer field is reset to
+            // An empty answer string is treated as ShortTxmAnswer, and every answer field is reset to
             // its "not received" value.
             if (entry.AnswString.Length == 0)
             {
@@ -276,7 +276,7 @@ namespace BrivaNo
                 entry.AnswItemID = -1;
                 entry.AnswString = string.Empty;
                 // No answer at all.
-                entry.Error = WSD9ComHistoryEntry.ComErrorEnum.WrongAnswer;
+                entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ShortTxmAnswer;
 
                 return result;
             }
@@ -351,7 +351,7 @@ namespace BrivaNo
                     case ComStateEnum.EOT:
                     case ComStateEnum.Ready:
                         /// Answer is ok!
-                        entry.Error = WSD9ComHistoryEntry.ComErrorEnum.Success;
+                        entry.Error = WSD9ComHistoryEntry.ComErrorEnum.Ok;
                         exitLoop = false;
                         break;
 
@@ -359,7 +359,7 @@ namespace BrivaNo
                         break;
 
                     default:
-                        entry.Error = WSD9ComHistoryEntry.ComErrorEnum.InternalSWError;
+                        entry.Error = WSD9ComHistoryEntry.ComErrorEnum.UnkownError;
                         exitLoop = false;
                         break;
                 }
@@ -369,7 +369,7 @@ namespace BrivaNo
                     break;
             }
 
-            if (entry.Error == WSD9ComHistoryEntry.ComErrorEnum.Success)
+            if (entry.Error == WSD9ComHistoryEntry.ComErrorEnum.Ok)
                 result = true;
             else
                 result = false;
@@ -454,24 +454,24 @@ namespace BrivaNo
 
                 // The answer is accepted only if its item matches the requested bank*256+item, its
                 // address matches the sent address, and the transmitter knows the item. Each
-                // failing check ends parsing with WrongAnswer.
+                // failing check ends parsing with ShortTxmAnswer.
                 if ((entry.CmdBankID * 256 + entry.CmdItemID) != entry.AnswItemID)
                 {
                     comState = ComStateEnum.Idle;
-                    entry.Error = WSD9ComHistoryEntry.ComErrorEnum.WrongAnswer;
+                    entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ShortTxmAnswer;
                     result = false;
                 }
                 else if (entry.CmdTxmAddress != entry.AnswAddress)
                 {
                     comState = ComStateEnum.Idle;
-                    entry.Error = WSD9ComHistoryEntry.ComErrorEnum.WrongAnswer;
+                    entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ShortTxmAnswer;
                     result = false;
                 }
                 else if (entry.Transmitter.Items.GetItem(entry.AnswItemID) == null)
                 {
                     comState = ComStateEnum.Idle;
                     // Wrong item ID
-                    entry.Error = WSD9ComHistoryEntry.ComErrorEnum.WrongAnswer;
+                    entry.Error = WSD9ComHistoryEntry.ComErrorEnum.ShortTxmAnswer;
                     result = false;
                 }
                 else
@@ -494,21 +494,21 @@ namespace BrivaNo
             if (readByte == AnswerTerminationCharacter)
             {
                 comState = ComStateEnum.EOT;
-                // An empty data field is reported as DisplayReadError when the sensor-error bit
-                // (64) is set in AnswError, otherwise as NoAnswerData. Either way the answer
+                // An empty data field is reported as UnkownError when the sensor-error bit
+                // (64) is set in AnswError, otherwise as DataLength. Either way the answer
                 // counts as failed.
                 if (entry.AnswData.Length == 0)
                 {
                     if ((entry.AnswError & (int)TxmAnswerErrorEnum.SensorError) == (int)TxmAnswerErrorEnum.SensorError)
-                        entry.Error = WSD9ComHistoryEntry.ComErrorEnum.DisplayReadError;
+                        entry.Error = WSD9ComHistoryEntry.ComErrorEnum.UnkownError;
                     else
                         // Answer contains no data
-                        entry.Error = WSD9ComHistoryEntry.ComErrorEnum.NoAnswerData;
+                        entry.Error = WSD9ComHistoryEntry.ComErrorEnum.DataLength;
                 }
                 else
                 {
                     /// Answer is ok!
-                    entry.Error = WSD9ComHistoryEntry.ComErrorEnum.Success;
+                    entry.Error = WSD9ComHistoryEntry.ComErrorEnum.Ok;
                     result = true;
                 }
             }

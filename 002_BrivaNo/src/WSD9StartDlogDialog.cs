@@ -180,7 +180,7 @@ namespace BrivaNo
         /// </summary>
         private void onFreqReadComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Success) // success
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) // success
             {
                 if (e.Entry.Item.BaseValue != null)
                 {

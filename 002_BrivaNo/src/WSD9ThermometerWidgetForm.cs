@@ -97,9 +97,9 @@ namespace BrivaNo
             // The read completes asynchronously and may arrive after the window has been closed.
             if (IsDisposed) return;
 
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.OK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
-                linearGauge.Value = WSD9Utility.lsCDbl(Widget.Function.Transmitter.GetItemValue(Widget.Item, 0, WSD9Utility.ItemDisplayMode.Mode0));
+                linearGauge.Value = WSD9Utility.lsCDbl(Widget.Function.Transmitter.GetItemValue(Widget.Item, 0, WSD9Utility.ItemDisplayMode.ValueOnly));
 
                 // Index 4 is the caption, the fifth face shape added in the designer. Reordering
                 // FaceShapes changes what this cast finds.
@@ -107,7 +107,7 @@ namespace BrivaNo
 
                 if (widgetValueLabel != null)
                 {
-                    widgetValueLabel.Text = Widget.Function.Transmitter.GetItemValue(Widget.Item, 0, WSD9Utility.ItemDisplayMode.Mode1);
+                    widgetValueLabel.Text = Widget.Function.Transmitter.GetItemValue(Widget.Item, 0, WSD9Utility.ItemDisplayMode.ValueAndUnit);
                 }
                 else
                 {
@@ -170,7 +170,7 @@ namespace BrivaNo
         {
             if (IsDisposed) return;
 
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.OK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Initialization runs only after the maximum read has finished, whichever of the
                 // two reads completes last.
@@ -188,8 +188,8 @@ namespace BrivaNo
 
         private void InitializeWidget()
         {
-            var minimumValue = WSD9Utility.lsCDbl(Widget.Function.Transmitter.GetItemValue(Widget.MinimumItem, 0, WSD9Utility.ItemDisplayMode.Mode0));
-            var maximumValue = WSD9Utility.lsCDbl(Widget.Function.Transmitter.GetItemValue(Widget.MaximumItem, 0, WSD9Utility.ItemDisplayMode.Mode0));
+            var minimumValue = WSD9Utility.lsCDbl(Widget.Function.Transmitter.GetItemValue(Widget.MinimumItem, 0, WSD9Utility.ItemDisplayMode.ValueOnly));
+            var maximumValue = WSD9Utility.lsCDbl(Widget.Function.Transmitter.GetItemValue(Widget.MaximumItem, 0, WSD9Utility.ItemDisplayMode.ValueOnly));
 
             // The upper limit for the auto scaler is 1000.
             var scaleValues = new WSD9AutoScaler(minimumValue, maximumValue, 1000);
@@ -220,7 +220,7 @@ namespace BrivaNo
 
             if (widgetValueLabel != null)
             {
-                widgetValueLabel.Text = Widget.Function.Transmitter.GetItemValue(Widget.Item, 0, WSD9Utility.ItemDisplayMode.Mode1);
+                widgetValueLabel.Text = Widget.Function.Transmitter.GetItemValue(Widget.Item, 0, WSD9Utility.ItemDisplayMode.ValueAndUnit);
             }
             else
             {
@@ -237,7 +237,7 @@ namespace BrivaNo
         {
             if (IsDisposed) return;
 
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.OK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if (!Widget.MaximumItem.Dirty)
                 {

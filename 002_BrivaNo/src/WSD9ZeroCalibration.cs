@@ -175,7 +175,7 @@ public class WSD9ZeroCalibration : IWSD9Measurement
 	/// </summary>
 	void onStartZeroComplete (object sender, WSD9AsyncCommEventArgs e)
 	{
-		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoErrors)
+		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
 		{
 			Transmitter.ReadTxm(itmTxmStatus, onReadStatusComplete);
 		}
@@ -195,7 +195,7 @@ public class WSD9ZeroCalibration : IWSD9Measurement
 	void onReadStatusComplete (object sender, WSD9AsyncCommEventArgs e)
 	{
 		bool isError = true;
-		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoErrors)
+		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
 		{
 			if (e.Entry.Item.BaseValue != null)
 			{
@@ -342,7 +342,7 @@ public class WSD9ZeroCalibration : IWSD9Measurement
 	/// </summary>
 	void onTxmStatusComplete (object sender, WSD9AsyncCommEventArgs e)
 	{
-		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoErrors)
+		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
 		{
 			if ((WSD9Utility.lsCInt(e.Entry.Item.BaseValue.ToString()) & MASK_ZEROCAL) == 0)
 			{
@@ -367,7 +367,7 @@ public class WSD9ZeroCalibration : IWSD9Measurement
 	/// </summary>
 	void onReadMeterZeroComplete (object sender, WSD9AsyncCommEventArgs e)
 	{
-		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoErrors)
+		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
 		{
 			MeterZero = WSD9Utility.lsCDbl(itmMeterZero.BaseValue.ToString());
 			State = MeasurementStateEnum.Ready;
@@ -398,7 +398,7 @@ public class WSD9ZeroCalibration : IWSD9Measurement
 	/// </summary>
 	void onItemListComplete (object sender, WSD9AsyncCommEventArgs e)
 	{
-		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoErrors)
+		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
 		{
 			// Both operands are always evaluated here because & does not short-circuit. The result
 			// is the same as with &&.
@@ -546,7 +546,7 @@ public class WSD9ZeroCalibration : IWSD9Measurement
 
 	void onReadFlowRateComplete (object sender, WSD9AsyncCommEventArgs e)
 	{
-		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoErrors)
+		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
 		{
 			Transmitter.ReadTxm(itmMaximumFlowRate, onReadMaxFlowRateComplete);
 		}
@@ -558,7 +558,7 @@ public class WSD9ZeroCalibration : IWSD9Measurement
 
 	void onReadMaxFlowRateComplete (object sender, WSD9AsyncCommEventArgs e)
 	{
-		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoErrors)
+		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
 		{
 			Transmitter.ReadTxm(itmZeroStartLimit, onReadZeroStartLimitComplete);
 		}
@@ -575,7 +575,7 @@ public class WSD9ZeroCalibration : IWSD9Measurement
 	/// </summary>
 	void onReadZeroStartLimitComplete (object sender, WSD9AsyncCommEventArgs e)
 	{
-		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoErrors)
+		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
 		{
 			// Send event before attempting to correct problem.
 			if (OnZeroFlowError != null)
@@ -627,7 +627,7 @@ public class WSD9ZeroCalibration : IWSD9Measurement
 	/// </summary>
 	private void onWriteZeroStartLimitComplete (object sender, WSD9AsyncCommEventArgs e)
 	{
-		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoErrors)
+		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
 		{
 			ForceStart();
 		}
@@ -1236,7 +1236,7 @@ public class WSD9ZeroCalibration : IWSD9Measurement
 	/// </summary>
 	void onReadAppControlComplete (object sender, WSD9AsyncCommEventArgs e)
 	{
-		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoErrors)
+		if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
 		{
 			if (itmAPPControl != null)
 			{

@@ -80,7 +80,7 @@ namespace BrivaNo
             // 
             this.picAbort.Break = C1.Win.C1InputPanel.BreakType.None;
             this.picAbort.Height = 52;
-            this.picAbort.Image = BrivaNo.Properties.Resources.Warning_48x48;
+            this.picAbort.Image = Properties.Resources.Warning_48x48;
             this.picAbort.ImageScaling = C1.Win.C1InputPanel.InputImageScaling.Clip;
             this.picAbort.Name = "picAbort";
             this.picAbort.Width = 52;

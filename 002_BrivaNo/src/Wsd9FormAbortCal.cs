@@ -169,7 +169,7 @@ namespace BrivaNo
             ComEventArguments = e;
 
             // Process
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Success)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {   // Read Txm Status
                 // A successful write is not taken as proof, so the status is read back to see
                 // whether the batch bit has cleared.
@@ -193,7 +193,7 @@ namespace BrivaNo
                 }
                 else
                 {   // COM Error
-                    picAbort.Image = BrivaNo.Properties.Resources.Error_48x48;
+                    picAbort.Image = Properties.Resources.Error_48x48;
                     butCancel.Text = GetText(HKeybutOK);
                     lblInfo.Text = GetText(HKeylblInfoError);
                     butCancel.Enabled = true;
@@ -210,13 +210,13 @@ namespace BrivaNo
         void onReadStatusComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             // Process
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Success && e.Entry.Item.BaseValue != null)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok && e.Entry.Item.BaseValue != null)
             {   
                 // Check Batch is enabled
                 if ((WSD9Utility.lsCInt(e.Entry.Item.BaseValue.ToString()) & MASK_BATCH) == 0)
                 {   // Batch is disable, success
                     IsStopped = true;
-                    picAbort.Image = BrivaNo.Properties.Resources.OK_48x48;
+                    picAbort.Image = Properties.Resources.OK_48x48;
                     butCancel.Text = GetText(HKeybutOK);
                     lblInfo.Text = GetText(HKeylblInfoSuccess);
                     butCancel.Enabled = true;
@@ -228,7 +228,7 @@ namespace BrivaNo
             // and a batch that is still active.
             if (!IsStopped) {
                 // Either Batch is enabled or COM error
-                picAbort.Image = BrivaNo.Properties.Resources.Error_48x48;
+                picAbort.Image = Properties.Resources.Error_48x48;
                 butCancel.Text = GetText(HKeybutOK);
                 lblInfo.Text = GetText(HKeylblInfoError);
                 butCancel.Enabled = true;

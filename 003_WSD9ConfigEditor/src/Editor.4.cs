@@ -539,19 +539,19 @@ namespace WSD9ConfigEditor
 
             switch (simulationMode)
             {
-                case WSD9Simulation.SimulationModeEnum.Undefined:
+                case WSD9Simulation.SimulationModeEnum.Off:
                     txt = GetText(HkeyTxtSimulationModeOff);
                     break;
-                case WSD9Simulation.SimulationModeEnum.Value:
+                case WSD9Simulation.SimulationModeEnum.Fixed:
                     txt = GetText(HkeyTxtSimulationModeFixed);
                     break;
                 case WSD9Simulation.SimulationModeEnum.Deviation:
                     txt = GetText(HkeyTxtSimulationModeDeviation);
                     break;
-                case WSD9Simulation.SimulationModeEnum.Increment:
+                case WSD9Simulation.SimulationModeEnum.Incremental:
                     txt = GetText(HkeyTxtSimulationModeIncrement);
                     break;
-                case WSD9Simulation.SimulationModeEnum.IncrementPlusDeviation:
+                case WSD9Simulation.SimulationModeEnum.IncrementalDeviation:
                     txt = GetText(HkeyTxtSimulationModeIncrementDevaition);
                     break;
                 default:

@@ -320,7 +320,7 @@ namespace WSD9ConfigEditor
 
 			switch (baudsProperty)
 			{
-				case BaudsProperties.Default:
+				case BaudsProperties.DefaultBaudID:
 					// Default is chosen from a combo list of the existing rates; no other
 					// collection property is editable.
 					fgBauds.Cols[1].ComboList = CreateBaudsList(bauds);
@@ -374,7 +374,7 @@ namespace WSD9ConfigEditor
 
 			switch (baudsProperty)
 			{
-				case BaudsProperties.Default:
+				case BaudsProperties.DefaultBaudID:
 					bauds.Default = GetBaudsListValue(newValue);
 					refresh = true;
 					break;
@@ -674,7 +674,7 @@ namespace WSD9ConfigEditor
 		private void ShowXmlView()
 		{
 			Cursor = Cursors.AppStarting;
-			fgXml.VisualStyle = VisualStyle.Office2010Blue;
+			fgXml.VisualStyle = C1.Win.C1FlexGrid.VisualStyle.Office2010Blue;
 
 			PropertyImage = Resources.property;
 

@@ -633,7 +633,7 @@ namespace WSD9ConfigEditor
             int masstrackID = FindInList(fgItems.Cols[1].ComboList, newValue);
 
             // SUM is the result whenever the text is not in the combo list.
-            WSD9Item.MasstrackTypeEnum masstrackType = WSD9Item.MasstrackTypeEnum.SUM;
+            WSD9Item.MasstrackTypeEnum masstrackType = WSD9Item.MasstrackTypeEnum.None;
             if (masstrackID > -1)
             {
                 masstrackType = (WSD9Item.MasstrackTypeEnum)masstrackID;
@@ -706,7 +706,7 @@ namespace WSD9ConfigEditor
             // 2, read level 3 and the 0x40 flag set.
             PW_WRITE_LEVELS pwWriteLevel = (PW_WRITE_LEVELS)(0x07 & value);
 
-            if (pwWriteLevel == PW_WRITE_LEVELS.PW_WRITE_0)
+            if (pwWriteLevel == PW_WRITE_LEVELS.Always)
             {
                 output += GetText(HkeyTxtLblAlways);
             }
@@ -721,7 +721,7 @@ namespace WSD9ConfigEditor
             // from 0 to 7.
             PW_READ_LEVELS pwReadLevel = (PW_READ_LEVELS)((0x38 & value) >> 3);
 
-            if (pwReadLevel == PW_READ_LEVELS.PW_READ_0)
+            if (pwReadLevel == PW_READ_LEVELS.Always)
             {
                 output += GetText(HkeyTxtLblAlways);
             }

@@ -7,7 +7,6 @@ using System.IO;
 
 using SolsaVio;
 using TelsaVan;
-using BrateTra.Properties;
 
 namespace BrateTra
 {
@@ -152,9 +151,9 @@ namespace BrateTra
             // ChartCount is set only by ImportChartSettings; if that step returned early it stays
             // 0 and the form falls back to one graph.
             if (ChartCount == 2)
-                GraphForm.GraphMode = WSD9ItemList.GraphModeEnum.SeparateGraphs;
+                GraphForm.GraphMode = WSD9ItemList.GraphModeEnum.DualGraph;
             else
-                GraphForm.GraphMode = WSD9ItemList.GraphModeEnum.OneGraph;
+                GraphForm.GraphMode = WSD9ItemList.GraphModeEnum.SingleGrpah;
 
             return result;
         }
@@ -269,13 +268,13 @@ namespace BrateTra
                     bool value = WSD9Utility.lsCBool(data[item.Index + 2].ToString());
                     if (count == 0)
                     {
-                        if (value) item.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.Visible;
-                        else item.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.Invisible;
+                        if (value) item.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.ShowOnY1;
+                        else item.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.Hidden;
                     }
                     else
                     {
-                        if (value) item.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.Visible;
-                        else item.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.Invisible;
+                        if (value) item.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.ShowOnY1;
+                        else item.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.Hidden;
                         
                     }
                 }
@@ -359,7 +358,7 @@ namespace BrateTra
                     WSD9ItemListElement itemListElement = new WSD9ItemListElement(itemList);
                     itemListElement.Transmitter = transmitter;
                     itemListElement.Item = item;
-                    itemListElement.BackupMode = WSD9ItemListElement.BackupModes.Fast;
+                    itemListElement.BackupMode = WSD9ItemListElement.BackupModes.Unknown;
                     // The item is added with false as the second argument, the same for every
                     // item.
                     itemList.AddItem(itemListElement, false);

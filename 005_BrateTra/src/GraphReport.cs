@@ -206,7 +206,7 @@ namespace BrateTra
             int imgWidth = 960;
             int imgHeight = 480;
             //
-            if (HostForm.GraphMode == WSD9ItemList.GraphModeEnum.gmSingle)
+            if (HostForm.GraphMode == WSD9ItemList.GraphModeEnum.SingleGrpah)
             {
                 fieldGraph2.Visible = false;
                 // Doubles the field height to take the space the hidden second chart would use.
@@ -283,11 +283,11 @@ namespace BrateTra
 
             foreach (WSD9ItemListElement itemListElement in itemList)
             {
-                // Both visibility states mvVisible1 and mvVisible2 count as shown.
-                bool check = itemListElement.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.mvVisible1 || itemListElement.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.mvVisible2;
-                if (this.HostForm.GraphMode == WSD9ItemList.GraphModeEnum.gmDual)
+                // Both visibility states ShowOnY1 and ShowOnY2 count as shown.
+                bool check = itemListElement.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY1 || itemListElement.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY2;
+                if (this.HostForm.GraphMode == WSD9ItemList.GraphModeEnum.DualGraph)
                 {
-                    bool v2 = itemListElement.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.mvVisible1 || itemListElement.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.mvVisible2;
+                    bool v2 = itemListElement.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.ShowOnY1 || itemListElement.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.ShowOnY2;
                     check = check | v2;
                 }
 

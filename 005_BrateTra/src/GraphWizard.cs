@@ -261,7 +261,7 @@ public class GraphWizard : ChildRibbonForm
 		DateTime dt = DateTime.Now;
 		switch (mode)
 		{
-			case WSD9ItemList.DataLoggerModeEnum.Period:
+			case WSD9ItemList.DataLoggerModeEnum.FromStartToFinish:
 				// An OLE Automation date of -1 is used as the "not set" marker; only then is a
 				// default start three minutes from now filled in.
 				if (mItemList.StartAt.ToOADate() == -1)
@@ -287,12 +287,12 @@ public class GraphWizard : ChildRibbonForm
 				dtFinishTime.Enabled = true;
 
 				nudInterval.Value = (decimal)mItemList.Interval.TotalSeconds;
-				// In Period mode the interval is shown but not editable; SaveSettings still writes
+				// In FromStartToFinish mode the interval is shown but not editable; SaveSettings still writes
 				// the displayed value back.
 				nudInterval.Enabled = false;
 				break;
 
-			case WSD9ItemList.DataLoggerModeEnum.Interval:
+			case WSD9ItemList.DataLoggerModeEnum.FromStartForInterval:
 				if (mItemList.StartAt.ToOADate() == -1)
 				{
 					mItemList.StartAt = dt.AddMinutes(3);
@@ -302,7 +302,7 @@ public class GraphWizard : ChildRibbonForm
 				dtStartTime.Value = mItemList.StartAt.ToLocalTime();
 				dtStartTime.Enabled = true;
 
-				// Interval mode has no finish time, so the finish pickers just show the current
+				// FromStartForInterval mode has no finish time, so the finish pickers just show the current
 				// moment, disabled, and their values are never saved for this mode.
 				dtFinishDate.Value = dt.Date;
 				dtFinishDate.Enabled = false;
@@ -313,7 +313,7 @@ public class GraphWizard : ChildRibbonForm
 				nudInterval.Enabled = true;
 				break;
 
-			case WSD9ItemList.DataLoggerModeEnum.OnDemand:
+			case WSD9ItemList.DataLoggerModeEnum.FreeRun:
 			default:
 				// On demand, every timing control is disabled and shows only the current time;
 				// SaveSettings leaves StartAt, FinishAt and Interval untouched for this mode.
@@ -346,7 +346,7 @@ public class GraphWizard : ChildRibbonForm
 		}
 		switch (mItemList.Mode)
 		{
-			case WSD9ItemList.DataLoggerModeEnum.Period:
+			case WSD9ItemList.DataLoggerModeEnum.FromStartToFinish:
 				// Date plus the picker's time of day in seconds, e.g. 5 March 00:00 plus 13:30:00
 				// (48600 s) gives 5 March 13:30.
 				mItemList.StartAt = dtStartDate.Value.Date.AddSeconds(dtStartTime.Value.TimeOfDay.TotalSeconds);
@@ -354,12 +354,12 @@ public class GraphWizard : ChildRibbonForm
 				mItemList.Interval = TimeSpan.FromSeconds((double)nudInterval.Value);
 				break;
 
-			case WSD9ItemList.DataLoggerModeEnum.Interval:
+			case WSD9ItemList.DataLoggerModeEnum.FromStartForInterval:
 				mItemList.StartAt = dtStartDate.Value.Date.AddSeconds(dtStartTime.Value.TimeOfDay.TotalSeconds);
 				mItemList.Interval = TimeSpan.FromSeconds((double)nudInterval.Value);
 				break;
 
-			case WSD9ItemList.DataLoggerModeEnum.OnDemand:
+			case WSD9ItemList.DataLoggerModeEnum.FreeRun:
 				break;
 			default:
 				break;
@@ -545,12 +545,12 @@ public class GraphWizard : ChildRibbonForm
 			// hidden per chart.
 			switch (element.VisibilityChart1)
 			{
-				case WSD9ItemListElement.VisibilityEnum.Y1:
+				case WSD9ItemListElement.VisibilityEnum.ShowOnY1:
 					grid.SetData(row.Index, (int)fgItemsColNamesEnum.Graph1Y1, true);
 					grid.SetData(row.Index, (int)fgItemsColNamesEnum.Graph1Y2, false);
 					break;
 
-				case WSD9ItemListElement.VisibilityEnum.Y2:
+				case WSD9ItemListElement.VisibilityEnum.ShowOnY2:
 					grid.SetData(row.Index, (int)fgItemsColNamesEnum.Graph1Y1, false);
 					grid.SetData(row.Index, (int)fgItemsColNamesEnum.Graph1Y2, true);
 					break;
@@ -563,12 +563,12 @@ public class GraphWizard : ChildRibbonForm
 			}
 			switch (element.VisibilityChart2)
 			{
-				case WSD9ItemListElement.VisibilityEnum.Y1:
+				case WSD9ItemListElement.VisibilityEnum.ShowOnY1:
 					grid.SetData(row.Index, (int)fgItemsColNamesEnum.Graph2Y1, true);
 					grid.SetData(row.Index, (int)fgItemsColNamesEnum.Graph2Y2, false);
 					break;
 
-				case WSD9ItemListElement.VisibilityEnum.Y2:
+				case WSD9ItemListElement.VisibilityEnum.ShowOnY2:
 					grid.SetData(row.Index, (int)fgItemsColNamesEnum.Graph2Y1, false);
 					grid.SetData(row.Index, (int)fgItemsColNamesEnum.Graph2Y2, true);
 					break;
@@ -660,22 +660,22 @@ public class GraphWizard : ChildRibbonForm
 				// If both boxes of a chart are checked, Y1 wins.
 				if ((bool)fgItems.GetData(row.Index, (int)fgItemsColNamesEnum.Graph1Y1))
 				{
-					itmelt.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.Y1;
+					itmelt.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.ShowOnY1;
 				}
 				else if ((bool)fgItems.GetData(row.Index, (int)fgItemsColNamesEnum.Graph1Y2))
 				{
-					itmelt.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.Y2;
+					itmelt.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.ShowOnY2;
 				}
 				else
 					itmelt.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.Hidden;
 
 				if ((bool)fgItems.GetData(row.Index, (int)fgItemsColNamesEnum.Graph2Y1))
 				{
-					itmelt.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.Y1;
+					itmelt.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.ShowOnY1;
 				}
 				else if ((bool)fgItems.GetData(row.Index, (int)fgItemsColNamesEnum.Graph2Y2))
 				{
-					itmelt.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.Y2;
+					itmelt.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.ShowOnY2;
 				}
 				else
 					itmelt.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.Hidden;
@@ -744,14 +744,14 @@ public class GraphWizard : ChildRibbonForm
 		// passes mItemList.
 		if (mItemList.IsAllHidden() == true && itemList.Count > 0)
 		{
-			itemList[0].VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.Y1;
+			itemList[0].VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.ShowOnY1;
 			if (itemList.Count > 1)
 			{
-				itemList[1].VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.Y1;
+				itemList[1].VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.ShowOnY1;
 			}
 			else
 			{
-				itemList[0].VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.Y1;
+				itemList[0].VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.ShowOnY1;
 			}
 		}
 		Color curColor = Color.Black;
@@ -1132,7 +1132,7 @@ public class GraphWizard : ChildRibbonForm
             this.itmListEditor.AllowChangeTransmitter = true;
             this.itmListEditor.ItemList = null;
             this.itmListEditor.Location = new System.Drawing.Point(12, 101);
-            this.itmListEditor.Mode = TelsaVan.WSD9ItemListEditor.ModeEnum.RTD;
+            this.itmListEditor.Mode = TelsaVan.WSD9ItemListEditor.ModeEnum.EditItemList;
             this.itmListEditor.Name = "itmListEditor";
             this.itmListEditor.Size = new System.Drawing.Size(532, 328);
             this.itmListEditor.TabIndex = 1;

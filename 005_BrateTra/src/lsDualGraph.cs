@@ -295,9 +295,9 @@ namespace BrateTra {
          asEditor.AxisX1.Visible = true;
 
          switch (mode) {
-            // GraphY1 shows both charts, each in its own sizer row, with its own legend and
+            // DualGraph shows both charts, each in its own sizer row, with its own legend and
             // statistics grid.
-            case WSD9ItemList.GraphModeEnum.GraphY1:
+            case WSD9ItemList.GraphModeEnum.DualGraph:
                grdDataView.Visible = false;
 
                grGraph1.Visible = true;
@@ -329,7 +329,7 @@ namespace BrateTra {
                grdDataView.Visible = true;
                ShowDataView(grdDataView);
                break;
-            case WSD9ItemList.GraphModeEnum.GraphY1_Y2:
+            case WSD9ItemList.GraphModeEnum.SingleGrpah:
             // Any other mode shows only the first chart at the full sizer height. Its legend and
             // statistics grid take the rows of both.
             default:
@@ -374,21 +374,21 @@ namespace BrateTra {
       void FixDefaultAxis(WSD9ItemList list) {
          if (list == null || list.Count == 0) { return; }
          if (list.Count == 1) {
-            list[0].VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.Y1;
-            list[0].VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.Y1;
+            list[0].VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.ShowOnY1;
+            list[0].VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.ShowOnY1;
             return;
          }
          bool y1 = false;
          foreach (WSD9ItemListElement ele in list) {
-            if (ele.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.Y1) { y1 = true; }
+            if (ele.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY1) { y1 = true; }
          }
-         if (! y1) { list[0].VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.Y1; }
+         if (! y1) { list[0].VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.ShowOnY1; }
 
          y1 = false;
          foreach (WSD9ItemListElement ele in list) {
-            if (ele.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.Y1) { y1 = true; }
+            if (ele.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.ShowOnY1) { y1 = true; }
          }
-         if (!y1) { list[0].VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.Y1; }
+         if (!y1) { list[0].VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.ShowOnY1; }
       }
 
       void ShowGraphTransformTip() {
@@ -986,10 +986,10 @@ namespace BrateTra {
 
          CreateGraphTitle();
 
-         // Both charts are always loaded from the file. Only GraphY1 mode leaves the second chart
+         // Both charts are always loaded from the file. Only DualGraph mode leaves the second chart
          // visible.
          switch (ItemList.GraphMode) {
-            case WSD9ItemList.GraphModeEnum.GraphY1:
+            case WSD9ItemList.GraphModeEnum.DualGraph:
                grGraph1.Visible = true;
                // The non-short-circuit & lets the second chart load even when the first reports
                // failure.
@@ -997,7 +997,7 @@ namespace BrateTra {
                grGraph2.Visible = true;
                procced = procced & ShowGraphFromFile(grGraph2, ItemList.FileName);
                break;
-            case WSD9ItemList.GraphModeEnum.GraphY1_Y2:
+            case WSD9ItemList.GraphModeEnum.SingleGrpah:
             case WSD9ItemList.GraphModeEnum.DataView:
             default:
                grGraph1.Visible = true;
@@ -1044,15 +1044,15 @@ namespace BrateTra {
                      // Restor other fields
                      eles.PenColor = dsGraphY1.LineStyle.Color;
                      switch (eles.VisibilityChart1) {
-                        case WSD9ItemListElement.VisibilityEnum.Y1:
+                        case WSD9ItemListElement.VisibilityEnum.ShowOnY1:
                            dsGraphY1.Display = SeriesDisplayEnum.Shown;
                            dsGraphY2.Display = SeriesDisplayEnum.NotAvailable;
                            break;
-                        case WSD9ItemListElement.VisibilityEnum.Y2:
+                        case WSD9ItemListElement.VisibilityEnum.ShowOnY2:
                            dsGraphY1.Display = SeriesDisplayEnum.NotAvailable;
                            dsGraphY2.Display = SeriesDisplayEnum.Shown;
                            break;
-                        case WSD9ItemListElement.VisibilityEnum.NONE:
+                        case WSD9ItemListElement.VisibilityEnum.Hidden:
                         default:
                            dsGraphY1.Display = SeriesDisplayEnum.NotAvailable;
                            dsGraphY2.Display = SeriesDisplayEnum.NotAvailable;
@@ -1060,7 +1060,7 @@ namespace BrateTra {
                      }
                      eles.PenColor = dsGraphY2.LineStyle.Color;
                      switch (eles.VisibilityChart1) {
-                        case WSD9ItemListElement.VisibilityEnum.Y2:
+                        case WSD9ItemListElement.VisibilityEnum.ShowOnY2:
                            dsGraphY2.Display = SeriesDisplayEnum.Shown;
                            dsGraphY1.Display = SeriesDisplayEnum.NotAvailable;
                            break;
@@ -1073,7 +1073,7 @@ namespace BrateTra {
                      // Restor other fields
                      eles.PenColor = dsGraphY1.LineStyle.Color;
                      switch (eles.VisibilityChart2) {
-                        case WSD9ItemListElement.VisibilityEnum.Y1:
+                        case WSD9ItemListElement.VisibilityEnum.ShowOnY1:
                            dsGraphY1.Display = SeriesDisplayEnum.Shown;
                            break;
                         default:
@@ -1082,7 +1082,7 @@ namespace BrateTra {
                      }
                      eles.PenColor = dsGraphY2.LineStyle.Color;
                      switch (eles.VisibilityChart2) {
-                        case WSD9ItemListElement.VisibilityEnum.Y2:
+                        case WSD9ItemListElement.VisibilityEnum.ShowOnY2:
                            dsGraphY2.Display = SeriesDisplayEnum.Shown;
                            break;
                         default:
@@ -1190,7 +1190,7 @@ namespace BrateTra {
             switch (htmlMessageBox.Show(this, msg, Globals.Localizer.GetText(HSecGraph, HkeyFormTitle), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question)) {
                case DialogResult.Yes:
                   // While sampling, the logger is paused for the save and then resumed.
-                  // LoggerStart in the Pausing state only continues the timer, so the data is not
+                  // LoggerStart in the Paused state only continues the timer, so the data is not
                   // reset.
                   if (tmrSampling.Enabled) {
                      LoggerPause();
@@ -1463,16 +1463,16 @@ namespace BrateTra {
             CreateGraphAxis(element, dsGraphY1);
             CreateGraphAxis(element, dsGraphY1_chart2);
             SetVisibility(element.VisibilityChart1, dsGraphY1, dsGraphY1_chart2); 
-            ato_foundY1 = ato_foundY1 || (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.Y1);
-            ato_foundY2 = ato_foundY2 || (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.Y2);
+            ato_foundY1 = ato_foundY1 || (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY1);
+            ato_foundY2 = ato_foundY2 || (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY2);
 
             ChartDataSeries dsGraphY2 = grGraph2.Chart.ChartGroups[0].ChartData.SeriesList.AddNewSeries();
             ChartDataSeries dsGraphY2_chart2 = grGraph2.Chart.ChartGroups[1].ChartData.SeriesList.AddNewSeries();
             CreateGraphAxis(element, dsGraphY2);
             CreateGraphAxis(element, dsGraphY2_chart2);
             SetVisibility(element.VisibilityChart2, dsGraphY2, dsGraphY2_chart2);
-            ato_foundY1_chart2 = ato_foundY1_chart2 || (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.Y1);
-            ato_foundY2_chart2 = ato_foundY2_chart2 || (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.Y2);
+            ato_foundY1_chart2 = ato_foundY1_chart2 || (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.ShowOnY1);
+            ato_foundY2_chart2 = ato_foundY2_chart2 || (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.ShowOnY2);
          }
          // Show the Y axes that hold at least one series
          grGraph1.Chart.ChartArea.AxisY.Visible = ato_foundY1;
@@ -1509,15 +1509,15 @@ namespace BrateTra {
 
       void SetVisibility(WSD9ItemListElement.VisibilityEnum visibility, ChartDataSeries dsGraphY1, ChartDataSeries dsGraphY2) {
          switch (visibility) {
-            case WSD9ItemListElement.VisibilityEnum.Y1:
+            case WSD9ItemListElement.VisibilityEnum.ShowOnY1:
                dsGraphY1.Display = SeriesDisplayEnum.Shown;
                dsGraphY2.Display = SeriesDisplayEnum.NotAvailable;
                break;
-            case WSD9ItemListElement.VisibilityEnum.Y2:
+            case WSD9ItemListElement.VisibilityEnum.ShowOnY2:
                dsGraphY1.Display = SeriesDisplayEnum.NotAvailable;
                dsGraphY2.Display = SeriesDisplayEnum.Shown;
                break;
-            case WSD9ItemListElement.VisibilityEnum.NONE:
+            case WSD9ItemListElement.VisibilityEnum.Hidden:
             default:
                dsGraphY1.Display = SeriesDisplayEnum.NotAvailable;
                dsGraphY2.Display = SeriesDisplayEnum.NotAvailable;
@@ -1669,12 +1669,12 @@ namespace BrateTra {
       }
 
       /// <summary>
-      /// LoggerStart acts on the timer state. From Starting it resets all data and starts the
-      /// timer; from Pausing it continues; while Sampling it only refreshes the status text.
+      /// LoggerStart acts on the timer state. From Stopped it resets all data and starts the
+      /// timer; from Paused it continues; while Started it only refreshes the status text.
       /// </summary>
       public void LoggerStart() {
          switch (DlogTimer.TimerState) {
-            case WSD9Timer.TimerStateEnum.Starting:
+            case WSD9Timer.TimerStateEnum.Stopped:
                // Starting anew discards the current data, so the user is first offered a chance to
                // save or abort.
                if (IsCloseCancelled()) {
@@ -1716,10 +1716,10 @@ namespace BrateTra {
                DlogTimer.TimerMode = ItemList.Mode;
                DlogTimer.Start();
                break;
-            case WSD9Timer.TimerStateEnum.Pausing:
+            case WSD9Timer.TimerStateEnum.Paused:
                DlogTimer.Continue();
                break;
-            case WSD9Timer.TimerStateEnum.Sampling:
+            case WSD9Timer.TimerStateEnum.Started:
                break;
          }
          lblStatus.Text = string.Format(Globals.Localizer.GetText(HSecGraph, HkeytxtNextSampleAt), DlogTimer.SampleDateTime.ToShortDateString(), DlogTimer.SampleDateTime.ToLongTimeString());
@@ -1803,20 +1803,20 @@ namespace BrateTra {
 
          if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) {
             // The answer must carry the requested bank and item packed as bank * 256 + item. For
-            // example, bank 2 and item 5 give 517. Any mismatch is downgraded to ExecRefused, so
+            // example, bank 2 and item 5 give 517. Any mismatch is downgraded to an error, so
             // the value is plotted as 0.
             if ((e.Entry.CmdBankID * 256 + e.Entry.CmdItemID) != e.Entry.AnswItemID) {
-               e.Result = WSD9ComHistoryEntry.ComErrorEnum.ExecRefused;
+               e.Result = WSD9ComHistoryEntry.ComErrorEnum.NotDefinedItem;
             }
 
             // A reply from a different transmitter address, or naming an item the transmitter does
             // not know, is treated the same way as a refused command.
             if (e.Entry.AnswAddress != e.Entry.CmdTxmAddress) {
-               e.Result = WSD9ComHistoryEntry.ComErrorEnum.ExecRefused;
+               e.Result = WSD9ComHistoryEntry.ComErrorEnum.ComAddress;
             }
 
             if (txm.Items.GetItem(e.Entry.AnswItemID) == null) {
-               e.Result = WSD9ComHistoryEntry.ComErrorEnum.ExecRefused;
+               e.Result = WSD9ComHistoryEntry.ComErrorEnum.NotDefinedItem;
             }
          }
 
@@ -1872,8 +1872,8 @@ namespace BrateTra {
          bool hasStopped = false;
 
          switch (DlogTimer.TimerState) {
-            case WSD9Timer.TimerStateEnum.Sampling:
-            case WSD9Timer.TimerStateEnum.Pausing:
+            case WSD9Timer.TimerStateEnum.Started:
+            case WSD9Timer.TimerStateEnum.Paused:
                // A running or paused logger is stopped only if the user answers Yes. No or Cancel
                // leaves everything as it is.
                hasStopped = new HtmlMessageBox(GetTextApp("butMsgBoxButtonNames")) { VisualStyle = Globals.VisualStyle }.Show(this, GetText(HkeytxtStopLoggerToEditItemList), Globals.Localizer.GetText(HSecGraph, HkeyFormTitle), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) == DialogResult.Yes;

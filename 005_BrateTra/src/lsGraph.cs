@@ -449,17 +449,17 @@ namespace BrateTra
         {
             if (GraphType == GraphTypeEnum.Primary)
             {
-                // Showing a series always puts it on the left axis (YVisible1), whatever axis it
+                // Showing a series always puts it on the left axis (ShowOnY1), whatever axis it
                 // used before.
                 if (visible)
-                    element.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.YVisible1;
+                    element.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.ShowOnY1;
                 else
                     element.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.Hidden;
             }
             else
             {
                 if (visible)
-                    element.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.YVisible1;
+                    element.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.ShowOnY1;
                 else
                     element.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.Hidden;
             }
@@ -738,11 +738,11 @@ namespace BrateTra
                 {
                     switch (element.VisibilityChart1)
                     {
-                        case WSD9ItemListElement.VisibilityEnum.YVisible1:
+                        case WSD9ItemListElement.VisibilityEnum.ShowOnY1:
                             grid.SetData(row.Index, (int)fgLegendColNamesEnum.VisibleY1, true);
                             grid.SetData(row.Index, (int)fgLegendColNamesEnum.VisibleY2, false);
                             break;
-                        case WSD9ItemListElement.VisibilityEnum.YVisible2:
+                        case WSD9ItemListElement.VisibilityEnum.ShowOnY2:
                             grid.SetData(row.Index, (int)fgLegendColNamesEnum.VisibleY1, false);
                             grid.SetData(row.Index, (int)fgLegendColNamesEnum.VisibleY2, true);
                             break;
@@ -757,11 +757,11 @@ namespace BrateTra
                 {
                     switch (element.VisibilityChart2)
                     {
-                        case WSD9ItemListElement.VisibilityEnum.YVisible1:
+                        case WSD9ItemListElement.VisibilityEnum.ShowOnY1:
                             grid.SetData(row.Index, (int)fgLegendColNamesEnum.VisibleY1, true);
                             grid.SetData(row.Index, (int)fgLegendColNamesEnum.VisibleY2, false);
                             break;
-                        case WSD9ItemListElement.VisibilityEnum.YVisible2:
+                        case WSD9ItemListElement.VisibilityEnum.ShowOnY2:
                             grid.SetData(row.Index, (int)fgLegendColNamesEnum.VisibleY1, false);
                             grid.SetData(row.Index, (int)fgLegendColNamesEnum.VisibleY2, true);
                             break;
@@ -851,11 +851,11 @@ namespace BrateTra
             {
                 if (checkBox1 == CheckEnum.Checked)
                 {
-                    element.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.YVisible1;
+                    element.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.ShowOnY1;
                 }
                 else if (checkBox2 == CheckEnum.Checked)
                 {
-                    element.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.YVisible2;
+                    element.VisibilityChart1 = WSD9ItemListElement.VisibilityEnum.ShowOnY2;
                 }
                 else
                 {
@@ -864,11 +864,11 @@ namespace BrateTra
                     // IsVisibilityRuleBroken has already set the element to Hidden.
                     if (IsVisibilityRuleBroken(ItemList, element, GraphTypeEnum.Primary))
                     {
-                        if (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.YVisible1)
+                        if (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY1)
                         {
                             fgLegend[e.Row, (int)fgLegendColNamesEnum.VisibleY1] = true;
                         }
-                        if (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.YVisible2)
+                        if (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY2)
                         {
                             fgLegend[e.Row, (int)fgLegendColNamesEnum.VisibleY2] = true;
                         }
@@ -879,21 +879,21 @@ namespace BrateTra
             {
                 if (checkBox1 == CheckEnum.Checked)
                 {
-                    element.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.YVisible1;
+                    element.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.ShowOnY1;
                 }
                 else if (checkBox2 == CheckEnum.Checked)
                 {
-                    element.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.YVisible2;
+                    element.VisibilityChart2 = WSD9ItemListElement.VisibilityEnum.ShowOnY2;
                 }
                 else
                 {
                     if (IsVisibilityRuleBroken(ItemList, element, GraphTypeEnum.Secondary))
                     {
-                        if (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.YVisible1)
+                        if (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.ShowOnY1)
                         {
                             fgLegend[e.Row, (int)fgLegendColNamesEnum.VisibleY1] = true;
                         }
-                        if (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.YVisible2)
+                        if (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.ShowOnY2)
                         {
                             fgLegend[e.Row, (int)fgLegendColNamesEnum.VisibleY2] = true;
                         }
@@ -908,7 +908,7 @@ namespace BrateTra
             {
                 switch (element.VisibilityChart1)
                 {
-                    case WSD9ItemListElement.VisibilityEnum.YVisible1:
+                    case WSD9ItemListElement.VisibilityEnum.ShowOnY1:
                         // Each element has a series in both groups. Exactly one copy is shown, and
                         // the copy in the other group is excluded together with its trend lines.
                         seriesCollectionY1[element.Index].Display = SeriesDisplayEnum.Show;
@@ -921,7 +921,7 @@ namespace BrateTra
                         cmbYaxes.SelectedIndex = -1;
                         cmbYaxes.SelectedIndex = element.Index;
                         break;
-                    case WSD9ItemListElement.VisibilityEnum.YVisible2:
+                    case WSD9ItemListElement.VisibilityEnum.ShowOnY2:
                         seriesCollectionY1[element.Index].Display = SeriesDisplayEnum.Exclude;
                         HideTrendLines(element.Index, grGraph.ChartGroups.Group0);
                         seriesCollectionY2[element.Index].Display = SeriesDisplayEnum.Show;
@@ -943,7 +943,7 @@ namespace BrateTra
             {
                 switch (element.VisibilityChart2)
                 {
-                    case WSD9ItemListElement.VisibilityEnum.YVisible1:
+                    case WSD9ItemListElement.VisibilityEnum.ShowOnY1:
                         seriesCollectionY1[element.Index].Display = SeriesDisplayEnum.Show;
                         HandleTrendLineVisibility(element, grGraph.ChartGroups.Group0);
                         seriesCollectionY2[element.Index].Display = SeriesDisplayEnum.Exclude;
@@ -951,7 +951,7 @@ namespace BrateTra
                         cmbYaxes.SelectedIndex = -1;
                         cmbYaxes.SelectedIndex = element.Index;
                         break;
-                    case WSD9ItemListElement.VisibilityEnum.YVisible2:
+                    case WSD9ItemListElement.VisibilityEnum.ShowOnY2:
                         seriesCollectionY1[element.Index].Display = SeriesDisplayEnum.Exclude;
                         HideTrendLines(element.Index, grGraph.ChartGroups.Group0);
                         seriesCollectionY2[element.Index].Display = SeriesDisplayEnum.Show;
@@ -1085,13 +1085,13 @@ namespace BrateTra
                     }
                     else { result = false; }
                     return result;
-                case WSD9ItemListElement.VisibilityEnum.YVisible1:
+                case WSD9ItemListElement.VisibilityEnum.ShowOnY1:
                     {
                         scrollBarY = area.AxisY.ScrollBar;
                         chartDataY = Chart.ChartGroups.Group0.ChartData;
                     }
                     break;
-                case WSD9ItemListElement.VisibilityEnum.YVisible2:
+                case WSD9ItemListElement.VisibilityEnum.ShowOnY2:
                     scrollBarY = area.AxisY2.ScrollBar;
                     chartDataY = Chart.ChartGroups.Group1.ChartData;
                     break;
@@ -1157,7 +1157,7 @@ namespace BrateTra
                     if (element.VisibilityChart1 != WSD9ItemListElement.VisibilityEnum.Hidden)
                     {
                         string itemName = $"{element.Item.Title} [{ element.Transmitter.GetUnit(element.Item, element.Item.Variables[0]).Title }]";
-                        if (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.YVisible1)
+                        if (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY1)
                         {
                             yVisible = true;
                             if (!string.IsNullOrEmpty(area.AxisY.Text))
@@ -1166,7 +1166,7 @@ namespace BrateTra
                             }
                             area.AxisY.Text += itemName;
                         }
-                        else if (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.YVisible2)
+                        else if (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY2)
                         {
                             y2Visible = true;
                             if (!string.IsNullOrEmpty(area.AxisY2.Text))
@@ -1182,7 +1182,7 @@ namespace BrateTra
                     if (element.VisibilityChart2 != WSD9ItemListElement.VisibilityEnum.Hidden)
                     {
                         string itemName = $"{element.Item.Title} [{ element.Transmitter.GetUnit(element.Item, element.Item.Variables[0]).Title }]";
-                        if (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.YVisible1)
+                        if (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.ShowOnY1)
                         {
                             yVisible = true;
                             if (!string.IsNullOrEmpty(area.AxisY.Text))
@@ -1191,7 +1191,7 @@ namespace BrateTra
                             }
                             area.AxisY.Text += itemName;
                         }
-                        else if (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.YVisible2)
+                        else if (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.ShowOnY2)
                         {
                             y2Visible = true;
                             if (!string.IsNullOrEmpty(area.AxisY2.Text))
@@ -1530,9 +1530,9 @@ namespace BrateTra
             // The series is read from the group of the axis the element sits on, because only that
             // copy is shown.
             if (GraphType == GraphTypeEnum.Primary)
-            { if (selectedElement.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.YVisible2) { axisIndex = 1; } }
+            { if (selectedElement.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY2) { axisIndex = 1; } }
             else
-            { if (selectedElement.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.YVisible2) { axisIndex = 1; } }
+            { if (selectedElement.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.ShowOnY2) { axisIndex = 1; } }
             status = GetStatistics(grGraph.ChartGroups[axisIndex].ChartData.SeriesList[index], index);
 
             return status;
@@ -1565,11 +1565,11 @@ namespace BrateTra
                     int axisIndex = 0;
                     if (GraphType == GraphTypeEnum.Primary)
                     {
-                        if (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.YVisible2) { axisIndex = 1; y1axis = false; }
+                        if (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY2) { axisIndex = 1; y1axis = false; }
                     }
                     else
                     {
-                        if (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.YVisible2) { axisIndex = 1; y1axis = false; }
+                        if (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.ShowOnY2) { axisIndex = 1; y1axis = false; }
                     }
                     status = GetStatistics(grGraph.ChartGroups[axisIndex].ChartData.SeriesList[index], index, e, y1axis);
                 }
@@ -1881,22 +1881,22 @@ namespace BrateTra
             TrendLinesCollection result = null;
             // VisibilityChart1 is tested before VisibilityChart2 whatever the GraphType. Group 0
             // is used when the element is hidden on both graphs.
-            if (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.YVisible1)
+            if (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY1)
             {
                 result = chart.ChartGroups.Group0.ChartData.TrendsList;
                 return result;
             }
-            if (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.YVisible2)
+            if (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY2)
             {
                 result = chart.ChartGroups.Group1.ChartData.TrendsList;
                 return result;
             }
-            if (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.YVisible1)
+            if (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.ShowOnY1)
             {
                 result = chart.ChartGroups.Group0.ChartData.TrendsList;
                 return result;
             }
-            if (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.YVisible2)
+            if (element.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.ShowOnY2)
             {
                 result = chart.ChartGroups.Group1.ChartData.TrendsList;
                 return result;
@@ -2275,14 +2275,14 @@ namespace BrateTra
                 WSD9ItemListElement selectedElement = ItemList[index];
                 if (GraphType == GraphTypeEnum.Primary)
                 {
-                    if (selectedElement.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.YVisible2)
+                    if (selectedElement.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY2)
                     {
                         axisIndex = 1;
                     }
                 }
                 else
                 {
-                    if (selectedElement.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.YVisible2)
+                    if (selectedElement.VisibilityChart2 == WSD9ItemListElement.VisibilityEnum.ShowOnY2)
                     {
                         axisIndex = 1;
                     }

@@ -164,7 +164,7 @@ namespace GalvoRo
         /// </summary>
         private void onReadParentItemComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 mProtocols.Active.ReadTxm(this, e.Entry.ItemUser, e.Entry.ItemUser, new WSD9AsyncCom.OnCompleteEventHandler(onReadUserItemComplete), e.Entry.OnCompleteUser);
             }
@@ -172,7 +172,7 @@ namespace GalvoRo
             {
                 if (e.Entry.OnCompleteUser != null)
                 {
-                    e.Entry.OnCompleteUser(this, new WSD9AsyncCom.WSD9AsyncCommEventArgs(WSD9ComHistoryEntry.ComErrorEnum.timeOut, e.Entry));
+                    e.Entry.OnCompleteUser(this, new WSD9AsyncCom.WSD9AsyncCommEventArgs(WSD9ComHistoryEntry.ComErrorEnum.ReceiveTimeOut, e.Entry));
                 }
             }
         }
@@ -180,7 +180,7 @@ namespace GalvoRo
         {
             bool returnErrorCode = false;
 
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Items flagged UnsignedPWChange can change the active password. After a
                 // successful read, the cached password level is refreshed from PasswordItem, and
@@ -197,7 +197,7 @@ namespace GalvoRo
             else
             {
                 returnErrorCode = true;
-                if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.accessDenied)
+                if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.AccessDenied)
                 {
                     if (OnItemReadDenied != null)
                     {
@@ -220,7 +220,7 @@ namespace GalvoRo
                 {
                     if (returnErrorCode)
                     {
-                        e.Entry.OnCompleteUser(this, new WSD9AsyncCom.WSD9AsyncCommEventArgs(WSD9ComHistoryEntry.ComErrorEnum.timeOut, e.Entry));
+                        e.Entry.OnCompleteUser(this, new WSD9AsyncCom.WSD9AsyncCommEventArgs(WSD9ComHistoryEntry.ComErrorEnum.ReceiveTimeOut, e.Entry));
                     }
                 }
             }
@@ -232,7 +232,7 @@ namespace GalvoRo
         /// </summary>
         private void onReadSWVersionComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 WSD9Item item2 = null;
                 if (e.Entry.Item.Variables[0].ParentID > 0)
@@ -252,7 +252,7 @@ namespace GalvoRo
             {
                 if (e.Entry.OnCompleteUser != null)
                 {
-                    e.Entry.OnCompleteUser(this, new WSD9AsyncCom.WSD9AsyncCommEventArgs(WSD9ComHistoryEntry.ComErrorEnum.timeOut, e.Entry));
+                    e.Entry.OnCompleteUser(this, new WSD9AsyncCom.WSD9AsyncCommEventArgs(WSD9ComHistoryEntry.ComErrorEnum.ReceiveTimeOut, e.Entry));
                 }
             }
         }
@@ -334,7 +334,7 @@ namespace GalvoRo
         /// </summary>
         private void onWriteParentItemComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 mProtocols.Active.WriteTxm(this, e.Entry.ItemUser, e.Entry.ItemUser, new WSD9AsyncCom.OnCompleteEventHandler(onWriteUserItemComplete), e.Entry.OnCompleteUser);
             }
@@ -342,14 +342,14 @@ namespace GalvoRo
             {
                 if (e.Entry.OnCompleteUser != null)
                 {
-                    e.Entry.OnCompleteUser(this, new WSD9AsyncCom.WSD9AsyncCommEventArgs(WSD9ComHistoryEntry.ComErrorEnum.timeOut, e.Entry));
+                    e.Entry.OnCompleteUser(this, new WSD9AsyncCom.WSD9AsyncCommEventArgs(WSD9ComHistoryEntry.ComErrorEnum.ReceiveTimeOut, e.Entry));
                 }
             }
         }
         private void onWriteUserItemComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             bool returnErrorCode = false;
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if ((e.Entry.Item.Access & (int)WSD9Utility.AccessRightsEnum.UnsignedPWChange) == (int)WSD9Utility.AccessRightsEnum.UnsignedPWChange)
                 {
@@ -363,7 +363,7 @@ namespace GalvoRo
             else
             {
                 returnErrorCode = true;
-                if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.accessDenied)
+                if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.AccessDenied)
                 {
                     if (OnItemWriteDenied != null)
                     {
@@ -392,7 +392,7 @@ namespace GalvoRo
                 {
                     if (returnErrorCode)
                     {
-                        e.Entry.OnCompleteUser(this, new WSD9AsyncCom.WSD9AsyncCommEventArgs(WSD9ComHistoryEntry.ComErrorEnum.timeOut, e.Entry));
+                        e.Entry.OnCompleteUser(this, new WSD9AsyncCom.WSD9AsyncCommEventArgs(WSD9ComHistoryEntry.ComErrorEnum.ReceiveTimeOut, e.Entry));
                     }
                 }
             }
@@ -403,7 +403,7 @@ namespace GalvoRo
         /// </summary>
         private void onWriteSWVersionComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 WSD9Item item2 = null;
                 if (e.Entry.Item.Variables[0].ParentID > 0)
@@ -423,7 +423,7 @@ namespace GalvoRo
             {
                 if (e.Entry.OnCompleteUser != null)
                 {
-                    e.Entry.OnCompleteUser(this, new WSD9AsyncCom.WSD9AsyncCommEventArgs(WSD9ComHistoryEntry.ComErrorEnum.timeOut, e.Entry));
+                    e.Entry.OnCompleteUser(this, new WSD9AsyncCom.WSD9AsyncCommEventArgs(WSD9ComHistoryEntry.ComErrorEnum.ReceiveTimeOut, e.Entry));
                 }
             }
         }
@@ -695,7 +695,7 @@ namespace GalvoRo
                 return;
             }
 
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Success: the port and baud just probed stay in place as the active settings.
                 // Found and Finished both report the current Index as the step.
@@ -844,13 +844,13 @@ namespace GalvoRo
                 return "?";
             }
 
-            if (ItemDisplayMode != WSD9Utility.ItemDisplayMode.TITLE_ONLY)
+            if (ItemDisplayMode != WSD9Utility.ItemDisplayMode.UnitOnly)
                 if (variable.Value == null)
                 {
                     return "?";
                 }
 
-            if (ItemDisplayMode != WSD9Utility.ItemDisplayMode.TITLE_ONLY)
+            if (ItemDisplayMode != WSD9Utility.ItemDisplayMode.UnitOnly)
             {
                 if (Item.Dirty)
                 {
@@ -933,7 +933,7 @@ namespace GalvoRo
                                 }
                                 // In title-only mode a list variable has no unit, so the list text
                                 // is discarded and an empty string is returned.
-                                if (ItemDisplayMode == WSD9Utility.ItemDisplayMode.TITLE_ONLY)
+                                if (ItemDisplayMode == WSD9Utility.ItemDisplayMode.UnitOnly)
                                 {
                                     result = string.Empty;
                                 }
@@ -960,17 +960,17 @@ namespace GalvoRo
                             //
                             switch (ItemDisplayMode)
                             {
-                                case WSD9Utility.ItemDisplayMode.FACTORY_DEFAULT:
+                                case WSD9Utility.ItemDisplayMode.ValueOnly:
                                     {
                                         result = PasswordControl(Item, ToUnit(variable, unit));
                                         break;
                                     }
-                                case WSD9Utility.ItemDisplayMode.TITLE_ONLY:
+                                case WSD9Utility.ItemDisplayMode.UnitOnly:
                                     {
                                         result = unit.Title;
                                         break;
                                     }
-                                case WSD9Utility.ItemDisplayMode.COMBI:
+                                case WSD9Utility.ItemDisplayMode.ValueAndUnit:
                                     {
                                         result = string.Format("{0} {1}", PasswordControl(Item, ToUnit(variable, unit)), unit.Title);
                                         break;
@@ -980,17 +980,17 @@ namespace GalvoRo
                         }
                         switch (ItemDisplayMode)
                         {
-                            case WSD9Utility.ItemDisplayMode.FACTORY_DEFAULT:
+                            case WSD9Utility.ItemDisplayMode.ValueOnly:
                                 {
                                     result = PasswordControl(Item, variable.Value.ToString());
                                     break;
                                 }
-                            case WSD9Utility.ItemDisplayMode.TITLE_ONLY:
+                            case WSD9Utility.ItemDisplayMode.UnitOnly:
                                 {
                                     result = string.Empty;
                                     break;
                                 }
-                            case WSD9Utility.ItemDisplayMode.COMBI:
+                            case WSD9Utility.ItemDisplayMode.ValueAndUnit:
                                 {
                                     result = PasswordControl(Item, variable.Value.ToString());
                                     break;
@@ -1005,16 +1005,16 @@ namespace GalvoRo
                         //
                         switch (ItemDisplayMode)
                         {
-                            case WSD9Utility.ItemDisplayMode.FACTORY_DEFAULT:
+                            case WSD9Utility.ItemDisplayMode.ValueOnly:
                                 {
                                     result = PasswordControl(Item, variable.Value.ToString());
                                     break;
                                 }
-                            case WSD9Utility.ItemDisplayMode.TITLE_ONLY:
+                            case WSD9Utility.ItemDisplayMode.UnitOnly:
                                 {
                                     break;
                                 }
-                            case WSD9Utility.ItemDisplayMode.COMBI:
+                            case WSD9Utility.ItemDisplayMode.ValueAndUnit:
                                 {
                                     result = PasswordControl(Item, variable.Value.ToString());
                                     break;
@@ -1028,11 +1028,11 @@ namespace GalvoRo
 
         public string GetItemValue(WSD9Item Item)
         {
-            return GetItemValue(Item, 0, WSD9Utility.ItemDisplayMode.COMBI, true);
+            return GetItemValue(Item, 0, WSD9Utility.ItemDisplayMode.ValueAndUnit, true);
         }
         public string GetItemValue(WSD9Item Item, int VariableID)
         {
-            return GetItemValue(Item, VariableID, WSD9Utility.ItemDisplayMode.COMBI, true);
+            return GetItemValue(Item, VariableID, WSD9Utility.ItemDisplayMode.ValueAndUnit, true);
         }
         public string GetItemValue(WSD9Item Item, int VariableID, WSD9Utility.ItemDisplayMode ItemDisplayMode)
         {
@@ -1835,7 +1835,7 @@ namespace GalvoRo
 
             IWSD9Protocol protocol = null;
 
-            protocol = new Protocols.WSD9ProtocolSyrinexMassmeter(mComHistory);
+            protocol = new BrivaNo.WSD9ProtocolSyrinexMassmeter(mComHistory);
             protocol.Parent = mProtocols;
             protocol.Index = mProtocols.Count;
             mProtocols.Add(protocol);
@@ -1879,7 +1879,7 @@ namespace GalvoRo
             {
                 mMasstrack.Clear();
 
-                IEnumerable<WSD9Item> pwItems = from item in Items where item.MasstrackType == WSD9Item.MasstrackTypeEnum.AlarmItem select item;
+                IEnumerable<WSD9Item> pwItems = from item in Items where item.MasstrackType == WSD9Item.MasstrackTypeEnum.Variable select item;
 
                 if (pwItems != null)
                 {
@@ -1888,13 +1888,13 @@ namespace GalvoRo
                         WSD9ItemListElement listElement = new WSD9ItemListElement(Masstrack);
                         listElement.Item = item;
                         listElement.Transmitter = this;
-                        listElement.BackupMode = WSD9ItemListElement.BackupModes.Disabled;
+                        listElement.BackupMode = WSD9ItemListElement.BackupModes.None;
                         Masstrack.AddItem(listElement, true);
                         listElement = null;
                     }
                 }
 
-                IEnumerable<WSD9Item> configItems = from item in Items where item.MasstrackType == WSD9Item.MasstrackTypeEnum.ConfigurationItem select item;
+                IEnumerable<WSD9Item> configItems = from item in Items where item.MasstrackType == WSD9Item.MasstrackTypeEnum.Constant select item;
 
                 if (configItems != null)
                 {
@@ -1903,7 +1903,7 @@ namespace GalvoRo
                         WSD9ItemListElement listElement = new WSD9ItemListElement(Masstrack);
                         listElement.Item = item;
                         listElement.Transmitter = this;
-                        listElement.BackupMode = WSD9ItemListElement.BackupModes.Disabled;
+                        listElement.BackupMode = WSD9ItemListElement.BackupModes.None;
                         Masstrack.AddItem(listElement, false);
                         listElement = null;
                     }
@@ -2027,7 +2027,7 @@ namespace GalvoRo
 
         private void onSynchDateComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 StringBuilder tPart = new StringBuilder();
                 DateTime pcTime = ((DateTime)e.Entry.Item.Tag);
@@ -2042,13 +2042,13 @@ namespace GalvoRo
             {
                 if (OnSyncClock != null)
                 {
-                    WSD9SyncClockEventArgs args = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.Error,
+                    WSD9SyncClockEventArgs args = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.NoAnswer,
                         ((DateTime)e.Entry.ItemUser.Tag));
                     // accessDenied is reported as ReadonlyError, so callers can tell a locked
                     // clock from a communication error.
-                    if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.accessDenied)
+                    if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.AccessDenied)
                     {
-                        args.State = WSD9SyncClockEventArgs.SyncClockEnum.ReadonlyError;
+                        args.State = WSD9SyncClockEventArgs.SyncClockEnum.WriteProtected;
                     }
                     OnSyncClock(this, args);
                 }
@@ -2057,11 +2057,11 @@ namespace GalvoRo
 
         private void onSynchTimeComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if (OnSyncClock != null)
                 {
-                    WSD9SyncClockEventArgs args = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.OK, ((DateTime)e.Entry.ItemUser.Tag));
+                    WSD9SyncClockEventArgs args = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.Success, ((DateTime)e.Entry.ItemUser.Tag));
                     OnSyncClock(this, args);
                 }
             }
@@ -2069,10 +2069,10 @@ namespace GalvoRo
             {
                 if (OnSyncClock != null)
                 {
-                    WSD9SyncClockEventArgs args = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.Error, ((DateTime)e.Entry.Item.Tag));
-                    if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.accessDenied)
+                    WSD9SyncClockEventArgs args = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.NoAnswer, ((DateTime)e.Entry.Item.Tag));
+                    if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.AccessDenied)
                     {
-                        args.State = WSD9SyncClockEventArgs.SyncClockEnum.ReadonlyError;
+                        args.State = WSD9SyncClockEventArgs.SyncClockEnum.WriteProtected;
                     }
                     OnSyncClock(this, args);
                 }
@@ -2094,7 +2094,7 @@ namespace GalvoRo
 
         private void onReadDateComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 TxmTime = Items.GetItem(ITEMID_TIME);
                 TxmTime.Tag = null;
@@ -2106,7 +2106,7 @@ namespace GalvoRo
             {
                 if (OnReadClock != null)
                 {
-                    WSD9SyncClockEventArgs args = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.Error, DateTime.MinValue);
+                    WSD9SyncClockEventArgs args = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.NoAnswer, DateTime.MinValue);
                     OnReadClock(this, args);
                 }
             }
@@ -2119,9 +2119,9 @@ namespace GalvoRo
         private void onReadTimeComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             DateTime clock = DateTime.MinValue;
-            WSD9SyncClockEventArgs args = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.Error, clock);
+            WSD9SyncClockEventArgs args = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.NoAnswer, clock);
 
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if ((TxmDate != null) && (TxmTime != null) && (TxmDate.BaseValue != null) && (TxmTime.BaseValue != null))
                 {
@@ -2152,7 +2152,7 @@ namespace GalvoRo
                             clock = new DateTime(2000, 1, 1, 12, 0, 0);
                         }
                         args.Clock = clock;
-                        args.State = WSD9SyncClockEventArgs.SyncClockEnum.OK;
+                        args.State = WSD9SyncClockEventArgs.SyncClockEnum.Success;
                     }
                 }
                 if (OnReadClock != null)
@@ -2164,7 +2164,7 @@ namespace GalvoRo
             {
                 if (OnReadClock != null)
                 {
-                    args.State = WSD9SyncClockEventArgs.SyncClockEnum.Error;
+                    args.State = WSD9SyncClockEventArgs.SyncClockEnum.NoAnswer;
                     OnReadClock(this, args);
                 }
             }

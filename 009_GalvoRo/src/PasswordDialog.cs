@@ -102,7 +102,7 @@ namespace GalvoRo
 			// ModifyPassword copies that value back unchanged.
 			chkClearPW.Visibility = Visibility.Collapsed;
 
-			if (mMode == WSD9Utility.AccessDeniedEnum.READ_ACCESS)
+			if (mMode == WSD9Utility.AccessDeniedEnum.ReadAccessDenied)
 			{
 				chkClearPW.Text = mLocalizer.GetText(HSecPasswordDialog, HKeyClearPwRead);
 				lblInfo.Text = mLocalizer.GetText(HSecPasswordDialog, HKeyReadAccessDenied);
@@ -152,7 +152,7 @@ namespace GalvoRo
 		/// <param name="response">The response entry containing original transmitter com and response data.</param>
 		private void OnModifyPasswordComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs response)
 		{
-			if (response.Result == WSD9ComHistoryEntry.ComErrorEnum.COM_ERROR_NONE)
+			if (response.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
 			{ Finish(true); }
 			else
 			{ Finish(false); }
@@ -180,7 +180,7 @@ namespace GalvoRo
 		/// <param name="response">The response entry containing original transmitter com and response data.</param>
 		private void OnClearPasswordComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs response)
 		{
-			if(response.Result == WSD9ComHistoryEntry.ComErrorEnum.COM_ERROR_NONE)
+			if(response.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
 			{
 				// The stored password is updated only after the transmitter confirms the write; on
 				// any error the dialog is cancelled without touching it.

@@ -490,14 +490,12 @@ namespace GalvoRo
 
     private void InitializeButtonImages()
     {
-      // Only the two Rfi versions get their own key images. Every other value, including any not
+      // Only the Rfi version gets its own key images. Every other value, including any not
       // listed, uses the standard set.
       switch (WSD9AppVersion.AppVersion)
       {
-        case WSD9AppVersion.AppVersionEnum.Null:
-        case WSD9AppVersion.AppVersionEnum.WSD9Complete:
-        case WSD9AppVersion.AppVersionEnum.WSD9CompactL:
-        case WSD9AppVersion.AppVersionEnum.WSD9CompactD:
+        case WSD9AppVersion.AppVersionEnum.SYRINEXVersion:
+        case WSD9AppVersion.AppVersionEnum.FMDVersion:
         default:
           butUp.Image = Properties.Resources.key_up;
           butDown.Image = Properties.Resources.key_down;
@@ -510,8 +508,7 @@ namespace GalvoRo
           butUpDown.Image = Properties.Resources.key_ud;
           butUpDownCircle.Image = Properties.Resources.key_udc;
           break;
-        case WSD9AppVersion.AppVersionEnum.WSD9RfiTXT:
-        case WSD9AppVersion.AppVersionEnum.WSD9RfiMTX:
+        case WSD9AppVersion.AppVersionEnum.RFIVersion:
           butUp.Image = Properties.Resources.rfiKey_up;
           butDown.Image = Properties.Resources.rfiKey_down;
           butCircle.Image = Properties.Resources.rfiKey_circle;
@@ -616,7 +613,7 @@ namespace GalvoRo
     private void OnUpdateFormComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
     {
       WSD9DisplayContent displayContent = new WSD9DisplayContent();
-      if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.OKAY)
+      if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
       {
         displayContent.SetDisplayContent(e.Entry.AnswData, true);
         dmxDisplay.RowCount = displayContent.RowCount;

@@ -1,6 +1,5 @@
 using BrivaNo.Properties;
 
-using BrivaNo.Functions.LocalSettings;
 
 using System;
 using System.Data;

@@ -17,7 +17,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester
     {
         #region Private Fields
 
-        private TelsaVan.WSD9Utility.ShowModeEnum mShoMode = TelsaVan.WSD9Utility.ShowModeEnum.CIW;
+        private TelsaVan.WSD9Utility.ShowModeEnum mShoMode = TelsaVan.WSD9Utility.ShowModeEnum.ChildForm;
         private string mDisplayName = "Transmitter Tester";
         private string mGroupName = String.Empty;
         private string mLocalization = String.Empty;

@@ -167,7 +167,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester
             txtTxmPassword.ReadOnly = false;
             imgTxmPassword.Image = Properties.Resources.error;
 
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.OK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if (WSD9Utility.lsCInt(e.Entry.Item.BaseValue) == 8)
                 {
@@ -194,7 +194,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester
             int p2 = WSD9Utility.lsCInt(e.Entry.Item.BaseValue);
             int p1 = 0;
 
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.OK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 p1 = WSD9Utility.lsCInt(e.Entry.Item.BaseValue);
                 if (p1 == 8)

@@ -690,7 +690,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester
         /// </summary>
         private void onWriteTxmBackupComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if (!BackupSilent)
                 {
@@ -726,7 +726,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester
 
         private void onWriteTxmRestoreComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 SolsaVio.HtmlMessageBox msgBox = new SolsaVio.HtmlMessageBox(GetTextApp(HKeybutMsgBoxButtonNames));
                 string title = GetText(HKeymsgTitleTxmRestore);
@@ -862,7 +862,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester
         {
             WSD9Item item = e.Entry.Item;
             IWSD9Transmitter txm = e.Entry.Transmitter;
-            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NoError &&
+            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok &&
                 txm != null &&
                 item != null)
             {
@@ -992,11 +992,11 @@ namespace GalvoRo.SpecialFunctions.TxmTester
             // same path as a failed read.
             if (item.IsDirty())
             {
-                ShowItemValue(inbBox, unitLabel, item, WSD9ComHistoryEntry.ComErrorEnum.InvalidItemResponse);
+                ShowItemValue(inbBox, unitLabel, item, WSD9ComHistoryEntry.ComErrorEnum.UnkownError);
             }
             else
             {
-                ShowItemValue(inbBox, unitLabel, item, WSD9ComHistoryEntry.ComErrorEnum.NoError);
+                ShowItemValue(inbBox, unitLabel, item, WSD9ComHistoryEntry.ComErrorEnum.Ok);
             }
         }
         public void ShowItemValue(InputNumericBox inbBox, 
@@ -1004,7 +1004,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester
                                   WSD9Item item,
                                   TelsaVan.WSD9ComHistoryEntry.ComErrorEnum result)
         {
-            if (result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if (item.Variables[0].Decimals < 0)
                 {
@@ -1077,7 +1077,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester
         {
             WSD9Item item = e.Entry.Item;
             IWSD9Transmitter txm = e.Entry.Transmitter;
-            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NoError &&
+            if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok &&
                 txm != null &&
                 item != null)
             {

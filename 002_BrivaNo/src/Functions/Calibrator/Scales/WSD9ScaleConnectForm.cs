@@ -206,7 +206,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                 return;
             }
 
-            if (e.State == ScaleCommandResponseEnum.ReadReponseOK)
+            if (e.State == ScaleComSateEnum.Ok)
             {
                 HtmlMessageBox hmb = new HtmlMessageBox(GetTextApp(HKeybutMsgBoxButtonNames));
                 message = string.Format(GetText(HKeymsgScaleConnected), EditedScale.Name, EditedScale.GetComSettings(false));

@@ -76,10 +76,10 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
             #region PrepareAutoTestSequence
 
-            IWSD9TransmitterTest rtdSetup = TransmitterTests.GetTest(typeof(GalvoRo.SpecialFunctions.TxmTester.TestRtd.WSD9TestRtdSetup));
+            IWSD9TransmitterTest rtdSetup = TransmitterTests.GetTest(typeof(global::GalvoRo.SpecialFunctions.TxmTester.TestRtd.WSD9TestRtdSetup));
             if (rtdSetup != null)
             {
-                GalvoRo.SpecialFunctions.TxmTester.TestRtd.WSD9TestRtdSetup rTDTestSetup = rtdSetup as GalvoRo.SpecialFunctions.TxmTester.TestRtd.WSD9TestRtdSetup;
+                global::GalvoRo.SpecialFunctions.TxmTester.TestRtd.WSD9TestRtdSetup rTDTestSetup = rtdSetup as global::GalvoRo.SpecialFunctions.TxmTester.TestRtd.WSD9TestRtdSetup;
                 if (rTDTestSetup != null)
                 {
                     // The handler is attached before the upload is triggered so that an upload
@@ -102,7 +102,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
         /// </summary>
         private void RtdTestSetupForm_OnConstantsUploaded(object sender, EventArgs e)
         {
-            (sender as GalvoRo.SpecialFunctions.TxmTester.TestRtd.WSD9TestRtdSetup).OnConstantsUploaded -= RtdTestSetupForm_OnConstantsUploaded;
+            (sender as global::GalvoRo.SpecialFunctions.TxmTester.TestRtd.WSD9TestRtdSetup).OnConstantsUploaded -= RtdTestSetupForm_OnConstantsUploaded;
             StartTest(); 
         }
 

@@ -251,7 +251,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
         private void onSimInitPhaseComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Success)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 InitializationComplete = false;
                 ComRetryCount = defComRetryCount;
@@ -281,7 +281,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
         private void onSimInitAmplitudeComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Success)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 InitializationComplete = false;
                 ComRetryCount = defComRetryCount;
@@ -305,7 +305,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
         private void onSimInitFreuencyComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Success)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 InitializationComplete = false;
                 ComRetryCount = defComRetryCount;
@@ -329,7 +329,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
         private void onSimInitRTD1Complete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Success)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 InitializationComplete = false;
                 ComRetryCount = defComRetryCount;
@@ -354,7 +354,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
         private void onSimInitRTD2Complete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Success)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // This is the only place the flag is set to true. The Initializing tick polls it
                 // to move on to Waiting.
@@ -378,7 +378,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
         void onTxmReadItemsComplete(object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Success)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // The element is matched by both item id and transmitter. A reply that matches no
                 // element leaves every element Dirty, and no sample is stored.

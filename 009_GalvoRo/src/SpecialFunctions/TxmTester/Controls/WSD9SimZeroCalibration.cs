@@ -192,7 +192,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
         private void onSimWirtePhaseComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 this.Simulator.WriteTxm(this.SimZeroPhase, onSimWirteZeroPhaseComplete);
                 return;
@@ -212,7 +212,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
         private void onSimWirteAmplitudeComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 this.Simulator.WriteTxm(this.SimFrequency, onSimWirteFrequencyComplete);
                 return;
@@ -224,7 +224,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
         private void onSimWirteFrequencyComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 this.Simulator.WriteTxm(this.SimRTD1Control, onSimWirteRTD1ControlComplete);
                 return;
@@ -235,7 +235,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
         private void onSimWirteRTD1ControlComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 this.Simulator.WriteTxm(this.SimRTD2Control, onSimWirteRTD2ControlComplete);
                 return;
@@ -247,7 +247,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
         private void onSimWirteRTD2ControlComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 BeginWriteTransmitter();
                 return;
@@ -268,7 +268,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
         private void onTxmWirteFlowFactorComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 this.Transmitter.WriteTxm(this.TxmPhaseCorrection, onTxmWirtePhaseCorrectionComplete);
                 return;
@@ -278,7 +278,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
         }
         private void onTxmWirtePhaseCorrectionComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 this.Transmitter.WriteTxm(this.TxmFlowMaximum, onTxmWirteFlowMaximumComplete);
                 return;
@@ -289,7 +289,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
         private void onTxmWirteFlowMaximumComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 this.TxmZeroStartLimit.BaseValue = defZeroStartLimitTemp;
                 this.Transmitter.WriteTxm(this.TxmZeroStartLimit, onTxmWirteZeroStartLimitComplete);
@@ -301,7 +301,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
         private void onTxmWirteZeroStartLimitComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Writing 1 to the start item is the command that starts zeroing.
                 this.TxmStartZero.BaseValue = 1;
@@ -315,7 +315,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
         private void onTxmWirteStartZeroComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 this.Transmitter.ReadTxm(this.TxmStatus, onTxmReadStatusComplete);
                 return;
@@ -330,7 +330,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
         /// </summary>
         private void onTxmReadStatusComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 Int32 status = WSD9Utility.lsCInt(e.Entry.Item.BaseValue.ToString());
                 if ((status & MASK_ZEROCAL) == MASK_ZEROCAL)
@@ -354,7 +354,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
         /// </summary>
         private void onTxmReadZeroCounterComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 Int32 counter = WSD9Utility.lsCInt(e.Entry.Item.BaseValue.ToString());
                 RaiseOnUpdated(counter);
@@ -368,7 +368,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
         private void onTxmReadIsZeroComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 Int32 status = WSD9Utility.lsCInt(e.Entry.Item.BaseValue.ToString());
                 // A cleared zeroing bit means the transmitter has finished; the next tick reads
@@ -389,7 +389,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
         /// </summary>
         private void onTxmReadZeroPhaseComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 this.Transmitter.WriteTxm(this.TxmZeroStartLimit, onTxmZeroCalComplete);
                 return;
@@ -400,7 +400,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
         private void onTxmZeroCalComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 RaiseOnFinished();
                 return;
@@ -419,7 +419,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
             this.Simulator.ComServer.Reset();
             this.Transmitter.ComServer.Reset();
 
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 RaiseOnAbortedByUser();
                 return;

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using GalvoRo.Wtms;
 using System.Xml;
 using C1.C1Excel;
 

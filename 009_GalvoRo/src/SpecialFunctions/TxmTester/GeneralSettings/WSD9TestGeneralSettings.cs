@@ -605,7 +605,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.GeneralSettings
 
             WSD9Item item = e.Entry.Item;
             IWSD9Transmitter wSD9Transmitter = e.Entry.Transmitter;
-            if ((e.Result == WSD9ComHistoryEntry.ComErrorEnum.Succeeded) &&
+            if ((e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) &&
                 (wSD9Transmitter != null) && (item != null)
                 )
             {
@@ -1326,7 +1326,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.GeneralSettings
         {
             // A failed read is treated like a level that is not set: the box is cleared, made
             // editable, and the modify button is enabled.
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Succeeded)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if (WSD9Utility.lsCInt(e.Entry.Item.BaseValue) == 8)
                 {
@@ -1368,7 +1368,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.GeneralSettings
         private void onReadSimPasswordLevelComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             int localStr = WSD9Utility.lsCInt(e.Entry.Item.BaseValue);
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Succeeded)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 if (WSD9Utility.lsCInt(e.Entry.Item.BaseValue)  == 8)
                 {
@@ -1406,7 +1406,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.GeneralSettings
         }
         private void onReadTxmSWVersionComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Succeeded)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 SimSWVersion.Dirty = true;
                 // The simulator version is read only after the transmitter read succeeded. On

@@ -159,7 +159,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestAnaIn
     // Delegate for simulator initialization
     private void onWriteSimVoltageOutValueComplete( object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e )
     {
-      if ( e.Result == WSD9ComHistoryEntry.ComErrorEnum.Success )
+      if ( e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok )
       {
         try
         {

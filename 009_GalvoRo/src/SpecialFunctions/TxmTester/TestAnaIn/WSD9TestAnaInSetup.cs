@@ -312,7 +312,7 @@ public partial class WSD9TestAnaInSetup : UserControl, IWSD9TransmitterTest
         chkTestAnalog2In.Enabled = false;
         chkTestAnalog2In.Checked = Voltage2TestEnabled;
         break;
-      case TestedTxmTypeEnum.WSD9Txm:
+      case TestedTxmTypeEnum.RCTN:
       default:
         // WSD9 transmitter has two analog inputs
         Voltage2TestEnabled = true;
@@ -346,7 +346,7 @@ public partial class WSD9TestAnaInSetup : UserControl, IWSD9TransmitterTest
   FormLoading = true;
   // Both branches end in ShowTest, since ShowTestData only calls it. FormLoading stays true while
   // values are shown, so control events raised meanwhile are treated as loading.
-  if (TransmitterTests.TestMode == TestModeEnum.TestTransmitter)
+  if (TransmitterTests.TestMode == TestModeEnum.NewTest)
     ShowTest();
   else
     ShowTestData();

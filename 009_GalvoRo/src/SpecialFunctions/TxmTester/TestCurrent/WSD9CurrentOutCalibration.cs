@@ -6,8 +6,8 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestCurrent
     using System.Collections.Generic;
     using System.Drawing;
     using TelsaVan;
-    using TelsaVan.WSD9AsyncCom;
-    using GalvoRo.SpecialFunctions.TxmTester.Controls;
+    using static TelsaVan.WSD9AsyncCom;
+    using global::GalvoRo.SpecialFunctions.TxmTester.Controls;
 
     /// <summary>
     /// Drives one transmitter current output through a series of setpoints. For each setpoint it
@@ -804,7 +804,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestCurrent
 
         private void onReadTxmCurrentSetupComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 try
                 {
@@ -828,7 +828,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestCurrent
 
         private void onWriteTxmCurrentSetupComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Alternate output is enabled only after the setpoint write succeeds, so the
                 // output never switches to a stale value.
@@ -843,7 +843,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestCurrent
 
         private void onWriteTxmAlternateEnableComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Logging starts only once both writes have completed without error.
                 this.StartDataLogger();

@@ -316,7 +316,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestCurrent
         public TestStateEnum Start()
         {
             FormLoading = true;
-            if (TransmitterTests.TestMode == WSD9TestModeEnum.testModeDemo)
+            if (TransmitterTests.TestMode == TestModeEnum.ViewTest)
                 ShowTest();
             else
                 ShowTestData();

@@ -579,7 +579,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDigitalIO
         private void onWriteTxmDisableAppComplete(Object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             // Check for error
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // continue test 
                 StartTest();
@@ -598,7 +598,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDigitalIO
         private void onWriteTxmEnableAppComplete(Object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             // Check for error
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // continue at next phase
                 this.TestPhase = TestPhasesEnum.Finish;
@@ -643,7 +643,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDigitalIO
         private void onWriteTxmEnableAppAbortComplete(Object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             // Check for error
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // After a successful re-enable the phase returns to Idle, so any later tick does
                 // nothing.
@@ -671,7 +671,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDigitalIO
         private void onWriteSimDigitalInputsComplete(Object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             // Check for error
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // new item to read display inputs on the note sheet
                 this.TxmStatusInputs.BaseValue = 0;
@@ -692,7 +692,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDigitalIO
         private void onTxmStatusInputsComplete(Object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             // Check for error
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // The read value is compared as an exact bit pattern. Any additional bit that is
                 // set, for example 3 during Input1, counts as Failed.
@@ -774,7 +774,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDigitalIO
         private void onWriteTxmStatusOutputsComplete(Object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             // Check for error
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // new item to read display inputs on the note sheet
                 this.SimDigitalOutputs.BaseValue = 0;
@@ -795,7 +795,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDigitalIO
         private void onSimDigitalOutputsComplete(Object sender, TelsaVan.WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             // Check for error
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.noError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 int value = TelsaVan.WSD9Utility.lsCInt(e.Entry.Item.BaseValue);
 
@@ -936,7 +936,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDigitalIO
                     {
                         // loopback to digital inputs A to D
                         // Reset qualification indicator
-                        this.QualificationInputs.Value = (int)TestQualifyingEnum.NotRead;
+                        this.QualificationInputs.Value = (int)TestQualifyingEnum.NotQualified;
                         ShowQualification(this.QualificationInputs);
 
                         if (ioAvailable)
@@ -1003,7 +1003,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDigitalIO
                     {
                         // loopback from digital outputs A to D
                         // Reset qualification indicator
-                        this.QualificationOutputs.Value = (int)TestQualifyingEnum.NotRead;
+                        this.QualificationOutputs.Value = (int)TestQualifyingEnum.NotQualified;
                         ShowQualification(this.QualificationOutputs);
 
                         if (ioAvailable)
@@ -1309,8 +1309,8 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDigitalIO
             C1.Win.C1FlexGrid.CellStyle styleFailed = grid.Styles[styleNameFailed];
             C1.Win.C1FlexGrid.CellStyle styleNotQualified = grid.Styles[styleNameNotQualified];
 
-            // NotRead has no case of its own, so a reset qualification shows the not-qualified
-            // text and style through the default branch.
+            // A reset qualification (NotQualified) shows the not-qualified
+            // text and style, as any unknown value does.
             switch ((TestQualifyingEnum)(int)qValue.Value)
             {
                 case TestQualifyingEnum.DoNotQualify:

@@ -10,7 +10,7 @@ using C1.Win.C1FlexGrid;
 using C1.C1Excel;
 
 using TelsaVan;
-using TelsaVan.WSD9AsyncCom;
+using static TelsaVan.WSD9AsyncCom;
 
 using GalvoRo.SpecialFunctions.TxmTester.Controls;
 

@@ -6,7 +6,7 @@ using System.Threading;
 using System.Globalization;
 
 using TelsaVan;
-using TelsaVan.WSD9AsyncCom;
+using static TelsaVan.WSD9AsyncCom;
 using SolsaVio;
 using WSD9DMXDisplay;
 

@@ -529,7 +529,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDrive
         public TestStateEnum Start()
         {
             this.FormLoading = true;
-            if (this.TransmitterTests.TestMode == TransmitterTestModeEnum.TestDrive)
+            if (this.TransmitterTests.TestMode == TestModeEnum.NewTest)
             {
                 this.ShowTest();
                 if (this.ShouldReReadConstants())
@@ -939,7 +939,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDrive
         {
 
             this.TransmitterTests.ShowItemValue(e, inbDriverGain100, lblDriverGain100Unit, -1);
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.OK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 this.Transmitter.ReadTxm(this.TxmDriverDerivation, new WSD9AsyncCom.OnCompleteEventHandler(onReadTxmDriverDerivationComplete));
 } else
@@ -952,7 +952,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDrive
         {
 
             this.TransmitterTests.ShowItemValue(e, inbDriverDerivation100, lblDriverDerivation100Unit, -1);
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.OK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 this.Transmitter.ReadTxm(this.TxmDriverIntegration, new WSD9AsyncCom.OnCompleteEventHandler(onReadTxmDriverIntegrationComplete));
             }
@@ -966,7 +966,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDrive
         {
 
             this.TransmitterTests.ShowItemValue(e, inbDriverIntegration100, lblDriverIntegration100Unit, -1);
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.OK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Set only when the last read of the chain succeeds, which means all three
                 // constants arrived in order.

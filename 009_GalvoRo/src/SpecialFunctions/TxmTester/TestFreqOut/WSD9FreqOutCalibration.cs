@@ -944,7 +944,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestFreqOut
             // If the crystal read fails, this default is used and the test carries on. It does not
             // raise a communication error.
             double xtalFrequency = 100000000;
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 xtalFrequency = WSD9Utility.lsCDbl(e.Entry.Item.BaseValue);
             }
@@ -979,7 +979,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestFreqOut
 
         private void onReadTxmFreqOut1SetupComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 try
                 {
@@ -1005,7 +1005,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestFreqOut
 
         private void onWriteTxmCurrentSetupComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 TxmAlternateEnable.BaseValue = defFrequencyEnabled;
                 Transmitter.WriteTxm(TxmAlternateEnable, onWriteTxmAlternateEnableComplete);
@@ -1018,7 +1018,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestFreqOut
 
         private void onWriteTxmAlternateEnableComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 TxmFreqOut1Mode.BaseValue = defTxmFreqOut1ModeEnabled;
                 Transmitter.WriteTxm(TxmFreqOut1Mode, onWriteTxmFreqOut1ModeComplete);
@@ -1031,7 +1031,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestFreqOut
 
         private void onWriteTxmFreqOut1ModeComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 TxmFreqOut1Enable.BaseValue = defFrequencyEnabled;
                 Transmitter.WriteTxm(TxmFreqOut1Enable, onWriteTxmFreqOut1EnableComplete);
@@ -1044,7 +1044,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestFreqOut
 
         private void onWriteTxmFreqOut1EnableComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 SimFreqOut1Mode.BaseValue = defSimFreqOut1ModeEnabled;
                 Simulator.WriteTxm(SimFreqOut1Mode, onWriteSimFreqOut1ModeComplete);
@@ -1057,7 +1057,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestFreqOut
 
         private void onWriteSimFreqOut1ModeComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.None)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 StartDataLogger();
             }

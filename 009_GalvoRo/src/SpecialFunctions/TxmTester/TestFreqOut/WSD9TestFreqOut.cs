@@ -16,10 +16,7 @@ using System.Globalization;
 using System.Threading;
 
 using TelsaVan;
-using WSD9Form;
-using WSD9Cmds;
 using SolsaVio;
-using WSD9Alarms;
 
 using GalvoRo.SpecialFunctions.TxmTester.Controls;
 

@@ -441,7 +441,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestFreqOut
             // Guards the Validating handlers while values are pushed into the boxes. ByUser mode
             // only shows the values. Other modes also reapply the write protection.
             FormLoading = true;
-            if (TransmitterTests.TestMode == WSD9TransmitterTests.TestModeEnum.ByUser)
+            if (TransmitterTests.TestMode == TestModeEnum.NewTest)
             {
                 ShowTest();
             }

@@ -4,14 +4,13 @@ using System.Xml;
 using System.ComponentModel;
 using System.Drawing;
 using TelsaVan;
-using TelsaVan.WSD9AsyncCom;
+using static TelsaVan.WSD9AsyncCom;
 using C1.Win.C1InputPanel;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1Ribbon;
 using C1.C1Excel;
 using SolsaVio;
 using GalvoRo.SpecialFunctions.TxmTester.Controls;
-using GalvoRo.SpecialFunctions.TxmTester.Tests;
 
 namespace GalvoRo.SpecialFunctions.TxmTester.TestPhaseResponse
 {
@@ -1016,7 +1015,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestPhaseResponse
     {
       // Continues by State: in RunPhaseTest the phase test starts. Any failed write shows the
       // communication error and ends in Idle.
-      if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NONE)
+      if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
       {
         switch (State)
         {
@@ -1324,7 +1323,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestPhaseResponse
     {
       // After a successful slope download the end zero calibration follows. A failed write ends in
       // Idle via ShowCommError.
-      if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NONE)
+      if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
       {
         StartEndZeroCalibration();
       }
@@ -1626,7 +1625,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestPhaseResponse
     #region Phase Response Test methods
     private void onClearTransmitterPhaseComplete(object sender, WSD9AsyncCommEventArgs e)
     {
-      if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NONE)
+      if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
       {
         SimPhase.BaseValue = (double)0;
         Simulator.WriteTxm(SimPhase, onClearSimulatorPhaseComplete);
@@ -1659,7 +1658,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestPhaseResponse
 
     private void onReadZeroPhaseComplete(object sender, WSD9AsyncCommEventArgs e)
     {
-      if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NONE)
+      if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
       {
         // With the simulator at phase 0, the phase the transmitter now reports becomes its zero
         // phase.
@@ -1675,7 +1674,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestPhaseResponse
 
     private void onWriteZeroPhaseComplete(object sender, WSD9AsyncCommEventArgs e)
     {
-      if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NONE)
+      if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
       {
         StartPhaseResponseTest();
         Changed = true;

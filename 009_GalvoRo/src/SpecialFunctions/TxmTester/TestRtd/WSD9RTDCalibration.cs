@@ -8,9 +8,9 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
     using C1.Win.C1FlexGrid;
 
     using TelsaVan;
-    using TelsaVan.WSD9AsyncCom;
+    using static TelsaVan.WSD9AsyncCom;
 
-    using GalvoRo.SpecialFunctions.TxmTester.Controls;
+    using global::GalvoRo.SpecialFunctions.TxmTester.Controls;
  
     public class WSD9RTDCalibration
     {
@@ -2032,7 +2032,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
         //
         private void onTxmRtd1OffsetWriteComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 this.Setup.TxmRtd1Slope.BaseValue     = defTxmRtd1Slope;
                 Transmitter.WriteTxm(this.Setup.TxmRtd1Slope, onTxmRtd1SlopeWriteComplete);
@@ -2044,7 +2044,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
 
         private void onTxmRtd1SlopeWriteComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 StartCalibrationDataLogger();
                 return;
@@ -2055,7 +2055,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
 
         private void onTxmRtd2OffsetWriteComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 this.Setup.TxmRtd2Slope.BaseValue     = defTxmRtd2Slope;
                 Transmitter.WriteTxm(this.Setup.TxmRtd2Slope, onTxmRtd2SlopeWriteComplete);
@@ -2067,7 +2067,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
 
         private void onTxmRtd2SlopeWriteComplete(object sender, WSD9AsyncCommEventArgs e)
         {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.NoError)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 StartCalibrationDataLogger();
                 return;

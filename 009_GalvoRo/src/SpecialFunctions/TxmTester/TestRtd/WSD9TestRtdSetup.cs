@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml;
 using TelsaVan;
-using TelsaVan.WSD9AsyncCom;
+using static TelsaVan.WSD9AsyncCom;
 using SolsaVio;
 using GalvoRo.SpecialFunctions.TxmTester.Controls;
 
@@ -498,8 +498,8 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
             TransmitterTests.SetMinMaxIncrement(inbRTD24Resistor, fpdefault);
             fpdefault = null;
 
-            // RTD2 is preselected only for XTX; other types start with it off.
-            if (TransmitterTests.TestedTransmitterType == TestedTxmTypeEnum.XTX)
+            // RTD2 is preselected only for RCTN; other types start with it off.
+            if (TransmitterTests.TestedTransmitterType == TestedTxmTypeEnum.RCTN)
             {
                 chkRTD2Execute.Checked = defChkRtd2Execute;
             }
@@ -648,7 +648,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
         {
             FormLoading = true;
 
-            if (TransmitterTests.TestMode == TestModeEnum.LiveTest)
+            if (TransmitterTests.TestMode == TestModeEnum.NewTest)
             {
                 if (ShouldReReadConstants())
                     Simulator.ReadTxm(SimRtd11Resistor, onSimRtd11ResistorComplete);
@@ -706,11 +706,11 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
                 new OnCompleteEventHandler(onSimRtd11ResistorComplete));
         }
         /// <summary>
-        /// RTD2 is on exactly for XTX transmitters.
+        /// RTD2 is on exactly for RCTN transmitters.
         /// </summary>
         public void ControlRtd2Test()
         {
-            if (TransmitterTests.TestedTransmitterType == TestedTxmTypeEnum.XTX)
+            if (TransmitterTests.TestedTransmitterType == TestedTxmTypeEnum.RCTN)
             {
                 RTD2Execute = true;
             }
@@ -815,9 +815,9 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
                 success &= TransmitterTests.LoadItem(SimRtd23Resistor, testNode, XKEY_SimRtd23Resistor);
                 success &= TransmitterTests.LoadItem(SimRtd24Resistor, testNode, XKEY_SimRtd24Resistor);
                 nodeValue = WSD9Xml.GetNodeValue(testNode, XKEY_RTD2Execute);
-                // RTD2 can be selected only for XTX transmitters. For any other type the saved
+                // RTD2 can be selected only for RCTN transmitters. For any other type the saved
                 // flag is ignored and the test is switched off.
-                if (TransmitterTests.TestedTransmitterType == TestedTxmTypeEnum.XTX)
+                if (TransmitterTests.TestedTransmitterType == TestedTxmTypeEnum.RCTN)
                 {
                     RTD2Execute = WSD9Utility.lsCBool(nodeValue);
                 }
@@ -949,7 +949,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
             TransmitterTests.ShowResistorItemValue(e, 
                 inbRTD11Resistor, lblRTD11ResistorUnit, TxmTemperature1,
                 -1);
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.WSD9ComOK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {   
                 // Request next
                 Simulator.ReadTxm(SimRtd12Resistor, 
@@ -966,7 +966,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
             TransmitterTests.ShowResistorItemValue(e, 
                 inbRTD12Resistor, lblRTD12ResistorUnit, TxmTemperature1,
                 -1);
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.WSD9ComOK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {   
                 // Request next
                 Simulator.ReadTxm(SimRtd13Resistor, 
@@ -983,7 +983,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
             TransmitterTests.ShowResistorItemValue(e, 
                 inbRTD13Resistor, lblRTD13ResistorUnit, TxmTemperature1,
                 -1);
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.WSD9ComOK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {   
                 // Request next
                 Simulator.ReadTxm(SimRtd14Resistor, 
@@ -1000,7 +1000,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
             TransmitterTests.ShowResistorItemValue(e, 
                 inbRTD14Resistor, lblRTD14ResistorUnit, TxmTemperature1,
                 -1);
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.WSD9ComOK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Request next
                 Simulator.ReadTxm(SimRtd21Resistor, 
@@ -1017,7 +1017,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
             TransmitterTests.ShowResistorItemValue(e, 
                 inbRTD21Resistor, lblRTD21ResistorUnit, TxmTemperature2,
                 -1);
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.WSD9ComOK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Request next
                 Simulator.ReadTxm(SimRtd22Resistor, 
@@ -1034,7 +1034,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
             TransmitterTests.ShowResistorItemValue(e, 
                 inbRTD22Resistor, lblRTD22ResistorUnit, TxmTemperature2,
                 -1);
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.WSD9ComOK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Request next
                 Simulator.ReadTxm(SimRtd23Resistor, 
@@ -1051,7 +1051,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
             TransmitterTests.ShowResistorItemValue(e, 
                 inbRTD23Resistor, lblRTD23ResistorUnit, TxmTemperature2,
                 -1);
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.WSD9ComOK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Request next
                 Simulator.ReadTxm(SimRtd24Resistor, 
@@ -1069,7 +1069,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
                 inbRTD24Resistor, lblRTD24ResistorUnit, TxmTemperature2,
                 -1);
             // Here the chain moves from the simulator to the transmitter.
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.WSD9ComOK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Request next
                 Transmitter.ReadTxm(TxmRtd1Offset, 
@@ -1085,7 +1085,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
             // Show
             TransmitterTests.ShowItemValue(e, 
                 inbRTD1Offset, lblRTD1OffsetUnit, -1);
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.WSD9ComOK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Request next
                 Transmitter.ReadTxm(TxmRtd1Slope, 
@@ -1101,7 +1101,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
             // Show
             TransmitterTests.ShowItemValue(e, 
                 inbRTD1Slope, lblRTD1SlopeUnit, -1);
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.WSD9ComOK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Request next
                 Transmitter.ReadTxm(TxmRtd2Offset, 
@@ -1117,7 +1117,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
             // Show
             TransmitterTests.ShowItemValue(e, 
                 inbRTD2Offset, lblRTD2OffsetUnit, -1);
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.WSD9ComOK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // Request next
                 Transmitter.ReadTxm(TxmRtd2Slope, 
@@ -1137,7 +1137,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
             // Show
             TransmitterTests.ShowItemValue(e, 
                 inbRTD2Slope, lblRTD2SlopeUnit, -1);
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.WSD9ComOK)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 ConstantsRead = true;
                 // Fire event 
