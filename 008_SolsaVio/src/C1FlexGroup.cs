@@ -84,7 +84,8 @@ namespace C1FlexGroup
             this.mGrid.Styles.Add("Normal").ForeColor = System.Drawing.Color.Black;
             ((System.ComponentModel.ISupportInitialize)(this.mGrid)).EndInit();
         }
-            #region - Group panel, grouping and filter row -
+
+        #region - Group panel, grouping and filter row -
 
         /// <summary>
         /// Name of the leading column that holds the group tree while the grid is grouped.

@@ -80,7 +80,7 @@ namespace C1.Win.C1FlexGrid
 
         public bool AllowEditing { get; set; }
         public AllowDraggingEnum AllowDragging { get; set; }
-        public AllowSortingEnum AllowSorting { get; set; }
+        public AllowSortingEnum AllowSorting { get; set; } = AllowSortingEnum.SingleColumn;
         public AllowResizingEnum AllowResizing { get; set; } = AllowResizingEnum.Columns;
         public bool AllowFiltering { get; set; }
         public bool AutoClipboard { get; set; }
