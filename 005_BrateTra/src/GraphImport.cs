@@ -192,8 +192,8 @@ namespace BrateTra
             // Read
 
             bool loopData = true;
-            // Used both as the sample number in the key and as the sample counter passed to the
-            // graph; samples must be numbered from 1 without gaps.
+            // The sample number in the key, numbered from 1 without gaps; the graph slot is one
+            // less, so Sample1 goes to slot 0 in place of the series placeholder.
             float count = 1;
             while (loopData)
             {
@@ -216,7 +216,7 @@ namespace BrateTra
                             // The unit is looked up from the variable's own dimension and unit
                             // before the raw value is written.
                             WSD9Unit unit = item.Transmitter.Dimensions.GetDimension(variable.Dimension).Units.GetUnit(variable.Unit);
-                            lsDualGraph.GraphSampleItem sampleItem = new lsDualGraph.GraphSampleItem(time, count, item);
+                            lsDualGraph.GraphSampleItem sampleItem = new lsDualGraph.GraphSampleItem(time, count - 1, item);
                             // The tag is replaced for every sample, so after import it holds the
                             // last sample of the item.
                             item.Item.Tag = sampleItem;
