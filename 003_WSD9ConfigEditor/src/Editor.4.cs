@@ -203,10 +203,11 @@ namespace WSD9ConfigEditor
                     //some texts are in language file so change text too, but only if changed
                     SaveVariableText(itm, variable, newValue, (string)fgItems.GetData(2, 1), (string)fgItems.GetData(3, 1));
 
-                    // The first variable's title is also shown on its item node as "ItemID+1,
-                    // title". For example, ItemID 4 with title "Speed" shows "5, Speed".
+                    // The first variable's title is also shown on its item node as "ItemID,
+                    // title", as ShowItems writes it. For example, ItemID 4 with title "Speed"
+                    // shows "4, Speed".
                     if (currentNode.Index == 0)
-                        onlyItemChanged.Text = String.Format("{0:D}, {1}", itm.ItemID + 1, newValue);
+                        onlyItemChanged.Text = String.Format("{0:D}, {1}", itm.ItemID, newValue);
                     else
                         currentNode.Text = newValue;
                     break;

@@ -600,10 +600,9 @@ namespace WSD9ConfigEditor
                 {
                     if (true == dim.Units.RemoveUnit(unit.UnitID))
                     {
-                        // TreeView.Nodes holds only the top-level nodes, and removing a unit's
-                        // child node through it leaves the node shown; item.Remove() would take it
-                        // out of its parent.
-                        twDims.Nodes.Remove(item);
+                        // The unit's node is a child of its dimension node, so it is taken out
+                        // of its parent.
+                        item.Remove();
                     }
                     else
                     {

@@ -182,7 +182,7 @@ namespace WSD9ConfigEditor
 				{
 					// Only the element's node is removed, so the tree is not rebuilt and the rest
 					// of the selection stays put.
-					twLists.Nodes.Remove(selectedNode);
+					selectedNode.Remove();
 					lst.Changed = true;
 				}
 				else

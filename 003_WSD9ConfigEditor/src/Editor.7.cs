@@ -632,7 +632,7 @@ namespace WSD9ConfigEditor
         {
             int masstrackID = FindInList(fgItems.Cols[1].ComboList, newValue);
 
-            // SUM is the result whenever the text is not in the combo list.
+            // None is the result whenever the text is not in the combo list.
             WSD9Item.MasstrackTypeEnum masstrackType = WSD9Item.MasstrackTypeEnum.None;
             if (masstrackID > -1)
             {

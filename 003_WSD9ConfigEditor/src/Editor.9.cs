@@ -91,6 +91,31 @@ namespace WSD9ConfigEditor
 			DataLength,
 			Masstrack
 		}
+
+		/// <summary>
+		/// Tree images (imglMisc) of items, variables, dimensions and units; see the pic* constants.
+		/// </summary>
+		private enum ItemImageIndex
+		{
+			ItemExpand = picOpenFolder,
+			ItemCollapse = picClosedFolder,
+			ItemExpandChangedSelected = picChangedOpenFolder,
+			ItemCollapseChangedSelected = picChangedClosedFolder,
+		}
+
+		private enum VariableImageIndex
+		{
+			Variable = picProperty,
+			VariableChangedSelected = picChangedProperty,
+		}
+
+		private enum DimensionImageIndexEnum
+		{
+			Dimension = picClosedFolder,
+			DimensionChangedSelected = picChangedClosedFolder,
+			Unit = picProperty,
+			UnitChanged = picChangedProperty,
+		}
 		#endregion
 		#region Public enums 
 		/// <summary>
