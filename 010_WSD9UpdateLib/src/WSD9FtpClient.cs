@@ -35,6 +35,7 @@ namespace WSD9UpdateLib
             MailFrom = mailFrom;
             SiteAddress = siteAddress;
             TaskbarButton = taskbarButton;
+            RCTConsoleService.DefaultUrl = settings.GetSettings(WSD9Settings.HSEC_AUTOUPDATE, HKeyServiceUrl, WSD9Settings.HATTR_AUTOUPDATEVALUE, string.Empty);
         }
 
         public WSD9Localizer Localizer { get; private set; }
@@ -582,6 +583,7 @@ namespace WSD9UpdateLib
         const string HKeyUpdateAvailable = "msgUpdateAvailable";
         const string HKeyDoYouWantInstall = "msgDoYouWantInstall";
         const string HKeymsgYouHaveTheLatest = "msgYouHaveTheLatest";
+        const string HKeyServiceUrl = "ServiceUrl";
 
         public const string HKeyButAbort = "butAbort";
 
