@@ -160,7 +160,7 @@ namespace GalvoRo
         }
         /// <summary>
         /// Second step of a parent chain: the parent has been read, so the user item itself is read
-        /// now. Any failure is reported to the caller as timeOut, whatever the actual error was.
+        /// now. Any failure is reported to the caller as ReceiveTimeOut, whatever the actual error was.
         /// </summary>
         private void onReadParentItemComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
@@ -215,7 +215,7 @@ namespace GalvoRo
                     }
                 }
                 // The caller is called back only when no retry was started. Errors, including
-                // accessDenied without retry, arrive as timeOut.
+                // AccessDenied without retry, arrive as ReceiveTimeOut.
                 if (e.Entry.OnCompleteUser != null)
                 {
                     if (returnErrorCode)
@@ -386,7 +386,7 @@ namespace GalvoRo
                         }
                     }
                 }
-                // With no denial handler, or on other errors, the caller gets timeOut. When a
+                // With no denial handler, or on other errors, the caller gets ReceiveTimeOut. When a
                 // retry is pending, nothing is reported yet.
                 if (e.Entry.OnCompleteUser != null)
                 {
@@ -942,7 +942,7 @@ namespace GalvoRo
                         }
 
                         // A non-zero dimension means the value is shown converted into the unit
-                        // from GetUnit. In COMBI mode the unit title is appended, giving a result
+                        // from GetUnit. In ValueAndUnit mode the unit title is appended, giving a result
                         // such as "36.0 km/h".
                         if (variable.Dimension != 0)
                         {
@@ -2044,7 +2044,7 @@ namespace GalvoRo
                 {
                     WSD9SyncClockEventArgs args = new WSD9SyncClockEventArgs(WSD9SyncClockEventArgs.SyncClockEnum.NoAnswer,
                         ((DateTime)e.Entry.ItemUser.Tag));
-                    // accessDenied is reported as ReadonlyError, so callers can tell a locked
+                    // AccessDenied is reported as WriteProtected, so callers can tell a locked
                     // clock from a communication error.
                     if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.AccessDenied)
                     {

@@ -49,14 +49,10 @@ namespace GalvoRo.SpecialFunctions.TxmTester
         private const string HKeyButOK = "butOK";
         private const string HKeyButCancel = "butCancel";
 
-        /// <summary>
-        /// The transmitter and simulator use the item IDs 140 and 142 in swapped roles: level is
-        /// 140 on the transmitter but 142 on the simulator.
-        /// </summary>
         const int itmIDTxmPwLevel = 140;
         const int itmIDTxmPwUser = 142;
-        const int itmIDSimPwLevel = 142;
-        const int itmIDSimPwUser = 140;
+        const int itmIDSimPwLevel = 140;
+        const int itmIDSimPwUser = 142;
 
         #region Constructor
 

@@ -887,7 +887,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester
 
                 try
                 {
-                    inBox.Value = Convert.ToDecimal(TelsaVan.WSD9Utility.lsCDbl(txm.GetItemValue(item)));
+                    inBox.Value = Convert.ToDecimal(TelsaVan.WSD9Utility.lsCDbl(txm.GetItemValue(item, 0, TelsaVan.WSD9Utility.ItemDisplayMode.ValueOnly)));
                 }
                 catch (Exception ex)
                 {
@@ -934,7 +934,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester
 
                 try
                 {
-                    inBox.Value = Convert.ToDecimal(TelsaVan.WSD9Utility.lsCDbl(txm.GetItemValue(item)));
+                    inBox.Value = Convert.ToDecimal(TelsaVan.WSD9Utility.lsCDbl(txm.GetItemValue(item, 0, TelsaVan.WSD9Utility.ItemDisplayMode.ValueOnly)));
                 }
                 catch (Exception ex)
                 {
@@ -1017,7 +1017,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester
 
                 try
                 {
-                    inbBox.Value = Convert.ToDecimal(TelsaVan.WSD9Utility.lsCDbl(item.Parent.Parent.GetItemValue(item)));
+                    inbBox.Value = Convert.ToDecimal(TelsaVan.WSD9Utility.lsCDbl(item.Parent.Parent.GetItemValue(item, 0, TelsaVan.WSD9Utility.ItemDisplayMode.ValueOnly)));
                 }
                 catch (Exception ex)
                 {
@@ -1094,7 +1094,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester
                 double temperature;
                 try
                 {
-                    inBox.Value = Convert.ToDecimal(TelsaVan.WSD9Utility.lsCDbl(txm.GetItemValue(item)));
+                    inBox.Value = Convert.ToDecimal(TelsaVan.WSD9Utility.lsCDbl(txm.GetItemValue(item, 0, TelsaVan.WSD9Utility.ItemDisplayMode.ValueOnly)));
                 }
                 catch (Exception ex)
                 {
@@ -1149,7 +1149,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester
                     {
                         item.Dirty = false;
                     }
-                    inBox.Value = Convert.ToDecimal(TelsaVan.WSD9Utility.lsCDbl(txm.GetItemValue(item)));
+                    inBox.Value = Convert.ToDecimal(TelsaVan.WSD9Utility.lsCDbl(txm.GetItemValue(item, 0, TelsaVan.WSD9Utility.ItemDisplayMode.ValueOnly)));
                 }
                 catch (Exception ex)
                 {

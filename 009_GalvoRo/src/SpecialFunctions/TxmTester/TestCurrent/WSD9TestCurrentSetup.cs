@@ -309,7 +309,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestCurrent
 
 
         /// <summary>
-        /// In demo mode only the values are shown. Otherwise ShowTestData also reapplies write
+        /// In view mode only the values are shown. Otherwise ShowTestData also reapplies write
         /// protection. FormLoading keeps the Validating handlers from treating the refresh as user
         /// input.
         /// </summary>

@@ -438,7 +438,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestFreqOut
         /// <returns>The state of the test (Idle, Running, FinishedSuccess, FinishedByUser)</returns>
         public TestStateEnum Start()
         {
-            // Guards the Validating handlers while values are pushed into the boxes. ByUser mode
+            // Guards the Validating handlers while values are pushed into the boxes. A new test
             // only shows the values. Other modes also reapply the write protection.
             FormLoading = true;
             if (TransmitterTests.TestMode == TestModeEnum.NewTest)
