@@ -782,9 +782,16 @@ namespace TelsaVan
                 }
                 // ParityReplace 0 keeps bytes with parity errors as they arrived instead of
                 // substituting a character.
-                if (mComObject.ParityReplace != 0)
+                try
                 {
-                    mComObject.ParityReplace = 0;
+                    if (mComObject.ParityReplace != 0)
+                    {
+                        mComObject.ParityReplace = 0;
+                    }
+                }
+                catch (NotImplementedException)
+                {
+                    // Mono has no ParityReplace; the port is open and works without it.
                 }
                 result = true;
             }

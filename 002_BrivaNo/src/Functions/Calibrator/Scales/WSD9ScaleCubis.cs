@@ -771,6 +771,8 @@ namespace BrivaNo.Functions.Calibrator.Scales
 
         private void Timer_Tick(object sender, EventArgs e)
         {
+            // Mono never raises DataReceived, so waiting bytes are also collected here.
+            if (appSerialPort.IsOpen && appSerialPort.BytesToRead > 0) appSerialPort_DataReceived(appSerialPort, null);
             ProcessAnswer();
         }
 

@@ -899,6 +899,8 @@ namespace BrivaNo.Functions.Calibrator.Scales
             // Each tick rechecks both completion and timeout, so a reply is noticed within about
             // CheckAnswerTimeout (100 ms) and a missing reply is reported after at least
             // WaitTimeout, one second as set in the constructor.
+            // Mono never raises DataReceived, so waiting bytes are also collected here.
+            if (appSerialPort.IsOpen && appSerialPort.BytesToRead > 0) appSerialPort_DataReceived(appSerialPort, null);
             ProcessAnswer();
         }
         #endregion
