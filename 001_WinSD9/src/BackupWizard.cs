@@ -1776,7 +1776,7 @@ namespace WinSD9
             this.itmListEditor.AllowChangeTransmitter = true;
             this.itmListEditor.ItemList = null;
             this.itmListEditor.Location = new System.Drawing.Point(12, 95);
-            this.itmListEditor.Mode = TelsaVan.WSD9ItemListEditor.ModeEnum.ManageItems;
+            this.itmListEditor.Mode = TelsaVan.WSD9ItemListEditor.ModeEnum.EditItemList;
             this.itmListEditor.Name = "itmListEditor";
             this.itmListEditor.Size = new System.Drawing.Size(532, 331);
             this.itmListEditor.TabIndex = 0;

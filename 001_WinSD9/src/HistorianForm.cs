@@ -580,7 +580,7 @@ namespace WinSD9
                     row[ColumnIdEnum.TxmSerial.ToString()] = entry.TransmitterSerialNumber;
                     row[ColumnIdEnum.UserName.ToString()] = entry.Technician;
                     row[ColumnIdEnum.ItemTitle.ToString()] = variable.Title;
-                    row[ColumnIdEnum.Value.ToString()] = transmitter.GetItemValue(item, variable.VarID, WSD9Utility.ItemDisplayMode.ItemNameAndOneValue);
+                    row[ColumnIdEnum.Value.ToString()] = transmitter.GetItemValue(item, variable.VarID, WSD9Utility.ItemDisplayMode.ValueAndUnit);
 
                     this.DataTable.Rows.Add(row);
                     row = null;
@@ -613,7 +613,7 @@ namespace WinSD9
                 row[ColumnIdEnum.TxmSerial.ToString()] = entry.TransmitterSerialNumber;
                 row[ColumnIdEnum.UserName.ToString()] = entry.Technician;
                 row[ColumnIdEnum.ItemTitle.ToString()] = item.Title;
-                row[ColumnIdEnum.Value.ToString()] = transmitter.GetItemValue(item, 0, WSD9Utility.ItemDisplayMode.ItemNameAndOneValue);
+                row[ColumnIdEnum.Value.ToString()] = transmitter.GetItemValue(item, 0, WSD9Utility.ItemDisplayMode.ValueAndUnit);
 
                 this.DataTable.Rows.Add(row);
             }

@@ -67,7 +67,7 @@ namespace WinSD9
             this.itmListEditor.AllowChangeTransmitter = true;
             this.itmListEditor.ItemList = null;
             this.itmListEditor.Location = new System.Drawing.Point(4, 4);
-            this.itmListEditor.Mode = TelsaVan.WSD9ItemListEditor.ModeEnum.Edit;
+            this.itmListEditor.Mode = TelsaVan.WSD9ItemListEditor.ModeEnum.EditItemList;
             this.itmListEditor.Name = "itmListEditor";
             this.itmListEditor.Size = new System.Drawing.Size(584, 411);
             this.itmListEditor.TabIndex = 0;

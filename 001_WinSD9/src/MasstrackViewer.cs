@@ -314,7 +314,7 @@ namespace WinSD9
             grid.Cols.Count = 1;
             grid.Cols.Fixed = 0;
 
-            grid.VisualStyle = VisualStyle.Office2007Blue;
+            grid.VisualStyle = C1.Win.C1FlexGrid.VisualStyle.Office2007Blue;
             // Row 0 is made three times the height of a normal header row so that long item titles
             // can wrap (WordWrap below) instead of being cut off.
             grid.Rows[0].Height = 3 * grid.Rows[1].HeightDisplay;
@@ -364,7 +364,7 @@ namespace WinSD9
                     grid.SetData(2, col, strUnit);
 
                     //個別アイテムの種類が統計ならば列を追加する　Average、Range、StdDev
-                    if (item != null && item.MasstrackType == WSD9Item.MasstrackTypeEnum.Statistics)
+                    if (item != null && item.MasstrackType == WSD9Item.MasstrackTypeEnum.Variable)
                     {
                         grid.Cols.Add();
                         col = grid.Cols.Count - 1;
@@ -438,10 +438,10 @@ namespace WinSD9
                         WSD9Item tmp = item.Clone();
                         tmp.Variables[0].Value = p.Value;
 
-                        grid.SetData(row.Index, colIndex++, txm.GetItemValue(tmp, 0, WSD9Utility.ItemDisplayMode.Live));
+                        grid.SetData(row.Index, colIndex++, txm.GetItemValue(tmp, 0, WSD9Utility.ItemDisplayMode.ValueOnly));
 
                         //個別アイテムの種類が統計ならば値を追加する　Average、Range、StdDev
-                        if (item != null && item.MasstrackType == WSD9Item.MasstrackTypeEnum.Statistics)
+                        if (item != null && item.MasstrackType == WSD9Item.MasstrackTypeEnum.Variable)
                         {
                             // Decimals are changed only after the main value is written, so the
                             // value column keeps the item's own precision while the three
@@ -449,13 +449,13 @@ namespace WinSD9
                             tmp.Variables[0].Decimals = StatisticsDecimals;
 
                             tmp.Variables[0].Value = p.Average;
-                            grid.SetData(row.Index, colIndex++, txm.GetItemValue(tmp, 0, WSD9Utility.ItemDisplayMode.Live));
+                            grid.SetData(row.Index, colIndex++, txm.GetItemValue(tmp, 0, WSD9Utility.ItemDisplayMode.ValueOnly));
 
                             tmp.Variables[0].Value = p.Range;
-                            grid.SetData(row.Index, colIndex++, txm.GetItemValue(tmp, 0, WSD9Utility.ItemDisplayMode.Live));
+                            grid.SetData(row.Index, colIndex++, txm.GetItemValue(tmp, 0, WSD9Utility.ItemDisplayMode.ValueOnly));
 
                             tmp.Variables[0].Value = p.StdDev;
-                            grid.SetData(row.Index, colIndex++, txm.GetItemValue(tmp, 0, WSD9Utility.ItemDisplayMode.Live));
+                            grid.SetData(row.Index, colIndex++, txm.GetItemValue(tmp, 0, WSD9Utility.ItemDisplayMode.ValueOnly));
                         }
                     }                   
                 }

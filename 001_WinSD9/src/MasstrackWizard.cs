@@ -507,7 +507,7 @@ namespace WinSD9
                 if (row.UserData != null && row.UserData.GetType() == typeof(WSD9Item))
                 {
                     WSD9Item item = row.UserData as WSD9Item;
-                    if (item.MasstrackType == WSD9Item.MasstrackTypeEnum.VariableStat)
+                    if (item.MasstrackType == WSD9Item.MasstrackTypeEnum.Variable)
                     {
                         ShowStatistics(item.Tag as WSD9ItemListElement, grid, item, row.Index, StatisticsDecimals);
                     }
@@ -612,7 +612,7 @@ namespace WinSD9
         {
             switch (item.MasstrackType)
             {
-                case WSD9Item.MasstrackTypeEnum.VariableStat:
+                case WSD9Item.MasstrackTypeEnum.Variable:
                     // Statistics are shown only for an item that has a current value. A dirty item
                     // or a null BaseValue shows a dash in all three columns.
                     if (item.Dirty || item.BaseValue == null)
@@ -719,7 +719,7 @@ namespace WinSD9
                 return;
             }
 
-            if (e.Entry.Item.MasstrackType == WSD9Item.MasstrackTypeEnum.VariableStat)
+            if (e.Entry.Item.MasstrackType == WSD9Item.MasstrackTypeEnum.Variable)
             {
                 double value = 0;
                 if (GetItemValue(element, 0, ref value))
@@ -987,8 +987,8 @@ namespace WinSD9
                 // Both handlers are removed again in CanClose, before the password is restored.
                 PasswordManager.OnPasswordSet += new WSD9PWManager.OnPasswordSetEventHandler(pwManager_OnPasswordSet);
                 PasswordManager.OnPasswordRestored += new WSD9PWManager.OnPasswordRestoredEventHandler(PasswordManager_OnPasswordRestored);
-                PasswordManager.SetPassword();
             }
+            PasswordManager.SetPassword();
             return false;
         }
 
@@ -1096,14 +1096,14 @@ namespace WinSD9
 
                     switch(ReadElement.Item.MasstrackType )
                     {
-                        case WSD9Item.MasstrackTypeEnum.VariableStat:
+                        case WSD9Item.MasstrackTypeEnum.Variable:
                             //Luetaan masstrackissä annettu määrä kertoja samaa itemiä.
                             for (int i = 0; i < VariableReadCount; i++)
                             {
                                 result = ReadElement.Transmitter.ReadTxm(ReadElement.Item, OnReadComplete, true);
                             }
                             break;
-                        case WSD9Item.MasstrackTypeEnum.VariableSingle:
+                        case WSD9Item.MasstrackTypeEnum.Constant:
                             result = ReadElement.Transmitter.ReadTxm(ReadElement.Item, OnReadComplete, true);
                             break;
 
@@ -1115,7 +1115,7 @@ namespace WinSD9
                 {
                     // Ei vastausta, lukemista yritettiin kolme kertaa.
                     int tries = 3;
-                    if (ReadElement.Item.MasstrackType == WSD9Item.MasstrackTypeEnum.VariableStat)
+                    if (ReadElement.Item.MasstrackType == WSD9Item.MasstrackTypeEnum.Variable)
                     {
                         tries = tries * VariableReadCount;
                     }
@@ -1456,7 +1456,7 @@ namespace WinSD9
 
             WSD9Item item = row.UserData as WSD9Item;
 
-            if (item.MasstrackType != WSD9Item.MasstrackTypeEnum.VariableStat)
+            if (item.MasstrackType != WSD9Item.MasstrackTypeEnum.Variable)
             {
                 return result;
             }

@@ -884,7 +884,7 @@ namespace WinSD9
           this.butStop.ToolTipText = WinSD9Globals.Localizer.GetText(this.Name, HKEYbutStopTTip0);
           break;
 
-        case WSD9Settings.RestoreTypeEnum.Compare:
+        case WSD9Settings.RestoreTypeEnum.CompareOnly:
           wizHeaderRestore.TitleText = WinSD9Globals.Localizer.GetText(this.Name, HKEYwizHeaderRestoreTitle1);
           wizHeaderRestore.DescriptionText = WinSD9Globals.Localizer.GetText(this.Name, HKEYwizHeaderRestoreSubTitle1);
 
@@ -900,7 +900,7 @@ namespace WinSD9
           this.butStop.ToolTipText = WinSD9Globals.Localizer.GetText(this.Name, HKEYbutStopTTip1);
           break;
 
-        case WSD9Settings.RestoreTypeEnum.Compare_And_Restore:
+        case WSD9Settings.RestoreTypeEnum.CompareAndRestore:
           wizHeaderRestore.TitleText = WinSD9Globals.Localizer.GetText(this.Name, HKEYwizHeaderRestoreTitle2);
           wizHeaderRestore.DescriptionText = WinSD9Globals.Localizer.GetText(this.Name, HKEYwizHeaderRestoreSubTitle2);
 
@@ -979,12 +979,12 @@ namespace WinSD9
               isOk = element.Transmitter.WriteTxm(element.Item, OnRestoreWriteComplete, true);
               break;
 
-            case WSD9Settings.RestoreTypeEnum.Compare:
+            case WSD9Settings.RestoreTypeEnum.CompareOnly:
               itemClone = element.Item.Clone();
               isOk = element.Transmitter.ReadTxm(itemClone, OnCompareReadComplete, true);
               break;
 
-            case WSD9Settings.RestoreTypeEnum.Compare_And_Restore:
+            case WSD9Settings.RestoreTypeEnum.CompareAndRestore:
               itemClone = element.Item.Clone();
               isOk = element.Transmitter.ReadTxm(itemClone, OnCompareAndRestoreReadComplete, true);
               break;
@@ -1025,7 +1025,7 @@ namespace WinSD9
       {
         return;      // apperently timer has aborted restore process
       }
-      if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.NO_ERROR)
+      if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.Ok)
       {
         ShowRestoredItem(fgDest, element, mLstTxms, RestoreResultsEnum.NotRestored);
 
@@ -1202,7 +1202,7 @@ namespace WinSD9
       {
         return;      // apperently timer has aborted restore process
       }
-      if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.NO_ERROR)
+      if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.Ok)
       {
         e.Entry.Transmitter.ComServer.Reset();
 
@@ -1292,7 +1292,7 @@ namespace WinSD9
         return;
       }
 
-      if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.NO_ERROR)
+      if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.Ok)
       {
         e.Entry.Transmitter.ComServer.Reset();
 
@@ -1346,7 +1346,7 @@ namespace WinSD9
         return;      // apperently timer has aborted restore process
       }
 
-      if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.NO_ERROR)
+      if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.Ok)
       {
         e.Entry.Transmitter.ComServer.Reset();
 

@@ -792,7 +792,7 @@ namespace WinSD9
                     }
                     break;
             }
-            fgItems[row.Index, (int)ColIDEnum.Value] = txm.GetItemValue(item, variable.VarID, WSD9Utility.ItemDisplayMode.Value);
+            fgItems[row.Index, (int)ColIDEnum.Value] = txm.GetItemValue(item, variable.VarID, WSD9Utility.ItemDisplayMode.ValueOnly);
             ToolbarManager();
             return ret;
         }
@@ -889,7 +889,7 @@ namespace WinSD9
             }
 
             // If Timeout and backup available, restore data
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Timeout)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ReceiveTimeOut)
             {
                 if (BackupItem != null)
                 {
@@ -916,9 +916,9 @@ namespace WinSD9
                 else
                 {
                     fgItems.SetCellImage(row.Index, (int)ColIDEnum.Name, Properties.Resources.PropertiesHS);
-                    fgItems[rowID, (int)ColIDEnum.Value] = wile.Transmitter.GetItemValue(wile.Item, 0, WSD9Utility.ItemDisplayMode.Value);
+                    fgItems[rowID, (int)ColIDEnum.Value] = wile.Transmitter.GetItemValue(wile.Item, 0, WSD9Utility.ItemDisplayMode.ValueOnly);
                 }
-                fgItems[rowID, (int)ColIDEnum.Unit] = wile.Transmitter.GetItemValue(wile.Item, 0, WSD9Utility.ItemDisplayMode.Unit);
+                fgItems[rowID, (int)ColIDEnum.Unit] = wile.Transmitter.GetItemValue(wile.Item, 0, WSD9Utility.ItemDisplayMode.UnitOnly);
             }
             else
             {           
@@ -941,9 +941,9 @@ namespace WinSD9
                     else
                     {
                         fgItems.SetCellImage(row.Index + i, (int)ColIDEnum.Name, Properties.Resources.PropertiesHS);
-                        fgItems[rowID + i, (int)ColIDEnum.Value] = wile.Transmitter.GetItemValue(wile.Item, i, WSD9Utility.ItemDisplayMode.Value);
+                        fgItems[rowID + i, (int)ColIDEnum.Value] = wile.Transmitter.GetItemValue(wile.Item, i, WSD9Utility.ItemDisplayMode.ValueOnly);
                     }
-                    fgItems[rowID + i, (int)ColIDEnum.Unit] = wile.Transmitter.GetItemValue(wile.Item, i, WSD9Utility.ItemDisplayMode.Unit);
+                    fgItems[rowID + i, (int)ColIDEnum.Unit] = wile.Transmitter.GetItemValue(wile.Item, i, WSD9Utility.ItemDisplayMode.UnitOnly);
                 }
             }
             fgItems.AutoSizeCols();

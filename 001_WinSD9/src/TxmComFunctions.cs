@@ -110,7 +110,7 @@ namespace WinSD9
             {
                 // On a level mismatch the user is asked for the password, and that dialog's
                 // outcome becomes the result.
-                result = txm.ShowPasswordDialog(txm, passwordItem, WSD9Utility.AccessDeniedEnum.AccessDeniedWrongPassword);
+                result = txm.ShowPasswordDialog(txm, passwordItem, WSD9Utility.AccessDeniedEnum.WriteAccessDenied);
             }
             return result;
         }
@@ -187,7 +187,7 @@ namespace WinSD9
             // timed out.
             this.mAccessWatchDog.Stop();
             mAccessAnswerReceived = true;
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Success)
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 mAccessAnswerOK = true;
             }

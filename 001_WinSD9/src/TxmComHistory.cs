@@ -490,7 +490,7 @@ namespace WinSD9
                     // shows a placeholder text instead, because it has no single value.
                     if (historyData.Entry.Item.Variables.Count == 1)
                     {
-                        fgItemHistoryView.SetData(row.Index, 4, txm.GetItemValue(historyData.Entry.Item, 0, WSD9Utility.ItemDisplayMode.RawValue));
+                        fgItemHistoryView.SetData(row.Index, 4, txm.GetItemValue(historyData.Entry.Item, 0, WSD9Utility.ItemDisplayMode.ValueOnly));
                     }
                     else
                     {
@@ -499,7 +499,7 @@ namespace WinSD9
 
                     if (historyData.Entry.Item.Variables.Count == 1)
                     {
-                        fgItemHistoryView.SetData(row.Index, 5, txm.GetItemValue(historyData.Entry.Item, 0, WSD9Utility.ItemDisplayMode.DispalyValue));
+                        fgItemHistoryView.SetData(row.Index, 5, txm.GetItemValue(historyData.Entry.Item, 0, WSD9Utility.ItemDisplayMode.ValueAndUnit));
                     }
                     else
                     {
@@ -513,7 +513,7 @@ namespace WinSD9
                 }
             }
             fgItemHistoryView.SetCellImage(row.Index, 1, image);
-            if (historyData.Entry.Error == WSD9ComHistoryEntry.ComErrorEnum.None)
+            if (historyData.Entry.Error == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 // The state icon in column 0 differs between successful and failed exchanges.
                 fgItemHistoryView.SetCellImage(row.Index, 0, imglMisc.Images[imgNotConnected]);
@@ -574,7 +574,7 @@ namespace WinSD9
                 }
                 // Same back-link for the raw traffic grid.
                 historyData.ComHistoryRow = row;
-                if (historyData.Entry.Error == WSD9ComHistoryEntry.ComErrorEnum.None)
+                if (historyData.Entry.Error == WSD9ComHistoryEntry.ComErrorEnum.Ok)
                 {
                     fgComHistoryView.SetCellImage(row.Index, 0, imglMisc.Images[imgNotConnected]);
                 }
@@ -669,7 +669,7 @@ namespace WinSD9
             string sError = GetText(HkeyComErrUnknown);
             switch (comError)
             {
-                case WSD9ComHistoryEntry.ComErrorEnum.None:
+                case WSD9ComHistoryEntry.ComErrorEnum.Ok:
                     sError = GetText(HkeyComErrNone);
                     break;
                 case WSD9ComHistoryEntry.ComErrorEnum.NotDefinedItem:
@@ -684,7 +684,7 @@ namespace WinSD9
                 case WSD9ComHistoryEntry.ComErrorEnum.Command:
                     sError = GetText(HkeyComErrCommand);
                     break;
-                case WSD9ComHistoryEntry.ComErrorEnum.Port:
+                case WSD9ComHistoryEntry.ComErrorEnum.PortError:
                     sError = GetText(HkeyComErrPort);
                     break;
                 case WSD9ComHistoryEntry.ComErrorEnum.SendTimeOut:
@@ -708,13 +708,13 @@ namespace WinSD9
                 case WSD9ComHistoryEntry.ComErrorEnum.InvalidCharacter:
                     sError = GetText(HkeyComErrInvalidCharacter);
                     break;
-                case WSD9ComHistoryEntry.ComErrorEnum.Checksum:
+                case WSD9ComHistoryEntry.ComErrorEnum.CheckSumError:
                     sError = GetText(HkeyComErrChecksum);
                     break;
-                case WSD9ComHistoryEntry.ComErrorEnum.Parity:
+                case WSD9ComHistoryEntry.ComErrorEnum.ParityError:
                     sError = GetText(HkeyComErrParity);
                     break;
-                case WSD9ComHistoryEntry.ComErrorEnum.Unknown:
+                case WSD9ComHistoryEntry.ComErrorEnum.UnkownError:
                     sError = GetText(HkeyComErrUnknown);
                     break;
                 default:

@@ -180,17 +180,17 @@ namespace WinSD9
 
          switch (comError)
             {
-            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.None:                returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrNone); break;
-            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.ItemNotDefined:      returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrNotDefinedItem); break;
-            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.BytesToRead:         returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrDataLength); break;
+            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok:                  returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrNone); break;
+            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.NotDefinedItem:      returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrNotDefinedItem); break;
+            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.DataLength:          returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrDataLength); break;
             case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.ComAddress:          returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrComAddress); break;
-            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.CommandIncomplete:   returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrCommand); break;
-            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Port :               returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrPort); break;
+            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Command:             returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrCommand); break;
+            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.PortError :         returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrPort); break;
             case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.SendTimeOut:         returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrSendTimeOut); break;
-            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.ReceiveTimeout:      returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrReceiveTimeOut); break;
-            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.UnexpectedAnswer:    returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrShortTxmAnswer); break;
-            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.TimeOutQueueCapacity:returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrTxmBusy); break;
-            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Parity :             returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrParity); break;
+            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.ReceiveTimeOut:      returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrReceiveTimeOut); break;
+            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.ShortTxmAnswer:      returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrShortTxmAnswer); break;
+            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.TxmBusy:             returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrTxmBusy); break;
+            case TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.ParityError :       returnValue = WinSD9Globals.Localizer.GetText(HSecTxmComHistory, HkeyComErrParity); break;
             }
          return returnValue;
          }

@@ -608,7 +608,7 @@ namespace WinSD9
             this.cmbComSettings.SelectedValue = mTransmitter.BaudRate;
             this.cmbComPort.SelectedValue = TelsaVan.WSD9Utility.lsCInt(mTransmitter.ComPort.Replace("COM", ""));
 
-            if (WSD9ComHistoryEntry.ComErrorEnum.NO_ERROR == e.Result)
+            if (WSD9ComHistoryEntry.ComErrorEnum.Ok == e.Result)
             {
                 SolsaVio.HtmlMessageBox html = new SolsaVio.HtmlMessageBox(WinSD9Globals.Localizer.GetText("Application","butMsgBoxButtonNames"));
                 s = string.Format(WinSD9Globals.Localizer.GetText(HSecTxmEditor, HkeyErrTxmConnected),

@@ -624,7 +624,7 @@ namespace WinSD9
       string text = string.Empty;
       HtmlMessageBox msgBox = new HtmlMessageBox(WinSD9Globals.MessageBoxButtonNames);
       msgBox.VisualStyle = WinSD9Globals.Settings.UIVisualStyle;
-      if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Succeeded)
+      if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
       {
         // The format text takes the title, port and baud rate as arguments 0 to 2.
         text = string.Format(

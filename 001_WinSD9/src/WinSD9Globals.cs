@@ -411,7 +411,7 @@ namespace WinSD9
             Splash frmSplash = null;
 
             // Product Version
-            TelsaVan.WSD9AppVersion.AppVersion = TelsaVan.WSD9AppVersion.AppVersionEnum.WSD_FUNC_TOOL;
+            TelsaVan.WSD9AppVersion.AppVersion = TelsaVan.WSD9AppVersion.AppVersionEnum.RFIVersion;
 
             // Manage WinSD9 settings file
             Settings = new TelsaVan.WSD9Settings(GetSettingsFileFullPath());
@@ -520,8 +520,8 @@ namespace WinSD9
             bool simulation = Settings.Simulation;
             // Plug-ins are loaded from a "Transmitters" folder beside the executable, not from the
             // per-user documents folder. The simulation flag is read from Settings here, before
-            // the COM port dialog further down. A choice made in that dialog only changes Settings
-            // and is not passed to this manager once it exists.
+            // the COM port dialog further down; a choice made in that dialog is handed on to this
+            // manager after the dialog.
             Transmitters = new TelsaVan.WSD9Transmitters(Path.Combine(Application.StartupPath, "Transmitters"), simulation);
             if (Transmitters.AvailableTransmitters.Count == 0)
             {
@@ -606,6 +606,7 @@ namespace WinSD9
 
                 // The dialog is closed whatever result it returned.
                 COMError.Close();
+                Transmitters.Simulation = Settings.Simulation;
             }
 
             // Null means the main form must not be run. Every failure has already shown its own

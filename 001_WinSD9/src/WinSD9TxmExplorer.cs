@@ -173,7 +173,7 @@ namespace WinSD9
             mItemSymbol.StatusByte = 0;
             mItemSymbol.PixelsSize = 1;
             mItemSymbol.DisplayColor =  DMXDisplayBase.DisplayColorEnum.Green;
-            mItemSymbol.TextAlign = DMXDisplayBase.TextAlignEnum.Right;
+            mItemSymbol.TextAlign = DMXDisplayBase.TextAlignEnum.MiddleRight;
             mItemSymbol.BorderStyle = BorderStyle.None;
             mItemsComboBox = mItemsToolBar.Items["rcmbItems"] as RibbonComboBox;
             mItemsComboBox.SelectedIndexChanged += new EventHandler(OnItemsComboBoxSelectedIndexChanged);
@@ -940,28 +940,28 @@ namespace WinSD9
             mUnitsSplitButton.Items.Add(rtgUnitSystem);
 
             bool blocked = false;
-            blocked = (txm.Items.UnitSystem == WSD9Utility.UnitSystemEnum.usAll);
+            blocked = (txm.Items.UnitSystem == WSD9Utility.UnitSystemEnum.AllUnits);
 
             // mRtbarItemValue
             // "rbutUnitSystemAll"
             rtgUnitSystem.Items.Add(CreateUnitSystemButton(HKeyrbutUnitSystemAll,
                                                            HKeyrbutUnitSystemAllTTip,
                                                            Properties.Resources.unitSysAllSmall,
-                                                           WSD9Utility.UnitSystemEnum.usAll,
+                                                           WSD9Utility.UnitSystemEnum.AllUnits,
                                                            blocked));
             // "rbutUnitSystemMetric"
-            blocked = (txm.Items.UnitSystem == WSD9Utility.UnitSystemEnum.usMetric);
+            blocked = (txm.Items.UnitSystem == WSD9Utility.UnitSystemEnum.Metric);
             rtgUnitSystem.Items.Add(CreateUnitSystemButton(HKeyrbutUnitSystemMetric,
                                                            HKeyrbutUnitSystemMetricTTip,
                                                            Properties.Resources.unitSysMetricSmall,
-                                                           WSD9Utility.UnitSystemEnum.usMetric,
+                                                           WSD9Utility.UnitSystemEnum.Metric,
                                                            blocked));
             // "rbutUnitSystemEnglish"
-            blocked = (txm.Items.UnitSystem == WSD9Utility.UnitSystemEnum.usEnglish);
+            blocked = (txm.Items.UnitSystem == WSD9Utility.UnitSystemEnum.English);
             rtgUnitSystem.Items.Add(CreateUnitSystemButton(HKeyrbutUnitSystemEnglish,
                                                            HKeyrbutUnitSystemEnglishTTip,
                                                            Properties.Resources.unitSysEnglishSmall,
-                                                           WSD9Utility.UnitSystemEnum.usEnglish,
+                                                           WSD9Utility.UnitSystemEnum.English,
                                                            blocked));
 
             // Separator
@@ -1009,10 +1009,10 @@ namespace WinSD9
                         // A metric or English unit is listed only when it matches the chosen unit
                         // system; with the usAll system, and for units of any other system, the
                         // unit is always listed.
-                        if (unitSystem == WSD9Utility.UnitSystemEnum.usMetric || unitSystem == WSD9Utility.UnitSystemEnum.usEnglish)
+                        if (unitSystem == WSD9Utility.UnitSystemEnum.Metric || unitSystem == WSD9Utility.UnitSystemEnum.English)
                         {
                             unitSystem = txm.Items.UnitSystem;
-                            if (unitSystem == WSD9Utility.UnitSystemEnum.usMetric || unitSystem == WSD9Utility.UnitSystemEnum.usEnglish)
+                            if (unitSystem == WSD9Utility.UnitSystemEnum.Metric || unitSystem == WSD9Utility.UnitSystemEnum.English)
                                 compatible = unit.UnitSystem == txm.Items.UnitSystem;
                             else
                                 compatible = true;
@@ -1155,7 +1155,7 @@ namespace WinSD9
                     mItemValueTextBox.Visible = true;
                     mItemValueTextBox.Enabled = true;
                     mItemValueTextBox.Text = txm.GetItemValue(item, variable.VarID,
-                                                              WSD9Utility.ItemDisplayMode.Value,
+                                                              WSD9Utility.ItemDisplayMode.ValueOnly,
                                                               true);
                     ret = AddUnits(txm, item, variable.VarID);
                 }
@@ -1215,11 +1215,11 @@ namespace WinSD9
                 // write, so the user can go on with the keyboard.
                 switch (e.Entry.Transmitter.Protocols.Active.CommandType)
                 {
-                    case CommandTypeEnum.ctRead:
+                    case CommandTypeEnum.ReadCommand:
                         SelectItemsComboBox();
                         ret = true;
                         break;
-                    case CommandTypeEnum.ctWrite:
+                    case CommandTypeEnum.WriteCommand:
                         SelectItemValueComboBox();
                         ret = true;
                         break;
@@ -1256,7 +1256,7 @@ namespace WinSD9
             string symbole = string.Empty;
             if ((item != null) && (item.Variables.Count > 0) && !string.IsNullOrEmpty(item.Variables[0].Symbol))
                 symbole = item.Variables[0].Symbol;
-            var host = mGroupAccess.Items["dmxItemSymbol"] as DMXDisplayHost;
+            var host = mItemsToolBar.Items["dmxItemSymbol"] as DMXDisplayHost;
             host.Visible = true;
             // The fixed widths make room for the symbol display next to the value controls on
             // every item change.
@@ -2111,7 +2111,7 @@ namespace WinSD9
             if (e.Item != null && e.Item.Parent.Parent != null)
             {
                 IWSD9Transmitter txm = e.Item.Parent.Parent;
-                if(txm.ShowPasswordDialog(txm, e.Item, WSD9Utility.AccessDeniedEnum.adRead ))
+                if(txm.ShowPasswordDialog(txm, e.Item, WSD9Utility.AccessDeniedEnum.ReadAccessDenied ))
                 {
                     // After the password dialog, Cancel takes the result of the readable check.
                     e.Cancel = txm.IsReadable(e.Item);
@@ -2126,7 +2126,7 @@ namespace WinSD9
             if (e.Item != null && e.Item.Parent.Parent != null)
             {
                 IWSD9Transmitter txm = e.Item.Parent.Parent;
-                if (txm.ShowPasswordDialog(txm, e.Item, WSD9Utility.AccessDeniedEnum.adWrite))
+                if (txm.ShowPasswordDialog(txm, e.Item, WSD9Utility.AccessDeniedEnum.WriteAccessDenied))
                 {
                     // Cancel is true whenever the password dialog returns true.
                     e.Cancel = true;
@@ -2329,34 +2329,34 @@ namespace WinSD9
                 case WSD9ComHistoryEntry.ComErrorEnum.AccessDenied:
                     str = GetText(HSecTxmComHistory, HkeyComErrAccessDenied);
                     break;
-                case WSD9ComHistoryEntry.ComErrorEnum.ComErrorNone:
+                case WSD9ComHistoryEntry.ComErrorEnum.Ok:
                     str = GetText(HSecTxmComHistory, HkeyComErrNone);
                     break;
-                case WSD9ComHistoryEntry.ComErrorEnum.ComErrorNotDefinedItem:
+                case WSD9ComHistoryEntry.ComErrorEnum.NotDefinedItem:
                     str = GetText(HSecTxmComHistory, HkeyComErrNotDefinedItem);
                     break;
-                case WSD9ComHistoryEntry.ComErrorEnum.ComErrorDataLength:
+                case WSD9ComHistoryEntry.ComErrorEnum.DataLength:
                     str = GetText(HSecTxmComHistory, HkeyComErrDataLength);
                     break;
-                case WSD9ComHistoryEntry.ComErrorEnum.ComErrorComAddress:
+                case WSD9ComHistoryEntry.ComErrorEnum.ComAddress:
                     str = GetText(HSecTxmComHistory, HkeyComErrComAddress);
                     break;
-                case WSD9ComHistoryEntry.ComErrorEnum.ComErrorCommand:
+                case WSD9ComHistoryEntry.ComErrorEnum.Command:
                     str = GetText(HSecTxmComHistory, HkeyComErrCommand);
                     break;
-                case WSD9ComHistoryEntry.ComErrorEnum.ComErrorPort:
+                case WSD9ComHistoryEntry.ComErrorEnum.PortError:
                     str = GetText(HSecTxmComHistory, HkeyComErrPort);
                     break;
-                case WSD9ComHistoryEntry.ComErrorEnum.ComErrorSendTimeOut:
+                case WSD9ComHistoryEntry.ComErrorEnum.SendTimeOut:
                     str = GetText(HSecTxmComHistory, HkeyComErrSendTimeOut);
                     break;
-                case WSD9ComHistoryEntry.ComErrorEnum.ComErrorReceiveTimeOut:
+                case WSD9ComHistoryEntry.ComErrorEnum.ReceiveTimeOut:
                     str = GetText(HSecTxmComHistory, HkeyComErrReceiveTimeOut);
                     break;
-                case WSD9ComHistoryEntry.ComErrorEnum.ComErrorShortTxmAnswer:
+                case WSD9ComHistoryEntry.ComErrorEnum.ShortTxmAnswer:
                     str = GetText(HSecTxmComHistory, HkeyComErrShortTxmAnswer);
                     break;
-                case WSD9ComHistoryEntry.ComErrorEnum.ComErrorTxmBusy:
+                case WSD9ComHistoryEntry.ComErrorEnum.TxmBusy:
                     str = GetText(HSecTxmComHistory, HkeyComErrTxmBusy);
                     break;
                 default:

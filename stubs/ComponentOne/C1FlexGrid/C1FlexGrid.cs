@@ -465,6 +465,11 @@ namespace C1.Win.C1FlexGrid
             return AddItem((item ?? string.Empty).Split('\t'), index);
         }
 
+        public void AutoSizeCols(int row1, int col1, int row2, int col2, int extraSpace, AutoSizeFlags flags)
+        {
+            AutoSizeCols(col1, col2, extraSpace);
+        }
+
         public Row AddItem(object[] items)
         {
             return AddItem(items, Rows.Count);
@@ -472,12 +477,18 @@ namespace C1.Win.C1FlexGrid
 
         private Row AddItem(object[] items, int index)
         {
+            return AddItem(items, index, 0);
+        }
+
+        // The items fill the new row from column col on.
+        public Row AddItem(object[] items, int index, int col)
+        {
             Row row = Rows.Insert(index);
-            for (int c = 0; c < items.Length && c < Cols.Count; c++)
+            for (int c = 0; c < items.Length && col + c < Cols.Count; c++)
             {
                 if (items[c] != null && !(items[c] is string && ((string)items[c]).Length == 0))
                 {
-                    SetData(row.Index, c, items[c]);
+                    SetData(row.Index, col + c, items[c]);
                 }
             }
             return row;

@@ -127,6 +127,7 @@ namespace C1.Win.C1FlexGrid
                 Grid.EnsureLayout();
                 return IsShown ? Height : 0;
             }
+            set { Height = value; }
         }
 
         internal bool IsShown { get { return Visible && !HiddenByTree; } }

@@ -51,7 +51,20 @@ namespace C1.Win.C1Ribbon
         public bool Enabled
         {
             get { return mEnabled; }
-            set { mEnabled = value; Changed(); }
+            set
+            {
+                mEnabled = value;
+                Changed();
+                // A toolbar's items show its Enabled too.
+                if (this is RibbonToolBar)
+                    foreach (RibbonItem item in ((RibbonToolBar)this).Items)
+                        item.Changed();
+            }
+        }
+
+        internal bool EnabledInView
+        {
+            get { return mEnabled && !(Owner is RibbonToolBar && !((RibbonToolBar)Owner).Enabled); }
         }
 
         public bool Visible
@@ -147,7 +160,7 @@ namespace C1.Win.C1Ribbon
                 text = mToolTip ?? string.Empty;
             View.Text = text;
             View.ToolTipText = mToolTip;
-            View.Enabled = mEnabled;
+            View.Enabled = EnabledInView;
             View.Available = mVisible;
             View.Image = img;
             if (img != null && text.Length > 0)

@@ -329,6 +329,8 @@ namespace C1.Win.C1Ribbon
 
         public Control Control { get; private set; }
 
+        public int Width { get { return Control.Width; } set { Control.Width = value; } }
+
         internal override ToolStripItem CreateView(bool inMenu)
         {
             return new ToolStripControlHost(Control);
@@ -339,7 +341,7 @@ namespace C1.Win.C1Ribbon
             if (View == null)
                 return;
             View.ToolTipText = ToolTip;
-            View.Enabled = Enabled;
+            View.Enabled = EnabledInView;
             View.Available = Visible;
         }
     }
@@ -425,7 +427,7 @@ namespace C1.Win.C1Ribbon
                 View.Image = SmallImage ?? image;
             }
             View.ToolTipText = ToolTip;
-            View.Enabled = Enabled;
+            View.Enabled = EnabledInView;
             View.Available = Visible;
         }
     }
