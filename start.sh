@@ -37,6 +37,8 @@ if [ -z "$DISPLAY" ]; then
 fi
 
 export MONO_IOMAP=all
+# With a device stand-in running (stubs/txmdevice, stubs/scale), its pty shim lets Mono open the pty as a port.
+[ -f "${RCT_PTYSHIM:-/tmp/rct-ptyshim.so}" ] && export LD_PRELOAD="${RCT_PTYSHIM:-/tmp/rct-ptyshim.so}"
 status=0
 mono "$EXE" "$@" || status=$?
 [ -z "$XVFB_PID" ] || kill "$XVFB_PID"
