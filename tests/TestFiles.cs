@@ -19,4 +19,12 @@ namespace RCTConsole.Tests
 
         public void Dispose() { try { Directory.Delete(Path, true); } catch (IOException) { } }
     }
+
+    /// <summary>The checkout the tests were built from (it holds the parts' config folders).</summary>
+    public static class Repo
+    {
+        public static readonly string Root = Find(AppDomain.CurrentDomain.BaseDirectory);
+
+        static string Find(string dir) => Directory.Exists(System.IO.Path.Combine(dir, "001_WinSD9")) ? dir : Find(System.IO.Path.GetDirectoryName(dir));
+    }
 }

@@ -429,6 +429,7 @@ namespace WinSD9
             // Only these protocol families fill the operation, transmitter, item and value
             // columns. Other protocols get only the timestamp and the status icons.
             if (protocol.Name.ToUpper().Contains("SYRINEX") ||
+                protocol.Name.ToUpper().Contains("ALLEDEX") ||
                 protocol.Name.ToUpper().Contains("SYRINEX 12xx") ||
                 protocol.Name.ToUpper().Contains("FMD") ||
                 protocol.Name.ToUpper().Contains("BMI"))

@@ -69,6 +69,7 @@ namespace WinSD9
             this.rbutHistorian = new C1.Win.C1Ribbon.RibbonButton();
             this.rgrpEngineering = new C1.Win.C1Ribbon.RibbonGroup();
             this.rbutPassword = new C1.Win.C1Ribbon.RibbonButton();
+            this.rbutUpdate = new C1.Win.C1Ribbon.RibbonButton();
             this.rtabView = new C1.Win.C1Ribbon.RibbonTab();
             this.rgrpView = new C1.Win.C1Ribbon.RibbonGroup();
             this.mnuStyle = new C1.Win.C1Ribbon.RibbonSplitButton();
@@ -363,6 +364,7 @@ namespace WinSD9
             // rgrpEngineering
             // 
             this.rgrpEngineering.Items.Add(this.rbutPassword);
+            this.rgrpEngineering.Items.Add(this.rbutUpdate);
             this.rgrpEngineering.Name = "rgrpEngineering";
             this.rgrpEngineering.Text = "Engineering";
             // 
@@ -372,6 +374,13 @@ namespace WinSD9
             this.rbutPassword.Name = "rbutPassword";
             this.rbutPassword.Text = "Password";
             this.rbutPassword.Click += new System.EventHandler(this.rbutPassword_Click);
+            // 
+            // rbutUpdate
+            // 
+            this.rbutUpdate.LargeImage = global::WinSD9.Properties.Resources.refresh;
+            this.rbutUpdate.Name = "rbutUpdate";
+            this.rbutUpdate.Text = "Check for Updates";
+            this.rbutUpdate.Click += new System.EventHandler(this.rbutUpdate_Click);
             // 
             // rtabView
             // 
@@ -585,6 +594,7 @@ namespace WinSD9
         private C1.Win.C1Ribbon.RibbonButton rbutHistorian;
         private C1.Win.C1Ribbon.RibbonGroup rgrpEngineering;
         private C1.Win.C1Ribbon.RibbonButton rbutPassword;
+        private C1.Win.C1Ribbon.RibbonButton rbutUpdate;
         private C1.Win.C1Ribbon.RibbonTab rtabView;
         private C1.Win.C1Ribbon.RibbonGroup rgrpView;
         private C1.Win.C1Ribbon.RibbonSplitButton mnuStyle;

@@ -1,12 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Net;
 using System.Windows.Forms;
 
 using C1.Win.C1Ribbon;
+using C1.Win.C1Win7Pack;
 
 using TelsaVan;
 using SolsaVio;
+using WSD9UpdateLib;
 
 namespace WinSD9
 {
@@ -44,6 +48,22 @@ namespace WinSD9
         private const string HKeymnuWindowTileVertical = "mnuWindowTileVertical";
         private const string HKeyOpenDialogTitle = "OpenDialogTitle";
         private const string HKeymsgSimulation = "msgSimulation";
+        private const string HKeyrbutUpdate = "rbutUpdate";
+
+        // Settings/AutoUpdate keys of the update server, read here for WSD9FtpClient (it reads ServiceUrl itself).
+        private const string HKeyUpdateFolder = "UpdateFolder";
+        private const string HKeyFtpUser = "FtpUser";
+        private const string HKeyFtpPassword = "FtpPassword";
+        private const string HKeySiteAddress = "SiteAddress";
+        private const string HKeyServiceUser = "ServiceUser";
+        private const string HKeyServicePassword = "ServicePassword";
+        private const string HKeyMailFrom = "MailFrom";
+        private const string HKeyServerCulture = "ServerCulture";
+        private const string HKeymsgYouHaveTheLatest = "msgYouHaveTheLatest";
+
+        // The update zips on the server are named Software_Vendor_Major-Minor-Build-Revision.zip.
+        private const string UpdateSoftwareName = "RCTConsole";
+        private const string UpdateVendorName = "Contoso";
 
         #endregion Constants
 
@@ -224,6 +244,7 @@ namespace WinSD9
             rbutHistorian.Text = GetText(HKeyrbutHistorian);
             rbutPassword.Text = GetText(HKeyrbutPassword);
             rbutAbout.Text = GetText(HKeyrbutAbout);
+            rbutUpdate.Text = GetText(HKeyrbutUpdate);
 
             rsbUnitSystem.Text = GetText(section, WinSD9TxmExplorer.HKeyrsbUnitSystem);
             rbutUnitSystemAll.Text = GetText(section, WinSD9TxmExplorer.HKeyrbutUnitSystemAll);
@@ -411,6 +432,11 @@ namespace WinSD9
                 child.Activate();
         }
 
+        private void rbutUpdate_Click(object sender, EventArgs e)
+        {
+            CheckForUpdates(true);
+        }
+
         private void rbutAbout_Click(object sender, EventArgs e)
         {
             About about = new About();
@@ -429,6 +455,39 @@ namespace WinSD9
         /// </summary>
         private void CheckForUpdates(bool onDemand)
         {
+            WSD9Settings settings = WinSD9Globals.Settings;
+            if (!onDemand && !(settings.AutoUpdateEnabled && DateTime.Now >= settings.AutoUpdateLastTime.AddDays(settings.AutoUpdateDays)))
+                return;
+
+            // Without an update folder in the settings there is no server to ask.
+            Uri updateFolder;
+            if (!Uri.TryCreate(GetUpdateSetting(HKeyUpdateFolder), UriKind.Absolute, out updateFolder))
+                return;
+
+            using (WSD9FtpClient ftp = new WSD9FtpClient(new CultureInfo(GetUpdateSetting(HKeyServerCulture)), WinSD9Globals.Localizer, settings, VisualStyle,
+                                                         GetUpdateSetting(HKeyServiceUser), GetUpdateSetting(HKeyServicePassword),
+                                                         GetUpdateSetting(HKeyMailFrom), GetUpdateSetting(HKeySiteAddress),
+                                                         settings.MainTaskbarButton ?? new C1TaskbarButton()))
+            {
+                ftp.Owner = this;
+                ftp.DialogTitle = Application.ProductName;
+                ftp.UpdateFolder = updateFolder;
+                ftp.Credentials = new NetworkCredential(GetUpdateSetting(HKeyFtpUser), GetUpdateSetting(HKeyFtpPassword));
+                ftp.DownloadFolder = settings.AppFolderUpdates;
+                bool updated = ftp.Update(new WSD9UpdateInfo(UpdateSoftwareName, UpdateVendorName, WinSD9Globals.AssemblyVersion, Application.ProductName));
+
+                // Asked for, the check also tells when the server has nothing newer.
+                if (onDemand && !updated && ftp.LatestVersionInstalled && ftp.Error == null)
+                    ShowMessage(ftp.GetText(WSD9FtpClient.HSecAutoUpdate, HKeymsgYouHaveTheLatest), MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+
+            settings.AutoUpdateLastTime = DateTime.Now;
+            settings.Save();
+        }
+
+        private string GetUpdateSetting(string key)
+        {
+            return WinSD9Globals.Settings.GetSettings(WSD9Settings.HSEC_AUTOUPDATE, key, WSD9Settings.HATTR_AUTOUPDATEVALUE, string.Empty);
         }
 
         /// <summary>

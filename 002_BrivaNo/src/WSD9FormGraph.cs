@@ -59,6 +59,8 @@ namespace BrivaNo
             { 
                 // snd call for InitializeComponent if errors occur in layout restore
                 // required to overcome bug with docking panel in 8x
+                // The first graph goes, or it would stay in front of the new one, empty.
+                Controls.Remove(dgGraph);
                 InitializeComponent();
                 dgGraph.Initialize(settings, localizer, transmitters, graphLayoutFile, visualStyle, graphReportDefFileName, itemList);
             }

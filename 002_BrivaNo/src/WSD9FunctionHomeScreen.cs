@@ -204,7 +204,9 @@ namespace BrivaNo
                     ShowNotSupported();
                     return;
                 }
-                ShowShomeScreen();
+                // Shown once this read's callback has returned: the form's Shown waits for reads,
+                // and the com server does not tick again inside its own callback under Mono.
+                mHostRibbonTab.Ribbon.BeginInvoke(new Func<bool>(ShowShomeScreen));
             }
         }
 

@@ -91,11 +91,12 @@ namespace BrivaNo
         public const string XkeyInitialized = "Initialized";
 
         /// <summary>
-        /// Refresh interval in milliseconds, used when a loaded file has no Interval attribute.
+        /// Refresh interval in milliseconds, used when a loaded file has no Interval attribute and
+        /// for the default widgets.
         /// </summary>
         public const int DefaultInterval = 5000;
         public TimerStates TimerState { get; set; }
-        public int Interval { get; set; }
+        public int Interval { get; set; } = DefaultInterval;
 
         public IWSD9Function Function { get; private set; }
 		public Exception Error { get; set; }

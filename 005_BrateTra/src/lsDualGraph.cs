@@ -1285,7 +1285,7 @@ namespace BrateTra {
             saveDlg.Title = Globals.Localizer.GetText(HSecGraph, HkeysavePFTitle);
             if (ItemList.FileName != string.Empty) {
                saveDlg.FileName = Path.GetFileName(ItemList.FileName);
-               saveDlg.InitialDirectory = Path.GetFullPath(ItemList.FileName);
+               saveDlg.InitialDirectory = Path.GetDirectoryName(ItemList.FileName);
             } else {
                saveDlg.InitialDirectory = Globals.Settings.AppFolderGraph;
             }

@@ -1197,7 +1197,7 @@ namespace TelsaVan
                         variable.Value = (ushort)WSD9Utility.lsCUint(valueString);
                         break;
                     case "ulong":
-                        variable.Value = (ushort)WSD9Utility.lsCULong(valueString);
+                        variable.Value = WSD9Utility.lsCULong(valueString);
                         break;
                     case "float":
                         variable.Value = WSD9Utility.lsCFloat(valueString);

@@ -431,10 +431,12 @@ namespace BrivaNo.Functions.Localizer
             {
                 // Mappings are applied in list order, one symbol at a time, and each change is
                 // logged with the text before and after it. Results keeps growing across calls.
-                if (lsResult.Contains(lcdChar.Symbol))
+                // Only characters of the given text are mapped, once: a code that is itself a later
+                // symbol (ß gives 0xC3, which is 'Ã') is not mapped again.
+                if (lsResult.Where((c, i) => c == lcdChar.Symbol && text[i] == c).Any())
                 {
                     LCDFilterResult filterResult = new LCDFilterResult(lsResult);
-                    lsResult = lsResult.Replace(lcdChar.Symbol, lcdChar.Character);
+                    lsResult = new string(lsResult.Select((c, i) => c == lcdChar.Symbol && text[i] == c ? lcdChar.Character : c).ToArray());
                     filterResult.ReplacementText = lsResult;
                     Results.Add(filterResult);
                     filterResult = null;

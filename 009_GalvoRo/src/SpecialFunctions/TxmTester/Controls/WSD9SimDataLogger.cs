@@ -463,6 +463,8 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
                     if (SampleTime >= Duration)
                     {
+                        // The shortest duration ends on the first tick: its completed reads are the one sample.
+                        if (Samples.Count == 0 && DidItemListRead()) Samples.Add(SampleTime, ItemList);
                         State = DLogStateEnum.Finished;
                         Timer.Stop();
 
