@@ -389,6 +389,9 @@ namespace WinSD9
         {
             // The engineering password opens the transmitter configuration editor.
             WinSD9Globals.Settings.ShowPasswordDialog(this, WinSD9Globals.Localizer);
+            // The functions behind the password follow it at once.
+            if (Explorer != null)
+                Explorer.UpdateSpecialFunctions();
         }
 
         private void mnuStyleItem_Click(object sender, EventArgs e)
