@@ -1,0 +1,400 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Win.C1InputPanel;
+using GalvoRo.SpecialFunctions.TxmTester;
+using GalvoRo.SpecialFunctions.TxmTester.GeneralSettings;
+using GalvoRo.SpecialFunctions.TxmTester.SNGLib;
+using GalvoRo.SpecialFunctions.TxmTester.TestAnaIn;
+using GalvoRo.SpecialFunctions.TxmTester.TestCurrent;
+using GalvoRo.SpecialFunctions.TxmTester.TestDigitalIO;
+using GalvoRo.SpecialFunctions.TxmTester.TestDrive;
+using GalvoRo.SpecialFunctions.TxmTester.TestFreqOut;
+using GalvoRo.SpecialFunctions.TxmTester.TestPhaseResponse;
+using GalvoRo.SpecialFunctions.TxmTester.TestRtd;
+using SolsaVio;
+using TelsaVan;
+using Xunit;
+
+namespace RCTConsole.Tests
+{
+    /// <summary>
+    /// The simulator box (GalvoRo) and a device under test (BrivaNo) as WinSD9 loads them in simulation:
+    /// both plug-ins in a Transmitters folder, the parts' config files in the configuration folder, the
+    /// simulator's functions on its ribbon tab. Message boxes are answered with their default button.
+    /// </summary>
+    public sealed class TesterRun : IDisposable
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+        readonly TestFolder dir = new TestFolder();
+        readonly Timer answer = new Timer { Interval = 100 };
+        public string Config { get; }
+        public WSD9Transmitters Transmitters { get; }
+        public IWSD9Transmitter Sim { get; }   // the simulator box, whose tab holds the tester
+        public IWSD9Transmitter Dut { get; }   // the device under test
+        public WSD9Settings Settings { get; }
+        public C1.Win.C1Ribbon.C1Ribbon Ribbon { get; } = new C1.Win.C1Ribbon.C1Ribbon();
+        public WSD9FunctionTxmTester Function { get; }
+        public List<string> Messages { get; } = new List<string>();
+
+        public TesterRun()
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory, repo = bin;   // as BrivaNoTests loads BrivaNo
+            while (!Directory.Exists(Path.Combine(repo, "009_GalvoRo"))) repo = Path.GetDirectoryName(repo);
+            Config = Directory.CreateDirectory(Path.Combine(dir.Path, "Configuration")).FullName;
+            foreach (string part in new[] { "002_BrivaNo", "009_GalvoRo" })
+                foreach (var f in Directory.GetFiles(Path.Combine(repo, part, "config")))
+                    File.Copy(f, Path.Combine(Config, Path.GetFileName(f)));
+            File.WriteAllText(Path.Combine(Config, "winsd9.xml"), "<Settings />");
+            string plugIns = Directory.CreateDirectory(Path.Combine(dir.Path, "Transmitters")).FullName;
+            foreach (string dll in new[] { "BrivaNo.dll", "GalvoRo.dll" }) File.Copy(Path.Combine(bin, dll), Path.Combine(plugIns, dll));
+            WSD9Utility.WinSD9_CONFIGDIR = Config;
+            Transmitters = new WSD9Transmitters(plugIns, true);
+            Sim = Add("GalvoRo.GalvoRo", 70);
+            Dut = Add("BrivaNo.BrivaNo", 1);
+            Settings = new WSD9Settings(Path.Combine(Config, "winsd9.xml"));
+            Settings.GetPassword();
+            Settings.AppFolderConfiguration = Settings.AppFolderTxmTester = Settings.AppFolderCalibration = Config;
+            Settings.TxmTesterDialogTimeout = 0;
+            var tab = new C1.Win.C1Ribbon.RibbonTab(Sim.Title);
+            foreach (IWSD9Function f in Sim.Functions) f.Initialize(Sim, tab, Settings);   // as WinSD9TxmExplorer does
+            Function = Sim.Functions.OfType<WSD9FunctionTxmTester>().Single();
+            Ribbon.Tabs.Add(tab);
+            new Form { Width = 1280, Height = 200, Controls = { Ribbon } }.Show();
+            answer.Tick += (s, e) =>
+            {
+                foreach (var box in Application.OpenForms.OfType<HtmlMessageBox>().Where(b => b.Visible && b.Tag == null).ToList())
+                {
+                    box.Tag = Messages;
+                    Messages.Add(box.Message);
+                    box.BeginInvoke(new Action(() => ((IButtonControl)box.AcceptButton).PerformClick()));
+                }
+            };
+            answer.Start();
+        }
+
+        IWSD9Transmitter Add(string type, int address)
+        {
+            var txm = Transmitters.CreateInstance(type);
+            Assert.True(txm.Load(), txm.ErrorText);
+            txm.ComServer = Transmitters.ComServer;   // the host sets it before any read
+            txm.ComAddress = address;
+            Transmitters.Add(txm);
+            return txm;
+        }
+
+        public ToolStripItem TesterButton => Controls(Ribbon).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Text == Function.FunctionButton.Text);
+        static IEnumerable<Control> Controls(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
+        /// <summary>Types the engineering password into the password form; the tab updates its buttons.</summary>
+        public void EnterPassword()
+        {
+            Ui.WhenOpen<WSD9PasswordForm>(f => { Get<InputTextBox>(f, "txtPassword").Text = Settings.GetReferencePassword(); Get<Button>(f, "OkButton").PerformClick(); });
+            Settings.ShowPasswordDialog(null, Sim.Localizer);
+            Function.UpdateControls();   // as the host does after the password changed
+        }
+
+        /// <summary>Clicks the tester's ribbon button and, on the start screen, acts on it.</summary>
+        public void Open(Action<WSD9FormStartTester> onStartScreen)
+        {
+            if (!Settings.IsPasswordSet()) EnterPassword();
+            OnDialog(onStartScreen);
+            TesterButton.PerformClick();
+        }
+
+        /// <summary>A new test set with both transmitters connected and technician and location typed in.</summary>
+        public void OpenConnected()
+        {
+            Open(f => Press(f, "butNewProject"));
+            var gs = Test<WSD9TestGeneralSettings>();
+            Press(gs, "butConnectSimulator");
+            Press(gs, "butConnectTxmUnderTest");
+            Type(gs, "txtCalibrators", "Tester", "txtTCalibrators_Validating");
+            Type(gs, "txtLaboratory", "Lab", "txtLaboratory_Validating");
+            Assert.True(Until(() => TesterControl("MenuBar").Enabled), "the tests stay locked");
+        }
+
+        /// <summary>
+        /// Short settings the setup pages offer: one point or output each, readings of one second (the
+        /// shortest), no zero calibration (the device's status never shows one running).
+        /// </summary>
+        public void ShortSettings()
+        {
+            var phase = Test<WSD9TestPhaseResponseSetup>();
+            phase.StartZeroCalRepeat = phase.EndZeroCalRepeat = 0;
+            phase.EndPhase.Value = phase.StartPhase.Value;
+            var rtd = Test<WSD9TestRtdSetup>();
+            ShowPage(rtd);                                        // reads the constants
+            Assert.True(Until(() => rtd.ConstantsRead));
+            phase.TestDuration = rtd.TestDuration = TimeSpan.FromSeconds(1);
+            rtd.RTD2Execute = false;
+            var current = Test<WSD9TestCurrentSetup>();
+            current.Current2TestEnabled = current.Current3TestEnabled = false;
+            current.StartCurrent.Value = current.EndCurrent.Value = 11;
+            var anaIn = Test<WSD9TestAnaInSetup>();
+            anaIn.Voltage2TestEnabled = false;
+            anaIn.StartVoltage.Value = anaIn.EndVoltage.Value = 2.5;
+            var freqOut = Test<WSD9TestFreqOutSetup>();
+            freqOut.StartFreqOut.Value = freqOut.EndFreqOut.Value = 1116;
+            current.TestDuration.Value = anaIn.TestDuration.Value = freqOut.TestDuration.Value = 1;
+        }
+
+        /// <summary>On the start screen, double-clicks the first recent document.</summary>
+        public static void OpenRecent(WSD9FormStartTester f) => f.GetType().GetMethod("fgRecentFiles_MouseDoubleClick", Any).Invoke(f, new object[] { null, null });
+
+        /// <summary>Clicks the test's link in the tester's menu, as the mouse does.</summary>
+        public void ShowPage(IWSD9TransmitterTest test)
+        {
+            var bar = Get<C1.Win.C1Command.C1TopicBar>(Tester, "MenuBar");
+            var node = Get<TreeView>(bar, "Tree").Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).First(n => ((C1.Win.C1Command.C1TopicLink)n.Tag).Tag == test);
+            bar.GetType().GetMethod("OnNodeMouseClick", Any).Invoke(bar, new object[] { null, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0) });
+        }
+
+        /// <summary>Shows a test's page, presses its start button and waits for the end.</summary>
+        public void Run(IWSD9TransmitterTest test, int seconds = 30)
+        {
+            bool finished = false;
+            test.OnTestFinished += (s, e) => finished = true;
+            ShowPage(test);
+            Press(test, "butStart");
+            Assert.True(Until(() => finished, seconds), test.TestName + " did not finish");
+        }
+
+        public WSD9FormTxmTester Tester => Get<WSD9FormTxmTester>(Function, "TesterForm");
+        public Control TesterControl(string name) => Get<Control>(Tester, name);
+        public WSD9TransmitterTests Tests => Tester.TransmitterTests;
+        public T Test<T>() => Tests.OfType<T>().Single();
+        public static IEnumerable<object> Grid(object test) => Controls((Control)test).OfType<C1.Win.C1FlexGrid.C1FlexGrid>().Take(1).SelectMany(g => Enumerable.Range(0, g.Rows.Count).SelectMany(r => Enumerable.Range(0, g.Cols.Count).Select(c => g[r, c])));
+
+        /// <summary>The value the device now holds, read back through the simulation.</summary>
+        public object Read(IWSD9Transmitter txm, int id) { bool done = false; txm.ReadTxm(txm.Items.GetItem(id), (s, e) => done = true); return Until(() => done) ? txm.Items.GetItem(id).BaseValue : null; }
+
+        public static T Get<T>(object o, string name)
+        {
+            for (var t = o.GetType(); ; t = t.BaseType)
+                if (t.GetField(name, Any) is FieldInfo f) return (T)f.GetValue(o);
+                else if (t.GetProperty(name, Any) is PropertyInfo p) return (T)p.GetValue(o);
+        }
+
+        /// <summary>Clicks a button of a form or an input panel the way the mouse does.</summary>
+        public static void Press(object owner, string name)
+        {
+            object c = Get<object>(owner, name);
+            if (c is InputComponent ic) c = Get<Control>(ic, "Control");
+            typeof(Control).GetMethod("OnClick", Any).Invoke(c, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>Types into a text box and leaves it, which runs its validation.</summary>
+        public static void Type(object owner, string box, string text, string validating)
+        {
+            Get<InputTextBox>(owner, box).Text = text;
+            owner.GetType().GetMethod(validating, Any).Invoke(owner, new object[] { null, new System.ComponentModel.CancelEventArgs() });
+        }
+
+        /// <summary>Acts on the next modal dialog of type T; queued, so the act may open further dialogs.</summary>
+        public static void OnDialog<T>(Action<T> act) where T : Form => Ui.WhenOpen<T>(f => f.BeginInvoke(new Action(() => act(f))));
+        public static bool Until(Func<bool> condition, int seconds = 10)
+        {
+            for (var until = DateTime.Now.AddSeconds(seconds); !condition() && DateTime.Now < until;) Ui.Pump(10);
+            return condition();
+        }
+
+        public void Dispose()
+        {
+            answer.Dispose();
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Dispose();
+            Transmitters.ComServer.Reset();
+            dir.Dispose();
+        }
+    }
+
+    public class GalvoRoTests
+    {
+        [Fact]
+        public void TesterOpensFromTheSimulatorTabBehindTheEngineeringPassword()
+        {
+            using var r = new TesterRun();
+            Assert.False(r.TesterButton.Enabled);
+            r.EnterPassword();
+            Assert.True(r.TesterButton.Enabled);
+            string[] tasks = null;
+            r.Open(f => { tasks = new[] { "butNewProject", "butOpen" }.Select(b => TesterRun.Get<Button>(f, b).Text).ToArray(); TesterRun.Press(f, "butNewProject"); });
+            Assert.Equal(new[] { "New Test", "Open Test" }, tasks);
+            Assert.True(r.Tester.Visible);
+            Assert.Equal(8, ((C1.Win.C1Command.C1TopicBar)r.TesterControl("MenuBar")).Pages.Count);
+            Assert.Equal("Initialization - General settings", r.TesterControl("lblTestTitle").Text);
+            Assert.False(r.TesterControl("MenuBar").Enabled);   // until the transmitters are connected
+        }
+
+        [Fact]
+        public void GeneralSettingsConnectBothTransmittersAndUnlockTheTests()
+        {
+            using var r = new TesterRun();
+            r.OpenConnected();
+            var gs = r.Test<WSD9TestGeneralSettings>();
+            Assert.True(r.Sim.Connected && r.Dut.Connected && gs.ArePasswordsSet());
+            Assert.True(TesterRun.Until(() => TesterRun.Get<InputTextBox>(gs, "txtSimSerialNumber").Text == "100001"));
+            Assert.Equal("123456", TesterRun.Get<InputTextBox>(gs, "txtTxmSerialNumber").Text);
+            Assert.Matches(@"^TXM-123456_\d{8}_\d{6}\.tstx$", r.Tests.FileName);
+            Assert.Equal(new[] { "Tester", "Lab" }, new[] { r.Tests.Calibrators, r.Tests.Laboratory });
+            TesterRun.Type(gs, "txtLaboratory", "", "txtLaboratory_Validating");   // a required field emptied locks the tests again
+            Assert.Equal("The laboratory is required.", TesterRun.Get<InputTextBox>(gs, "txtLaboratory").ErrorText);
+            Assert.False(r.TesterControl("MenuBar").Enabled);
+        }
+
+        [Theory]
+        [InlineData(typeof(WSD9TestPhaseResponse), TestQualifyingEnum.Failed, null)]   // the device's phase 33 reads 1.25, not the 10 µs set
+        [InlineData(typeof(WSD9TestRtd), TestQualifyingEnum.Failed, null)]             // its temperature 65 stays at 20 °C whatever resistor is set
+        [InlineData(typeof(WSD9TestDrive), TestQualifyingEnum.Passed, null)]           // the simulator's drive level follows its amplitude
+        [InlineData(typeof(WSD9TestCurrent), TestQualifyingEnum.Passed, "11.000")]     // the simulator measures the 11 mA set
+        [InlineData(typeof(WSD9TestAnaIn), TestQualifyingEnum.Failed, null)]           // 2.5 V read back doubled by the simulator's gain of 2
+        [InlineData(typeof(WSD9TestFreqOut), TestQualifyingEnum.Passed, "1116.2")]     // the simulator measures the frequency set
+        [InlineData(typeof(WSD9TestDigitalIO), TestQualifyingEnum.Failed, null)]       // inputs and outputs are not looped back
+        public void EachTestRunsFromItsPageAndShowsItsQualification(Type type, TestQualifyingEnum expected, string setAndMeasured)
+        {
+            using var r = new TesterRun();
+            r.OpenConnected();
+            r.ShortSettings();
+            var test = r.Tests.Single(t => t.GetType() == type);
+            r.Run(test);
+            Assert.Equal(expected, test.Qualification);
+            Assert.Contains(expected.ToString(), TesterRun.Grid(test));
+            if (setAndMeasured != null) Assert.Equal(2, TesterRun.Grid(test).Count(c => setAndMeasured.Equals(c)));
+            Assert.Contains(expected + ": 1", r.TesterControl("lblQualification").Text);
+            Assert.EndsWith(test.TestName, r.TesterControl("lblTestTitle").Text);
+        }
+
+        [Fact]
+        public void AutoTestRunsEveryTestThenSavesExportsAnExcelReportAndWritesItsLog()
+        {
+            using var r = new TesterRun();
+            r.OpenConnected();
+            r.ShortSettings();
+            TesterRun.Press(r.Tester, "butAutoTest");
+            Assert.True(TesterRun.Until(() => r.Tests.AutoTest.State == TestStateEnum.Ready, 120), "the auto test did not finish");
+            Assert.Contains("The auto test has finished.", r.Messages.Last());
+            Assert.Equal(new[] { "Failed", "Failed", "Passed", "Passed", "Failed", "Passed", "Failed" }, r.Tests.GetAllTests().Select(t => t.Qualification.ToString()));
+            string log = File.ReadAllText(r.Tests.AutoTest.BusyFileName);
+            Assert.Contains("Overall qualification: Failed", log);
+            foreach (var t in r.Tests.GetAllTests()) Assert.Contains(t.DisplayName + " - " + t.Qualification, log);
+            Assert.True(File.Exists(r.Tests.FullFileName));
+            Assert.False(r.Tests.Changed);
+            var book = new C1.C1Excel.C1XLBook();   // the Excel report, read back
+            book.Load(r.Tests.ExportFileName);
+            var sheet = book.Sheets[0];
+            var cells = Enumerable.Range(0, 120).SelectMany(row => Enumerable.Range(0, 6).Select(c => sheet[row, c].Value?.ToString())).Where(v => v != null).ToList();
+            Assert.Equal(new[] { "Report", "Export report" }, new[] { sheet.Name, cells[0] });
+            foreach (string v in new[] { "Lab", "Tester", "100001", "123456", "Phase response test", "RTD 1 test", "Full scale drive test",
+                                         "Current output 1", "Analog input 1", "Frequency output 1", "Digital IO test" })
+                Assert.Contains(v, cells);
+            Assert.Equal(new[] { 5, 13 }, new[] { cells.Count(c => c == "Passed"), cells.Count(c => c == "Failed") });   // with each digital IO
+            Assert.True(r.TesterControl("MenuBar").Enabled);
+        }
+
+        [Fact]
+        public void TestSetIsSavedAndReopenedFromTheRecentList()
+        {
+            using var r = new TesterRun();
+            r.OpenConnected();
+            r.Test<WSD9TestFreqOutSetup>().TestDuration.Value = 7;
+            TesterRun.Press(r.Tester, "butSaveProject");
+            string file = r.Tests.FullFileName;
+            Assert.Equal(r.Config, Path.GetDirectoryName(file));
+            Assert.Contains("<TransmitterTests>", File.ReadAllText(file));
+            r.Tester.Close();
+            Assert.Null(TesterRun.Get<object>(r.Function, "TesterForm"));
+            string[] recent = null;
+            r.Open(f => { recent = f.TransmitterTests.RecentDocuments.Select(d => d.FullFilePath).ToArray(); TesterRun.OpenRecent(f); });
+            Assert.Equal(new[] { file }, recent);
+            Assert.Equal(TestModeEnum.ViewTest, r.Tests.TestMode);
+            Assert.Equal(new[] { "Tester", "Lab", "123456" }, new[] { r.Tests.Calibrators, r.Tests.Laboratory, r.Tests.TxmSerialNumber.BaseValue.ToString() });
+            Assert.Equal(7, r.Test<WSD9TestFreqOutSetup>().TestDuration.Value);
+        }
+
+        [Fact]
+        public void SerialNumberGeneratorMakesShowsSavesAndWritesTheNumber()
+        {
+            using var r = new TesterRun();
+            r.OpenConnected();
+            var gs = r.Test<WSD9TestGeneralSettings>();
+            string made = null;
+            int shown = 0;
+            TesterRun.OnDialog<SNGGeneratorForm>(f =>
+            {
+                TesterRun.Press(f, "butGenerate");
+                made = f.NewSerialNumber.Value;
+                shown = TesterRun.Get<C1.Win.C1FlexGrid.C1FlexGrid>(TesterRun.Get<object>(f, "fgSerialNumbers"), "Grid").Rows.Count;
+                TesterRun.Press(f, "butOK");
+            });
+            TesterRun.Press(gs, "butGenerateSerialNumber");
+            Assert.Matches(@"^\d+$", made);
+            Assert.True(shown > 1);
+            Assert.Equal("The serial number " + made + " is written to the transmitter.", r.Messages.Single());
+            Assert.True(TesterRun.Until(() => made.Equals(r.Read(r.Dut, 5))));
+            Assert.True(gs.TxmConstantsChanged);
+            var saved = new SNGProject(SNGGlobal.GetFileName(r.Config));
+            Assert.Equal(new[] { made }, saved.SerialNumbers.Select(n => n.Value));
+            Assert.Equal("Lab", saved.SerialNumbers.Single().Location.Value);
+        }
+
+        [Fact]
+        public void ClosingAfterTheConstantsChangedOffersBackupAndRestore()
+        {
+            using var r = new TesterRun();
+            foreach (var (button, item, message) in new[] { ("butBackup", 277, null), ("butRestore", 278, "The original constants of " + r.Dut.TitleForList + " are restored.") })
+            {
+                r.OpenConnected();
+                var gs = r.Test<WSD9TestGeneralSettings>();
+                TesterRun.Type(gs, "txtTxmSerialNumber", "SN" + item, "txtTxmSerialNumber_Validating");   // written to the transmitter
+                Assert.True(gs.TxmConstantsChanged);
+                TesterRun.Press(r.Tester, "butSaveProject");
+                r.Settings.TxmTesterDialogTimeout = 30;
+                r.Messages.Clear();
+                string info = null;
+                TesterRun.OnDialog<WSD9BackupDialog>(f => { info = TesterRun.Get<Control>(f, "lblInfo").Text; TesterRun.Press(f, button); });
+                r.Tester.Close();
+                Assert.True(TesterRun.Until(() => TesterRun.Get<object>(r.Function, "TesterForm") == null), "the tester stays open");
+                Assert.StartsWith("Your new constants are not saved yet", info);
+                Assert.Contains(r.Dut.ComHistory, h => h.Item.ItemID == item && h.CmdLetter == 'W');
+                Assert.Equal(message, r.Messages.SingleOrDefault());
+                r.Settings.TxmTesterDialogTimeout = 0;
+            }
+        }
+
+        [Fact]
+        public void PasswordDialogWritesTheEnteredPasswordToTheSimulator()
+        {
+            using var r = new TesterRun();
+            var item = r.Sim.Items.GetItem(21);   // a write refused for want of the password
+            TesterRun.OnDialog<GalvoRo.PasswordDialog>(f => TesterRun.Press(f, "butCancel"));
+            Assert.False(r.Sim.ShowPasswordDialog(r.Sim, item, WSD9Utility.AccessDeniedEnum.WriteAccessDenied));
+            Assert.Equal(0UL, Convert.ToUInt64(r.Read(r.Sim, 142)));
+            TesterRun.OnDialog<GalvoRo.PasswordDialog>(f => { TesterRun.Get<InputTextBox>(f, "txtPW").Text = "1225"; TesterRun.Press(f, "butOK"); });
+            Assert.True(r.Sim.ShowPasswordDialog(r.Sim, item, WSD9Utility.AccessDeniedEnum.WriteAccessDenied));
+            Assert.Equal(1225UL, Convert.ToUInt64(r.Read(r.Sim, 142)));
+        }
+
+        [Fact]
+        public void HarmlessMistakesGiveTheirMessages()
+        {
+            using var r = new TesterRun();
+            r.OpenConnected();
+            var rtd = r.Test<WSD9TestRtd>();
+            r.ShowPage(rtd);
+            TesterRun.Press(rtd, "butStart");                    // before its setup page read the constants
+            Assert.True(TesterRun.Until(() => r.Messages.Count > 0));
+            Assert.Equal("Run the test setup first.", r.Messages.Single());
+            Assert.Equal(TestStateEnum.Idle, rtd.TestState);
+            TesterRun.Press(r.Tester, "butSaveProject");
+            string file = r.Tests.FullFileName;
+            r.Tester.Close();
+            File.Delete(file);                                  // the recent document is gone
+            r.Messages.Clear();
+            r.Open(f => { TesterRun.OpenRecent(f); TesterRun.Until(() => r.Messages.Count > 0); TesterRun.Press(f, "butClose"); });
+            Assert.Matches(@"^The document TXM-123456_\S+\.tstx could not be opened\.$", r.Messages.Single());
+            Assert.Null(TesterRun.Get<object>(r.Function, "TesterForm"));
+        }
+    }
+}
