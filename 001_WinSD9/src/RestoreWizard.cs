@@ -923,7 +923,7 @@ namespace WinSD9
 
     private bool CheckRestoreSettings()
     {
-      WinSD9Globals.Settings.BackupWaitTime = (int)this.nudWaitTime.Value;
+      WinSD9Globals.Settings.RestoreWaitTime = (int)this.nudWaitTime.Value;
 
       bool isError = false;
       string msg = string.Empty;

@@ -1463,7 +1463,7 @@ namespace WinSD9
                 for (int i = 0;  i < ItemList.Count; i++)
                 {
                     wile = ItemList[i];
-                    if (wile.Transmitter.GetType() == txm.GetType())
+                    if (wile.Transmitter == txm)
                     {
                         ItemList.Remove(wile);
                         ItemList.Reindex();

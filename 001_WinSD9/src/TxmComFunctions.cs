@@ -143,14 +143,14 @@ namespace WinSD9
             mAccessAnswerReceived = false;
             if (mode == TxmComFunctions.ItemAccessModeEnum.Read)
             {
-                // The watchdog is never started here, so a timeout only occurs if something else
-                // starts the timer; otherwise the loop waits for the completion callback.
                 transmitter.ReadTxm(item, OnAccessComplete, true);
             }
             else
             {
                 transmitter.WriteTxm(item, OnAccessComplete, true);
             }
+            // The watchdog ends the wait when no answer comes in time.
+            mAccessWatchDog.Start();
             // A busy loop that keeps the UI responsive and lets other UI events run while waiting.
             while (mAccessISR)
             {

@@ -671,6 +671,8 @@ namespace WinSD9
       // Focus goes to the grid first so the selected row stays active after the toolbar click.
       fgTransmitters.Focus();
       NewTransmitter();
+      // The first transmitter added enables the buttons that need one, as ShowTransmitters does.
+      butConnectTxm.Enabled = butDeleteTxm.Enabled = butEditTxm.Enabled = mTxms.Count > 0;
       ShowTransmitterCount(mTxms);
     }
 

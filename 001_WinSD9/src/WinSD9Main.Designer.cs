@@ -67,6 +67,7 @@ namespace WinSD9
             this.rbutRestore = new C1.Win.C1Ribbon.RibbonButton();
             this.rbutMasstrack = new C1.Win.C1Ribbon.RibbonButton();
             this.rbutHistorian = new C1.Win.C1Ribbon.RibbonButton();
+            this.rbutSyncClock = new C1.Win.C1Ribbon.RibbonButton();
             this.rgrpEngineering = new C1.Win.C1Ribbon.RibbonGroup();
             this.rbutPassword = new C1.Win.C1Ribbon.RibbonButton();
             this.rbutUpdate = new C1.Win.C1Ribbon.RibbonButton();
@@ -330,6 +331,7 @@ namespace WinSD9
             this.rgrpData.Items.Add(this.rbutRestore);
             this.rgrpData.Items.Add(this.rbutMasstrack);
             this.rgrpData.Items.Add(this.rbutHistorian);
+            this.rgrpData.Items.Add(this.rbutSyncClock);
             this.rgrpData.Name = "rgrpData";
             this.rgrpData.Text = "Data";
             // 
@@ -360,6 +362,13 @@ namespace WinSD9
             this.rbutHistorian.Name = "rbutHistorian";
             this.rbutHistorian.Text = "Historian";
             this.rbutHistorian.Click += new System.EventHandler(this.rbutHistorian_Click);
+            // 
+            // rbutSyncClock
+            // 
+            this.rbutSyncClock.LargeImage = global::WinSD9.Properties.Resources.refresh;
+            this.rbutSyncClock.Name = "rbutSyncClock";
+            this.rbutSyncClock.Text = "Synchronize Clock";
+            this.rbutSyncClock.Click += new System.EventHandler(this.rbutSyncClock_Click);
             // 
             // rgrpEngineering
             // 
@@ -592,6 +601,7 @@ namespace WinSD9
         private C1.Win.C1Ribbon.RibbonButton rbutRestore;
         private C1.Win.C1Ribbon.RibbonButton rbutMasstrack;
         private C1.Win.C1Ribbon.RibbonButton rbutHistorian;
+        private C1.Win.C1Ribbon.RibbonButton rbutSyncClock;
         private C1.Win.C1Ribbon.RibbonGroup rgrpEngineering;
         private C1.Win.C1Ribbon.RibbonButton rbutPassword;
         private C1.Win.C1Ribbon.RibbonButton rbutUpdate;

@@ -41,6 +41,9 @@ namespace WinSD9
         private const string HKeyrbutRestore = "rbutRestore";
         private const string HKeyrbutMasstrack = "rbutMasstrack";
         private const string HKeyrbutHistorian = "rbutHistorian";
+        private const string HKeyrbutSyncClock = "rbutSyncClock";
+        private const string HKeymsgClockSynchronized = "msgClockSynchronized";
+        private const string HKeymsgClockNotSynchronized = "msgClockNotSynchronized";
         private const string HKeyrbutPassword = "rbutPassword";
         private const string HKeyrbutAbout = "rbutAbout";
         private const string HKeymnuWindowCascade = "mnuWindowCascade";
@@ -198,6 +201,7 @@ namespace WinSD9
             rbutBackup.Enabled = installed;
             rbutRestore.Enabled = installed;
             rbutMasstrack.Enabled = installed;
+            rbutSyncClock.Enabled = installed;
 
             return installed;
         }
@@ -242,6 +246,7 @@ namespace WinSD9
             rbutRestore.Text = GetText(HKeyrbutRestore);
             rbutMasstrack.Text = GetText(HKeyrbutMasstrack);
             rbutHistorian.Text = GetText(HKeyrbutHistorian);
+            rbutSyncClock.Text = GetText(HKeyrbutSyncClock);
             rbutPassword.Text = GetText(HKeyrbutPassword);
             rbutAbout.Text = GetText(HKeyrbutAbout);
             rbutUpdate.Text = GetText(HKeyrbutUpdate);
@@ -383,6 +388,27 @@ namespace WinSD9
             }
             else
                 historian.Activate();
+        }
+
+        /// <summary>
+        /// Sets the clock of the current transmitter to the PC clock; OnSyncClock tells the result.
+        /// </summary>
+        private void rbutSyncClock_Click(object sender, EventArgs e)
+        {
+            IWSD9Transmitter txm = mExplorer == null ? null : mExplorer.Txm;
+            if (txm == null)
+                return;
+            txm.OnSyncClock -= OnSyncClock;
+            txm.OnSyncClock += OnSyncClock;
+            txm.SynchronizeTxmClock(DateTime.Now);
+        }
+
+        private void OnSyncClock(object sender, WSD9SyncClockEventArgs e)
+        {
+            if (e.State == WSD9SyncClockEventArgs.SyncClockEnum.Success)
+                ShowMessage(string.Format(GetText(HKeymsgClockSynchronized), e.Clock), MessageBoxButtons.OK, MessageBoxIcon.Information);
+            else
+                ShowMessage(GetText(HKeymsgClockNotSynchronized), MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
         private void rbutPassword_Click(object sender, EventArgs e)

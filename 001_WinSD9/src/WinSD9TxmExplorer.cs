@@ -2000,9 +2000,8 @@ namespace WinSD9
                 }
                 else
                 {
-                    // The check lets the count rise from 7 to 8, one above the limit the Inc
-                    // button enforces in AddUnits.
-                    if (variable.Decimals <= 7)
+                    // Decimals rise up to 7, the limit the Inc button enforces in AddUnits.
+                    if (variable.Decimals < 7)
                         variable.Decimals++;
                 }
             }
