@@ -922,9 +922,9 @@ namespace BrivaNo
          string sRet = string.Empty;
          if (grid == null) return sRet;
          if (!grid.Cols.Contains(columnID.ToString())) return sRet;
-         // The cast expects string header cells; a caption cell of another type would throw.
          string s = (string)grid.GetData(0, columnID.ToString());
-         string s2 = (string)grid.GetData(1, columnID.ToString());
+         // A second header row holds the unit; without one, row 1 is already a data row.
+         string s2 = grid.Rows.Fixed > 1 ? (string)grid.GetData(1, columnID.ToString()) : null;
          if (string.IsNullOrEmpty(s2))
             {
             sRet = s;

@@ -1011,7 +1011,7 @@ namespace BrivaNo
             points.ForEach(p => stat.Add(p.MeterZero));
             stat.Finish();
             string text = FormatStatistics(stat, ITMID_DTZERO, HKeymsgZeroCalStatistics, HKeymsgStatCount, HKeymsgStatAverage, HKeymsgStatRange, HKeymsgStatStdDev)
-                + "{BR}{BR}" + GetText(HKeymsgDoYouWantToDownload);
+                + "<br /><br />" + GetText(HKeymsgDoYouWantToDownload);
             if (ShowMessageDialog(text, GetText(HKeyZeroCalDialogTitle), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
             {
                 return false;
@@ -1035,8 +1035,8 @@ namespace BrivaNo
             points.ForEach(p => stat.Add(p.FlowFactor * (1.0 - p.ErrorValue)));
             stat.Finish();
             string text = FormatStatistics(stat, ITMID_FLOWFACTOR, HKeymsgFFCalStatistics, HKeymsgFFStatCount, HKeymsgFFStatAverage, HKeymsgFFStatRange, HKeymsgFFStatStdDev)
-                + "{BR}" + string.Format(GetText(HKeymsgFFStatOldFF), Transmitter.GetItemValue(Transmitter.Items.GetItem(ITMID_FLOWFACTOR)))
-                + "{BR}{BR}" + GetText(HKeymsgFFDoYouWantToDownload);
+                + "<br />" + string.Format(GetText(HKeymsgFFStatOldFF), Transmitter.GetItemValue(Transmitter.Items.GetItem(ITMID_FLOWFACTOR)))
+                + "<br /><br />" + GetText(HKeymsgFFDoYouWantToDownload);
             if (ShowMessageDialog(text, GetText(HKeyFFCalDialogTitle), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
             {
                 return false;
@@ -1049,10 +1049,10 @@ namespace BrivaNo
             WSD9Item item = Transmitter.Items.GetItem(itemID).Clone();
             Func<double, string> format = value => { item.BaseValue = value; return Transmitter.GetItemValue(item); };
             StringBuilder sb = new StringBuilder(GetText(keyTitle));
-            sb.Append("{BR}").AppendFormat(GetText(keyCount), stat.Samples.Count);
-            sb.Append("{BR}").AppendFormat(GetText(keyAverage), format(stat.Average));
-            sb.Append("{BR}").AppendFormat(GetText(keyRange), format(stat.Range));
-            sb.Append("{BR}").Append(stat.Samples.Count > 1 ? string.Format(GetText(keyStdDev), format(stat.StdDev)) : GetText(HKeymsgNoStdDev));
+            sb.Append("<br />").AppendFormat(GetText(keyCount), stat.Samples.Count);
+            sb.Append("<br />").AppendFormat(GetText(keyAverage), format(stat.Average));
+            sb.Append("<br />").AppendFormat(GetText(keyRange), format(stat.Range));
+            sb.Append("<br />").Append(stat.Samples.Count > 1 ? string.Format(GetText(keyStdDev), format(stat.StdDev)) : GetText(HKeymsgNoStdDev));
             return sb.ToString();
         }
 

@@ -569,6 +569,11 @@ namespace C1.Win.C1FlexGrid
             {
                 Rows.Add().DataSource = mBoundView[i];
             }
+            // a bound grid puts the cursor on its first row
+            if (mRow < 0 && Rows.Count > Rows.Fixed)
+            {
+                mRow = mRowSel = Rows.Fixed;
+            }
         }
 
         private void BoundViewListChanged(object sender, ListChangedEventArgs e)

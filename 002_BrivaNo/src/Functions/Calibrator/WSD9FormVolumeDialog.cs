@@ -71,6 +71,8 @@ namespace BrivaNo.Functions.Calibrator
         public WSD9FormVolumeDialog(IWSD9Transmitter transmitter, IWSD9Measurement measurementPoint, WSD9Localizer localizer, WSD9Settings settings)
         {
             this.InitializeComponent();
+            // The values filled in below must not recalculate the mass from the still empty boxes.
+            FormLoad = true;
                         
             Transmitter = transmitter;
             Localizer = localizer;

@@ -1,0 +1,686 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BrivaNo;
+using BrivaNo.Functions.Calibrator;
+using BrivaNo.Functions.Calibrator.Scales;
+using C1.Win.C1InputPanel;
+using C1.Win.C1Ribbon;
+using SolsaVio;
+using TelsaVan;
+using Xunit;
+
+namespace RCTConsole.Tests
+{
+    /// <summary>
+    /// BrivaNo's calibrator functions on the transmitter's ribbon tab, as the explorer puts them there, with the program's
+    /// settings. Message boxes are answered with the queued Replies (else their default button), their texts kept. Scale()
+    /// starts the scale stand-in (stubs/scale) on a port the scale editor lists.
+    /// </summary>
+    public sealed class CalibratorRun : IDisposable
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+        public RealBrivaNo B { get; } = new RealBrivaNo();
+        public WSD9Settings Settings { get; }
+        public List<string> Messages { get; } = new List<string>();
+        public Queue<string> Replies { get; } = new Queue<string>();
+        public const string ScalePort = "/dev/ttyUSBrct";
+        string scaleControl;
+        double gross;   // kg on the scale
+        readonly Timer timer = new Timer { Interval = 100 };
+
+        public CalibratorRun()
+        {
+            Settings = new WSD9Settings(Path.Combine(WSD9Utility.WinSD9_CONFIGDIR, "winsd9.xml"));
+            Settings.GetPassword();
+            Settings.AppFolderConfiguration = Settings.AppFolderCalibration = WSD9Utility.WinSD9_CONFIGDIR;
+            var tab = new RibbonTab(B.Txm.Title);
+            foreach (IWSD9Function f in B.Txm.Functions) f.Initialize(B.Txm, tab, Settings);
+            timer.Tick += (s, e) =>
+            {
+                foreach (var box in Application.OpenForms.OfType<HtmlMessageBox>().Where(x => x.Visible && x.Tag == null).ToList())
+                {
+                    box.Tag = this;
+                    Messages.Add(box.Message);
+                    string reply = Replies.Count > 0 ? Replies.Dequeue() : null;
+                    box.BeginInvoke(new Action(() => ((IButtonControl)(reply == null ? (object)box.AcceptButton : Ui.Find(box, reply))).PerformClick()));
+                }
+            };
+            timer.Start();
+        }
+
+        public T Function<T>() => B.Txm.Functions.OfType<T>().Single();
+
+        /// <summary>Types the engineering password into the password form and presses OK; the tab then updates as the explorer does.</summary>
+        public void EnterPassword(string password = null)
+        {
+            Ui.WhenOpen<WSD9PasswordForm>(f =>
+            {
+                Get<InputTextBox>(f, "txtPassword").Text = password ?? Settings.GetReferencePassword();
+                Get<Button>(f, "OkButton").PerformClick();
+                if (f.Visible) Get<Button>(f, "CloseButton").PerformClick();   // a wrong one: give up
+            });
+            Settings.ShowPasswordDialog(null, B.Txm.Localizer);
+            foreach (IWSD9Function f in B.Txm.Functions) f.UpdateControls();
+        }
+
+        /// <summary>Opens a function's window from its ribbon button; field names its window in the function.</summary>
+        public T Open<T>(IWSD9Function function, string field) where T : Form
+        {
+            Press(Get<RibbonButton>(function, "FunctionButton"));
+            Ui.Pump(500);
+            return Get<T>(function, field);
+        }
+
+        /// <summary>Starts the scale stand-in (a Cubis showing kg) holding weight kg.</summary>
+        public void Scale(double weight = 0)
+        {
+            scaleControl = Path.Combine(B.Dir.Path, "scale.ctl");
+            gross = weight;
+            var start = new ProcessStartInfo("sh", $"{Repo.Root}/stubs/scale/start.sh --unit kg --weight {weight}") { UseShellExecute = false };
+            start.EnvironmentVariables["RCT_SCALE_PORT"] = ScalePort;
+            start.EnvironmentVariables["RCT_SCALE_DEV"] = Path.Combine(B.Dir.Path, "scale-dev");
+            start.EnvironmentVariables["RCT_SCALE_CONTROL"] = scaleControl;
+            Process.Start(start).WaitForExit();
+        }
+
+        public void ScaleControl(string lines) => File.WriteAllText(scaleControl, lines + "\n");
+
+        /// <summary>The world around the catch container: a running batch fills it with its set point times fill, the emptying valve (digital output 1) drains it.</summary>
+        public Timer FillDuringBatches(WSD9Measurements m, double fill)
+        {
+            var world = new Timer { Interval = 100 };
+            string state = "";
+            world.Tick += (s, e) =>
+            {
+                var batch = m.Cast<IWSD9Measurement>().FirstOrDefault(p => (p is WSD9BatchCalibration || p is WSD9BatchUntilFlow) && p.State == MeasurementStateEnum.Executing);
+                string now = (Convert.ToInt32(B.Item(15).Variables[0].Value ?? 0) & 8) != 0 ? "emptying" : batch != null ? "batch" + batch.Index : "";
+                if (now == state) return;
+                state = now;
+                if (now == "emptying") gross = 0;
+                if (batch != null) gross += batch.SetPoint * fill;
+                ScaleControl(now == "emptying" ? "rate=-5" : batch != null ? "rate=0.5\nuntil=" + gross.ToString(System.Globalization.CultureInfo.InvariantCulture) : "rate=0");
+            };
+            world.Start();
+            return world;
+        }
+
+        /// <summary>Configures the current scale in the scale editor as a user does: the stand-in's port, enabled, emptying by output 1.</summary>
+        public void ConfigureScale(Form form, string button, string port = ScalePort)
+        {
+            OnDialog<WSD9ScaleEditorForm>(d =>
+            {
+                var ports = Get<InputComboBox>(d, "cmbComPorts");
+                ports.SelectedItem = ports.Items.Cast<InputOption>().First(o => o.Text == port);
+                Get<InputCheckBox>(d, "chkEnable").Checked = true;
+                Get<InputCheckBox>(d, "enableEmptyingICheckBox").Checked = true;
+                Get<InputNumericBox>(d, "emptyingTimeINumericBox").Value = 2;
+                Get<Button>(d, "butOK").PerformClick();
+            });
+            Press(form, button);
+            Ui.Pump(1500);
+        }
+
+        public static T Get<T>(object o, string name)
+        {
+            for (var t = o.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, Any);
+                if (f != null) return (T)f.GetValue(o);
+                var p = t.GetProperty(name, Any);
+                if (p != null) return (T)p.GetValue(o);
+            }
+            throw new MissingMemberException(o.GetType().Name, name);
+        }
+
+        public static object Call(object o, string name, params object[] args) =>
+            o.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
+
+        /// <summary>Clicks a ribbon item as the mouse does.</summary>
+        public static void Press(RibbonItem item)
+        {
+            Assert.True(item.Enabled, item.Name + " is disabled");
+            typeof(RibbonItem).GetMethod("OnClick", Any).Invoke(item, new object[] { EventArgs.Empty });
+        }
+
+        public static void Press(object form, string name) => Press(Get<RibbonItem>(form, name));
+
+        /// <summary>Acts on the next modal dialog of type T, queued so that it may open further dialogs.</summary>
+        /// A failure inside closes the dialog and is thrown again when the run ends.
+        public static void OnDialog<T>(Action<T> act) where T : Form => Ui.WhenOpen<T>(f => f.BeginInvoke(new Action(() =>
+        {
+            try { act(f); }
+            catch (Exception e) { Failure = Failure ?? e; f.Close(); }
+        })));
+
+        static Exception Failure;
+
+        public static void Until(Func<bool> done, int seconds) { for (var until = DateTime.Now.AddSeconds(seconds); !done() && DateTime.Now < until;) Ui.Pump(100); }
+
+        public void Dispose()
+        {
+            timer.Stop();
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Dispose();
+            if (scaleControl != null) Process.Start("sh", $"{Repo.Root}/stubs/scale/start.sh stop").WaitForExit();
+            B.Dispose();
+            var failure = Failure;
+            Failure = null;
+            if (failure != null) throw new Exception("In a dialog: " + failure.Message, failure);
+        }
+    }
+
+    public class CalibratorTests
+    {
+        /// <summary>A new calibration as a user makes it: properties, the calibration type, then the points editor with
+        /// one start zero, one flow factor point of batchKg and no further groups (or the type's six default groups).</summary>
+        public static void NewCalibrationFor(CalibratorRun r, Form form, string button, double batchKg) => NewCalibration(r, form, button, batchKg);
+
+        static void NewCalibration(CalibratorRun r, Form form, string button, double batchKg, int type = 0, bool groups = false)
+        {
+            r.Replies.Enqueue("No");   // the untitled calibration is not saved
+            CalibratorRun.OnDialog<WSD9FormEditCalibration>(d => CalibratorRun.Get<Button>(d, "butOK").PerformClick());
+            CalibratorRun.OnDialog<WSD9FormCalibrationType>(d =>
+            {
+                CalibratorRun.Get<InputComboBox>(d, "cmbCalTypes").SelectedIndex = type;
+                CalibratorRun.Get<Button>(d, "butOK").PerformClick();
+            });
+            CalibratorRun.OnDialog<WSD9FormNewCalibration>(d =>
+            {
+                if (!groups)
+                {
+                    CalibratorRun.Get<InputNumericBox>(d, "inbStartZCalPoints").Value = 1;
+                    CalibratorRun.Get<InputNumericBox>(d, "inbFFCalPoints").Value = 1;
+                    CalibratorRun.Get<InputNumericBox>(d, "inbFFBatchSize").Value = (decimal)batchKg;
+                    CalibratorRun.Get<InputNumericBox>(d, "inbEndZCalPoints").Value = 0;
+                    CalibratorRun.Get<C1.Win.C1FlexGrid.C1FlexGrid>(d, "fgCalPoints").Rows.Count = 1;
+                }
+                CalibratorRun.Get<Button>(d, "butOK").PerformClick();
+            });
+            CalibratorRun.Press(form, button);
+            Ui.Pump(500);
+        }
+
+        /// <summary>Clicks the grid row of a point.</summary>
+        static void Select(Form form, IWSD9Measurement point)
+        {
+            var grid = CalibratorRun.Get<C1FlexGroup.C1FlexGroup>(form, "fgMeasurements").Grid;
+            grid.Row = ((C1.Win.C1FlexGrid.Row)CalibratorRun.Call(form, "FindMeasurementPoint", point)).Index;
+            CalibratorRun.Call(form, "ControlButtons");
+        }
+
+        static void Measure(Form form, IWSD9Measurement point)
+        {
+            Select(form, point);
+            CalibratorRun.Press(form, "rbutStart");
+            CalibratorRun.Until(() => point.State == MeasurementStateEnum.Ready || point.State == MeasurementStateEnum.Error, 90);
+            Ui.Pump(500);
+            Assert.Equal(MeasurementStateEnum.Ready, point.State);
+        }
+
+        [Fact]
+        public void MeterCalibratorOpensBehindThePasswordAndCreatesTheChosenCalibrationType()
+        {
+            using (var r = new CalibratorRun())
+            {
+                var fn = r.Function<WSD9FunctionCalibrator>();
+                r.EnterPassword("wrong");
+                Assert.False(fn.FunctionButton.Enabled);
+                r.EnterPassword();
+                var form = r.Open<WSD9FormCalibrator>(fn, "CalibratorForm");
+                NewCalibration(r, form, "rbutNew", 0, type: 2, groups: true);   // master turbine
+                var points = form.Measurements.Cast<IWSD9Measurement>().ToList();
+                Assert.Equal(3 + 3 + 6 * 3 + 3, points.Count);
+                Assert.All(points.Skip(3).Take(21), p => Assert.IsType<WSD9MasterTurbineCalibration>(p));
+                Assert.All(points.Take(3).Concat(points.Skip(24)), p => Assert.IsType<WSD9ZeroCalibration>(p));
+                Assert.Equal(new[] { 100.0, 75, 50, 30, 20, 10 }, points.Skip(6).Take(18).Where((p, i) => i % 3 == 0).Select(p => p.SetPoint));
+                Assert.Equal(9, points.Select(p => p.GroupName).Distinct().Count());
+                Assert.Equal(9, form.Measurements.ItemList.Count);   // the logged items
+            }
+        }
+
+        [Fact]
+        public void MeterCalibratorMeasuresZeroAndBatchPointsWeighedOnTheScaleThenWritesMeterZeroAndFlowFactor()
+        {
+            using (var r = new CalibratorRun())
+            {
+                r.Scale(weight: 0.2);
+                r.EnterPassword();
+                var form = r.Open<WSD9FormCalibrator>(r.Function<WSD9FunctionCalibrator>(), "CalibratorForm");
+                NewCalibration(r, form, "rbutNew", 0.3);
+                string file = Path.Combine(r.B.Dir.Path, "meter.calx");
+                FunctionRun.OnFileDialog(file);
+                CalibratorRun.Press(form, "rbutSaveAs");
+                r.ConfigureScale(form, "rbutScaleProperties");
+                Assert.Contains(r.Messages, m => m.Contains(CalibratorRun.ScalePort));   // connected
+                CalibratorRun.Press(form, "butReadScale");
+                CalibratorRun.Until(() => CalibratorRun.Get<RibbonTextBox>(form, "txtScaleWeight").Text.Contains("0.200"), 5);
+                Assert.Contains("0.200 kg", CalibratorRun.Get<RibbonTextBox>(form, "txtScaleWeight").Text);
+
+                var m = form.Measurements;
+                var world = r.FillDuringBatches(m, 0.98);
+                Measure(form, m[0]);
+                Assert.Equal(0.0012, m[0].MeterZero, 6);
+                CalibratorRun.OnDialog<WSD9FormScaleDialog>(d =>
+                {
+                    CalibratorRun.Until(() => CalibratorRun.Get<InputLabel>(d, "lblScaleInfo").Text.Contains("complete"), 20);
+                    CalibratorRun.Get<Button>(d, "butOK").PerformClick();
+                });
+                Measure(form, m[1]);   // tared first, then weighed in the scale dialog
+                world.Stop();
+                Assert.Equal(0.3, m[1].Value, 6);
+                Assert.Equal(0.294, m[1].ReferenceValue, 3);
+                Assert.Equal(0.3 / (0.294 * (1 + m.BuoyancyFactor)) - 1, m[1].ErrorValue, 3);
+
+                r.Messages.Clear();
+                Select(form, m[0]);
+                r.Replies.Enqueue("Yes");
+                CalibratorRun.Press(form, "rbutFuncZeroCal");   // the transmitter's password level is not read yet
+                Ui.Pump(1000);
+                Assert.Contains("password level 4", r.Messages.Last());
+                r.B.Txm.ReadPassword();
+                CalibratorRun.Until(() => r.B.Txm.PasswordLevel >= 4, 5);
+                r.B.Item(20).Variables[0].SimulatedValue = 0.5f;   // another zero in the transmitter
+                r.Replies.Enqueue("Yes");
+                CalibratorRun.Press(form, "rbutFuncZeroCal");
+                Ui.Pump(1500);
+                Assert.Contains("Average: 0.0012", r.Messages[r.Messages.Count - 2]);
+                Assert.Contains("The meter zero is now 0.0012", r.Messages.Last());
+                Select(form, m[1]);
+                r.Replies.Enqueue("Yes");
+                CalibratorRun.Press(form, "rbutFuncFFCal");
+                Ui.Pump(1500);
+                Assert.Equal((float)(1 - m[1].ErrorValue), (float)r.B.Item(46).Variables[0].Value, 4);
+                Assert.Contains("ReferenceValue=\"0.294", File.ReadAllText(file));   // auto-saved
+            }
+        }
+
+        [Fact]
+        public void MeterCalibratorSavesAndOpensACalxAndPrintsItsReport()
+        {
+            using (var r = new CalibratorRun())
+            {
+                r.EnterPassword();
+                var form = r.Open<WSD9FormCalibrator>(r.Function<WSD9FunctionCalibrator>(), "CalibratorForm");
+                NewCalibration(r, form, "rbutNew", 0.3);
+                form.Measurements.CalInfo.Title = "Line 4";
+                form.Measurements[1].Note = "after repair";
+                string file = Path.Combine(r.B.Dir.Path, "meter.calx");
+                FunctionRun.OnFileDialog(file);
+                CalibratorRun.Press(form, "rbutSaveAs");
+                Assert.Equal("Meter calibrator - meter.calx", form.Text);
+                NewCalibration(r, form, "rbutNew", 1.0, groups: true);
+                Assert.Equal(27, form.Measurements.Count);
+                r.Replies.Enqueue("No");
+                FunctionRun.OnFileDialog(file);
+                CalibratorRun.Press(form, "rbutOpen");
+                Ui.Pump(500);
+                Assert.Equal(new[] { "WSD9ZeroCalibration", "WSD9BatchCalibration" }, form.Measurements.Cast<IWSD9Measurement>().Select(p => p.GetType().Name));
+                Assert.Equal("after repair", form.Measurements[1].Note);
+                Assert.Equal(0.3, form.Measurements[1].SetPoint, 6);
+
+                System.Data.DataRow reported = null;
+                object graph = null;
+                CalibratorRun.OnDialog<WSD9FormReport>(d =>
+                {
+                    reported = ((System.Data.DataTable)d.ReportControl.DataSource.Recordset).Rows[0];
+                    graph = d.ReportControl.Fields["fpicGraph"].Picture;
+                    d.Close();
+                });
+                CalibratorRun.Press(form, "rbutPrint");
+                Ui.Pump(500);
+                Assert.Equal("Line 4", reported["fCalibrationTitle"]);
+                Assert.Equal(file, reported["fFileName"]);
+                Assert.NotNull(graph);   // the error graph
+            }
+        }
+
+        [Fact]
+        public void SensorSizeAndUnitEditorsChangeTheSensorSizeTable()
+        {
+            using (var r = new CalibratorRun())
+            {
+                r.EnterPassword();
+                var form = r.Open<WSD9FormCalibrator>(r.Function<WSD9FunctionCalibrator>(), "CalibratorForm");
+                var sizes = form.Measurements.SensorSizes;
+                int count = sizes.Count;
+                CalibratorRun.OnDialog<WSD9FormEditCalibration>(d =>
+                {
+                    CalibratorRun.Get<InputCheckBox>(d, "chkMeterInfo").Checked = false;   // not write protected
+                    CalibratorRun.OnDialog<BrivaNo.Functions.SensorSizeTable.SensorSizeEditorForm>(e =>
+                    {
+                        FunctionRun.Press(e, "butAdd");
+                        var grid = CalibratorRun.Get<C1.Win.C1FlexGrid.C1FlexGrid>(e, "fgSensorSizes");
+                        grid.Col = grid.Cols["FlowFactor"].Index;
+                        CalibratorRun.OnDialog<BrivaNo.Functions.SensorSizeTable.UnitEditorForm>(u =>
+                        {
+                            CalibratorRun.Get<InputNumericBox>(u, "inbDecimals").Value = 2;
+                            CalibratorRun.Get<Button>(u, "butOK").PerformClick();
+                        });
+                        FunctionRun.Press(e, "butUnits");
+                        CalibratorRun.Get<Button>(e, "butOk").PerformClick();
+                    });
+                    FunctionRun.Press(d, "butSensorSizeEditor");
+                    CalibratorRun.Get<Button>(d, "butCancel").PerformClick();
+                });
+                CalibratorRun.Press(form, "rbutCalProperties");
+                Ui.Pump(500);
+                var saved = new BrivaNo.Functions.SensorSizeTable.RCSSensorSizes(r.B.Txm);
+                Assert.True(saved.Load(sizes.FileName));
+                Assert.Equal(count + 1, saved.Count);
+                Assert.Equal("RCS-" + (count + 1), saved.Last().Name);
+                Assert.All(saved, z => Assert.Equal(2, z.FlowFactor.Decimals));
+            }
+        }
+
+        [Fact]
+        public void DensityWizardCalibratesInAirAndWaterAndWritesTheCoefficients()
+        {
+            using (var r = new CalibratorRun())
+            {
+                Assert.Equal(WSD9ComHistoryEntry.ComErrorEnum.Ok, r.B.Access(r.B.Item(59))?.Result);   // connected
+                r.EnterPassword();
+                var form = r.Open<WSD9FormDensity>(r.Function<WSD9FunctionDensity>(), "DensityCalibrationForm");
+                var wizard = CalibratorRun.Get<WSD9Wizard.Wizard>(form, "wizDensityCal");
+                Ui.Click(wizard, wizard.UIStringNext);
+                CalibratorRun.Get<ToolStripTextBox>(form, "txtDuration").Text = "3";
+                var cals = CalibratorRun.Get<WSD9DensityCalibrations>(form, "DensityCalibrations");
+                foreach (var medium in new[] { Tuple.Create(cals.CalibrationAir, "butStartAir", 150f), Tuple.Create(cals.CalibrationWater, "butStartWater", 140f) })
+                {
+                    r.B.Item(60).Variables[0].SimulatedValue = medium.Item3;   // the tube frequency with air, then water
+                    CalibratorRun.Get<ToolStripButton>(form, medium.Item2).PerformClick();
+                    CalibratorRun.Until(() => medium.Item1.State == MeasurementStateEnum.Finished, 30);
+                }
+                Ui.Pump(500);
+                Assert.Equal(150, cals.FrequencyAirAverage, 0);
+                Assert.Equal(140, cals.FrequencyWaterAverage, 0);
+                Func<double, double> density = f => cals.DensityAlpha + cals.DensityBeta / (f * f);
+                Assert.Equal(cals.CalculatedDensityAir, density(cals.CalculatedFrequencyAir), 9);
+                Assert.Equal(cals.CalculatedDensityWater, density(cals.CalculatedFrequencyWater), 9);
+                Assert.InRange(cals.CalculatedDensityWater, 0.99, 1.0);
+                FunctionRun.Press(form, "butDownload");
+                Ui.Pump(500);
+                Assert.Equal(cals.DensityAlpha, Convert.ToDouble(r.B.Item(72).Variables[0].Value), Math.Abs(cals.DensityAlpha) * 1e-6);   // as a float
+                Assert.Equal(cals.DensityBeta, Convert.ToDouble(r.B.Item(73).Variables[0].Value), Math.Abs(cals.DensityBeta) * 1e-6);
+            }
+        }
+    }
+
+
+    /// <summary>An automatic calibration run once for the class: a zero, a batch, a batch-until-flow and a master turbine
+    /// point weighed on the scale stand-in, saved as a .calx that the tests open again.</summary>
+    public sealed class AutoCalibration : IDisposable
+    {
+        public TestFolder Dir { get; } = new TestFolder();
+        public string File { get; }
+        public List<IWSD9Measurement> Points { get; }
+        public double Buoyancy { get; }
+        public string Log { get; }
+        public double LabMass { get; private set; }
+        public int ErrorGraphPoints { get; }
+
+        public AutoCalibration()
+        {
+            using (var r = new CalibratorRun())
+            {
+                var form = AutoCalibratorTests.Open(r);
+                CalibratorTests.NewCalibrationFor(r, form, "newCalibrationRButton", 0.3);
+                var m = CalibratorRun.Get<WSD9Measurements>(form, "Measurements");
+                AutoCalibratorTests.Select(form, m[1]);
+                foreach (int type in new[] { 2, 3 })   // batch until flow, master turbine, at the end
+                {
+                    CalibratorRun.OnDialog<WSD9FormEditMeasurement>(d =>
+                    {
+                        CalibratorRun.Get<InputComboBox>(d, "cmbType").SelectedIndex = type;
+                        CalibratorRun.Get<InputNumericBox>(d, "inbSetPoint").Value = 0.3m;
+                        CalibratorRun.Get<InputComboBox>(d, "cmbAddMode").SelectedIndex = 0;
+                        CalibratorRun.Get<Button>(d, "butOK").PerformClick();
+                    });
+                    CalibratorRun.Press(form, "newMeasPointRButton");
+                    Ui.Pump(300);
+                }
+                File = System.IO.Path.Combine(r.B.Dir.Path, "auto.calx");
+                FunctionRun.OnFileDialog(File);
+                CalibratorRun.Press(form, "saveCalibrationAsRButton");
+                AutoCalibratorTests.Prepare(r, form);
+                // the master turbine's volume: the laboratory's density offset of 0.5 kg/m3 is chosen
+                CalibratorRun.OnDialog<WSD9FormVolumeDialog>(d =>
+                {
+                    CalibratorRun.OnDialog<WSD9FormDensityOffset>(o =>
+                    {
+                        FunctionRun.Press(o, "butAdd");
+                        var grid = CalibratorRun.Get<C1.Win.C1FlexGrid.C1FlexGrid>(o, "fgDensities");
+                        grid.Col = grid.Cols.Fixed + 2;
+                        grid.StartEditing();
+                        grid.Editor.Text = "0.5";
+                        grid.FinishEditing();
+                        r.Replies.Enqueue("Yes");   // save the laboratories
+                        CalibratorRun.Get<Button>(o, "butOK").PerformClick();
+                    });
+                    FunctionRun.Press(d, "butSelectLab");
+                    LabMass = (double)CalibratorRun.Get<InputNumericBox>(d, "inbVolume").Value * (double)CalibratorRun.Get<InputNumericBox>(d, "inbDensity").Value / 1000;
+                    CalibratorRun.Get<Button>(d, "butOK").PerformClick();
+                });
+                var world = r.FillDuringBatches(m, 0.99);
+                CalibratorRun.Press(form, "startCalibrationRButton");
+                CalibratorRun.Until(() => m.AutoCalState != AutoCalibrationStates.Executing, 240);
+                world.Stop();
+                Points = m.Cast<IWSD9Measurement>().ToList();
+                Buoyancy = m.BuoyancyFactor;
+                Log = CalibratorRun.Get<TextBox>(form, "logTextBox").Text;
+                var chart = CalibratorRun.Get<WSD9FormErrorGraph>(form, "ErrorGraphForm").ErrorChart;
+                ErrorGraphPoints = chart.ChartGroups[0].ChartData.SeriesList[0].Length;
+                System.IO.File.Copy(File, File = System.IO.Path.Combine(Dir.Path, "auto.calx"));
+            }
+        }
+
+        public void Dispose() => Dir.Dispose();
+    }
+
+    public class AutoCalibratorTests : IClassFixture<AutoCalibration>
+    {
+        readonly AutoCalibration cal;
+        public AutoCalibratorTests(AutoCalibration cal) { this.cal = cal; }
+
+        public static WSD9FormAutoCalibrator Open(CalibratorRun r)
+        {
+            r.EnterPassword();
+            return r.Open<WSD9FormAutoCalibrator>(r.Function<WSD9FunctionAutoCalibrator>(), "AutoCalibratorForm");
+        }
+
+        public static void Select(Form form, IWSD9Measurement point)
+        {
+            var grid = CalibratorRun.Get<C1FlexGroup.C1FlexGroup>(form, "fgMeasurements").Grid;
+            grid.Row = ((C1.Win.C1FlexGrid.Row)CalibratorRun.Call(form, "FindMeasurementPoint", point)).Index;
+            CalibratorRun.Call(form, "ControlButtons");
+        }
+
+        /// <summary>What a run needs: the scale stand-in set in the scale editor, the transmitter's password level read.</summary>
+        public static void Prepare(CalibratorRun r, Form form)
+        {
+            r.Scale();
+            r.ConfigureScale(form, "editScaleRButton");
+            r.B.Txm.ReadPassword();
+            CalibratorRun.Until(() => r.B.Txm.PasswordLevel >= 4, 5);
+        }
+
+        WSD9FormAutoCalibrator OpenCalibration(CalibratorRun r, string file = null)
+        {
+            var form = Open(r);
+            r.Replies.Enqueue("No");   // the untitled calibration is not saved
+            FunctionRun.OnFileDialog(file ?? cal.File);
+            CalibratorRun.Press(form, "openCalibrationRButton");
+            Ui.Pump(500);
+            return form;
+        }
+
+        [Fact]
+        public void WeighsZeroBatchBatchUntilFlowAndMasterTurbinePointsOnTheScaleAndEmptiesTheContainer()
+        {
+            Assert.All(cal.Points, p => Assert.Equal(MeasurementStateEnum.Ready, p.State));
+            Assert.Equal(new[] { typeof(WSD9ZeroCalibration), typeof(WSD9BatchCalibration), typeof(WSD9BatchUntilFlow), typeof(WSD9MasterTurbineCalibration) },
+                         cal.Points.Select(p => p.GetType()));
+            foreach (var batch in cal.Points.Skip(1).Take(2))
+            {
+                Assert.Equal(0.297, batch.ReferenceValue, 3);   // the mass on the scale
+                Assert.Equal(0.3 / (0.297 * (1 + cal.Buoyancy)) - 1, batch.ErrorValue, 3);
+            }
+            var turbine = cal.Points[3];
+            Assert.Equal(cal.LabMass, turbine.ReferenceValue, 4);   // volume times density with the lab's offset
+            Assert.Equal(turbine.Value / cal.LabMass - 1, turbine.ErrorValue, 4);
+            Assert.Equal(3, cal.ErrorGraphPoints);
+            Assert.Equal(2, cal.Log.Split('\n').Count(l => l.Contains("Emptying catch container started")));   // before the first batch, after the last point
+        }
+
+        [Fact]
+        public void ShowsTheErrorGraphTheGraphOfTheLoggedItemsAndTheReport()
+        {
+            using (var r = new CalibratorRun())
+            {
+                var form = OpenCalibration(r);
+                CalibratorRun.Press(form, "errorGraphRButton");
+                var chart = CalibratorRun.Get<WSD9FormErrorGraph>(form, "ErrorGraphForm").ErrorChart;
+                Assert.Equal(3, chart.ChartGroups[0].ChartData.SeriesList[0].Length);
+                var m = CalibratorRun.Get<WSD9Measurements>(form, "Measurements");
+                Select(form, m[1]);   // a click on the batch point's row
+                var grid = CalibratorRun.Get<C1FlexGroup.C1FlexGroup>(form, "fgMeasurements").Grid;
+                grid.Rows[grid.Row].Selected = true;
+                CalibratorRun.Press(form, "dataLoggerGraphRButton");
+                var graph = CalibratorRun.Get<WSD9FormGraph>(form, "GraphForm");
+                Assert.True(graph.Visible);
+                Assert.Equal(cal.Points[1].Samples.Count, graph.GraphControl.Graph1.Chart.ChartGroups.Group0.ChartData.SeriesList[0].Length);
+
+                int results = 0;
+                CalibratorRun.OnDialog<WSD9FormReport>(d => { results = ((System.Data.DataTable)d.ReportControl.Fields["fResults"].Subreport.DataSource.Recordset ?? new System.Data.DataTable()).Rows.Count; d.Close(); });
+                CalibratorRun.Press(form, "printCalibrationRButton");
+                Ui.Pump(500);
+                Assert.Equal(4, results);
+            }
+        }
+
+        [Fact]
+        public void ExportsTheCalibrationToExcel()
+        {
+            using (var r = new CalibratorRun())
+            {
+                var form = OpenCalibration(r);
+                string xls = Path.Combine(r.B.Dir.Path, "auto.xls");
+                FunctionRun.OnFileDialog(xls);
+                CalibratorRun.Press(form, "exportToExcelRButton");
+                Ui.Pump(500);
+                var book = new C1.C1Excel.C1XLBook();
+                book.Load(xls);
+                var sheet = book.Sheets[0];
+                var cells = Enumerable.Range(0, 10).SelectMany(i => Enumerable.Range(0, 20).Select(j => sheet[i, j].Value)).ToList();
+                Assert.Contains(cells, v => v is double d && Math.Abs(d - cal.Points[1].GetCorrectedValue(cal.Buoyancy)) < 1e-6);   // the reference mass
+            }
+        }
+
+        [Fact]
+        public void OpensTheLastCalibrationAgainFromTheRecentFiles()
+        {
+            using (var r = new CalibratorRun())
+            {
+                var form = OpenCalibration(r);
+                r.Replies.Enqueue("No");
+                form.Close();
+                form = r.Open<WSD9FormAutoCalibrator>(r.Function<WSD9FunctionAutoCalibrator>(), "AutoCalibratorForm");
+                Assert.Equal(cal.File, CalibratorRun.Get<WSD9Measurements>(form, "Measurements").FileName);   // the last one, opened at once
+                CalibratorTests.NewCalibrationFor(r, form, "newCalibrationRButton", 0.3);
+                var recent = CalibratorRun.Get<RecentDocumentList>(form, "RecentDocumentList");
+                r.Replies.Enqueue("No");
+                CalibratorRun.Press(recent[0]);
+                var m = CalibratorRun.Get<WSD9Measurements>(form, "Measurements");
+                Assert.Equal(cal.File, m.FileName);
+                Assert.Equal(cal.Points[3].ReferenceValue, m[3].ReferenceValue, 6);
+            }
+        }
+
+        [Fact]
+        public void RecalibratesOnlyTheChosenPoints()
+        {
+            using (var r = new CalibratorRun())
+            {
+                string copy = Path.Combine(r.B.Dir.Path, "recal.calx");   // the run saves it
+                File.Copy(cal.File, copy);
+                var form = OpenCalibration(r, copy);
+                var m = CalibratorRun.Get<WSD9Measurements>(form, "Measurements");
+                Prepare(r, form);
+                CalibratorRun.OnDialog<WSD9FormRecalibration>(d =>
+                {
+                    CalibratorRun.Get<InputRadioButton>(d, "recalibratePointsRadioButton").Checked = true;
+                    CalibratorRun.Get<InputNumericBox>(d, "fromPointNumericBox").Value = 4;
+                    CalibratorRun.Get<InputNumericBox>(d, "toPointNumericBox").Value = 4;
+                    CalibratorRun.Get<Button>(d, "okButton").PerformClick();
+                });
+                CalibratorRun.OnDialog<WSD9FormVolumeDialog>(d =>
+                {
+                    CalibratorRun.Get<InputNumericBox>(d, "inbVolume").Value = 0.25m;
+                    CalibratorRun.Get<Button>(d, "butOK").PerformClick();
+                });
+                var before = m[3].DateTime;
+                CalibratorRun.Press(form, "startCalibrationRButton");
+                CalibratorRun.Until(() => m.AutoCalState != AutoCalibrationStates.Executing, 120);
+                Assert.Equal(MeasurementStateEnum.Ready, m[3].State);
+                Assert.NotEqual(before, m[3].DateTime);
+                Assert.Equal(0.25 * 0.9982, m[3].ReferenceValue, 2);
+                for (int i = 0; i < 3; i++) Assert.Equal(cal.Points[i].DateTime, m[i].DateTime, TimeSpan.FromMilliseconds(1));
+            }
+        }
+
+        [Fact]
+        public void EditsAPointAndTheUnitOfAColumn()
+        {
+            using (var r = new CalibratorRun())
+            {
+                var form = OpenCalibration(r);
+                var m = CalibratorRun.Get<WSD9Measurements>(form, "Measurements");
+                Select(form, m[1]);
+                CalibratorRun.OnDialog<WSD9FormEditMeasurement>(d =>
+                {
+                    Assert.False(CalibratorRun.Get<InputComboBox>(d, "cmbType").Enabled);
+                    CalibratorRun.Get<InputNumericBox>(d, "inbSetPoint").Value = 0.5m;
+                    CalibratorRun.Get<InputTextBox>(d, "txtNote").Text = "checked";
+                    CalibratorRun.Get<Button>(d, "butOK").PerformClick();
+                });
+                CalibratorRun.Press(form, "editMeasPointRButton");
+                Assert.Equal(0.5, m[1].SetPoint, 6);
+                Assert.Equal("checked", m[1].Note);
+
+                var grid = CalibratorRun.Get<C1FlexGroup.C1FlexGroup>(form, "fgMeasurements").Grid;
+                grid.Col = grid.Cols["ReferenceValue"].Index;
+                CalibratorRun.OnDialog<WSD9FormEditUnits>(d =>
+                {
+                    CalibratorRun.Get<InputComboBox>(d, "cmbUnits").SelectedIndex = 1;   // g
+                    CalibratorRun.Get<Button>(d, "butOK").PerformClick();
+                });
+                CalibratorRun.Press(form, "unitEditorRButton");
+                Assert.Contains("[g]", grid.Cols["ReferenceValue"].Caption);
+                int row = ((C1.Win.C1FlexGrid.Row)CalibratorRun.Call(form, "FindMeasurementPoint", m[1])).Index;
+                Assert.Equal(1000 * cal.Points[1].ReferenceValue * (1 + m.BuoyancyFactor), (double)grid[row, grid.Col], 1);
+            }
+        }
+
+        [Fact]
+        public void RefusesToStartAnEmptyPlanOrWithoutAScale()
+        {
+            using (var r = new CalibratorRun())
+            {
+                var form = Open(r);
+                CalibratorRun.Get<RibbonButton>(form, "startCalibrationRButton").Enabled = true;   // as after the last point is deleted
+                CalibratorRun.Press(form, "startCalibrationRButton");
+                Ui.Pump(300);
+                CalibratorTests.NewCalibrationFor(r, form, "newCalibrationRButton", 0.3);
+                r.B.Txm.ReadPassword();
+                CalibratorRun.Until(() => r.B.Txm.PasswordLevel >= 4, 5);
+                CalibratorRun.Press(form, "startCalibrationRButton");
+                Ui.Pump(300);
+                Assert.Equal(new[] { "Empty calibration plan", "Scale not found" }, r.Messages.Where(x => !x.Contains("changed")));
+                Assert.Equal(AutoCalibrationStates.Idle, CalibratorRun.Get<WSD9Measurements>(form, "Measurements").AutoCalState);
+            }
+        }
+    }
+}
