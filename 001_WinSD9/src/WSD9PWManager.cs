@@ -119,26 +119,7 @@ namespace WinSD9
             }
             Transmitter.PWLevelItem_1.BaseValue = GetLevelItem().BaseValue;
             mPasswordChanged = true;
-            Transmitter.WriteTxm(Transmitter.PWLevelItem_1, OnPasswordWritten, false);
-        }
-
-        private void OnPasswordWritten(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
-        {
-            if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.Ok)
-            {
-                Finish(true, StateEnum.Error);
-                return;
-            }
-            // The active password item tells the level the transmitter is at now.
-            if (Transmitter.PasswordItem == null || !Transmitter.ReadTxm(Transmitter.PasswordItem, OnPasswordSetRead, false))
-                Finish(true, StateEnum.Done);
-        }
-
-        private void OnPasswordSetRead(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
-        {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
-                Transmitter.UpdatePassword(e.Entry.Item);
-            Finish(true, e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok ? StateEnum.Done : StateEnum.Error);
+            Transmitter.WriteTxm(Transmitter.PWLevelItem_1, (s, written) => ReadActiveLevel(true, written), false);
         }
 
         #endregion Set password
@@ -156,30 +137,33 @@ namespace WinSD9
             State = StateEnum.Busy;
             mPasswordChanged = false;
             Transmitter.PWLevelItem_1.BaseValue = mEnteredPassword;
-            return Transmitter.WriteTxm(Transmitter.PWLevelItem_1, OnPasswordRestoreWritten, false);
-        }
-
-        private void OnPasswordRestoreWritten(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
-        {
-            if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.Ok)
-            {
-                Finish(false, StateEnum.Error);
-                return;
-            }
-            if (Transmitter.PasswordItem == null || !Transmitter.ReadTxm(Transmitter.PasswordItem, OnPasswordRestoredRead, false))
-                Finish(false, StateEnum.Done);
-        }
-
-        private void OnPasswordRestoredRead(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
-        {
-            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
-                Transmitter.UpdatePassword(e.Entry.Item);
-            Finish(false, e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok ? StateEnum.Done : StateEnum.Error);
+            return Transmitter.WriteTxm(Transmitter.PWLevelItem_1, (s, written) => ReadActiveLevel(false, written), false);
         }
 
         #endregion Restore password
 
         #region Helpers
+
+        /// <summary>
+        /// After a password was written, reads the active password item, which tells the level
+        /// the transmitter is at now, and then reports the end of setting or restoring.
+        /// </summary>
+        private void ReadActiveLevel(bool setPassword, WSD9AsyncCom.WSD9AsyncCommEventArgs written)
+        {
+            if (written.Result != WSD9ComHistoryEntry.ComErrorEnum.Ok)
+            {
+                Finish(setPassword, StateEnum.Error);
+                return;
+            }
+            WSD9AsyncCom.OnCompleteEventHandler onRead = (sender, e) =>
+            {
+                if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
+                    Transmitter.UpdatePassword(e.Entry.Item);
+                Finish(setPassword, e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok ? StateEnum.Done : StateEnum.Error);
+            };
+            if (Transmitter.PasswordItem == null || !Transmitter.ReadTxm(Transmitter.PasswordItem, onRead, false))
+                Finish(setPassword, StateEnum.Done);
+        }
 
         /// <summary>
         /// The item that holds the password of the wanted level.

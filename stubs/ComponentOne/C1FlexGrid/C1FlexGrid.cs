@@ -462,7 +462,7 @@ namespace C1.Win.C1FlexGrid
 
         public Row AddItem(string item, int index)
         {
-            return AddItem((item ?? string.Empty).Split('\t'), index);
+            return AddItem((item ?? string.Empty).Split('\t'), index, 0);
         }
 
         public void AutoSizeCols(int row1, int col1, int row2, int col2, int extraSpace, AutoSizeFlags flags)
@@ -472,12 +472,7 @@ namespace C1.Win.C1FlexGrid
 
         public Row AddItem(object[] items)
         {
-            return AddItem(items, Rows.Count);
-        }
-
-        private Row AddItem(object[] items, int index)
-        {
-            return AddItem(items, index, 0);
+            return AddItem(items, Rows.Count, 0);
         }
 
         // The items fill the new row from column col on.

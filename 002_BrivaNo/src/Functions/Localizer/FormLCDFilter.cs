@@ -433,10 +433,11 @@ namespace BrivaNo.Functions.Localizer
                 // logged with the text before and after it. Results keeps growing across calls.
                 // Only characters of the given text are mapped, once: a code that is itself a later
                 // symbol (ß gives 0xC3, which is 'Ã') is not mapped again.
-                if (lsResult.Where((c, i) => c == lcdChar.Symbol && text[i] == c).Any())
+                Func<char, int, bool> isMapped = (c, i) => c == lcdChar.Symbol && text[i] == c;
+                if (lsResult.Where(isMapped).Any())
                 {
                     LCDFilterResult filterResult = new LCDFilterResult(lsResult);
-                    lsResult = new string(lsResult.Select((c, i) => c == lcdChar.Symbol && text[i] == c ? lcdChar.Character : c).ToArray());
+                    lsResult = new string(lsResult.Select((c, i) => isMapped(c, i) ? lcdChar.Character : c).ToArray());
                     filterResult.ReplacementText = lsResult;
                     Results.Add(filterResult);
                     filterResult = null;
