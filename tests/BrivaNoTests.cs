@@ -46,14 +46,8 @@ namespace RCTConsole.Tests
             WSD9AsyncCom.WSD9AsyncCommEventArgs answer = null;
             WSD9AsyncCom.OnCompleteEventHandler done = (s, e) => answer = e;
             if (!(write ? Txm.WriteTxm(item, done, true) : Txm.ReadTxm(item, done, true))) return null;
-            Until(() => answer != null);
+            Ui.Until(() => answer != null);
             return answer;
-        }
-
-        public static void Until(Func<bool> condition)
-        {
-            var until = DateTime.Now.AddSeconds(10);
-            while (!condition() && DateTime.Now < until) { Application.DoEvents(); System.Threading.Thread.Sleep(5); }
         }
 
         public void Dispose() { Transmitters.ComServer.Reset(); Dir.Dispose(); }

@@ -60,9 +60,9 @@ namespace RCTConsole.Tests
         {
             Ui.WhenOpen<WSD9PasswordForm>(f =>
             {
-                Get<InputTextBox>(f, "txtPassword").Text = password ?? Settings.GetReferencePassword();
-                Get<Button>(f, "OkButton").PerformClick();
-                if (f.Visible) Get<Button>(f, "CloseButton").PerformClick();   // a wrong one: give up
+                Ui.Get<InputTextBox>(f, "txtPassword").Text = password ?? Settings.GetReferencePassword();
+                Ui.Get<Button>(f, "OkButton").PerformClick();
+                if (f.Visible) Ui.Get<Button>(f, "CloseButton").PerformClick();   // a wrong one: give up
             });
             Settings.ShowPasswordDialog(null, B.Txm.Localizer);
             foreach (IWSD9Function f in B.Txm.Functions) f.UpdateControls();
@@ -71,9 +71,9 @@ namespace RCTConsole.Tests
         /// <summary>Opens a function's window from its ribbon button; field names its window in the function.</summary>
         public T Open<T>(IWSD9Function function, string field) where T : Form
         {
-            Press(Get<RibbonButton>(function, "FunctionButton"));
+            Press(Ui.Get<RibbonButton>(function, "FunctionButton"));
             Ui.Pump(500);
-            return Get<T>(function, field);
+            return Ui.Get<T>(function, field);
         }
 
         /// <summary>Starts the scale stand-in (a Cubis showing kg) holding weight kg.</summary>
@@ -114,31 +114,16 @@ namespace RCTConsole.Tests
         {
             OnDialog<WSD9ScaleEditorForm>(d =>
             {
-                var ports = Get<InputComboBox>(d, "cmbComPorts");
+                var ports = Ui.Get<InputComboBox>(d, "cmbComPorts");
                 ports.SelectedItem = ports.Items.Cast<InputOption>().First(o => o.Text == port);
-                Get<InputCheckBox>(d, "chkEnable").Checked = true;
-                Get<InputCheckBox>(d, "enableEmptyingICheckBox").Checked = true;
-                Get<InputNumericBox>(d, "emptyingTimeINumericBox").Value = 2;
-                Get<Button>(d, "butOK").PerformClick();
+                Ui.Get<InputCheckBox>(d, "chkEnable").Checked = true;
+                Ui.Get<InputCheckBox>(d, "enableEmptyingICheckBox").Checked = true;
+                Ui.Get<InputNumericBox>(d, "emptyingTimeINumericBox").Value = 2;
+                Ui.Get<Button>(d, "butOK").PerformClick();
             });
             Press(form, button);
             Ui.Pump(1500);
         }
-
-        public static T Get<T>(object o, string name)
-        {
-            for (var t = o.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, Any);
-                if (f != null) return (T)f.GetValue(o);
-                var p = t.GetProperty(name, Any);
-                if (p != null) return (T)p.GetValue(o);
-            }
-            throw new MissingMemberException(o.GetType().Name, name);
-        }
-
-        public static object Call(object o, string name, params object[] args) =>
-            o.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
 
         /// <summary>Clicks a ribbon item as the mouse does.</summary>
         public static void Press(RibbonItem item)
@@ -147,19 +132,17 @@ namespace RCTConsole.Tests
             typeof(RibbonItem).GetMethod("OnClick", Any).Invoke(item, new object[] { EventArgs.Empty });
         }
 
-        public static void Press(object form, string name) => Press(Get<RibbonItem>(form, name));
+        public static void Press(object form, string name) => Press(Ui.Get<RibbonItem>(form, name));
 
         /// <summary>Acts on the next modal dialog of type T, queued so that it may open further dialogs.</summary>
         /// A failure inside closes the dialog and is thrown again when the run ends.
-        public static void OnDialog<T>(Action<T> act) where T : Form => Ui.WhenOpen<T>(f => f.BeginInvoke(new Action(() =>
+        public static void OnDialog<T>(Action<T> act) where T : Form => Ui.OnDialog<T>(f =>
         {
             try { act(f); }
             catch (Exception e) { Failure = Failure ?? e; f.Close(); }
-        })));
+        });
 
         static Exception Failure;
-
-        public static void Until(Func<bool> done, int seconds) { for (var until = DateTime.Now.AddSeconds(seconds); !done() && DateTime.Now < until;) Ui.Pump(100); }
 
         public void Dispose()
         {
@@ -177,46 +160,44 @@ namespace RCTConsole.Tests
     {
         /// <summary>A new calibration as a user makes it: properties, the calibration type, then the points editor with
         /// one start zero, one flow factor point of batchKg and no further groups (or the type's six default groups).</summary>
-        public static void NewCalibrationFor(CalibratorRun r, Form form, string button, double batchKg) => NewCalibration(r, form, button, batchKg);
-
-        static void NewCalibration(CalibratorRun r, Form form, string button, double batchKg, int type = 0, bool groups = false)
+        public static void NewCalibration(CalibratorRun r, Form form, string button, double batchKg, int type = 0, bool groups = false)
         {
             r.Replies.Enqueue("No");   // the untitled calibration is not saved
-            CalibratorRun.OnDialog<WSD9FormEditCalibration>(d => CalibratorRun.Get<Button>(d, "butOK").PerformClick());
+            CalibratorRun.OnDialog<WSD9FormEditCalibration>(d => Ui.Get<Button>(d, "butOK").PerformClick());
             CalibratorRun.OnDialog<WSD9FormCalibrationType>(d =>
             {
-                CalibratorRun.Get<InputComboBox>(d, "cmbCalTypes").SelectedIndex = type;
-                CalibratorRun.Get<Button>(d, "butOK").PerformClick();
+                Ui.Get<InputComboBox>(d, "cmbCalTypes").SelectedIndex = type;
+                Ui.Get<Button>(d, "butOK").PerformClick();
             });
             CalibratorRun.OnDialog<WSD9FormNewCalibration>(d =>
             {
                 if (!groups)
                 {
-                    CalibratorRun.Get<InputNumericBox>(d, "inbStartZCalPoints").Value = 1;
-                    CalibratorRun.Get<InputNumericBox>(d, "inbFFCalPoints").Value = 1;
-                    CalibratorRun.Get<InputNumericBox>(d, "inbFFBatchSize").Value = (decimal)batchKg;
-                    CalibratorRun.Get<InputNumericBox>(d, "inbEndZCalPoints").Value = 0;
-                    CalibratorRun.Get<C1.Win.C1FlexGrid.C1FlexGrid>(d, "fgCalPoints").Rows.Count = 1;
+                    Ui.Get<InputNumericBox>(d, "inbStartZCalPoints").Value = 1;
+                    Ui.Get<InputNumericBox>(d, "inbFFCalPoints").Value = 1;
+                    Ui.Get<InputNumericBox>(d, "inbFFBatchSize").Value = (decimal)batchKg;
+                    Ui.Get<InputNumericBox>(d, "inbEndZCalPoints").Value = 0;
+                    Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(d, "fgCalPoints").Rows.Count = 1;
                 }
-                CalibratorRun.Get<Button>(d, "butOK").PerformClick();
+                Ui.Get<Button>(d, "butOK").PerformClick();
             });
             CalibratorRun.Press(form, button);
             Ui.Pump(500);
         }
 
         /// <summary>Clicks the grid row of a point.</summary>
-        static void Select(Form form, IWSD9Measurement point)
+        public static void Select(Form form, IWSD9Measurement point)
         {
-            var grid = CalibratorRun.Get<C1FlexGroup.C1FlexGroup>(form, "fgMeasurements").Grid;
-            grid.Row = ((C1.Win.C1FlexGrid.Row)CalibratorRun.Call(form, "FindMeasurementPoint", point)).Index;
-            CalibratorRun.Call(form, "ControlButtons");
+            var grid = Ui.Get<C1FlexGroup.C1FlexGroup>(form, "fgMeasurements").Grid;
+            grid.Row = ((C1.Win.C1FlexGrid.Row)Ui.Call(form, "FindMeasurementPoint", point)).Index;
+            Ui.Call(form, "ControlButtons");
         }
 
         static void Measure(Form form, IWSD9Measurement point)
         {
             Select(form, point);
             CalibratorRun.Press(form, "rbutStart");
-            CalibratorRun.Until(() => point.State == MeasurementStateEnum.Ready || point.State == MeasurementStateEnum.Error, 90);
+            Ui.Until(() => point.State == MeasurementStateEnum.Ready || point.State == MeasurementStateEnum.Error, 90);
             Ui.Pump(500);
             Assert.Equal(MeasurementStateEnum.Ready, point.State);
         }
@@ -257,8 +238,8 @@ namespace RCTConsole.Tests
                 r.ConfigureScale(form, "rbutScaleProperties");
                 Assert.Contains(r.Messages, m => m.Contains(CalibratorRun.ScalePort));   // connected
                 CalibratorRun.Press(form, "butReadScale");
-                CalibratorRun.Until(() => CalibratorRun.Get<RibbonTextBox>(form, "txtScaleWeight").Text.Contains("0.200"), 5);
-                Assert.Contains("0.200 kg", CalibratorRun.Get<RibbonTextBox>(form, "txtScaleWeight").Text);
+                Ui.Until(() => Ui.Get<RibbonTextBox>(form, "txtScaleWeight").Text.Contains("0.200"), 5);
+                Assert.Contains("0.200 kg", Ui.Get<RibbonTextBox>(form, "txtScaleWeight").Text);
 
                 var m = form.Measurements;
                 var world = r.FillDuringBatches(m, 0.98);
@@ -266,8 +247,8 @@ namespace RCTConsole.Tests
                 Assert.Equal(0.0012, m[0].MeterZero, 6);
                 CalibratorRun.OnDialog<WSD9FormScaleDialog>(d =>
                 {
-                    CalibratorRun.Until(() => CalibratorRun.Get<InputLabel>(d, "lblScaleInfo").Text.Contains("complete"), 20);
-                    CalibratorRun.Get<Button>(d, "butOK").PerformClick();
+                    Ui.Until(() => Ui.Get<InputLabel>(d, "lblScaleInfo").Text.Contains("complete"), 20);
+                    Ui.Get<Button>(d, "butOK").PerformClick();
                 });
                 Measure(form, m[1]);   // tared first, then weighed in the scale dialog
                 world.Stop();
@@ -282,7 +263,7 @@ namespace RCTConsole.Tests
                 Ui.Pump(1000);
                 Assert.Contains("password level 4", r.Messages.Last());
                 r.B.Txm.ReadPassword();
-                CalibratorRun.Until(() => r.B.Txm.PasswordLevel >= 4, 5);
+                Ui.Until(() => r.B.Txm.PasswordLevel >= 4, 5);
                 r.B.Item(20).Variables[0].SimulatedValue = 0.5f;   // another zero in the transmitter
                 r.Replies.Enqueue("Yes");
                 CalibratorRun.Press(form, "rbutFuncZeroCal");
@@ -349,22 +330,22 @@ namespace RCTConsole.Tests
                 int count = sizes.Count;
                 CalibratorRun.OnDialog<WSD9FormEditCalibration>(d =>
                 {
-                    CalibratorRun.Get<InputCheckBox>(d, "chkMeterInfo").Checked = false;   // not write protected
+                    Ui.Get<InputCheckBox>(d, "chkMeterInfo").Checked = false;   // not write protected
                     CalibratorRun.OnDialog<BrivaNo.Functions.SensorSizeTable.SensorSizeEditorForm>(e =>
                     {
                         FunctionRun.Press(e, "butAdd");
-                        var grid = CalibratorRun.Get<C1.Win.C1FlexGrid.C1FlexGrid>(e, "fgSensorSizes");
+                        var grid = Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(e, "fgSensorSizes");
                         grid.Col = grid.Cols["FlowFactor"].Index;
                         CalibratorRun.OnDialog<BrivaNo.Functions.SensorSizeTable.UnitEditorForm>(u =>
                         {
-                            CalibratorRun.Get<InputNumericBox>(u, "inbDecimals").Value = 2;
-                            CalibratorRun.Get<Button>(u, "butOK").PerformClick();
+                            Ui.Get<InputNumericBox>(u, "inbDecimals").Value = 2;
+                            Ui.Get<Button>(u, "butOK").PerformClick();
                         });
                         FunctionRun.Press(e, "butUnits");
-                        CalibratorRun.Get<Button>(e, "butOk").PerformClick();
+                        Ui.Get<Button>(e, "butOk").PerformClick();
                     });
                     FunctionRun.Press(d, "butSensorSizeEditor");
-                    CalibratorRun.Get<Button>(d, "butCancel").PerformClick();
+                    Ui.Get<Button>(d, "butCancel").PerformClick();
                 });
                 CalibratorRun.Press(form, "rbutCalProperties");
                 Ui.Pump(500);
@@ -384,15 +365,15 @@ namespace RCTConsole.Tests
                 Assert.Equal(WSD9ComHistoryEntry.ComErrorEnum.Ok, r.B.Access(r.B.Item(59))?.Result);   // connected
                 r.EnterPassword();
                 var form = r.Open<WSD9FormDensity>(r.Function<WSD9FunctionDensity>(), "DensityCalibrationForm");
-                var wizard = CalibratorRun.Get<WSD9Wizard.Wizard>(form, "wizDensityCal");
+                var wizard = Ui.Get<WSD9Wizard.Wizard>(form, "wizDensityCal");
                 Ui.Click(wizard, wizard.UIStringNext);
-                CalibratorRun.Get<ToolStripTextBox>(form, "txtDuration").Text = "3";
-                var cals = CalibratorRun.Get<WSD9DensityCalibrations>(form, "DensityCalibrations");
+                Ui.Get<ToolStripTextBox>(form, "txtDuration").Text = "3";
+                var cals = Ui.Get<WSD9DensityCalibrations>(form, "DensityCalibrations");
                 foreach (var medium in new[] { Tuple.Create(cals.CalibrationAir, "butStartAir", 150f), Tuple.Create(cals.CalibrationWater, "butStartWater", 140f) })
                 {
                     r.B.Item(60).Variables[0].SimulatedValue = medium.Item3;   // the tube frequency with air, then water
-                    CalibratorRun.Get<ToolStripButton>(form, medium.Item2).PerformClick();
-                    CalibratorRun.Until(() => medium.Item1.State == MeasurementStateEnum.Finished, 30);
+                    Ui.Get<ToolStripButton>(form, medium.Item2).PerformClick();
+                    Ui.Until(() => medium.Item1.State == MeasurementStateEnum.Finished, 30);
                 }
                 Ui.Pump(500);
                 Assert.Equal(150, cals.FrequencyAirAverage, 0);
@@ -427,17 +408,17 @@ namespace RCTConsole.Tests
             using (var r = new CalibratorRun())
             {
                 var form = AutoCalibratorTests.Open(r);
-                CalibratorTests.NewCalibrationFor(r, form, "newCalibrationRButton", 0.3);
-                var m = CalibratorRun.Get<WSD9Measurements>(form, "Measurements");
-                AutoCalibratorTests.Select(form, m[1]);
+                CalibratorTests.NewCalibration(r, form, "newCalibrationRButton", 0.3);
+                var m = Ui.Get<WSD9Measurements>(form, "Measurements");
+                CalibratorTests.Select(form, m[1]);
                 foreach (int type in new[] { 2, 3 })   // batch until flow, master turbine, at the end
                 {
                     CalibratorRun.OnDialog<WSD9FormEditMeasurement>(d =>
                     {
-                        CalibratorRun.Get<InputComboBox>(d, "cmbType").SelectedIndex = type;
-                        CalibratorRun.Get<InputNumericBox>(d, "inbSetPoint").Value = 0.3m;
-                        CalibratorRun.Get<InputComboBox>(d, "cmbAddMode").SelectedIndex = 0;
-                        CalibratorRun.Get<Button>(d, "butOK").PerformClick();
+                        Ui.Get<InputComboBox>(d, "cmbType").SelectedIndex = type;
+                        Ui.Get<InputNumericBox>(d, "inbSetPoint").Value = 0.3m;
+                        Ui.Get<InputComboBox>(d, "cmbAddMode").SelectedIndex = 0;
+                        Ui.Get<Button>(d, "butOK").PerformClick();
                     });
                     CalibratorRun.Press(form, "newMeasPointRButton");
                     Ui.Pump(300);
@@ -452,26 +433,26 @@ namespace RCTConsole.Tests
                     CalibratorRun.OnDialog<WSD9FormDensityOffset>(o =>
                     {
                         FunctionRun.Press(o, "butAdd");
-                        var grid = CalibratorRun.Get<C1.Win.C1FlexGrid.C1FlexGrid>(o, "fgDensities");
+                        var grid = Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(o, "fgDensities");
                         grid.Col = grid.Cols.Fixed + 2;
                         grid.StartEditing();
                         grid.Editor.Text = "0.5";
                         grid.FinishEditing();
                         r.Replies.Enqueue("Yes");   // save the laboratories
-                        CalibratorRun.Get<Button>(o, "butOK").PerformClick();
+                        Ui.Get<Button>(o, "butOK").PerformClick();
                     });
                     FunctionRun.Press(d, "butSelectLab");
-                    LabMass = (double)CalibratorRun.Get<InputNumericBox>(d, "inbVolume").Value * (double)CalibratorRun.Get<InputNumericBox>(d, "inbDensity").Value / 1000;
-                    CalibratorRun.Get<Button>(d, "butOK").PerformClick();
+                    LabMass = (double)Ui.Get<InputNumericBox>(d, "inbVolume").Value * (double)Ui.Get<InputNumericBox>(d, "inbDensity").Value / 1000;
+                    Ui.Get<Button>(d, "butOK").PerformClick();
                 });
                 var world = r.FillDuringBatches(m, 0.99);
                 CalibratorRun.Press(form, "startCalibrationRButton");
-                CalibratorRun.Until(() => m.AutoCalState != AutoCalibrationStates.Executing, 240);
+                Ui.Until(() => m.AutoCalState != AutoCalibrationStates.Executing, 240);
                 world.Stop();
                 Points = m.Cast<IWSD9Measurement>().ToList();
                 Buoyancy = m.BuoyancyFactor;
-                Log = CalibratorRun.Get<TextBox>(form, "logTextBox").Text;
-                var chart = CalibratorRun.Get<WSD9FormErrorGraph>(form, "ErrorGraphForm").ErrorChart;
+                Log = Ui.Get<TextBox>(form, "logTextBox").Text;
+                var chart = Ui.Get<WSD9FormErrorGraph>(form, "ErrorGraphForm").ErrorChart;
                 ErrorGraphPoints = chart.ChartGroups[0].ChartData.SeriesList[0].Length;
                 System.IO.File.Copy(File, File = System.IO.Path.Combine(Dir.Path, "auto.calx"));
             }
@@ -491,20 +472,13 @@ namespace RCTConsole.Tests
             return r.Open<WSD9FormAutoCalibrator>(r.Function<WSD9FunctionAutoCalibrator>(), "AutoCalibratorForm");
         }
 
-        public static void Select(Form form, IWSD9Measurement point)
-        {
-            var grid = CalibratorRun.Get<C1FlexGroup.C1FlexGroup>(form, "fgMeasurements").Grid;
-            grid.Row = ((C1.Win.C1FlexGrid.Row)CalibratorRun.Call(form, "FindMeasurementPoint", point)).Index;
-            CalibratorRun.Call(form, "ControlButtons");
-        }
-
         /// <summary>What a run needs: the scale stand-in set in the scale editor, the transmitter's password level read.</summary>
         public static void Prepare(CalibratorRun r, Form form)
         {
             r.Scale();
             r.ConfigureScale(form, "editScaleRButton");
             r.B.Txm.ReadPassword();
-            CalibratorRun.Until(() => r.B.Txm.PasswordLevel >= 4, 5);
+            Ui.Until(() => r.B.Txm.PasswordLevel >= 4, 5);
         }
 
         WSD9FormAutoCalibrator OpenCalibration(CalibratorRun r, string file = null)
@@ -542,14 +516,14 @@ namespace RCTConsole.Tests
             {
                 var form = OpenCalibration(r);
                 CalibratorRun.Press(form, "errorGraphRButton");
-                var chart = CalibratorRun.Get<WSD9FormErrorGraph>(form, "ErrorGraphForm").ErrorChart;
+                var chart = Ui.Get<WSD9FormErrorGraph>(form, "ErrorGraphForm").ErrorChart;
                 Assert.Equal(3, chart.ChartGroups[0].ChartData.SeriesList[0].Length);
-                var m = CalibratorRun.Get<WSD9Measurements>(form, "Measurements");
-                Select(form, m[1]);   // a click on the batch point's row
-                var grid = CalibratorRun.Get<C1FlexGroup.C1FlexGroup>(form, "fgMeasurements").Grid;
+                var m = Ui.Get<WSD9Measurements>(form, "Measurements");
+                CalibratorTests.Select(form, m[1]);   // a click on the batch point's row
+                var grid = Ui.Get<C1FlexGroup.C1FlexGroup>(form, "fgMeasurements").Grid;
                 grid.Rows[grid.Row].Selected = true;
                 CalibratorRun.Press(form, "dataLoggerGraphRButton");
-                var graph = CalibratorRun.Get<WSD9FormGraph>(form, "GraphForm");
+                var graph = Ui.Get<WSD9FormGraph>(form, "GraphForm");
                 Assert.True(graph.Visible);
                 Assert.Equal(cal.Points[1].Samples.Count, graph.GraphControl.Graph1.Chart.ChartGroups.Group0.ChartData.SeriesList[0].Length);
 
@@ -588,12 +562,12 @@ namespace RCTConsole.Tests
                 r.Replies.Enqueue("No");
                 form.Close();
                 form = r.Open<WSD9FormAutoCalibrator>(r.Function<WSD9FunctionAutoCalibrator>(), "AutoCalibratorForm");
-                Assert.Equal(cal.File, CalibratorRun.Get<WSD9Measurements>(form, "Measurements").FileName);   // the last one, opened at once
-                CalibratorTests.NewCalibrationFor(r, form, "newCalibrationRButton", 0.3);
-                var recent = CalibratorRun.Get<RecentDocumentList>(form, "RecentDocumentList");
+                Assert.Equal(cal.File, Ui.Get<WSD9Measurements>(form, "Measurements").FileName);   // the last one, opened at once
+                CalibratorTests.NewCalibration(r, form, "newCalibrationRButton", 0.3);
+                var recent = Ui.Get<RecentDocumentList>(form, "RecentDocumentList");
                 r.Replies.Enqueue("No");
                 CalibratorRun.Press(recent[0]);
-                var m = CalibratorRun.Get<WSD9Measurements>(form, "Measurements");
+                var m = Ui.Get<WSD9Measurements>(form, "Measurements");
                 Assert.Equal(cal.File, m.FileName);
                 Assert.Equal(cal.Points[3].ReferenceValue, m[3].ReferenceValue, 6);
             }
@@ -607,23 +581,23 @@ namespace RCTConsole.Tests
                 string copy = Path.Combine(r.B.Dir.Path, "recal.calx");   // the run saves it
                 File.Copy(cal.File, copy);
                 var form = OpenCalibration(r, copy);
-                var m = CalibratorRun.Get<WSD9Measurements>(form, "Measurements");
+                var m = Ui.Get<WSD9Measurements>(form, "Measurements");
                 Prepare(r, form);
                 CalibratorRun.OnDialog<WSD9FormRecalibration>(d =>
                 {
-                    CalibratorRun.Get<InputRadioButton>(d, "recalibratePointsRadioButton").Checked = true;
-                    CalibratorRun.Get<InputNumericBox>(d, "fromPointNumericBox").Value = 4;
-                    CalibratorRun.Get<InputNumericBox>(d, "toPointNumericBox").Value = 4;
-                    CalibratorRun.Get<Button>(d, "okButton").PerformClick();
+                    Ui.Get<InputRadioButton>(d, "recalibratePointsRadioButton").Checked = true;
+                    Ui.Get<InputNumericBox>(d, "fromPointNumericBox").Value = 4;
+                    Ui.Get<InputNumericBox>(d, "toPointNumericBox").Value = 4;
+                    Ui.Get<Button>(d, "okButton").PerformClick();
                 });
                 CalibratorRun.OnDialog<WSD9FormVolumeDialog>(d =>
                 {
-                    CalibratorRun.Get<InputNumericBox>(d, "inbVolume").Value = 0.25m;
-                    CalibratorRun.Get<Button>(d, "butOK").PerformClick();
+                    Ui.Get<InputNumericBox>(d, "inbVolume").Value = 0.25m;
+                    Ui.Get<Button>(d, "butOK").PerformClick();
                 });
                 var before = m[3].DateTime;
                 CalibratorRun.Press(form, "startCalibrationRButton");
-                CalibratorRun.Until(() => m.AutoCalState != AutoCalibrationStates.Executing, 120);
+                Ui.Until(() => m.AutoCalState != AutoCalibrationStates.Executing, 120);
                 Assert.Equal(MeasurementStateEnum.Ready, m[3].State);
                 Assert.NotEqual(before, m[3].DateTime);
                 Assert.Equal(0.25 * 0.9982, m[3].ReferenceValue, 2);
@@ -637,29 +611,29 @@ namespace RCTConsole.Tests
             using (var r = new CalibratorRun())
             {
                 var form = OpenCalibration(r);
-                var m = CalibratorRun.Get<WSD9Measurements>(form, "Measurements");
-                Select(form, m[1]);
+                var m = Ui.Get<WSD9Measurements>(form, "Measurements");
+                CalibratorTests.Select(form, m[1]);
                 CalibratorRun.OnDialog<WSD9FormEditMeasurement>(d =>
                 {
-                    Assert.False(CalibratorRun.Get<InputComboBox>(d, "cmbType").Enabled);
-                    CalibratorRun.Get<InputNumericBox>(d, "inbSetPoint").Value = 0.5m;
-                    CalibratorRun.Get<InputTextBox>(d, "txtNote").Text = "checked";
-                    CalibratorRun.Get<Button>(d, "butOK").PerformClick();
+                    Assert.False(Ui.Get<InputComboBox>(d, "cmbType").Enabled);
+                    Ui.Get<InputNumericBox>(d, "inbSetPoint").Value = 0.5m;
+                    Ui.Get<InputTextBox>(d, "txtNote").Text = "checked";
+                    Ui.Get<Button>(d, "butOK").PerformClick();
                 });
                 CalibratorRun.Press(form, "editMeasPointRButton");
                 Assert.Equal(0.5, m[1].SetPoint, 6);
                 Assert.Equal("checked", m[1].Note);
 
-                var grid = CalibratorRun.Get<C1FlexGroup.C1FlexGroup>(form, "fgMeasurements").Grid;
+                var grid = Ui.Get<C1FlexGroup.C1FlexGroup>(form, "fgMeasurements").Grid;
                 grid.Col = grid.Cols["ReferenceValue"].Index;
                 CalibratorRun.OnDialog<WSD9FormEditUnits>(d =>
                 {
-                    CalibratorRun.Get<InputComboBox>(d, "cmbUnits").SelectedIndex = 1;   // g
-                    CalibratorRun.Get<Button>(d, "butOK").PerformClick();
+                    Ui.Get<InputComboBox>(d, "cmbUnits").SelectedIndex = 1;   // g
+                    Ui.Get<Button>(d, "butOK").PerformClick();
                 });
                 CalibratorRun.Press(form, "unitEditorRButton");
                 Assert.Contains("[g]", grid.Cols["ReferenceValue"].Caption);
-                int row = ((C1.Win.C1FlexGrid.Row)CalibratorRun.Call(form, "FindMeasurementPoint", m[1])).Index;
+                int row = ((C1.Win.C1FlexGrid.Row)Ui.Call(form, "FindMeasurementPoint", m[1])).Index;
                 Assert.Equal(1000 * cal.Points[1].ReferenceValue * (1 + m.BuoyancyFactor), (double)grid[row, grid.Col], 1);
             }
         }
@@ -670,16 +644,16 @@ namespace RCTConsole.Tests
             using (var r = new CalibratorRun())
             {
                 var form = Open(r);
-                CalibratorRun.Get<RibbonButton>(form, "startCalibrationRButton").Enabled = true;   // as after the last point is deleted
+                Ui.Get<RibbonButton>(form, "startCalibrationRButton").Enabled = true;   // as after the last point is deleted
                 CalibratorRun.Press(form, "startCalibrationRButton");
                 Ui.Pump(300);
-                CalibratorTests.NewCalibrationFor(r, form, "newCalibrationRButton", 0.3);
+                CalibratorTests.NewCalibration(r, form, "newCalibrationRButton", 0.3);
                 r.B.Txm.ReadPassword();
-                CalibratorRun.Until(() => r.B.Txm.PasswordLevel >= 4, 5);
+                Ui.Until(() => r.B.Txm.PasswordLevel >= 4, 5);
                 CalibratorRun.Press(form, "startCalibrationRButton");
                 Ui.Pump(300);
                 Assert.Equal(new[] { "Empty calibration plan", "Scale not found" }, r.Messages.Where(x => !x.Contains("changed")));
-                Assert.Equal(AutoCalibrationStates.Idle, CalibratorRun.Get<WSD9Measurements>(form, "Measurements").AutoCalState);
+                Assert.Equal(AutoCalibrationStates.Idle, Ui.Get<WSD9Measurements>(form, "Measurements").AutoCalState);
             }
         }
     }

@@ -18,7 +18,6 @@ namespace RCTConsole.Tests
     /// </summary>
     public sealed class ConfigEditorRun : IDisposable
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
         readonly TestFolder dir = new TestFolder();
         public string Config { get; }
         readonly string plugIns;
@@ -80,16 +79,9 @@ namespace RCTConsole.Tests
         public TreeView Tree(string name) => Get<TreeView>(name);
         public string[] Nodes(string tree) => Tree(tree).Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
 
-        public T Get<T>(string name)
-        {
-            for (var t = Ed.GetType(); ; t = t.BaseType)
-                if (t.GetField(name, Any) is FieldInfo f) return (T)f.GetValue(Ed);
-        }
+        public T Get<T>(string name) => Ui.Get<T>(Ed, name);
 
-        public object Call(string name, params object[] args) =>
-            typeof(Editor).GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length
-                && m.GetParameters().Select((p, i) => args[i] == null || p.ParameterType.IsInstanceOfType(args[i])).All(ok => ok))
-                .Invoke(Ed, args);
+        public object Call(string name, params object[] args) => Ui.Call(Ed, name, args);
 
         public void Click(string handler) => Call(handler, null, EventArgs.Empty);
         public void Menu(string item) => Get<ToolStripMenuItem>(item).PerformClick();
@@ -113,9 +105,6 @@ namespace RCTConsole.Tests
             g.FinishEditing();
         }
 
-        /// <summary>Acts on the next modal dialog of type T; the act runs queued, so it may open further dialogs.</summary>
-        public static void OnDialog<T>(Action<T> act) where T : Form => Ui.WhenOpen<T>(f => f.BeginInvoke(new Action(() => act(f))));
-
         public void Dispose()
         {
             answer.Dispose();
@@ -135,7 +124,7 @@ namespace RCTConsole.Tests
         static void CloneItem(ConfigEditorRun r, int from, int id, string name)
         {
             r.Call("SelectItem", from);
-            ConfigEditorRun.OnDialog<NewItem>(d =>
+            Ui.OnDialog<NewItem>(d =>
             {
                 In<InputNumericBox>(d, "nudItemID").Value = id;
                 In<InputTextBox>(d, "txtItemName").Text = name;
@@ -194,7 +183,7 @@ namespace RCTConsole.Tests
 
                 r.Tree("twItems").SelectedNode = null;
                 bool clone = true;
-                ConfigEditorRun.OnDialog<NewItem>(d =>
+                Ui.OnDialog<NewItem>(d =>
                 {
                     clone = d.IsBasedOnExistingItem();
                     In<InputComboBox>(d, "cmbDataType").SelectedIndex = 4;   // string
@@ -225,7 +214,7 @@ namespace RCTConsole.Tests
                 r.Edit("fgItems", "StartEditItemProperty", P("ItemProperties", "WaitTime"), "2.5");
                 Assert.Equal(2.5, item.Wait);
 
-                ConfigEditorRun.OnDialog<AccessEditor>(d =>
+                Ui.OnDialog<AccessEditor>(d =>
                 {
                     In<InputRadioButton>(d, "rbutReadPW2").Checked = true;
                     In<InputRadioButton>(d, "rbutWritePW3").Checked = true;
@@ -239,7 +228,7 @@ namespace RCTConsole.Tests
                 Assert.Equal(16 + 3 + 64, item.Access);
                 Assert.Equal(r.Call("GetAccessString", item), grid.GetData(grid.Row, 1));
                 // Cancel keeps the access levels.
-                ConfigEditorRun.OnDialog<AccessEditor>(d => { In<InputCheckBox>(d, "chkShowMask").Checked = true; In<Button>(d, "butCancel").PerformClick(); });
+                Ui.OnDialog<AccessEditor>(d => { In<InputCheckBox>(d, "chkShowMask").Checked = true; In<Button>(d, "butCancel").PerformClick(); });
                 r.Call("StartEditItemProperty", string.Empty);
                 Assert.Equal(83, item.Access);
 
@@ -332,7 +321,7 @@ namespace RCTConsole.Tests
             {
                 r.Call("SelectItem", 65);
                 bool stayedOpen = false;
-                ConfigEditorRun.OnDialog<NewItem>(d =>
+                Ui.OnDialog<NewItem>(d =>
                 {
                     In<InputNumericBox>(d, "nudItemID").Value = 65;
                     In<Button>(d, "butOK").PerformClick();

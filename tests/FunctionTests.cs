@@ -72,8 +72,8 @@ namespace RCTConsole.Tests
         {
             Ui.WhenOpen<WSD9PasswordForm>(f =>
             {
-                Get<C1.Win.C1InputPanel.InputTextBox>(f, "txtPassword").Text = Settings.GetReferencePassword();
-                Get<Button>(f, "OkButton").PerformClick();
+                Ui.Get<C1.Win.C1InputPanel.InputTextBox>(f, "txtPassword").Text = Settings.GetReferencePassword();
+                Ui.Get<Button>(f, "OkButton").PerformClick();
             });
             Settings.ShowPasswordDialog(Main, B.Txm.Localizer);
             foreach (IWSD9Function f in B.Txm.Functions) f.UpdateControls();
@@ -100,7 +100,7 @@ namespace RCTConsole.Tests
         /// <summary>Clicks a button of an input panel as the mouse does.</summary>
         public static void Press(object form, string name)
         {
-            var control = Get<Control>(Get<C1.Win.C1InputPanel.InputComponent>(form, name), "Control");
+            var control = Ui.Get<Control>(Ui.Get<C1.Win.C1InputPanel.InputComponent>(form, name), "Control");
             Assert.True(control.Enabled, name + " is disabled");
             typeof(Control).GetMethod("OnClick", Any).Invoke(control, new object[] { EventArgs.Empty });
         }
@@ -108,21 +108,13 @@ namespace RCTConsole.Tests
         /// <summary>Presses and releases a key of a remote display with the mouse.</summary>
         public static void Key(Form form, string name)
         {
-            var key = Get<Button>(form, name);
+            var key = Ui.Get<Button>(form, name);
             var args = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
             typeof(Control).GetMethod("OnMouseDown", Any).Invoke(key, new object[] { args });
             Ui.Pump(100);
             typeof(Control).GetMethod("OnMouseUp", Any).Invoke(key, new object[] { args });
         }
 
-        public static void Wait(Func<bool> done, int seconds) { for (var until = DateTime.Now.AddSeconds(seconds); !done() && DateTime.Now < until;) Ui.Pump(50); }
-
-        public static T Get<T>(object o, string name)
-        {
-            for (var t = o.GetType(); t != null; t = t.BaseType)
-                if (t.GetField(name, Any) is FieldInfo f) return (T)f.GetValue(o);
-            throw new MissingMemberException(o.GetType().Name, name);
-        }
         /// <summary>Starts the transmitter stand-in on a pty (stubs/txmdevice) and points the transmitter at it, simulation off.</summary>
         public void Device()
         {
@@ -130,7 +122,7 @@ namespace RCTConsole.Tests
             var start = new ProcessStartInfo("sh", $"{Repo.Root}/stubs/txmdevice/start.sh {WSD9Utility.WinSD9_CONFIGDIR}/BrivaNo.xml") { UseShellExecute = false };
             foreach (var end in new[] { "PORT", "DEV", "CONTROL" }) start.EnvironmentVariables["RCT_TXM_" + end] = Path.Combine(device, "txm-" + end.ToLower());
             Process.Start(start).WaitForExit();
-            RealBrivaNo.Until(() => File.ReadAllText("/tmp/rct-txm.log").Contains(Path.Combine(device, "txm-dev")));   // listening
+            Ui.Until(() => File.ReadAllText("/tmp/rct-txm.log").Contains(Path.Combine(device, "txm-dev")));   // listening
             B.Transmitters.Simulation = false;
             B.Txm.ComPort = start.EnvironmentVariables["RCT_TXM_PORT"];
         }
@@ -174,7 +166,7 @@ namespace RCTConsole.Tests
                 Ui.Pump(2000);
                 Assert.All(fn.Widgets, w => Assert.Contains(r.Com, h => h.Item.ItemID == w.Item.ItemID));
 
-                var grid = FunctionRun.Get<C1.Win.C1FlexGrid.C1FlexGrid>(form, "widgetsFlexGrid");
+                var grid = Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(form, "widgetsFlexGrid");
                 grid.SetData(1, 0, false);                 // the user unticks the second widget
                 Ui.Click(form, "Show selected");
                 Assert.Null(fn.Widgets[1].WidgetForm);
@@ -197,9 +189,9 @@ namespace RCTConsole.Tests
                 // Waiting on reads inside a com callback hangs the UI thread: end the run rather than hang.
                 var watchdog = new System.Threading.Timer(_ => Environment.FailFast("the home screen hangs"), null, 60000, -1);
                 r.Click("Home Screen");                    // item 301 is 1
-                RealBrivaNo.Until(() => fn.HomeScreenForm?.HomeScreenMembers != null);
+                Ui.Until(() => fn.HomeScreenForm?.HomeScreenMembers != null);
                 Ui.Pump(1000);
-                var grid = FunctionRun.Get<C1.Win.C1FlexGrid.C1FlexGrid>(fn.HomeScreenForm, "MembersFlexGrid");
+                var grid = Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(fn.HomeScreenForm, "MembersFlexGrid");
                 var items = new[] { 59, 58, 65, 70, 90, 101, 60, 120 }.Select(r.B.Item).ToList();   // chosen by items 700..707
                 Assert.Equal(items.Select(i => i.TitleForList), Enumerable.Range(1, 8).Select(row => grid[row, 0]));
                 Assert.Equal(items.Select(i => r.B.Txm.GetItemValue(i, 0, WSD9Utility.ItemDisplayMode.UnitOnly)), Enumerable.Range(1, 8).Select(row => grid[row, 2]));
@@ -232,19 +224,19 @@ namespace RCTConsole.Tests
                 r.EnterPassword();
                 r.Click("Localizer");
                 var form = r.Function<WSD9FunctionLocalizer>().LocalizerForm;
-                var log = FunctionRun.Get<TextBox>(form, "logTextBox");
+                var log = Ui.Get<TextBox>(form, "logTextBox");
 
                 FunctionRun.OnFileDialog(bad);
                 FunctionRun.Press(form, "openButton");
                 Assert.Contains("short.csv\tFile row count error", log.Text);
-                Assert.False(FunctionRun.Get<Control>(FunctionRun.Get<C1.Win.C1InputPanel.InputButton>(form, "downloadButton"), "Control").Enabled);
+                Assert.False(Ui.Get<Control>(Ui.Get<C1.Win.C1InputPanel.InputButton>(form, "downloadButton"), "Control").Enabled);
 
                 FunctionRun.OnFileDialog(good);
                 FunctionRun.Press(form, "openButton");
                 r.Com.Clear();
                 FunctionRun.Press(form, "downloadButton");  // asks, and the user says Yes
                 form.EEWriteTimer.Interval = 20;            // paces the test; a page still waits for its read back
-                FunctionRun.Wait(() => r.Messages.Count == 2, 90);
+                Ui.Until(() => r.Messages.Count == 2, 90);
                 Ui.Pump(500);
 
                 Assert.Equal("Download complete: <br />lang.csv<br />", r.Messages.Last());
@@ -277,14 +269,14 @@ namespace RCTConsole.Tests
                 var form = fn.frmMemoryViewer;
                 Ui.WhenOpen<WSD9StartDlogDialog>(d =>
                 {
-                    FunctionRun.Get<C1.Win.C1InputPanel.InputNumericBox>(d, "inbSampleCount").Value = 1;   // every sample
+                    Ui.Get<C1.Win.C1InputPanel.InputNumericBox>(d, "inbSampleCount").Value = 1;   // every sample
                     d.BeginInvoke(new Action(() => Ui.Click(d, "Start")));
                 });
                 r.Click("Start a new data logger session");
-                FunctionRun.Wait(() => form.Samples != null, 60);   // polls the counter, then reads the memory
+                Ui.Until(() => form.Samples != null, 60);   // polls the counter, then reads the memory
                 Assert.Equal(new[] { "M0001", "MFFFF", "M0000" }, r.Com.Where(h => h.CmdLetter == 'M').Select(h => h.CmdString.Substring(2, 5)).Distinct());
                 Assert.Equal(512, form.Samples.Count);
-                var grid = FunctionRun.Get<C1.Win.C1FlexGrid.C1FlexGrid>(form, "fgItems");
+                var grid = Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(form, "fgItems");
                 Assert.Equal(2 + 512, grid.Rows.Count);
                 var item = r.B.Item(183);
                 item.BaseValue = form.Samples[100].Values[1];
@@ -318,7 +310,7 @@ namespace RCTConsole.Tests
         {
             using (var r = new FunctionRun())
             {
-                Func<Form, string[]> rows = f => Enumerable.Range(0, 4).Select(i => FunctionRun.Get<WSD9DMXDisplay.DMXDisplayBase>(f, "dmxDisplay").GetText((byte)i)).ToArray();
+                Func<Form, string[]> rows = f => Enumerable.Range(0, 4).Select(i => Ui.Get<WSD9DMXDisplay.DMXDisplayBase>(f, "dmxDisplay").GetText((byte)i)).ToArray();
                 r.Click("Remote Display");                 // no password; the simulation answers as its code does
                 Ui.Pump(1000);
                 Assert.Equal("Simulation  of Remote Display is not supported.", string.Join(" ", rows(r.Form<WSD9FormGardalinRemoteDisplay>()).Select(t => t.Trim())).Trim());

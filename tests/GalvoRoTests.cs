@@ -91,7 +91,7 @@ namespace RCTConsole.Tests
         /// <summary>Types the engineering password into the password form; the tab updates its buttons.</summary>
         public void EnterPassword()
         {
-            Ui.WhenOpen<WSD9PasswordForm>(f => { Get<InputTextBox>(f, "txtPassword").Text = Settings.GetReferencePassword(); Get<Button>(f, "OkButton").PerformClick(); });
+            Ui.WhenOpen<WSD9PasswordForm>(f => { Ui.Get<InputTextBox>(f, "txtPassword").Text = Settings.GetReferencePassword(); Ui.Get<Button>(f, "OkButton").PerformClick(); });
             Settings.ShowPasswordDialog(null, Sim.Localizer);
             Function.UpdateControls();   // as the host does after the password changed
         }
@@ -100,7 +100,7 @@ namespace RCTConsole.Tests
         public void Open(Action<WSD9FormStartTester> onStartScreen)
         {
             if (!Settings.IsPasswordSet()) EnterPassword();
-            OnDialog(onStartScreen);
+            Ui.OnDialog(onStartScreen);
             TesterButton.PerformClick();
         }
 
@@ -113,7 +113,7 @@ namespace RCTConsole.Tests
             Press(gs, "butConnectTxmUnderTest");
             Type(gs, "txtCalibrators", "Tester", "txtTCalibrators_Validating");
             Type(gs, "txtLaboratory", "Lab", "txtLaboratory_Validating");
-            Assert.True(Until(() => TesterControl("MenuBar").Enabled), "the tests stay locked");
+            Assert.True(Ui.Until(() => TesterControl("MenuBar").Enabled), "the tests stay locked");
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace RCTConsole.Tests
             phase.EndPhase.Value = phase.StartPhase.Value;
             var rtd = Test<WSD9TestRtdSetup>();
             ShowPage(rtd);                                        // reads the constants
-            Assert.True(Until(() => rtd.ConstantsRead));
+            Assert.True(Ui.Until(() => rtd.ConstantsRead));
             phase.TestDuration = rtd.TestDuration = TimeSpan.FromSeconds(1);
             rtd.RTD2Execute = false;
             var current = Test<WSD9TestCurrentSetup>();
@@ -147,8 +147,8 @@ namespace RCTConsole.Tests
         /// <summary>Clicks the test's link in the tester's menu, as the mouse does.</summary>
         public void ShowPage(IWSD9TransmitterTest test)
         {
-            var bar = Get<C1.Win.C1Command.C1TopicBar>(Tester, "MenuBar");
-            var node = Get<TreeView>(bar, "Tree").Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).First(n => ((C1.Win.C1Command.C1TopicLink)n.Tag).Tag == test);
+            var bar = Ui.Get<C1.Win.C1Command.C1TopicBar>(Tester, "MenuBar");
+            var node = Ui.Get<TreeView>(bar, "Tree").Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).First(n => ((C1.Win.C1Command.C1TopicLink)n.Tag).Tag == test);
             bar.GetType().GetMethod("OnNodeMouseClick", Any).Invoke(bar, new object[] { null, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0) });
         }
 
@@ -159,46 +159,31 @@ namespace RCTConsole.Tests
             test.OnTestFinished += (s, e) => finished = true;
             ShowPage(test);
             Press(test, "butStart");
-            Assert.True(Until(() => finished, seconds), test.TestName + " did not finish");
+            Assert.True(Ui.Until(() => finished, seconds), test.TestName + " did not finish");
         }
 
-        public WSD9FormTxmTester Tester => Get<WSD9FormTxmTester>(Function, "TesterForm");
-        public Control TesterControl(string name) => Get<Control>(Tester, name);
+        public WSD9FormTxmTester Tester => Ui.Get<WSD9FormTxmTester>(Function, "TesterForm");
+        public Control TesterControl(string name) => Ui.Get<Control>(Tester, name);
         public WSD9TransmitterTests Tests => Tester.TransmitterTests;
         public T Test<T>() => Tests.OfType<T>().Single();
         public static IEnumerable<object> Grid(object test) => Controls((Control)test).OfType<C1.Win.C1FlexGrid.C1FlexGrid>().Take(1).SelectMany(g => Enumerable.Range(0, g.Rows.Count).SelectMany(r => Enumerable.Range(0, g.Cols.Count).Select(c => g[r, c])));
 
         /// <summary>The value the device now holds, read back through the simulation.</summary>
-        public object Read(IWSD9Transmitter txm, int id) { bool done = false; txm.ReadTxm(txm.Items.GetItem(id), (s, e) => done = true); return Until(() => done) ? txm.Items.GetItem(id).BaseValue : null; }
-
-        public static T Get<T>(object o, string name)
-        {
-            for (var t = o.GetType(); ; t = t.BaseType)
-                if (t.GetField(name, Any) is FieldInfo f) return (T)f.GetValue(o);
-                else if (t.GetProperty(name, Any) is PropertyInfo p) return (T)p.GetValue(o);
-        }
+        public object Read(IWSD9Transmitter txm, int id) { bool done = false; txm.ReadTxm(txm.Items.GetItem(id), (s, e) => done = true); return Ui.Until(() => done) ? txm.Items.GetItem(id).BaseValue : null; }
 
         /// <summary>Clicks a button of a form or an input panel the way the mouse does.</summary>
         public static void Press(object owner, string name)
         {
-            object c = Get<object>(owner, name);
-            if (c is InputComponent ic) c = Get<Control>(ic, "Control");
+            object c = Ui.Get<object>(owner, name);
+            if (c is InputComponent ic) c = Ui.Get<Control>(ic, "Control");
             typeof(Control).GetMethod("OnClick", Any).Invoke(c, new object[] { EventArgs.Empty });
         }
 
         /// <summary>Types into a text box and leaves it, which runs its validation.</summary>
         public static void Type(object owner, string box, string text, string validating)
         {
-            Get<InputTextBox>(owner, box).Text = text;
+            Ui.Get<InputTextBox>(owner, box).Text = text;
             owner.GetType().GetMethod(validating, Any).Invoke(owner, new object[] { null, new System.ComponentModel.CancelEventArgs() });
-        }
-
-        /// <summary>Acts on the next modal dialog of type T; queued, so the act may open further dialogs.</summary>
-        public static void OnDialog<T>(Action<T> act) where T : Form => Ui.WhenOpen<T>(f => f.BeginInvoke(new Action(() => act(f))));
-        public static bool Until(Func<bool> condition, int seconds = 10)
-        {
-            for (var until = DateTime.Now.AddSeconds(seconds); !condition() && DateTime.Now < until;) Ui.Pump(10);
-            return condition();
         }
 
         public void Dispose()
@@ -220,7 +205,7 @@ namespace RCTConsole.Tests
             r.EnterPassword();
             Assert.True(r.TesterButton.Enabled);
             string[] tasks = null;
-            r.Open(f => { tasks = new[] { "butNewProject", "butOpen" }.Select(b => TesterRun.Get<Button>(f, b).Text).ToArray(); TesterRun.Press(f, "butNewProject"); });
+            r.Open(f => { tasks = new[] { "butNewProject", "butOpen" }.Select(b => Ui.Get<Button>(f, b).Text).ToArray(); TesterRun.Press(f, "butNewProject"); });
             Assert.Equal(new[] { "New Test", "Open Test" }, tasks);
             Assert.True(r.Tester.Visible);
             Assert.Equal(8, ((C1.Win.C1Command.C1TopicBar)r.TesterControl("MenuBar")).Pages.Count);
@@ -235,12 +220,12 @@ namespace RCTConsole.Tests
             r.OpenConnected();
             var gs = r.Test<WSD9TestGeneralSettings>();
             Assert.True(r.Sim.Connected && r.Dut.Connected && gs.ArePasswordsSet());
-            Assert.True(TesterRun.Until(() => TesterRun.Get<InputTextBox>(gs, "txtSimSerialNumber").Text == "100001"));
-            Assert.Equal("123456", TesterRun.Get<InputTextBox>(gs, "txtTxmSerialNumber").Text);
+            Assert.True(Ui.Until(() => Ui.Get<InputTextBox>(gs, "txtSimSerialNumber").Text == "100001"));
+            Assert.Equal("123456", Ui.Get<InputTextBox>(gs, "txtTxmSerialNumber").Text);
             Assert.Matches(@"^TXM-123456_\d{8}_\d{6}\.tstx$", r.Tests.FileName);
             Assert.Equal(new[] { "Tester", "Lab" }, new[] { r.Tests.Calibrators, r.Tests.Laboratory });
             TesterRun.Type(gs, "txtLaboratory", "", "txtLaboratory_Validating");   // a required field emptied locks the tests again
-            Assert.Equal("The laboratory is required.", TesterRun.Get<InputTextBox>(gs, "txtLaboratory").ErrorText);
+            Assert.Equal("The laboratory is required.", Ui.Get<InputTextBox>(gs, "txtLaboratory").ErrorText);
             Assert.False(r.TesterControl("MenuBar").Enabled);
         }
 
@@ -273,7 +258,7 @@ namespace RCTConsole.Tests
             r.OpenConnected();
             r.ShortSettings();
             TesterRun.Press(r.Tester, "butAutoTest");
-            Assert.True(TesterRun.Until(() => r.Tests.AutoTest.State == TestStateEnum.Ready, 120), "the auto test did not finish");
+            Assert.True(Ui.Until(() => r.Tests.AutoTest.State == TestStateEnum.Ready, 120), "the auto test did not finish");
             Assert.Contains("The auto test has finished.", r.Messages.Last());
             Assert.Equal(new[] { "Failed", "Failed", "Passed", "Passed", "Failed", "Passed", "Failed" }, r.Tests.GetAllTests().Select(t => t.Qualification.ToString()));
             string log = File.ReadAllText(r.Tests.AutoTest.BusyFileName);
@@ -304,7 +289,7 @@ namespace RCTConsole.Tests
             Assert.Equal(r.Config, Path.GetDirectoryName(file));
             Assert.Contains("<TransmitterTests>", File.ReadAllText(file));
             r.Tester.Close();
-            Assert.Null(TesterRun.Get<object>(r.Function, "TesterForm"));
+            Assert.Null(Ui.Get<object>(r.Function, "TesterForm"));
             string[] recent = null;
             r.Open(f => { recent = f.TransmitterTests.RecentDocuments.Select(d => d.FullFilePath).ToArray(); TesterRun.OpenRecent(f); });
             Assert.Equal(new[] { file }, recent);
@@ -321,18 +306,18 @@ namespace RCTConsole.Tests
             var gs = r.Test<WSD9TestGeneralSettings>();
             string made = null;
             int shown = 0;
-            TesterRun.OnDialog<SNGGeneratorForm>(f =>
+            Ui.OnDialog<SNGGeneratorForm>(f =>
             {
                 TesterRun.Press(f, "butGenerate");
                 made = f.NewSerialNumber.Value;
-                shown = TesterRun.Get<C1.Win.C1FlexGrid.C1FlexGrid>(TesterRun.Get<object>(f, "fgSerialNumbers"), "Grid").Rows.Count;
+                shown = Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(Ui.Get<object>(f, "fgSerialNumbers"), "Grid").Rows.Count;
                 TesterRun.Press(f, "butOK");
             });
             TesterRun.Press(gs, "butGenerateSerialNumber");
             Assert.Matches(@"^\d+$", made);
             Assert.True(shown > 1);
             Assert.Equal("The serial number " + made + " is written to the transmitter.", r.Messages.Single());
-            Assert.True(TesterRun.Until(() => made.Equals(r.Read(r.Dut, 5))));
+            Assert.True(Ui.Until(() => made.Equals(r.Read(r.Dut, 5))));
             Assert.True(gs.TxmConstantsChanged);
             var saved = new SNGProject(SNGGlobal.GetFileName(r.Config));
             Assert.Equal(new[] { made }, saved.SerialNumbers.Select(n => n.Value));
@@ -353,9 +338,9 @@ namespace RCTConsole.Tests
                 r.Settings.TxmTesterDialogTimeout = 30;
                 r.Messages.Clear();
                 string info = null;
-                TesterRun.OnDialog<WSD9BackupDialog>(f => { info = TesterRun.Get<Control>(f, "lblInfo").Text; TesterRun.Press(f, button); });
+                Ui.OnDialog<WSD9BackupDialog>(f => { info = Ui.Get<Control>(f, "lblInfo").Text; TesterRun.Press(f, button); });
                 r.Tester.Close();
-                Assert.True(TesterRun.Until(() => TesterRun.Get<object>(r.Function, "TesterForm") == null), "the tester stays open");
+                Assert.True(Ui.Until(() => Ui.Get<object>(r.Function, "TesterForm") == null), "the tester stays open");
                 Assert.StartsWith("Your new constants are not saved yet", info);
                 Assert.Contains(r.Dut.ComHistory, h => h.Item.ItemID == item && h.CmdLetter == 'W');
                 Assert.Equal(message, r.Messages.SingleOrDefault());
@@ -368,10 +353,10 @@ namespace RCTConsole.Tests
         {
             using var r = new TesterRun();
             var item = r.Sim.Items.GetItem(21);   // a write refused for want of the password
-            TesterRun.OnDialog<GalvoRo.PasswordDialog>(f => TesterRun.Press(f, "butCancel"));
+            Ui.OnDialog<GalvoRo.PasswordDialog>(f => TesterRun.Press(f, "butCancel"));
             Assert.False(r.Sim.ShowPasswordDialog(r.Sim, item, WSD9Utility.AccessDeniedEnum.WriteAccessDenied));
             Assert.Equal(0UL, Convert.ToUInt64(r.Read(r.Sim, 142)));
-            TesterRun.OnDialog<GalvoRo.PasswordDialog>(f => { TesterRun.Get<InputTextBox>(f, "txtPW").Text = "1225"; TesterRun.Press(f, "butOK"); });
+            Ui.OnDialog<GalvoRo.PasswordDialog>(f => { Ui.Get<InputTextBox>(f, "txtPW").Text = "1225"; TesterRun.Press(f, "butOK"); });
             Assert.True(r.Sim.ShowPasswordDialog(r.Sim, item, WSD9Utility.AccessDeniedEnum.WriteAccessDenied));
             Assert.Equal(1225UL, Convert.ToUInt64(r.Read(r.Sim, 142)));
         }
@@ -384,7 +369,7 @@ namespace RCTConsole.Tests
             var rtd = r.Test<WSD9TestRtd>();
             r.ShowPage(rtd);
             TesterRun.Press(rtd, "butStart");                    // before its setup page read the constants
-            Assert.True(TesterRun.Until(() => r.Messages.Count > 0));
+            Assert.True(Ui.Until(() => r.Messages.Count > 0));
             Assert.Equal("Run the test setup first.", r.Messages.Single());
             Assert.Equal(TestStateEnum.Idle, rtd.TestState);
             TesterRun.Press(r.Tester, "butSaveProject");
@@ -392,9 +377,9 @@ namespace RCTConsole.Tests
             r.Tester.Close();
             File.Delete(file);                                  // the recent document is gone
             r.Messages.Clear();
-            r.Open(f => { TesterRun.OpenRecent(f); TesterRun.Until(() => r.Messages.Count > 0); TesterRun.Press(f, "butClose"); });
+            r.Open(f => { TesterRun.OpenRecent(f); Ui.Until(() => r.Messages.Count > 0); TesterRun.Press(f, "butClose"); });
             Assert.Matches(@"^The document TXM-123456_\S+\.tstx could not be opened\.$", r.Messages.Single());
-            Assert.Null(TesterRun.Get<object>(r.Function, "TesterForm"));
+            Assert.Null(Ui.Get<object>(r.Function, "TesterForm"));
         }
     }
 }

@@ -21,7 +21,6 @@ namespace RCTConsole.Tests
     /// </summary>
     public sealed class WinSD9Run : IDisposable
     {
-        public const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
         public const string BrivaNoTxm = "<TXM ID=\"0\" Name=\"Flow 1\" TxmType=\"BrivaNo.BrivaNo\" ComAddress=\"1\" Port=\"COM1\" Baud=\"9600\" Protocol=\"0\" Active=\"True\" />";
         public static readonly string Docs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Contoso Instruments", "RCT Console");
         static readonly List<Exception> Errors = new List<Exception>();   // thrown in the message loop, e.g. in a dialog's act
@@ -32,8 +31,8 @@ namespace RCTConsole.Tests
         public List<string> Messages { get; } = new List<string>();
         public WinSD9TxmExplorer Explorer => Main.Explorer;
         public IWSD9Transmitter Txm => WinSD9Globals.Transmitters.ActiveTransmitter;
-        public RibbonItem Item(string name) => Get<RibbonItem>(Main, name);
-        public T Ex<T>(string name) => Get<T>(Explorer, name);
+        public RibbonItem Item(string name) => Ui.Get<RibbonItem>(Main, name);
+        public T Ex<T>(string name) => Ui.Get<T>(Explorer, name);
         public string Value => Ex<RibbonEditBox>("mItemValueTextBox").Text;
 
         public WinSD9Run(string recentTxms = BrivaNoTxm)
@@ -53,7 +52,7 @@ namespace RCTConsole.Tests
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Tag == null && (f is HtmlMessageBox || f.GetType().Name == "MessageBoxForm")).ToList())
                 {
                     box.Tag = Messages;
-                    Messages.Add(box is HtmlMessageBox h ? h.Message : Get<string>(box, "msgbox_text"));
+                    Messages.Add(box is HtmlMessageBox h ? h.Message : Ui.Get<string>(box, "msgbox_text"));
                     box.BeginInvoke(new Action(() => { if (box.AcceptButton != null) box.AcceptButton.PerformClick(); else box.Close(); }));
                 }
             };
@@ -77,19 +76,8 @@ namespace RCTConsole.Tests
             Ui.Pump(100);
         }
 
-        public static T Get<T>(object o, string name)
-        {
-            for (var t = o.GetType(); t != null; t = t.BaseType)
-                if (t.GetField(name, Any | BindingFlags.DeclaredOnly) is FieldInfo f) return (T)f.GetValue(o);
-                else if (t.GetProperty(name, Any | BindingFlags.DeclaredOnly) is PropertyInfo p) return (T)p.GetValue(o);
-            throw new MissingFieldException(o.GetType().Name, name);
-        }
-
-        public static object Call(object o, string name, params object[] args) => o.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length
-            && m.GetParameters().Select((p, i) => args[i] == null || p.ParameterType.IsInstanceOfType(args[i])).All(ok => ok)).Invoke(o, args);
-
         /// <summary>Runs an event handler of a form, e.g. butOK_Click.</summary>
-        public static void Click(object o, string handler, object sender = null) => Call(o, handler, sender, EventArgs.Empty);
+        public static void Click(object o, string handler, object sender = null) => Ui.Call(o, handler, sender, EventArgs.Empty);
 
         /// <summary>Once a visible form matches, runs act on it queued on the UI thread (so act may open further dialogs).</summary>
         public static void When(Func<Form, bool> match, Action<Form> act)
@@ -103,25 +91,18 @@ namespace RCTConsole.Tests
             };
         }
 
-        public static void OnDialog<T>(Action<T> act) where T : Form => When(f => f is T, f => act((T)f));
-
         /// <summary>Answers the next open or save file dialog with a file name, as the user types it and clicks Open/Save.</summary>
         public static void OnFileDialog(string file) => When(f => f.GetType().Name == "DialogForm", f =>
         {
-            Get<ComboBox>(Get<CommonDialog>(f, "owner"), "fileNameComboBox").Text = file;
-            Get<Button>(Get<CommonDialog>(f, "owner"), "openSaveButton").PerformClick();
+            Ui.Get<ComboBox>(Ui.Get<CommonDialog>(f, "owner"), "fileNameComboBox").Text = file;
+            Ui.Get<Button>(Ui.Get<CommonDialog>(f, "owner"), "openSaveButton").PerformClick();
         });
-
-        public static void Until(Func<bool> condition, int seconds = 10)
-        {
-            for (var until = DateTime.Now.AddSeconds(seconds); !condition() && DateTime.Now < until; System.Threading.Thread.Sleep(5)) Application.DoEvents();
-        }
 
         /// <summary>Waits until the communication is done and its answers are handled.</summary>
         public static void Settle()
         {
             Ui.Pump(30);
-            Until(() => WinSD9Globals.Transmitters.ComServer.CommandFIFO.Count == 0 && WinSD9Globals.Transmitters.ComServer.State == WSD9AsyncCom.StateEnum.Idle);
+            Ui.Until(() => WinSD9Globals.Transmitters.ComServer.CommandFIFO.Count == 0 && WinSD9Globals.Transmitters.ComServer.State == WSD9AsyncCom.StateEnum.Idle);
             Ui.Pump(50);
         }
 
@@ -158,7 +139,7 @@ namespace RCTConsole.Tests
     {
         static RibbonToggleGroup Units(WinSD9Run r) => (RibbonToggleGroup)r.Ex<RibbonSplitButton>("mUnitsSplitButton").Items["rtgUnits"];
         static string UnitText(WinSD9Run r) => r.Ex<RibbonSplitButton>("mUnitsSplitButton").Text;
-        static string TxmName(WinSD9Main main) => Get<C1StatusBar>(main, "statusBar").RightPaneItems["rbutTxmName"].Text;
+        static string TxmName(WinSD9Main main) => Ui.Get<C1StatusBar>(main, "statusBar").RightPaneItems["rbutTxmName"].Text;
 
         [Fact]
         public void StartsWithRibbonFunctionTabAndStatusBarAndClosesTheSplash()
@@ -168,11 +149,11 @@ namespace RCTConsole.Tests
             Assert.True(r.Main.IsMdiContainer && r.Main.IsAnyTransmitterInstalled());
             Assert.Equal("Transmitter simulation is on.<br>The transmitters are not accessed; their values are simulated.", r.Messages.Single());
             Assert.Equal("1, Flow 1", TxmName(r.Main));
-            Assert.Equal("1, Flow 1 - Item Access", Get<C1Ribbon>(r.Main, "ribbon").Tabs["rtabAccess"].Groups["rgrpAccess"].Text);
+            Assert.Equal("1, Flow 1 - Item Access", Ui.Get<C1Ribbon>(r.Main, "ribbon").Tabs["rtabAccess"].Groups["rgrpAccess"].Text);
             Assert.Equal("59, Mass flow rate", r.Explorer.Item.TitleForList);   // the default item, read at once
             Assert.NotEmpty(r.Value);
             // The transmitter's function tab shows its buttons.
-            var tab = Get<C1Ribbon>(r.Main, "ribbon").Tabs[r.Explorer.GetSpecialFunctionTabControlName(r.Txm)];
+            var tab = Ui.Get<C1Ribbon>(r.Main, "ribbon").Tabs[r.Explorer.GetSpecialFunctionTabControlName(r.Txm)];
             Assert.Equal("1, Flow 1 Functions", tab.Text);
             Assert.Equal(new[] { "Calibration: Meter Calibrator", "Dashboard: Dashboard", "Localization: Localizer", "Data logger: Memory Dump", "Remote display: Remote Display" },
                 tab.Groups.Cast<RibbonGroup>().Select(g => g.Text + ": " + g.Items.Cast<RibbonItem>().First().Text));
@@ -183,7 +164,7 @@ namespace RCTConsole.Tests
         {
             using var r = new WinSD9Run();
             var form = new WinSD9.Misc.COMPortErrorForm();
-            Get<RadioButton>(form, "rdbutSimulation").Checked = true; Click(form, "butOK_Click");
+            Ui.Get<RadioButton>(form, "rdbutSimulation").Checked = true; Click(form, "butOK_Click");
             Assert.Equal((DialogResult.OK, WinSD9.Misc.COMPortErrorForm.ModeEnum.ContinueWithSimulation), (form.DialogResult, form.Mode));
         }
 
@@ -192,10 +173,10 @@ namespace RCTConsole.Tests
         {
             using var r = new WinSD9Run();
             string info = null; string[] plugIns = null;
-            OnDialog<About>(a =>
+            Ui.OnDialog<About>(a =>
             {
-                var grid = Get<Grid>(a, "fgTransmitters");
-                (info, plugIns) = (Get<Control>(a, "lblInfo").Text, Column(grid, 1).Zip(Column(grid, 2), (n, v) => n + " " + v).OrderBy(p => p).ToArray());
+                var grid = Ui.Get<Grid>(a, "fgTransmitters");
+                (info, plugIns) = (Ui.Get<Control>(a, "lblInfo").Text, Column(grid, 1).Zip(Column(grid, 2), (n, v) => n + " " + v).OrderBy(p => p).ToArray());
                 a.Close();
             });
             Click(r.Main, "rbutAbout_Click");
@@ -219,7 +200,7 @@ namespace RCTConsole.Tests
             using var r = new WinSD9Run();
             r.Txm.DefaultItem.Variables[0].Decimals = 5;
             bool asked = false;
-            OnDialog<TxmsChanged>(d => { asked = true; Click(d, "YesButton_Click"); });
+            Ui.OnDialog<TxmsChanged>(d => { asked = true; Click(d, "YesButton_Click"); });
             r.Main.Close();
             Assert.True(asked);
             Assert.Contains("Decimals=\"5\"", File.ReadAllText(r.Txm.TxmConfigFileName));
@@ -234,12 +215,12 @@ namespace RCTConsole.Tests
             File.WriteAllText(file, "<ItemList><Txms><Txm ID=\"0\" Type=\"BrivaNo.BrivaNo\" Title=\"Flow 1\"><Items><Item ID=\"93\"><Vars>"
                 + "<Var Var=\"0\" Value=\"10\" Unit=\"0\" Decimals=\"3\" /></Vars></Item></Items></Txm></Txms></ItemList>");
             r.Main.LoadDocument(file); r.Main.LoadDocument(file);
-            var recent = Get<RecentDocumentList>(r.Main, "mRecentDocuments");
+            var recent = Ui.Get<RecentDocumentList>(r.Main, "mRecentDocuments");
             Assert.Equal(new[] { file }, Enumerable.Range(0, recent.Count).Select(i => recent[i].FullFileName));
             r.Main.Close();   // keeps the list in the settings
             var again = new WinSD9Main(new string[0], null); again.Show();   // the next start
-            Call(Get<RecentDocumentList>(again, "mRecentDocuments")[0], "OnClick", EventArgs.Empty);   // the user clicks the entry
-            Assert.Equal("93, Batch setpoint", Get<Grid>(again.MdiChildren.OfType<TxmBrowser>().Single(), "fgItems").GetData(2, 0));
+            Ui.Call(Ui.Get<RecentDocumentList>(again, "mRecentDocuments")[0], "OnClick", EventArgs.Empty);   // the user clicks the entry
+            Assert.Equal("93, Batch setpoint", Ui.Get<Grid>(again.MdiChildren.OfType<TxmBrowser>().Single(), "fgItems").GetData(2, 0));
         }
 
         [Fact]
@@ -278,13 +259,13 @@ namespace RCTConsole.Tests
             // The browser refuses an empty value too, and reads the item back instead of writing.
             var b = new TxmBrowser(r.Txm, r.Txm.Items.GetItem(14)) { MdiParent = r.Main };
             b.Show(); Settle();
-            var grid = Get<Grid>(b, "fgItems");
-            Assert.True((bool)Call(b, "SetEditMode", 2, 1));
+            var grid = Ui.Get<Grid>(b, "fgItems");
+            Assert.True((bool)Ui.Call(b, "SetEditMode", 2, 1));
             grid.StartEditing(2, 1); grid.Editor.Text = ""; grid.FinishEditing(); Settle();
             Assert.Equal(("A", "7"), (r.Txm.ComHistory[0].CmdLetter.ToString(), grid.GetData(2, 1)));
             // An exchange that never ends: the access gives up after its time-out (else the rescue answers it late).
             using var rescue = new Timer { Interval = 3000, Enabled = true };
-            rescue.Tick += (s, e) => Get<Timer>(WinSD9Globals.Transmitters.ComServer, "mTimer").Start();
+            rescue.Tick += (s, e) => Ui.Get<Timer>(WinSD9Globals.Transmitters.ComServer, "mTimer").Start();
             WinSD9Globals.Transmitters.ComServer.Reset();
             WinSD9Globals.Transmitters.ComServer.State = WSD9AsyncCom.StateEnum.ReceivingAnswer;
             Assert.False(new TxmComFunctions().AccessItem(TxmComFunctions.ItemAccessModeEnum.Read, r.Txm, r.Txm.SWVersionItem, 300));
@@ -298,7 +279,7 @@ namespace RCTConsole.Tests
             var find = r.Main.MdiChildren.OfType<TxmFindItem>().Single();
             Assert.Equal("59, Mass flow rate", find.SearchText);
             find.SearchText = "TEMPERATURE m";
-            var grid = Get<Grid>(find, "fgItems");
+            var grid = Ui.Get<Grid>(find, "fgItems");
             Assert.Equal(new[] { "67, Temperature minimum", "68, Temperature maximum" }, Column(grid, 1));
             grid.Row = 2; Click(find, "butOK_Click"); Settle();
             Assert.Equal(("68, Temperature maximum", "150.00"), (r.Explorer.Item.TitleForList, r.Value));
@@ -312,16 +293,16 @@ namespace RCTConsole.Tests
             r.Pick(65);
             Click(r.Explorer, "OnComHistoryClick");
             var history = r.Main.MdiChildren.OfType<TxmComHistory>().Single();
-            Grid com = Get<Grid>(history, "fgComHistoryView"), items = Get<Grid>(history, "fgItemHistoryView");
+            Grid com = Ui.Get<Grid>(history, "fgComHistoryView"), items = Ui.Get<Grid>(history, "fgItemHistoryView");
             Assert.Equal("65, Temperature", items.GetData(1, 3));
             r.Pick(70);
             Assert.Equal(("70, Density", r.Txm.ComHistory.Count + 1), (items.GetData(1, 3), com.Rows.Count));
             string details = null;
-            OnDialog<TxmComHistoryDetails>(d => { var grid = Get<Grid>(d, "fgHistory"); details = grid.GetData(3, 1) + ", " + grid.GetData(4, 1); d.Close(); });
+            Ui.OnDialog<TxmComHistoryDetails>(d => { var grid = Ui.Get<Grid>(d, "fgHistory"); details = grid.GetData(3, 1) + ", " + grid.GetData(4, 1); d.Close(); });
             com.Row = 1; Click(history, "butProperty_Click");
             Assert.Equal("ALLEDEX Massmeter, " + com.GetData(1, 3), details);
             int count = r.Txm.ComHistory.Count; items.Row = 2;
-            Call(history, "RaiseReadOrWriteItem", items.Rows[2]); Settle();   // a double click on the row
+            Ui.Call(history, "RaiseReadOrWriteItem", items.Rows[2]); Settle();   // a double click on the row
             Assert.Equal((65, count + 1, count), (r.Explorer.Item.ItemID, r.Txm.ComHistory.Count, com.Rows.Count - 1));   // the re-read row is updated in place
             OnFileDialog(Path.Combine(dir.Path, "history.xls")); Click(history, "butExportHistory_Click");
             Assert.True(File.Exists(Path.Combine(dir.Path, "history.xls")));
@@ -332,17 +313,17 @@ namespace RCTConsole.Tests
         {
             using var r = new WinSD9Run("");
             var seen = new List<string>();
-            Action<int> editAddress = ca => OnDialog<TxmEditor>(e => { Get<C1.Win.C1InputPanel.InputNumericBox>(e, "nudTxmCA").Value = ca; Click(e, "butOK_Click"); });
-            OnDialog<TxmManager>(m =>
+            Action<int> editAddress = ca => Ui.OnDialog<TxmEditor>(e => { Ui.Get<C1.Win.C1InputPanel.InputNumericBox>(e, "nudTxmCA").Value = ca; Click(e, "butOK_Click"); });
+            Ui.OnDialog<TxmManager>(m =>
             {
                 editAddress(3); Click(m, "butNewTxm_Click");
                 var txm = WinSD9Globals.Transmitters.Single();
-                seen.Add(txm.Title + " " + txm.ComAddress + " " + Get<C1.Win.C1InputPanel.InputButton>(m, "butEditTxm").Enabled);
-                Click(m, "butConnectTxm_Click"); Until(() => !Get<bool>(m, "mConnecting"));
+                seen.Add(txm.Title + " " + txm.ComAddress + " " + Ui.Get<C1.Win.C1InputPanel.InputButton>(m, "butEditTxm").Enabled);
+                Click(m, "butConnectTxm_Click"); Ui.Until(() => !Ui.Get<bool>(m, "mConnecting"));
                 seen.Add(r.Messages.Last());
                 editAddress(5); Click(m, "butEditTxm_Click");
-                var grid = Get<Grid>(m, "fgTransmitters"); var cell = grid.GetCellRect(1, 1);
-                Call(m, "EditTransmitterName", grid.HitTest(cell.X + 2, cell.Y + 2));   // a double click on the name
+                var grid = Ui.Get<Grid>(m, "fgTransmitters"); var cell = grid.GetCellRect(1, 1);
+                Ui.Call(m, "EditTransmitterName", grid.HitTest(cell.X + 2, cell.Y + 2));   // a double click on the name
                 grid.Editor.Text = " Pipe A "; grid.FinishEditing();
                 seen.Add(txm.Title + " " + txm.ComAddress + " " + grid.GetData(1, 4));
                 m.Close();
@@ -350,7 +331,7 @@ namespace RCTConsole.Tests
             Click(r.Explorer, "OnTransmittersManagerClick");
             Assert.Equal(new[] { "BMI RCT1000 Transmitter1 3 True", "The transmitter BMI RCT1000 Transmitter1 answered on COM1 at 1200 baud.", "Pipe A 5 5" }, seen);
             Assert.Equal("1, Pipe A", TxmName(r.Main));
-            OnDialog<TxmManager>(m => { Click(m, "butDeleteTxm_Click"); m.Close(); });
+            Ui.OnDialog<TxmManager>(m => { Click(m, "butDeleteTxm_Click"); m.Close(); });
             Click(r.Explorer, "OnTransmittersManagerClick");
             Assert.Equal("Do you want to delete the transmitter Pipe A?", r.Messages.Last());
             Assert.Empty(WinSD9Globals.Transmitters);
@@ -364,20 +345,20 @@ namespace RCTConsole.Tests
             using var dir = new TestFolder();
             Click(r.Explorer, "OnTxmBrowserButton_Click");
             var b = r.Main.MdiChildren.OfType<TxmBrowser>().Single();
-            OnDialog<ItemListEditor>(d =>
+            Ui.OnDialog<ItemListEditor>(d =>
             {
-                var editor = Get<WSD9ItemListEditor>(d, "itmListEditor");
+                var editor = Ui.Get<WSD9ItemListEditor>(d, "itmListEditor");
                 editor.AddItemByItemNumber("59,65,93");   // typed into its find box
                 Click(d, "butOK_Click");
             });
             Click(b, "butAdd_Click"); Settle();
-            var grid = Get<Grid>(b, "fgItems");
+            var grid = Ui.Get<Grid>(b, "fgItems");
             Assert.Equal(new[] { "1, Flow 1", "59, Mass flow rate", "65, Temperature", "93, Batch setpoint" }, Column(grid, 0));
             Assert.Equal(("10.000", "kg"), (grid.GetData(4, 1), grid.GetData(4, 2)));
             int reads = 0;
             r.Txm.ComHistory.OnChanged += (s, e) => reads++;
-            Call(b, "UpdateRefreshTime", "1"); Click(b, "butStart_Click");
-            Until(() => reads >= 6, 5);   // read at once and again a second later
+            Ui.Call(b, "UpdateRefreshTime", "1"); Click(b, "butStart_Click");
+            Ui.Until(() => reads >= 6, 5);   // read at once and again a second later
             Click(b, "butStop_Click"); Assert.True(reads >= 6);
             string file = Path.Combine(dir.Path, "flow.ilsx");
             OnFileDialog(file); Click(b, "butSave_Click");
@@ -391,14 +372,14 @@ namespace RCTConsole.Tests
         static List<string> RunWizard<T>(WinSD9Run r, string button, string wizard, Action<T> setUp) where T : Form
         {
             var rows = new List<string>();
-            OnDialog<T>(w =>
+            Ui.OnDialog<T>(w =>
             {
                 setUp(w);
-                var wiz = Get<WSD9Wizard.Wizard>(w, wizard);
+                var wiz = Ui.Get<WSD9Wizard.Wizard>(w, wizard);
                 Click(wiz, "ButNext_Click"); Click(wiz, "ButNext_Click");
                 Click(w, "butStart_Click");
-                Until(() => Get<object>(w, "mState").ToString() == "Finished");
-                var grid = Get<Grid>(w, "fgDest");
+                Ui.Until(() => Ui.Get<object>(w, "mState").ToString() == "Finished");
+                var grid = Ui.Get<Grid>(w, "fgDest");
                 rows.AddRange(Enumerable.Range(1, grid.Rows.Count - 1).Select(i => grid.GetData(i, 0) + "=" + grid.GetData(i, 1) + " " + grid.Rows[i].Style?.Name));
                 Click(wiz, "ButNext_Click");   // Finish
             });
@@ -411,13 +392,13 @@ namespace RCTConsole.Tests
         {
             using var r = new WinSD9Run();
             WinSD9Globals.Settings.BackupWaitTime = WinSD9Globals.Settings.RestoreWaitTime = 50;   // ms between the reads
-            var rows = RunWizard<BackupWizard>(r, "rbutBackup_Click", "wizBackup", w => Get<WSD9ItemListEditor>(w, "itmListEditor").AddItemByItemNumber("93,46"));
+            var rows = RunWizard<BackupWizard>(r, "rbutBackup_Click", "wizBackup", w => Ui.Get<WSD9ItemListEditor>(w, "itmListEditor").AddItemByItemNumber("93,46"));
             Assert.Equal(new[] { "1, Flow 1= ", "93, Batch setpoint=10.000 kg ", "46, Flow factor=1.00000  " }, rows);
             Assert.Contains("<Item ID=\"93\">", File.ReadAllText(WinSD9Globals.Settings.BackupFileName));
             r.Write(93, "20");
-            rows = RunWizard<RestoreWizard>(r, "rbutRestore_Click", "wizRestore", w => Get<ComboBox>(w, "cmdRestoreType").SelectedIndex = 1);
+            rows = RunWizard<RestoreWizard>(r, "rbutRestore_Click", "wizRestore", w => Ui.Get<ComboBox>(w, "cmdRestoreType").SelectedIndex = 1);
             Assert.Equal(new[] { "NotEqualRow", "EqualRow" }, rows.Skip(1).Select(t => t.Split(' ').Last()));
-            rows = RunWizard<RestoreWizard>(r, "rbutRestore_Click", "wizRestore", w => Get<ComboBox>(w, "cmdRestoreType").SelectedIndex = 0);
+            rows = RunWizard<RestoreWizard>(r, "rbutRestore_Click", "wizRestore", w => Ui.Get<ComboBox>(w, "cmdRestoreType").SelectedIndex = 0);
             Assert.Equal(new[] { "RestoredRow", "RestoredRow" }, rows.Skip(1).Select(t => t.Split(' ').Last()));
             r.Pick(93);
             Assert.Equal("10.000", r.Value);
@@ -430,14 +411,14 @@ namespace RCTConsole.Tests
             using var dir = new TestFolder();
             Click(r.Main, "rbutMasstrack_Click");
             var w = r.Main.MdiChildren.OfType<MasstrackWizard>().Single();
-            Get<Grid>(w, "fgTransmitters").SetData(1, 0, true); Get<ToolStripTextBox>(w, "txtSampleCount").Text = "2";
-            Get<WSD9Wizard.Wizard>(w, "wizMasstrack").StepNext(); Click(w, "butStart_Click");
+            Ui.Get<Grid>(w, "fgTransmitters").SetData(1, 0, true); Ui.Get<ToolStripTextBox>(w, "txtSampleCount").Text = "2";
+            Ui.Get<WSD9Wizard.Wizard>(w, "wizMasstrack").StepNext(); Click(w, "butStart_Click");
             string mtcx = Path.Combine(WinSD9Globals.Settings.AppFolderMasstrack, "MF654321.mtcx"), xls = Path.Combine(dir.Path, "masstrack.xls"), shown = null;
-            Until(() => File.Exists(mtcx));
-            var grid = Get<Grid>(w, "fgMasstrack");
+            Ui.Until(() => File.Exists(mtcx));
+            var grid = Ui.Get<Grid>(w, "fgMasstrack");
             Assert.Equal("59, Mass flow rate", grid.GetData(6, 0));
             Assert.EndsWith(" kg/h", grid.GetData(6, 2).ToString());   // the average
-            OnDialog<MasstrackViewer>(v =>
+            Ui.OnDialog<MasstrackViewer>(v =>
             {
                 shown = v.Text + " " + v.Controls.Find("fgTxm0", true).OfType<Grid>().Single().Rows.Count;
                 OnFileDialog(xls); Click(v, "butSave_Click");
@@ -457,15 +438,15 @@ namespace RCTConsole.Tests
             r.Write(93, "11");   // keeps no history
             Click(r.Main, "rbutHistorian_Click");
             var h = r.Main.MdiChildren.OfType<HistorianForm>().Single();
-            var group = Get<C1FlexGroup.C1FlexGroup>(h, "fgItems"); var grid = group.Grid;
+            var group = Ui.Get<C1FlexGroup.C1FlexGroup>(h, "fgItems"); var grid = group.Grid;
             Func<string[]> rows = () => grid.Rows.Cast<C1.Win.C1FlexGrid.Row>().Where(w => w.Index >= grid.Rows.Fixed && w.Visible)
                 .Select(w => grid.GetDataDisplay(w.Index, grid.Cols.IndexOf("ItemTitle")) + "=" + grid.GetDataDisplay(w.Index, grid.Cols.IndexOf("Value"))).OrderBy(t => t).ToArray();
             Assert.Equal(new[] { "Flow factor=1.25000 ", "Meter factor=0.75000 " }, rows());
-            Call(group, "StartFilterEdit", grid.Cols.IndexOf("ItemTitle"));   // the user types in the filter row
-            Get<TextBox>(group, "mFilterEditor").Text = "meter"; Call(group, "FinishFilterEdit", true);
+            Ui.Call(group, "StartFilterEdit", grid.Cols.IndexOf("ItemTitle"));   // the user types in the filter row
+            Ui.Get<TextBox>(group, "mFilterEditor").Text = "meter"; Ui.Call(group, "FinishFilterEdit", true);
             Assert.Equal(new[] { "Meter factor=0.75000 " }, rows());
-            Assert.Equal("1 parameter found", Get<RibbonLabel>(h, "lblHistoryInfo").Text);
-            group.Groups = "TransmitterName"; Get<ToolStripButton>(h, "butShowGroups").PerformClick();
+            Assert.Equal("1 parameter found", Ui.Get<RibbonLabel>(h, "lblHistoryInfo").Text);
+            group.Groups = "TransmitterName"; Ui.Get<ToolStripButton>(h, "butShowGroups").PerformClick();
             Assert.Equal(new[] { "Transmitter: Flow 1 (1)" }, grid.Rows.Cast<C1.Win.C1FlexGrid.Row>().Where(w => w.IsNode).Select(w => grid.GetDataDisplay(w.Index, 1)));
             OnFileDialog(Path.Combine(dir.Path, "historian.xls")); Click(h, "butExport_Click");
             Assert.True(File.Exists(Path.Combine(dir.Path, "historian.xls")));
@@ -485,9 +466,9 @@ namespace RCTConsole.Tests
         {
             using var r = new WinSD9Run();
             string refused = null;
-            OnDialog<WSD9PasswordForm>(d =>
+            Ui.OnDialog<WSD9PasswordForm>(d =>
             {
-                var box = Get<C1.Win.C1InputPanel.InputTextBox>(d, "txtPassword");
+                var box = Ui.Get<C1.Win.C1InputPanel.InputTextBox>(d, "txtPassword");
                 box.Text = "wrong"; Click(d, "OkButton_Click");
                 refused = box.ErrorText;
                 box.Text = WinSD9Globals.Settings.GetReferencePassword(); Click(d, "OkButton_Click");

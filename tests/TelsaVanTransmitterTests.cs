@@ -123,7 +123,7 @@ namespace RCTConsole.Tests
                 Assert.Equal(Ok, b.Access(maxFlow, write: true)?.Result);
                 Assert.True(b.Txm.SetItemValue("2", b.Item(1), 0));
                 Assert.Equal(Ok, b.Access(b.Item(1), write: true)?.Result);   // not a historian item
-                RealBrivaNo.Until(() => historian.HistorianDocument.DocumentElement.HasChildNodes && b.Transmitters.ComServer.CommandFIFO.Count == 0);
+                Ui.Until(() => historian.HistorianDocument.DocumentElement.HasChildNodes && b.Transmitters.ComServer.CommandFIFO.Count == 0);
                 Assert.True(historian.Save(), historian.Error?.Message);
 
                 var saved = new XmlDocument();
@@ -150,7 +150,7 @@ namespace RCTConsole.Tests
                 Assert.True(protocol.ReadTxm(b.Txm, b.Item(29), (s, e) => answers.Add(e)));
                 Assert.True(protocol.ReadTxm(b.Txm, b.Item(3), (s, e) => answers.Add(e)));
                 Assert.Equal(2, com.CommandFIFO.Count);
-                RealBrivaNo.Until(() => answers.Count == 2);
+                Ui.Until(() => answers.Count == 2);
 
                 Assert.Equal(new[] { 29, 3 }, answers.Select(a => a.Entry.Item.ItemID));
                 Assert.All(answers, a => Assert.Equal(Ok, a.Result));

@@ -120,9 +120,7 @@ namespace RCTConsole.Tests
         public static void MotherboardAnswered(bool answered) =>
             typeof(WSD9SystemInfo).GetProperty(nameof(WSD9SystemInfo.IsInitialized)).GetSetMethod(true).Invoke(null, new object[] { answered });
 
-        public static T Get<T>(object o, string name) => (T)o.GetType().GetField(name, Any).GetValue(o);
-
-        public static void Click(object form, string button) => Get<IButtonControl>(form, button).PerformClick();
+        public static void Click(object form, string button) => Ui.Get<IButtonControl>(form, button).PerformClick();
 
         static int FreePort()
         {
@@ -168,9 +166,9 @@ namespace RCTConsole.Tests
                 var received = new List<long>();
                 r.On[typeof(WSD9UpdateDialog)] = f =>
                 {
-                    notes = UpdateRun.Get<Control>(f, "WhatsNewLabel").Text;
+                    notes = Ui.Get<Control>(f, "WhatsNewLabel").Text;
                     if (!notes.Contains("What's new")) return false;
-                    var grid = UpdateRun.Get<C1FlexGrid>(f, "UpdateInfoGrid");
+                    var grid = Ui.Get<C1FlexGrid>(f, "UpdateInfoGrid");
                     row = Enumerable.Range(0, 4).Select(c => Convert.ToString(grid[1, c])).ToArray();
                     UpdateRun.Click(f, "InsallButton");
                     return true;
@@ -178,7 +176,7 @@ namespace RCTConsole.Tests
                 r.On[typeof(WSD9DownloadDialog)] = f =>
                 {
                     received.Add(((WSD9DownloadDialog)f).BytesDownloaded);
-                    if (!UpdateRun.Get<Control>(f, "butInstall").Enabled) return false;
+                    if (!Ui.Get<Control>(f, "butInstall").Enabled) return false;
                     UpdateRun.Click(f, "butInstall");
                     return true;
                 };
@@ -220,10 +218,10 @@ namespace RCTConsole.Tests
                 string[] shown = null;
                 r.On[typeof(WSD9RegistrationDialog)] = f =>
                 {
-                    var email = UpdateRun.Get<InputTextBox>(f, "txtEmail");
+                    var email = Ui.Get<InputTextBox>(f, "txtEmail");
                     if (refused.Count == 0)
                     {
-                        shown = new[] { "txtFirstName", "txtLastName", "txtCompany", "txtEmail" }.Select(n => UpdateRun.Get<InputTextBox>(f, n).Text).ToArray();
+                        shown = new[] { "txtFirstName", "txtLastName", "txtCompany", "txtEmail" }.Select(n => Ui.Get<InputTextBox>(f, n).Text).ToArray();
                         UpdateRun.Click(f, "butRegister");
                         refused.Add(f.Visible && f.DialogResult == DialogResult.None ? email.ErrorText : "closed");
                         return false;
