@@ -76,6 +76,7 @@ namespace RCTConsole.Tests
             Settings.RegisteredUserLastName = "Lee";
             Settings.RegisteredUserCompanyName = "ACME";
             Settings.RegisteredUserEmail = registered ? "ann@acme.test" : string.Empty;
+            WSD9SystemInfo.Initialize();   // the PC's board as the program reads it (stubs/wmi), which the service keeps
             if (registered)
                 File.WriteAllText(UsersFile, "Ann\tLee\tann@acme.test\tACME\t" + WSD9SystemInfo.MotherboardInfo + "\tRCTConsole\tRCT Console, CONTOSO, 1.0.0.0\tCONTOSO\n");
             mReg = new RegService.RegService(regPort, S("ServiceUser"), S("ServicePassword"), UsersFile);
@@ -86,7 +87,6 @@ namespace RCTConsole.Tests
                 catch (SocketException) { if (DateTime.Now > until) throw; }
             }
 
-            MotherboardAnswered(true);
             mTimer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Main && f.Visible).ToList())
@@ -112,14 +112,6 @@ namespace RCTConsole.Tests
         /// <summary>What the user saw besides the two wait dialogs, which close themselves.</summary>
         public string[] Shown => Seen.Where(s => !s.StartsWith("WSD9Check")).ToArray();
 
-        /// <summary>
-        /// WSD9SystemInfo asks WMI for the PC's board, which Mono does not implement (ManagementObjectSearcher.Get throws).
-        /// Only to stand in for that answer, and for nothing else (it is no licence check), a test marks the board info
-        /// as already read (empty, as WMI gives on a PC without it); false restores what Mono does.
-        /// </summary>
-        public static void MotherboardAnswered(bool answered) =>
-            typeof(WSD9SystemInfo).GetProperty(nameof(WSD9SystemInfo.IsInitialized)).GetSetMethod(true).Invoke(null, new object[] { answered });
-
         public static void Click(object form, string button) => Ui.Get<IButtonControl>(form, button).PerformClick();
 
         static int FreePort()
@@ -132,7 +124,6 @@ namespace RCTConsole.Tests
         public void Dispose()
         {
             mTimer.Stop();
-            MotherboardAnswered(false);
             foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Dispose();
             mReg.Stop();
             if (!mFtp.HasExited) mFtp.Kill();
@@ -239,17 +230,6 @@ namespace RCTConsole.Tests
                 r.Seen.Clear();
                 r.Check(true);
                 Assert.Equal(new[] { Latest(r) }, r.Shown);
-            }
-        }
-
-        [Fact]
-        public void UnderMonoTheBoardQueryStopsTheCheckWithTheDatabaseError()
-        {
-            using (var r = new UpdateRun(true, UpdateRun.Zip))
-            {
-                UpdateRun.MotherboardAnswered(false);
-                r.Check(true);
-                Assert.Equal(new[] { r.Text("Registration", "msgDatabaseError") }, r.Shown);
             }
         }
 
