@@ -453,6 +453,34 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void ANewGraphOfThreeItemsStartsItsLoggerOnFinishWhichRecordsPausesAndStops()
+        {
+            using var r = new WinSD9Run();
+            Ui.OnDialog<BrateTra.GraphWizard>(w =>
+            {
+                var editor = Ui.Get<WSD9ItemListEditor>(w, "itmListEditor");
+                foreach (int id in new[] { 58, 59, 65 }) editor.AddItem(r.Txm.Items.GetItem(id));
+                var steps = Ui.Get<WSD9Wizard.Wizard>(w, "wizSettings");
+                Ui.Click(steps, steps.UIStringNext); Ui.Click(steps, steps.UIStringNext);
+                Ui.Get<CheckBox>(w, "chkAutoStart").Checked = true;   // "Start the data logger on finish"
+                Ui.Click(steps, steps.UIStringFinsih);
+            });
+            Click(r.Main, "rbutNewGraph_Click");
+            var form = r.Main.MdiChildren.OfType<GraphForm>().Single();
+            var graph = form.GraphControl;
+            Func<float> samples = () => Ui.Get<float>(graph, "SampleCounter");
+            Assert.Equal(new[] { 58, 59, 65 }, graph.ItemList.Select(e => e.Item.ItemID));
+            Assert.True(Ui.Until(() => samples() >= 2));
+            Click(form, "rbutPause_Click");
+            Ui.Pump(300);
+            float paused = samples();
+            Ui.Pump(1500);
+            Assert.Equal(paused, samples());
+            Click(form, "rbutStop_Click");
+            Assert.Equal(WSD9Timer.TimerStateEnum.Stopped, graph.DlogTimer.TimerState);
+        }
+
+        [Fact]
         public void ClockSyncSetsTheTransmitterClockToThePcClock()
         {
             using var r = new WinSD9Run();

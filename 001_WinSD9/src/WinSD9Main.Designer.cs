@@ -30,6 +30,8 @@ namespace WinSD9
             this.ribbon = new C1.Win.C1Ribbon.C1Ribbon();
             this.rappMenu = new C1.Win.C1Ribbon.RibbonApplicationMenu();
             this.rbutOpen = new C1.Win.C1Ribbon.RibbonButton();
+            this.rbutNewGraph = new C1.Win.C1Ribbon.RibbonButton();
+            this.rbutOpenGraph = new C1.Win.C1Ribbon.RibbonButton();
             this.rsepMenu = new C1.Win.C1Ribbon.RibbonSeparator();
             this.rbutExit = new C1.Win.C1Ribbon.RibbonButton();
             this.ribbonQat = new C1.Win.C1Ribbon.RibbonQat();
@@ -110,6 +112,8 @@ namespace WinSD9
             // rappMenu
             // 
             this.rappMenu.LeftPaneItems.Add(this.rbutOpen);
+            this.rappMenu.LeftPaneItems.Add(this.rbutNewGraph);
+            this.rappMenu.LeftPaneItems.Add(this.rbutOpenGraph);
             this.rappMenu.LeftPaneItems.Add(this.rsepMenu);
             this.rappMenu.LeftPaneItems.Add(this.rbutExit);
             this.rappMenu.Name = "rappMenu";
@@ -123,6 +127,20 @@ namespace WinSD9
             this.rbutOpen.SmallImage = global::WinSD9.Properties.Resources.openHS;
             this.rbutOpen.Text = "Open";
             this.rbutOpen.Click += new System.EventHandler(this.rbutOpen_Click);
+            // 
+            // rbutNewGraph
+            // 
+            this.rbutNewGraph.Name = "rbutNewGraph";
+            this.rbutNewGraph.SmallImage = global::WinSD9.Properties.Resources.newDoc;
+            this.rbutNewGraph.Text = "New Graph";
+            this.rbutNewGraph.Click += new System.EventHandler(this.rbutNewGraph_Click);
+            // 
+            // rbutOpenGraph
+            // 
+            this.rbutOpenGraph.Name = "rbutOpenGraph";
+            this.rbutOpenGraph.SmallImage = global::WinSD9.Properties.Resources.openHS;
+            this.rbutOpenGraph.Text = "Open Graph";
+            this.rbutOpenGraph.Click += new System.EventHandler(this.rbutOpenGraph_Click);
             // 
             // rsepMenu
             // 
@@ -564,6 +582,8 @@ namespace WinSD9
         private C1.Win.C1Ribbon.C1Ribbon ribbon;
         private C1.Win.C1Ribbon.RibbonApplicationMenu rappMenu;
         private C1.Win.C1Ribbon.RibbonButton rbutOpen;
+        private C1.Win.C1Ribbon.RibbonButton rbutNewGraph;
+        private C1.Win.C1Ribbon.RibbonButton rbutOpenGraph;
         private C1.Win.C1Ribbon.RibbonSeparator rsepMenu;
         private C1.Win.C1Ribbon.RibbonButton rbutExit;
         private C1.Win.C1Ribbon.RibbonQat ribbonQat;

@@ -35,6 +35,9 @@ namespace WinSD9
         private const string HKeyrgrpView = "rgrpView";
         private const string HKeyrgrpHelp = "rgrpHelp";
         private const string HKeyrbutOpen = "rbutOpen";
+        private const string HKeyrbutNewGraph = "rbutNewGraph";
+        private const string HKeyrbutOpenGraph = "rbutOpenGraph";
+        private const string HKeyOpenGraphDialogTitle = "OpenGraphDialogTitle";
         private const string HKeyrbutExit = "rbutExit";
         private const string HKeyrbutErrorHistory = "rbutErrorHistory";
         private const string HKeyrbutBackup = "rbutBackup";
@@ -240,6 +243,8 @@ namespace WinSD9
             rgrpView.Text = GetText(HKeyrgrpView);
             rgrpHelp.Text = GetText(HKeyrgrpHelp);
             rbutOpen.Text = GetText(HKeyrbutOpen);
+            rbutNewGraph.Text = GetText(HKeyrbutNewGraph);
+            rbutOpenGraph.Text = GetText(HKeyrbutOpenGraph);
             rbutExit.Text = GetText(HKeyrbutExit);
             rbutErrorHistory.Text = GetText(HKeyrbutErrorHistory);
             rbutBackup.Text = GetText(HKeyrbutBackup);
@@ -312,6 +317,27 @@ namespace WinSD9
             dlg.InitialDirectory = WinSD9Globals.Settings.AppFolderTxmBrowser;
             if (dlg.ShowDialog(this) == DialogResult.OK)
                 LoadDocument(dlg.FileName);
+            dlg.Dispose();
+        }
+
+        private void rbutNewGraph_Click(object sender, EventArgs e)
+        {
+            ShowGraphForm().GraphControl.ShowGrapWizard();
+        }
+
+        /// <summary>
+        /// Opens a graph file (.dlgx, the older program's .dlg, or a logger backup) in a new graph
+        /// window.
+        /// </summary>
+        private void rbutOpenGraph_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.Title = GetText(HKeyOpenGraphDialogTitle);
+            dlg.Filter = string.Format("*.{0}|*.{0}|*.{1}|*.{1}|*.{2}|*.{2}|*.{3}|*.{3}", WinSD9Globals.GraphDefaultExtension,
+                                       WinSD9Globals.GraphWinSD567Extension, WinSD9Globals.GraphBackupExtension, WinSD9Globals.GraphAllExtension);
+            dlg.InitialDirectory = WinSD9Globals.Settings.AppFolderGraph;
+            if (dlg.ShowDialog(this) == DialogResult.OK)
+                ShowGraphForm().GraphControl.OpenGrpah(dlg.FileName);
             dlg.Dispose();
         }
 
@@ -564,6 +590,15 @@ namespace WinSD9
             button.Tag = layout;
             button.Click += OnWindowLayoutClick;
             return button;
+        }
+
+        private GraphForm ShowGraphForm()
+        {
+            GraphForm graph = new GraphForm();
+            graph.MdiParent = this;
+            graph.VisualStyle = VisualStyle;
+            graph.Show();
+            return graph;
         }
 
         private T FindMdiChild<T>() where T : Form

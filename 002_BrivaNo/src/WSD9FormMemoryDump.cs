@@ -1378,7 +1378,8 @@ namespace BrivaNo
             if ((Samples != null) && (Samples.Count > 0))
             {
                 double timeValue = 0;
-                for (var i = 0; i < ItemList.Count; i++)
+                // Items added to the list in the graph window have no uploaded values.
+                for (var i = 0; i < ItemList.Count && i < Samples[0].Values.Count; i++)
                 {
                     var data = new PointF[Samples.Count];
                     foreach (var sample in Samples)

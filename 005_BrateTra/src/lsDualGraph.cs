@@ -1432,6 +1432,10 @@ namespace BrateTra {
                // SampleTime is converted to milliseconds. For example, 2.5 s gives 2500.
                RefreshTime = (int)(ItemList.SampleTime.TotalSeconds * 1000.0d);
                procced = true;
+               // "Start the data logger on finish"
+               if (ItemList.AutoStart) {
+                  LoggerStart();
+               }
             }
          }
          wizard.Close();
