@@ -20,5 +20,16 @@ namespace WinSD9
             lblVersion.Text = string.Format("V{0}", WinSD9Globals.AssemblyVersion);
             lblCopyright.Text = WinSD9Globals.AssemblyCopyright;
         }
+
+        /// <summary>
+        /// Start-up refreshes the splash while it keeps the UI thread busy. Under Mono the window
+        /// and its controls are drawn only from their window events (map, expose), so these are
+        /// handled here as well.
+        /// </summary>
+        public override void Refresh()
+        {
+            base.Refresh();
+            Application.DoEvents();
+        }
     }
 }
