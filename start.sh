@@ -6,7 +6,8 @@
 #   $HOME/Contoso Instruments/RCT Console/Configuration/, where the program reads them, for each
 #   file that is absent there (files already there, with the user's settings, are kept);
 # - starts an Xvfb display when DISPLAY is not set (and stops it when the program ends);
-# - runs WinSD9.exe with MONO_IOMAP=all (the program builds its paths with backslashes).
+# - runs WinSD9.exe with MONO_IOMAP=all (the program builds its paths with backslashes) and
+#   MONO_HELP_VIEWER set to the help viewer stand-in (stubs/helpviewer), which F1 starts.
 # Arguments are handed on to the program (e.g. an item list file to open).
 set -e
 ROOT=$(cd "$(dirname "$0")" && pwd)
@@ -14,7 +15,7 @@ OUT="$ROOT/001_WinSD9/bin/Debug"
 EXE="$OUT/WinSD9.exe"
 STAMP="$OUT/.start-build"
 
-if [ ! -f "$EXE" ] || [ ! -f "$STAMP" ] || [ -n "$(find "$ROOT"/0*/src "$ROOT"/0*/config "$ROOT"/0*/*.csproj "$ROOT/stubs" "$ROOT/Directory.Build.props" \
+if [ ! -f "$EXE" ] || [ ! -f "$STAMP" ] || [ -n "$(find "$ROOT"/0*/src "$ROOT"/0*/config "$ROOT"/0*/help "$ROOT"/0*/*.csproj "$ROOT/stubs" "$ROOT/Directory.Build.props" \
         -name bin -prune -o -name obj -prune -o -type f -newer "$STAMP" -print 2>/dev/null | head -n 1)" ]; then
     dotnet build "$ROOT/001_WinSD9/WinSD9.csproj"
     touch "$STAMP"
@@ -37,6 +38,7 @@ if [ -z "$DISPLAY" ]; then
 fi
 
 export MONO_IOMAP=all
+export MONO_HELP_VIEWER="$ROOT/stubs/helpviewer/helpviewer"
 # With a device stand-in running (stubs/txmdevice, stubs/scale), its pty shim lets Mono open the pty as a port.
 [ -f "${RCT_PTYSHIM:-/tmp/rct-ptyshim.so}" ] && export LD_PRELOAD="${RCT_PTYSHIM:-/tmp/rct-ptyshim.so}"
 status=0

@@ -163,6 +163,7 @@ namespace WinSD9
             this.Controls.Add(this.picSWIcon);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.KeyPreview = true;
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.About_KeyDown);
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "About";

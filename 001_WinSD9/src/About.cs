@@ -145,6 +145,11 @@ namespace WinSD9
         {
             ShowWebSite();
         }
+
+        private void About_KeyDown(object sender, KeyEventArgs e)
+        {
+            WinSD9Globals.HelpManager.ShowHelp(this, e);
+        }
         #endregion Events Hadler
     }
 }
