@@ -846,11 +846,11 @@ namespace TelsaVan
     private void InitTxmList(WSD9Transmitters txms, IWSD9Transmitter txm)
     {
       #region
-      cmdTxms.Items.Clear();
-      // Clearing DataSource first makes the binding refresh even when the same collection is
-      // passed again.
       cmdTxms.DataSource = null;
-      cmdTxms.DataSource = txms;
+      cmdTxms.Items.Clear();
+      // The transmitters are added as items, not bound: they are of different plug-in types, and
+      // Mono's binding reads DisplayMember of every item with the first item's property.
+      cmdTxms.Items.AddRange(txms.ToArray());
       cmdTxms.DisplayMember = "TitleForList";
       cmdTxms.ValueMember = "Index";
       if (txm != null)
