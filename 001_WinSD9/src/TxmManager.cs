@@ -397,8 +397,10 @@ namespace WinSD9
       if (mTxm != null)
       {
         mTxm.Load();
-        // The new transmitter shares the global com server.
+        // The new transmitter shares the global com server and the program's settings, as
+        // WSD9Transmitters hands them to every loaded transmitter.
         mTxm.ComServer = WinSD9Globals.Transmitters.ComServer;
+        mTxm.Settings = WinSD9Globals.Settings;
         // Defaults to the first detected port. "COM1" is used only when no port is detected at
         // all.
         if (WinSD9Globals.ComPorts.Count > 0)
