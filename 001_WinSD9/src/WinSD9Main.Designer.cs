@@ -70,6 +70,7 @@ namespace WinSD9
             this.rbutSyncClock = new C1.Win.C1Ribbon.RibbonButton();
             this.rgrpEngineering = new C1.Win.C1Ribbon.RibbonGroup();
             this.rbutPassword = new C1.Win.C1Ribbon.RibbonButton();
+            this.rbutCharSetDesigner = new C1.Win.C1Ribbon.RibbonButton();
             this.rbutUpdate = new C1.Win.C1Ribbon.RibbonButton();
             this.rtabView = new C1.Win.C1Ribbon.RibbonTab();
             this.rgrpView = new C1.Win.C1Ribbon.RibbonGroup();
@@ -373,6 +374,7 @@ namespace WinSD9
             // rgrpEngineering
             // 
             this.rgrpEngineering.Items.Add(this.rbutPassword);
+            this.rgrpEngineering.Items.Add(this.rbutCharSetDesigner);
             this.rgrpEngineering.Items.Add(this.rbutUpdate);
             this.rgrpEngineering.Name = "rgrpEngineering";
             this.rgrpEngineering.Text = "Engineering";
@@ -383,6 +385,13 @@ namespace WinSD9
             this.rbutPassword.Name = "rbutPassword";
             this.rbutPassword.Text = "Password";
             this.rbutPassword.Click += new System.EventHandler(this.rbutPassword_Click);
+            // 
+            // rbutCharSetDesigner
+            // 
+            this.rbutCharSetDesigner.LargeImage = global::WinSD9.Properties.Resources.edit;
+            this.rbutCharSetDesigner.Name = "rbutCharSetDesigner";
+            this.rbutCharSetDesigner.Text = "Character Set Editor";
+            this.rbutCharSetDesigner.Click += new System.EventHandler(this.rbutCharSetDesigner_Click);
             // 
             // rbutUpdate
             // 
@@ -604,6 +613,7 @@ namespace WinSD9
         private C1.Win.C1Ribbon.RibbonButton rbutSyncClock;
         private C1.Win.C1Ribbon.RibbonGroup rgrpEngineering;
         private C1.Win.C1Ribbon.RibbonButton rbutPassword;
+        private C1.Win.C1Ribbon.RibbonButton rbutCharSetDesigner;
         private C1.Win.C1Ribbon.RibbonButton rbutUpdate;
         private C1.Win.C1Ribbon.RibbonTab rtabView;
         private C1.Win.C1Ribbon.RibbonGroup rgrpView;

@@ -45,6 +45,7 @@ namespace WinSD9
         private const string HKeymsgClockSynchronized = "msgClockSynchronized";
         private const string HKeymsgClockNotSynchronized = "msgClockNotSynchronized";
         private const string HKeyrbutPassword = "rbutPassword";
+        private const string HKeyrbutCharSetDesigner = "rbutCharSetDesigner";
         private const string HKeyrbutAbout = "rbutAbout";
         private const string HKeymnuWindowCascade = "mnuWindowCascade";
         private const string HKeymnuWindowTileHorizontal = "mnuWindowTileHorizontal";
@@ -248,6 +249,7 @@ namespace WinSD9
             rbutHistorian.Text = GetText(HKeyrbutHistorian);
             rbutSyncClock.Text = GetText(HKeyrbutSyncClock);
             rbutPassword.Text = GetText(HKeyrbutPassword);
+            rbutCharSetDesigner.Text = GetText(HKeyrbutCharSetDesigner);
             rbutAbout.Text = GetText(HKeyrbutAbout);
             rbutUpdate.Text = GetText(HKeyrbutUpdate);
 
@@ -418,6 +420,23 @@ namespace WinSD9
             // The functions behind the password follow it at once.
             if (Explorer != null)
                 Explorer.UpdateSpecialFunctions();
+        }
+
+        /// <summary>
+        /// Opens the character set editor on the program's charset.xml, which the LCD displays read.
+        /// </summary>
+        private void rbutCharSetDesigner_Click(object sender, EventArgs e)
+        {
+            WSD9DMXDisplay.CharSetDesigner designer = FindMdiChild<WSD9DMXDisplay.CharSetDesigner>();
+            if (designer == null)
+            {
+                designer = new WSD9DMXDisplay.CharSetDesigner(WinSD9Globals.Localizer, WinSD9Globals.Settings, WinSD9Globals.GetCharSetFileFullPath());
+                designer.MdiParent = this;
+                designer.VisualStyle = VisualStyle;
+                designer.Show();
+            }
+            else
+                designer.Activate();
         }
 
         private void mnuStyleItem_Click(object sender, EventArgs e)
