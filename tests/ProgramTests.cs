@@ -368,6 +368,37 @@ namespace RCTConsole.Tests
             Assert.Equal("10.000", grid.GetData(4, 1));
         }
 
+        [Fact]
+        public void TheItemListEditorListsAndAddsItemsOfABrivaNoAndAGalvoRoTransmitter()
+        {
+            using var r = new WinSD9Run(BrivaNoTxm + "<TXM ID=\"1\" Name=\"Box\" TxmType=\"GalvoRo.GalvoRo\" ComAddress=\"70\" Port=\"COM1\" Baud=\"9600\" Protocol=\"0\" Active=\"False\" />");
+            Click(r.Explorer, "OnTxmBrowserButton_Click");
+            var b = r.Main.MdiChildren.OfType<TxmBrowser>().Single();
+            string[] titles = null;
+            Ui.OnDialog<ItemListEditor>(d =>
+            {
+                var editor = Ui.Get<WSD9ItemListEditor>(d, "itmListEditor");
+                var txms = Ui.Get<ComboBox>(editor, "cmdTxms");
+                titles = txms.Items.Cast<object>().Select(txms.GetItemText).ToArray();
+                foreach (int i in new[] { 0, 1 }) { txms.SelectedIndex = i; editor.AddItemByItemNumber("1,3"); }   // picked, then typed into its find box
+                Click(d, "butOK_Click");
+            });
+            Click(b, "butAdd_Click"); Settle();
+            Assert.Equal(new[] { "1, Flow 1", "2, Box" }, titles);
+            Assert.Equal(new[] { "1, Flow 1", "1, Communication address", "3, Software version", "2, Box", "1, Communication address", "3, Software version" }, Column(Ui.Get<Grid>(b, "fgItems"), 0));
+        }
+
+        [Fact]
+        public void TheToolsTabOpensTheCharacterSetEditorOnTheProgramsCharacterSet()
+        {
+            using var r = new WinSD9Run();
+            Assert.Equal("Character Set Editor", r.Item("rbutCharSetDesigner").Text);
+            Click(r.Main, "rbutCharSetDesigner_Click");
+            var designer = r.Main.MdiChildren.OfType<WSD9DMXDisplay.CharSetDesigner>().Single();
+            Assert.Equal(WinSD9Globals.GetCharSetFileFullPath(), designer.FileName);
+            Assert.Equal(95, designer.CharactersDataTable.Rows.Count);
+        }
+
         /// <summary>Runs a backup or restore wizard as the user does (Next, Next, Start, Finish) and gives its result rows.</summary>
         static List<string> RunWizard<T>(WinSD9Run r, string button, string wizard, Action<T> setUp) where T : Form
         {
