@@ -87,8 +87,12 @@ namespace C1.Win.C1Ribbon
             };
             mCombo.TextChanged += delegate
             {
-                if (!mUpdating)
-                    base.Text = mCombo.Text;
+                if (mUpdating)
+                    return;
+                // Text typed over the chosen entry leaves no entry chosen.
+                if (mSelectedIndex >= 0 && mCombo.Text != Items[mSelectedIndex].Text)
+                    mSelectedIndex = -1;
+                base.Text = mCombo.Text;
             };
             mCombo.KeyDown += delegate(object sender, KeyEventArgs e)
             {
@@ -132,6 +136,8 @@ namespace C1.Win.C1Ribbon
                 mCombo.ToolTipText = ToolTip;
                 mCombo.Enabled = Enabled;
                 mCombo.Available = Visible;
+                // Under Mono an unavailable strip item leaves its hosted control on screen.
+                mCombo.Control.Visible = Visible;
             }
             finally
             {
@@ -187,6 +193,7 @@ namespace C1.Win.C1Ribbon
             mBox.ToolTipText = ToolTip;
             mBox.Enabled = Enabled;
             mBox.Available = Visible;
+            mBox.Control.Visible = Visible;
         }
     }
 
