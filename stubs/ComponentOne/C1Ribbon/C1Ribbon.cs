@@ -102,6 +102,17 @@ namespace C1.Win.C1Ribbon
             ItemsChanged();
         }
 
+        // The groups of every tab, shown or not, take their items' views and hosted controls with the
+        // ribbon on this thread; left to the finalizer, Mono disposes a hosted control there and fails.
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                foreach (RibbonTab tab in Tabs)
+                    foreach (RibbonGroup group in tab.Groups)
+                        group.Dispose();
+            base.Dispose(disposing);
+        }
+
         protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
         {
             base.SetBoundsCore(x, y, width, HeaderHeight + BodyHeight, specified);
@@ -452,6 +463,9 @@ namespace C1.Win.C1Ribbon
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                foreach (RibbonItem item in Items)
+                    item.Dispose();
             if (disposing && Panel != null)
                 Panel.Dispose();
             base.Dispose(disposing);
