@@ -49,6 +49,7 @@ namespace C1.Win.C1InputPanel
                 return e.Handled;
             };
             box.ValueChanged += (s, e) => ValueChanged?.Invoke(this, e);
+            box.Leave += (s, e) => box.TakeText();
         }
 
         public event EventHandler ValueChanged;
@@ -56,19 +57,19 @@ namespace C1.Win.C1InputPanel
 
         public decimal Value
         {
-            get { return box.Value; }
+            get { box.TakeText(); return box.Value; }
             set { box.Value = Math.Max(box.Minimum, Math.Min(box.Maximum, value)); box.ValueIsNull = false; }
         }
         public decimal Minimum { get { return box.Minimum; } set { box.Minimum = value; } }
         public decimal Maximum { get { return box.Maximum; } set { box.Maximum = value; } }
         public decimal Increment { get { return box.Increment; } set { box.Increment = value; } }
-        public int DecimalPlaces { get { return box.DecimalPlaces; } set { box.DecimalPlaces = value; } }
+        public int DecimalPlaces { get { return box.DecimalPlaces; } set { box.DecimalsSet = value >= 0; box.DecimalPlaces = Math.Max(value, 0); } }
         public bool ReadOnly { get { return box.ReadOnly; } set { box.ReadOnly = value; } }
         public override string Text { get { return box.Text; } set { box.Text = value; } }
 
         public bool ValueIsNull { get { return box.ValueIsNull; } set { box.ValueIsNull = value; } }
 
-        // A .NET number format ("F2", "N3", "0.000", "0#"): its decimals set the shown decimal places.
+        // A .NET number format ("F2", "N3", "0.000", "0#"): its decimals set the shown decimal places; an empty one sets none.
         public string Format
         {
             get { return format; }
@@ -79,7 +80,7 @@ namespace C1.Win.C1InputPanel
                 int dot = f.IndexOf('.'), n;
                 if (dot >= 0) DecimalPlaces = f.Length - dot - 1;
                 else if (f.Length > 1 && "FfNn".IndexOf(f[0]) >= 0 && int.TryParse(f.Substring(1), out n)) DecimalPlaces = Math.Min(n, 28);
-                else DecimalPlaces = 0;
+                else DecimalPlaces = f.Length == 0 ? -1 : 0;
             }
         }
 
@@ -95,6 +96,10 @@ namespace C1.Win.C1InputPanel
         {
             public Func<int, bool> Spin;
             bool showSpin = true, isNull;
+            string shown;
+
+            // Decimals set by the code (0 or more); without them (or with -1) the value shows its own decimals.
+            public bool DecimalsSet;
 
             // A null value shows as an empty box until a value is set, typed or spun.
             public bool ValueIsNull
@@ -103,7 +108,21 @@ namespace C1.Win.C1InputPanel
                 set { isNull = value; UpdateEditText(); }
             }
 
-            protected override void UpdateEditText() { if (isNull) Text = ""; else base.UpdateEditText(); }
+            protected override void UpdateEditText()
+            {
+                if (isNull) Text = "";
+                else if (DecimalsSet) base.UpdateEditText();
+                else
+                {
+                    if (UserEdit) ParseEditText();
+                    string text = Value.ToString("0.############################", System.Globalization.CultureInfo.CurrentCulture);
+                    if (Text != text) { ChangingText = true; Text = text; }
+                }
+                shown = Text;
+            }
+
+            // Text typed since the value was last shown is the value (Mono's UserEdit misses the first key after a value is shown).
+            public void TakeText() { if (Text != shown && !ValueIsNull) { UserEdit = true; ValidateEditText(); } }
             protected override void OnTextChanged(EventArgs e) { if ((Text ?? "").Trim().Length > 0) isNull = false; base.OnTextChanged(e); }
 
             public bool ShowSpin
