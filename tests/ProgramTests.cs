@@ -247,6 +247,20 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void AListItemShowsItsListOnScreenWhereAChosenValueIsWrittenAndAPlainItemShowsOnlyItsValueBox()
+        {
+            using var r = new WinSD9Run();
+            Control list = r.Ex<RibbonComboBox>("mItemValueList").TextBox, box = r.Ex<RibbonEditBox>("mItemValueTextBox").TextBox;
+            r.Pick(16);
+            Assert.Equal((true, false, "RCS 050"), (list.Visible, box.Visible, list.Text));
+            ((ComboBox)list).SelectedIndex = 3; Settle();   // chosen in the drop-down: written
+            r.Pick(59);
+            Assert.Equal((false, true), (list.Visible, box.Visible));
+            r.Pick(16);
+            Assert.Equal("RCS 100", list.Text);
+        }
+
+        [Fact]
         public void OutOfRangeOrEmptyValuesAreRefusedAndAnUnansweredAccessEnds()
         {
             using var r = new WinSD9Run();
@@ -336,6 +350,20 @@ namespace RCTConsole.Tests
             Assert.Equal("Do you want to delete the transmitter Pipe A?", r.Messages.Last());
             Assert.Empty(WinSD9Globals.Transmitters);
             Assert.False(r.Main.IsAnyTransmitterInstalled());
+        }
+
+        [Fact]
+        public void AnAddressTypedIntoTheTransmitterEditorIsTakenWithoutEnter()
+        {
+            using var r = new WinSD9Run("");
+            Ui.OnDialog<TxmManager>(m =>
+            {
+                Ui.OnDialog<TxmEditor>(e => { e.Controls.Find("nudTxmCA", true).Single().Text = "4"; Click(e, "butOK_Click"); });   // typed, then OK clicked
+                Click(m, "butNewTxm_Click");
+                m.Close();
+            });
+            Click(r.Explorer, "OnTransmittersManagerClick");
+            Assert.Equal(4, WinSD9Globals.Transmitters.Single().ComAddress);
         }
 
         [Fact]
