@@ -78,8 +78,8 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
             WSD9Statistics statistics = new WSD9Statistics();
             foreach (WSD9FPValue value in this)
             {
-                // Dirty values are included as 0, which affects average, range and deviation.
-                statistics.Add(value.Value);
+                // Dirty values (never measured) are left out of average, range and deviation.
+                if (!value.Dirty) statistics.Add(value.Value);
             }
             statistics.Finish();
             // Summaries go through the Value setter, so their own bounds may clamp them.

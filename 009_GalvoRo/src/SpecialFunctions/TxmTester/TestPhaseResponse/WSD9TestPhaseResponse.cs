@@ -936,15 +936,19 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestPhaseResponse
         if (State == StateEnum.RunEndZeroCalibration)
         {
           // End runs are paired with start runs by index. The shift for run i is start[i] minus
-          // end[i], e.g. 0.12 − 0.05 = 0.07. ZeroShiftResults keeps its own index, which
-          // StartEndZeroCalibration resets together with EndZeroResults.
+          // end[i], e.g. 0.12 − 0.05 = 0.07; an end run without a start run gets no shift.
+          // ZeroShiftResults keeps its own index, which StartEndZeroCalibration resets together
+          // with EndZeroResults.
           int zeroShiftIdx = ZeroShiftResults.CurrentIndex;
 
           double startValue = StartZeroResults[zeroShiftIdx].Value;
           double endValue = EndZeroResults[zeroShiftIdx].Value;
 
-          ZeroShiftResults.Current.Value = startValue - endValue;
-          ShowResult(ZeroShiftResults);
+          if (!StartZeroResults[zeroShiftIdx].Dirty)
+          {
+            ZeroShiftResults.Current.Value = startValue - endValue;
+            ShowResult(ZeroShiftResults);
+          }
 
           ZeroShiftResults.CurrentIndex++;
         }
