@@ -48,6 +48,7 @@ namespace RCTConsole.Tests
             foreach (string part in new[] { "002_BrivaNo", "009_GalvoRo" })
                 foreach (var f in Directory.GetFiles(Path.Combine(repo, part, "config")))
                     File.Copy(f, Path.Combine(Config, Path.GetFileName(f)));
+            File.Copy(Path.Combine(repo, "001_WinSD9", "config", "charset.xml"), Path.Combine(Config, "charset.xml"));   // the LCD's characters
             File.WriteAllText(Path.Combine(Config, "winsd9.xml"), "<Settings />");
             string plugIns = Directory.CreateDirectory(Path.Combine(dir.Path, "Transmitters")).FullName;
             foreach (string dll in new[] { "BrivaNo.dll", "GalvoRo.dll" }) File.Copy(Path.Combine(bin, dll), Path.Combine(plugIns, dll));
@@ -86,7 +87,8 @@ namespace RCTConsole.Tests
             return txm;
         }
 
-        public ToolStripItem TesterButton => Controls(Ribbon).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Text == Function.FunctionButton.Text);
+        public ToolStripItem TesterButton => RibbonButton(Function.FunctionButton.Text);
+        public ToolStripItem RibbonButton(string text) => Controls(Ribbon).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Text == text);
         static IEnumerable<Control> Controls(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
         /// <summary>Types the engineering password into the password form; the tab updates its buttons.</summary>
         public void EnterPassword()
@@ -214,6 +216,21 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void RemoteDisplayOpensFromTheSimulatorTabAndSendsItsKeys()
+        {
+            using var r = new TesterRun();
+            r.RibbonButton("Remote Display").PerformClick();
+            var form = Application.OpenForms.OfType<GalvoRo.WSD9FormRemoteDisplay>().Single();
+            Assert.Equal(r.Sim.TitleForList + " - Remote display", form.Text);
+            var lcd = Ui.Get<WSD9DMXDisplay.DMXDisplayBase>(form, "dmxDisplay");
+            Assert.True(Ui.Until(() => lcd.GetText(1).Trim() == "Remote Display"));   // the simulation's answer to the display read
+            Ui.Get<Button>(form, "butDownSquare").PerformClick();
+            Assert.Equal(0x0A, Convert.ToInt32(r.Read(r.Sim, 17)));                  // down and square, written to the key item
+            form.Close();                                                             // while running it closes on the next tick
+            Assert.True(Ui.Until(() => form.IsDisposed));
+        }
+
+        [Fact]
         public void GeneralSettingsConnectBothTransmittersAndUnlockTheTests()
         {
             using var r = new TesterRun();
@@ -249,6 +266,37 @@ namespace RCTConsole.Tests
             if (setAndMeasured != null) Assert.Equal(2, TesterRun.Grid(test).Count(c => setAndMeasured.Equals(c)));
             Assert.Contains(expected + ": 1", r.TesterControl("lblQualification").Text);
             Assert.EndsWith(test.TestName, r.TesterControl("lblTestTitle").Text);
+        }
+
+        [Fact]
+        public void RtdErrorsShowInTheDevicesTemperatureUnit()
+        {
+            using var r = new TesterRun();
+            r.Dut.Items.UnitSystem = WSD9Utility.UnitSystemEnum.English;   // as the Unit System button does for the device
+            r.OpenConnected();
+            r.ShortSettings();
+            r.Settings.TxmTesterDialogTimeout = 30;                          // with its dialogs (answered Yes) the test verifies the constants
+            var rtd = r.Test<WSD9TestRtd>();
+            r.Run(rtd);
+            var grid = rtd.ReportSheet;
+            Assert.Equal(new object[] { "[°F]", "[°F]" }, new[] { grid[3, 4], grid[3, 5] });   // verified temperature and its error
+            for (int row = 4; row < 8; row++)
+                Assert.InRange(double.Parse((string)grid[row, 5]) - (double.Parse((string)grid[row, 4]) - double.Parse((string)grid[row, 3])), -0.011, 0.011);
+        }
+
+        [Fact]
+        public void ZeroCalibrationAveragesOnlyTheRunsMade()
+        {
+            using var r = new TesterRun();
+            r.OpenConnected();
+            r.ShortSettings();
+            var setup = r.Test<WSD9TestPhaseResponseSetup>();
+            setup.StartZeroCalRepeat = 1;
+            setup.EndZeroCalRepeat = 3;
+            var phase = r.Test<WSD9TestPhaseResponse>();
+            r.Run(phase, 120);
+            double written = Convert.ToDouble(r.Read(r.Dut, 20));          // the start average, written to the device
+            Assert.All(new[] { written, phase.StartZeroResults.Average.Value, phase.EndZeroResults.Average.Value }, v => Assert.Equal(0.0012, v, 6));
         }
 
         [Fact]
