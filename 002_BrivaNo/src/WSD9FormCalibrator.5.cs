@@ -1052,7 +1052,7 @@ namespace BrivaNo
             sb.Append("<br />").AppendFormat(GetText(keyCount), stat.Samples.Count);
             sb.Append("<br />").AppendFormat(GetText(keyAverage), format(stat.Average));
             sb.Append("<br />").AppendFormat(GetText(keyRange), format(stat.Range));
-            sb.Append("<br />").Append(stat.Samples.Count > 1 ? string.Format(GetText(keyStdDev), format(stat.StdDev)) : GetText(HKeymsgNoStdDev));
+            sb.Append("<br />").Append(stat.Samples.Count >= 3 ? string.Format(GetText(keyStdDev), format(stat.StdDev)) : GetText(HKeymsgNoStdDev));
             return sb.ToString();
         }
 

@@ -318,10 +318,13 @@ class Transmitter:
         if letter == "A":
             return self.items.get(low + int(rest[2:], 16) * 256), ""
         # The bank is sent as one hex digit, or two from bank 16 on: take the reading whose
-        # item exists and whose data has the item's length.
+        # item exists and whose data has the item's length (text data may follow the one digit).
         found = None
         for width in (1, 2):
-            item = self.items.get(low + int(rest[2:2 + width], 16) * 256)
+            digits = rest[2:2 + width]
+            if len(digits) < width or any(c not in "0123456789ABCDEFabcdef" for c in digits):
+                continue
+            item = self.items.get(low + int(digits, 16) * 256)
             if item is not None:
                 data = rest[2 + width:]
                 if found is None or sum(v.hex_len() for v in item.sent_vars()) == len(data):
