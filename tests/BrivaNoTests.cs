@@ -67,7 +67,7 @@ namespace RCTConsole.Tests
                 Assert.Equal(WSD9ComHistoryEntry.ComErrorEnum.Ok, answer?.Result);
                 Assert.True(b.Txm.Connected);
                 Assert.Equal("9.16", b.Txm.SWVersionItem.Variables[0].Value);   // read first, to connect
-                Assert.InRange((float)flow.Variables[0].Value, 495f, 505f);
+                Assert.InRange(b.Txm.ToUnit(flow, 0), 495, 505);   // kg/h
                 Assert.Equal(new[] { 59, 3 }, b.Txm.ComHistory.Select(h => h.Item.ItemID).ToArray());   // latest first
             }
         }

@@ -163,26 +163,44 @@ namespace RCTConsole.Tests
         public static void NewCalibration(CalibratorRun r, Form form, string button, double batchKg, int type = 0, bool groups = false)
         {
             r.Replies.Enqueue("No");   // the untitled calibration is not saved
-            CalibratorRun.OnDialog<WSD9FormEditCalibration>(d => Ui.Get<Button>(d, "butOK").PerformClick());
+            CalibratorRun.OnDialog<WSD9FormEditCalibration>(d =>
+            {
+                Ui.Get<InputCheckBox>(d, "chkMeterInfo").Checked = false;
+                FunctionRun.Press(d, "butUploadConstants");   // the transmitter's maximum flow rate and factors
+                Ui.Until(() => !d.FormLoad, 5);
+                Ui.Get<Button>(d, "butOK").PerformClick();
+            });
             CalibratorRun.OnDialog<WSD9FormCalibrationType>(d =>
             {
                 Ui.Get<InputComboBox>(d, "cmbCalTypes").SelectedIndex = type;
                 Ui.Get<Button>(d, "butOK").PerformClick();
-            });
-            CalibratorRun.OnDialog<WSD9FormNewCalibration>(d =>
-            {
-                if (!groups)
+                // the points editor opened this dialog when it was shown: it is acted on once this one is closed
+                CalibratorRun.OnDialog<WSD9FormNewCalibration>(n =>
                 {
-                    Ui.Get<InputNumericBox>(d, "inbStartZCalPoints").Value = 1;
-                    Ui.Get<InputNumericBox>(d, "inbFFCalPoints").Value = 1;
-                    Ui.Get<InputNumericBox>(d, "inbFFBatchSize").Value = (decimal)batchKg;
-                    Ui.Get<InputNumericBox>(d, "inbEndZCalPoints").Value = 0;
-                    Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(d, "fgCalPoints").Rows.Count = 1;
-                }
-                Ui.Get<Button>(d, "butOK").PerformClick();
+                    if (!groups)
+                    {
+                        Ui.Get<InputNumericBox>(n, "inbStartZCalPoints").Value = 1;
+                        Ui.Get<InputNumericBox>(n, "inbFFCalPoints").Value = 1;
+                        Ui.Get<InputNumericBox>(n, "inbFFBatchSize").Value = (decimal)batchKg;
+                        Ui.Get<InputNumericBox>(n, "inbEndZCalPoints").Value = 0;
+                        Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(n, "fgCalPoints").Rows.Count = 1;
+                    }
+                    Ui.Get<Button>(n, "butOK").PerformClick();
+                });
             });
             CalibratorRun.Press(form, button);
             Ui.Pump(500);
+        }
+
+        /// <summary>The simulated flow is half the transmitter's maximum: a point's grid cell and error graph show 50 %.</summary>
+        public static void AssertHalfTheMaximumFlowRate(Form form, string column, string graphButton, IWSD9Measurement point)
+        {
+            var grid = Ui.Get<C1FlexGroup.C1FlexGroup>(form, "fgMeasurements").Grid;
+            int row = ((C1.Win.C1FlexGrid.Row)Ui.Call(form, "FindMeasurementPoint", point)).Index;
+            Assert.InRange(Convert.ToDouble(grid[row, grid.Cols[column].Index]), 49, 51);
+            CalibratorRun.Press(form, graphButton);
+            var series = Ui.Get<WSD9FormErrorGraph>(form, "ErrorGraphForm").ErrorChart.ChartGroups[0].ChartData.SeriesList[0];
+            Assert.All(Enumerable.Range(0, series.Length), i => Assert.InRange(((System.Drawing.PointF)series.PointData[i]).X, 49f, 51f));
         }
 
         /// <summary>Clicks the grid row of a point.</summary>
@@ -255,15 +273,10 @@ namespace RCTConsole.Tests
                 Assert.Equal(0.3, m[1].Value, 6);
                 Assert.Equal(0.294, m[1].ReferenceValue, 3);
                 Assert.Equal(0.3 / (0.294 * (1 + m.BuoyancyFactor)) - 1, m[1].ErrorValue, 3);
+                AssertHalfTheMaximumFlowRate(form, "FlowRatePercentage", "rbutErrorGraph", m[1]);
 
                 r.Messages.Clear();
                 Select(form, m[0]);
-                r.Replies.Enqueue("Yes");
-                CalibratorRun.Press(form, "rbutFuncZeroCal");   // the transmitter's password level is not read yet
-                Ui.Pump(1000);
-                Assert.Contains("password level 4", r.Messages.Last());
-                r.B.Txm.ReadPassword();
-                Ui.Until(() => r.B.Txm.PasswordLevel >= 4, 5);
                 r.B.Item(20).Variables[0].SimulatedValue = 0.5f;   // another zero in the transmitter
                 r.Replies.Enqueue("Yes");
                 CalibratorRun.Press(form, "rbutFuncZeroCal");
@@ -472,13 +485,11 @@ namespace RCTConsole.Tests
             return r.Open<WSD9FormAutoCalibrator>(r.Function<WSD9FunctionAutoCalibrator>(), "AutoCalibratorForm");
         }
 
-        /// <summary>What a run needs: the scale stand-in set in the scale editor, the transmitter's password level read.</summary>
+        /// <summary>What a run needs: the scale stand-in set in the scale editor.</summary>
         public static void Prepare(CalibratorRun r, Form form)
         {
             r.Scale();
             r.ConfigureScale(form, "editScaleRButton");
-            r.B.Txm.ReadPassword();
-            Ui.Until(() => r.B.Txm.PasswordLevel >= 4, 5);
         }
 
         WSD9FormAutoCalibrator OpenCalibration(CalibratorRun r, string file = null)
@@ -515,10 +526,10 @@ namespace RCTConsole.Tests
             using (var r = new CalibratorRun())
             {
                 var form = OpenCalibration(r);
-                CalibratorRun.Press(form, "errorGraphRButton");
+                var m = Ui.Get<WSD9Measurements>(form, "Measurements");
+                CalibratorTests.AssertHalfTheMaximumFlowRate(form, "FlowRatePercentage", "errorGraphRButton", m[1]);
                 var chart = Ui.Get<WSD9FormErrorGraph>(form, "ErrorGraphForm").ErrorChart;
                 Assert.Equal(3, chart.ChartGroups[0].ChartData.SeriesList[0].Length);
-                var m = Ui.Get<WSD9Measurements>(form, "Measurements");
                 CalibratorTests.Select(form, m[1]);   // a click on the batch point's row
                 var grid = Ui.Get<C1FlexGroup.C1FlexGroup>(form, "fgMeasurements").Grid;
                 grid.Rows[grid.Row].Selected = true;
@@ -648,8 +659,6 @@ namespace RCTConsole.Tests
                 CalibratorRun.Press(form, "startCalibrationRButton");
                 Ui.Pump(300);
                 CalibratorTests.NewCalibration(r, form, "newCalibrationRButton", 0.3);
-                r.B.Txm.ReadPassword();
-                Ui.Until(() => r.B.Txm.PasswordLevel >= 4, 5);
                 CalibratorRun.Press(form, "startCalibrationRButton");
                 Ui.Pump(300);
                 Assert.Equal(new[] { "Empty calibration plan", "Scale not found" }, r.Messages.Where(x => !x.Contains("changed")));

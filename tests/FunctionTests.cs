@@ -296,7 +296,8 @@ namespace RCTConsole.Tests
                 r.Click("Open a data logger file");
                 Ui.Pump(500);
                 Assert.Equal(512, form.Samples.Count);
-                Assert.Equal(first, form.Samples[5].Values.Select(v => (float)v).ToArray());
+                var again = form.Samples[5].Values.ToArray();   // the file keeps display units: the driver level in %
+                Assert.All(Enumerable.Range(0, first.Length), i => Assert.Equal(first[i], again[i], Math.Abs(first[i]) * 1e-6));
                 Assert.Equal("dump.dlgx - Memory dump", form.Text);
 
                 FunctionRun.OnFileDialog(xls);

@@ -41,11 +41,11 @@ namespace RCTConsole.Tests
                 counter.Variables[0].SimulationDeviationMax = 3;
                 Assert.InRange((ushort)simulate(counter), 22, 25);
 
-                // Current output 1 = 4+ITM58*0.16, flow rate percentage ITM58 = ITM59/ITM47*100
+                // Current output 1 = 4+ITM58*16, flow rate percentage ITM58 = ITM59/ITM47 (a fraction)
                 double current = Convert.ToDouble(simulate(b.Item(120)));
                 double percent = Convert.ToDouble(b.Item(58).Variables[0].Value);
-                Assert.Equal(Convert.ToDouble(b.Item(59).Variables[0].Value) / Convert.ToDouble(b.Item(47).Variables[0].Value) * 100, percent, 3);
-                Assert.Equal(4 + percent * 0.16, current, 3);
+                Assert.Equal(Convert.ToDouble(b.Item(59).Variables[0].Value) / Convert.ToDouble(b.Item(47).Variables[0].Value), percent, 3);
+                Assert.Equal(4 + percent * 16, current, 3);
             }
         }
 
@@ -130,7 +130,7 @@ namespace RCTConsole.Tests
                 saved.Load(historian.HistorianFileName);
                 var entry = Assert.Single(saved.SelectNodes("Historian/Entry").Cast<XmlNode>());
                 Assert.Equal("47", entry.SelectSingleNode("Item/@ID").Value);
-                Assert.Equal("1200", entry.SelectSingleNode("Item/Variables/Variable").InnerText);
+                Assert.Equal("0.3333333", entry.SelectSingleNode("Item/Variables/Variable").InnerText);   // 1200 kg/h in kg/s
                 Assert.Equal("654321", entry.Attributes["SN"].Value);        // serial numbers are read first
                 Assert.Equal("123456", entry.Attributes["SE"].Value);
             }
@@ -155,7 +155,7 @@ namespace RCTConsole.Tests
                 Assert.Equal(new[] { 29, 3 }, answers.Select(a => a.Entry.Item.ItemID));
                 Assert.All(answers, a => Assert.Equal(Ok, a.Result));
                 Assert.Equal(new[] { "sending 29", "received 29", "sending 3", "received 3" }, events);
-                Assert.Equal(5f, b.Item(29).Variables[0].Value);
+                Assert.Equal(0.05f, b.Item(29).Variables[0].Value);
                 Assert.False(b.Item(29).Dirty);
                 Assert.True(b.Txm.Connected);
                 Assert.Equal(0, com.Execute(new WSD9ComHistoryEntry(), WSD9AsyncCom.ModeEnum.SyrinexMassMeter));   // nothing to send: refused

@@ -476,6 +476,7 @@ namespace BrivaNo
             // RecentDocumentList is assigned only through this call in the code here, and it is
             // read on the next line, so it must run first.
             InitializeRecentDocumentList();
+            Transmitter.ReadPassword();
 
             // The empty plan is shown only when the recent list is empty. If the list has entries,
             // the grid and title are left to whatever the recent-document handling does, so this

@@ -352,6 +352,7 @@ namespace BrivaNo
             Settings.OnThemeChanged += Settings_OnThemeChanged;
             ChangeTheme();
             InitializeRecentDocumentList();
+            Transmitter.ReadPassword();
             // With no recent documents, an empty untitled calibration is shown right away.
             // Otherwise the untitled counter is only reset and nothing is displayed here.
             if (RecentDocumentList.Count == 0)

@@ -904,10 +904,13 @@ namespace BrivaNo
 
             foreach (var element in ItemList)
             {
+                // The graph holds the values in the item's display unit; the samples keep base values.
+                WSD9Unit unit = element.Transmitter != null && element.Item != null ? element.Transmitter.GetUnit(element.Item, element.Item.Variables[0]) : null;
                 for (int i = 0; i < Samples.Count; i++)
                 {
                     // Values are copied by the sample's position in Samples.
-                    Samples[i].Values[element.Index] = pointsOfSeries[element.Index][i].Y;
+                    float value = pointsOfSeries[element.Index][i].Y;
+                    Samples[i].Values[element.Index] = unit != null && unit.Slope != 0 ? (value - unit.Offset) / unit.Slope : value;
                 }
             }
 
