@@ -165,9 +165,7 @@ namespace RCTConsole.Tests
             r.Replies.Enqueue("No");   // the untitled calibration is not saved
             CalibratorRun.OnDialog<WSD9FormEditCalibration>(d =>
             {
-                Ui.Get<InputCheckBox>(d, "chkMeterInfo").Checked = false;
-                FunctionRun.Press(d, "butUploadConstants");   // the transmitter's maximum flow rate and factors
-                Ui.Until(() => !d.FormLoad, 5);
+                Ui.Until(() => !d.FormLoad, 5);   // a new calibration reads the transmitter's maximum flow rate and factors
                 Ui.Get<Button>(d, "butOK").PerformClick();
             });
             CalibratorRun.OnDialog<WSD9FormCalibrationType>(d =>
@@ -193,11 +191,11 @@ namespace RCTConsole.Tests
         }
 
         /// <summary>The simulated flow is half the transmitter's maximum: a point's grid cell and error graph show 50 %.</summary>
-        public static void AssertHalfTheMaximumFlowRate(Form form, string column, string graphButton, IWSD9Measurement point)
+        public static void AssertHalfTheMaximumFlowRate(Form form, string graphButton, IWSD9Measurement point)
         {
             var grid = Ui.Get<C1FlexGroup.C1FlexGroup>(form, "fgMeasurements").Grid;
             int row = ((C1.Win.C1FlexGrid.Row)Ui.Call(form, "FindMeasurementPoint", point)).Index;
-            Assert.InRange(Convert.ToDouble(grid[row, grid.Cols[column].Index]), 49, 51);
+            Assert.InRange(Convert.ToDouble(grid[row, grid.Cols["FlowRatePercentage"].Index]), 49, 51);
             CalibratorRun.Press(form, graphButton);
             var series = Ui.Get<WSD9FormErrorGraph>(form, "ErrorGraphForm").ErrorChart.ChartGroups[0].ChartData.SeriesList[0];
             Assert.All(Enumerable.Range(0, series.Length), i => Assert.InRange(((System.Drawing.PointF)series.PointData[i]).X, 49f, 51f));
@@ -273,7 +271,7 @@ namespace RCTConsole.Tests
                 Assert.Equal(0.3, m[1].Value, 6);
                 Assert.Equal(0.294, m[1].ReferenceValue, 3);
                 Assert.Equal(0.3 / (0.294 * (1 + m.BuoyancyFactor)) - 1, m[1].ErrorValue, 3);
-                AssertHalfTheMaximumFlowRate(form, "FlowRatePercentage", "rbutErrorGraph", m[1]);
+                AssertHalfTheMaximumFlowRate(form, "rbutErrorGraph", m[1]);
 
                 r.Messages.Clear();
                 Select(form, m[0]);
@@ -527,7 +525,7 @@ namespace RCTConsole.Tests
             {
                 var form = OpenCalibration(r);
                 var m = Ui.Get<WSD9Measurements>(form, "Measurements");
-                CalibratorTests.AssertHalfTheMaximumFlowRate(form, "FlowRatePercentage", "errorGraphRButton", m[1]);
+                CalibratorTests.AssertHalfTheMaximumFlowRate(form, "errorGraphRButton", m[1]);
                 var chart = Ui.Get<WSD9FormErrorGraph>(form, "ErrorGraphForm").ErrorChart;
                 Assert.Equal(3, chart.ChartGroups[0].ChartData.SeriesList[0].Length);
                 CalibratorTests.Select(form, m[1]);   // a click on the batch point's row
