@@ -141,27 +141,30 @@ namespace BrateTra
             InitAxisProperties(axisY1, Options.Axes.AxisY1, ghY1Axis, chkY1AutoScale, chkY1ZeroBased, cmbY1Zoom, txtY1Minimum, txtY1Maximum);
             InitAxisProperties(axisY2, Options.Axes.AxisY2, ghY2Axis, chkY2AutoScale, chkY2ZeroBased, cmbY2Zoom, txtY2Minimum, txtY2Maximum);
 
-            // Only the Y2 chart axis gets its auto flags pushed from the options here. With a zero
+            // The Y chart axes get their auto flags pushed from the options here. With a zero
             // origin only Min is set to 0 and Max is left as the chart has it.
-            if (Options.Axes.AxisY2.AutoScaled)
+            foreach (var a in new[] { Tuple.Create(AxisY1, Options.Axes.AxisY1), Tuple.Create(AxisY2, Options.Axes.AxisY2) })
             {
-                AxisY2.AutoMax = true;
-                AxisY2.AutoMin = true;
-                AxisY2.AutoOrigin = true;
-            }
-            else
-            {
-                AxisY2.AutoMax = false;
-                AxisY2.AutoMin = false;
-                AxisY2.AutoOrigin = false;
-                if (Options.Axes.AxisY2.ZeroBased)
+                if (a.Item2.AutoScaled)
                 {
-                    AxisY2.Min = 0;
+                    a.Item1.AutoMax = true;
+                    a.Item1.AutoMin = true;
+                    a.Item1.AutoOrigin = true;
                 }
                 else
                 {
-                    AxisY2.Min = Options.Axes.AxisY2.Minimum;
-                    AxisY2.Max = Options.Axes.AxisY2.Maximum;
+                    a.Item1.AutoMax = false;
+                    a.Item1.AutoMin = false;
+                    a.Item1.AutoOrigin = false;
+                    if (a.Item2.ZeroBased)
+                    {
+                        a.Item1.Min = 0;
+                    }
+                    else
+                    {
+                        a.Item1.Min = a.Item2.Minimum;
+                        a.Item1.Max = a.Item2.Maximum;
+                    }
                 }
             }
 

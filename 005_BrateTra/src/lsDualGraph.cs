@@ -938,6 +938,9 @@ namespace BrateTra {
                // Get sample counter for picking up sample point in auto scale
                SampleCounter = ds.SeriesList[0].PointData.Statistics.N;
             }
+            // SetGraphMode rescales the charts, so it comes before the scale editor pushes the
+            // file's axis options onto them.
+            SetGraphMode(GraphMode);
             // Reinit scale editor
             asEditor.Initialize(grGraph1.Chart.ChartArea.AxisX,
                                 grGraph2.Chart.ChartArea.AxisX,
@@ -946,7 +949,6 @@ namespace BrateTra {
                                 Options);
             txtGraphNote.Text = ItemList.Note;
             txtGraphTitle.Text = ItemList.Title;
-            SetGraphMode(GraphMode);
             NewGraph = false;
          } else {
             // Cancelling the dialog or naming a missing file clears FileName.
