@@ -1123,9 +1123,9 @@ namespace BrateTra {
             // load backup file
             string[] lines = { "" };
             using (StreamReader streamReader = new StreamReader(fileName, Encoding.Default)) {
-               // Lines are split on "\r\n", which is what WriteLine produces on Windows. Blank
-               // lines are dropped by RemoveEmptyEntries.
-               lines = streamReader.ReadToEnd().Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+               // Lines are split on "\r\n" or "\n", whichever WriteLine wrote (Windows or Mono).
+               // Blank lines are dropped by RemoveEmptyEntries.
+               lines = streamReader.ReadToEnd().Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
             }
 
             // open the file
@@ -1322,6 +1322,9 @@ namespace BrateTra {
             string unnamedTitle = string.Format(Globals.Localizer.GetText(HSecGraph, HkeytxtUntitled), mUnitledCounter);
             ItemList.FileName = Path.Combine(Globals.Settings.AppFolderGraph, String.Format("{0}.{1}", unnamedTitle, "dlgx"));
          }
+         // The backup opens through the graph file it names, so a graph file not there yet is
+         // written first.
+         if (!File.Exists(ItemList.FileName)) { bool newGraph = NewGraph; NewGraph = false; SaveGraph(); NewGraph = newGraph; }
 
          // The backup sits next to the graph file, with the same name and the .dbck extension.
          BackupFileName = Globals.ChangeFileExtension(ItemList.FileName, "dbck");
