@@ -185,6 +185,7 @@ namespace WinSD9
         public MasstrackWizard(WSD9Transmitters transmitters)
         {
             InitializeComponent();
+            txtSampleCount.TextBox.MinimumSize = new Size(30, 0);   // the designer width, which Mono leaves at 1 px
             Transmitters = transmitters;
             ItemList = new WSD9ItemList(this);
             MasstrackTransmitter = null;

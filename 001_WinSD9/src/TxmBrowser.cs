@@ -232,6 +232,7 @@ namespace WinSD9
         /// </summary>
         private void IntializeVariables()
         {
+            txtRefreshTime.TextBox.MinimumSize = new System.Drawing.Size(30, 0);   // the designer width, which Mono leaves at 1 px
             WinSD9Globals.Settings.OnThemeChanged += new WSD9Settings.OnThemeChangedEventHandler(Settings_OnThemeChanged);
 
              // Init variables

@@ -92,6 +92,7 @@ namespace WinSD9
         public TxmComHistory(WSD9Transmitters transmitters)
         {
             InitializeComponent();
+            txtCapacity.TextBox.MinimumSize = new Size(50, 0);   // the designer width, which Mono leaves at 1 px
 
             // This subscribes to a global settings object. FormClosing removes the handler so that
             // the closed form is no longer kept alive and refreshed.

@@ -65,6 +65,7 @@ namespace WinSD9
         public TxmFindItem(IWSD9Transmitter txm, WSD9Item selectedItem)
         {
             InitializeComponent();
+            txtFind.TextBox.MinimumSize = new System.Drawing.Size(200, 0);   // the designer width, which Mono leaves at 1 px
             InitGrid();
 
             // Subscribes to a global settings event, so the handler must be removed again when the
@@ -88,6 +89,7 @@ namespace WinSD9
         public TxmFindItem(IWSD9Transmitter txm, WSD9Item selectedItem, string searchText)
         {
             InitializeComponent();
+            txtFind.TextBox.MinimumSize = new System.Drawing.Size(200, 0);   // the designer width, which Mono leaves at 1 px
             InitGrid();
 
             WinSD9Globals.Settings.OnThemeChanged += new WSD9Settings.OnThemeChangedEventHandler(Settings_OnThemeChanged);

@@ -112,6 +112,7 @@ namespace BrivaNo
     public WSD9FormDensity(IWSD9Transmitter txm, WSD9Localizer localizer, WSD9Settings settings)
     {
       InitializeComponent();
+      txtDuration.TextBox.MinimumSize = new Size(30, 0);   // the designer width, which Mono leaves at 1 px
 
       Transmitter = txm;
       Localizer = localizer;

@@ -20,6 +20,7 @@ namespace WSD9DMXDisplay
             // The form must exist before theme, language and the character set are applied,
             // because those steps write into its controls.
             InitializeComponent();
+            txtTestText.TextBox.MinimumSize = new Size(100, 0);   // the designer width, which Mono leaves at 1 px
             this.Localizer = localizer;
             this.Settings = settings;
             this.ConfigDirectory = string.Empty;
@@ -41,6 +42,7 @@ namespace WSD9DMXDisplay
         public CharSetDesigner(WSD9Localizer localizer, WSD9Settings settings, string configDirectory, string defaultFileName)
         {
             InitializeComponent();
+            txtTestText.TextBox.MinimumSize = new Size(100, 0);   // the designer width, which Mono leaves at 1 px
             this.Localizer = localizer;
             this.Settings = settings;
             this.ConfigDirectory = configDirectory;

@@ -339,6 +339,7 @@ namespace GalvoRo
     public WSD9FormRemoteDisplay(IWSD9Transmitter txm, WSD9Localizer localizer, WSD9Settings settings, string charSetFileFullPath)
     {
       InitializeComponent();
+      txtRefreshTime.TextBox.MinimumSize = new Size(30, 0);   // the designer width, which Mono leaves at 1 px
 
       Icon = WSD9AppVersion.GetAppIcon();
 
