@@ -360,15 +360,8 @@ namespace WinSD9
 
             if (updateHistory)
             {
-                // Add the history element to the internal history
-                if (mHistory.Count == 0)
-                {
-                    mHistory.Add(data);
-                }
-                else
-                {
-                    mHistory.Insert(0, data);
-                }
+                // Add the history element to the internal history, which keeps its capacity
+                mHistory.Update(data);
 
                 // update both histories
                 UpdateHistory(data, 1);
