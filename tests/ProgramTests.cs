@@ -329,7 +329,7 @@ namespace RCTConsole.Tests
             Click(r.Explorer, "OnComHistoryClick");
             var history = r.Main.MdiChildren.OfType<TxmComHistory>().Single();
             var box = Ui.Get<ToolStripTextBox>(history, "txtCapacity");
-            Assert.Same(box, box.Owner.GetItemAt(box.Bounds.X + 25, box.Bounds.Y + 5));   // where the user clicks into it
+            Assert.Same(box.TextBox, box.Owner.GetChildAtPoint(new System.Drawing.Point(box.Bounds.X + 25, box.Bounds.Y + 5)));   // where the user clicks into it
             box.Text = "33"; Ui.Call(history, "txtCapacity_KeyDown", box, new KeyEventArgs(Keys.Return));
             for (int i = 0; i < 36; i++) r.Pick(i % 2 == 0 ? 65 : 70);
             Assert.Equal(("33 entries", 33), (Ui.Get<RibbonLabel>(history, "rlblItemCount").Text, Ui.Get<Grid>(history, "fgComHistoryView").Rows.Count - 1));
