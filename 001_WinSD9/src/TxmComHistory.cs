@@ -92,6 +92,7 @@ namespace WinSD9
         public TxmComHistory(WSD9Transmitters transmitters)
         {
             InitializeComponent();
+            txtCapacity.TextBox.MinimumSize = new Size(50, 0);   // the designer width, which Mono leaves at 1 px
 
             // This subscribes to a global settings object. FormClosing removes the handler so that
             // the closed form is no longer kept alive and refreshed.
@@ -359,15 +360,8 @@ namespace WinSD9
 
             if (updateHistory)
             {
-                // Add the history element to the internal history
-                if (mHistory.Count == 0)
-                {
-                    mHistory.Add(data);
-                }
-                else
-                {
-                    mHistory.Insert(0, data);
-                }
+                // Add the history element to the internal history, which keeps its capacity
+                mHistory.Update(data);
 
                 // update both histories
                 UpdateHistory(data, 1);
