@@ -282,6 +282,16 @@ namespace RCTConsole.Tests
             Assert.Equal(new object[] { "[°F]", "[°F]" }, new[] { grid[3, 4], grid[3, 5] });   // verified temperature and its error
             for (int row = 4; row < 8; row++)
                 Assert.InRange(double.Parse((string)grid[row, 5]) - (double.Parse((string)grid[row, 4]) - double.Parse((string)grid[row, 3])), -0.011, 0.011);
+            var errors = Enumerable.Range(4, 4).Select(row => double.Parse((string)grid[row, 5])).ToList();
+            TesterRun.Press(r.Tester, "butSaveProject");
+            r.Settings.TxmTesterDialogTimeout = 0;
+            r.Tester.Close();
+            r.Dut.Items.UnitSystem = WSD9Utility.UnitSystemEnum.Metric;     // reopened under metric units
+            r.Open(TesterRun.OpenRecent);
+            r.ShowPage(rtd = r.Test<WSD9TestRtd>());
+            grid = rtd.ReportSheet;
+            Assert.Equal("[°C]", grid[3, 5]);
+            for (int row = 4; row < 8; row++) Assert.InRange(double.Parse((string)grid[row, 5]) - errors[row - 4] / 1.8, -0.011, 0.011);
         }
 
         [Fact]

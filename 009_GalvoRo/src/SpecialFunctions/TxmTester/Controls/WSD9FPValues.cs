@@ -129,7 +129,9 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
             loaded = true;
             // Only the list is cleared; the summary objects are reused and overwritten in place,
-            // keeping any fields absent from the file.
+            // keeping any fields absent from the file. The values are in base units: they are shown
+            // in the list's unit (the current one), not in the unit saved with them.
+            int unit = Count > 0 ? this[0].Unit : -1;
             Clear();
             foreach (XmlNode fpNode in valuesNode)
             {
@@ -140,6 +142,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
                     // After the first failure loaded stays false, so all later Value nodes are
                     // skipped, not only the failed one.
                     loaded &= value.Load(fpNode, transmitter);
+                    if (unit >= 0) value.Unit = unit;
                     if (loaded)
                         Add(value);
                 }
