@@ -295,7 +295,7 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
-        public void ZeroCalibrationAveragesOnlyTheRunsMade()
+        public void PhaseResponseRunsEachPhaseAndAveragesAndExportsOnlyTheZeroRunsMade()
         {
             using var r = new TesterRun();
             r.OpenConnected();
@@ -303,10 +303,18 @@ namespace RCTConsole.Tests
             var setup = r.Test<WSD9TestPhaseResponseSetup>();
             setup.StartZeroCalRepeat = 1;
             setup.EndZeroCalRepeat = 3;
+            setup.EndPhase.Value = 0.00003;                                 // from 0.00001 s in steps of 0.00001 s
             var phase = r.Test<WSD9TestPhaseResponse>();
             r.Run(phase, 120);
+            Assert.Equal(3, phase.PhaseResults.Count(v => !v.Dirty));
             double written = Convert.ToDouble(r.Read(r.Dut, 20));          // the start average, written to the device
             Assert.All(new[] { written, phase.StartZeroResults.Average.Value, phase.EndZeroResults.Average.Value }, v => Assert.Equal(0.0012, v, 6));
+            r.Tester.ExportToExcel(false);                                  // as the auto test exports
+            var book = new C1.C1Excel.C1XLBook();
+            book.Load(r.Tests.ExportFileName);
+            var sheet = book.Sheets[0];
+            int head = Enumerable.Range(0, 100).First(row => "Before test".Equals(sheet[row, 1].Value));
+            Assert.Equal(new[] { 1, 3, 1 }, Enumerable.Range(1, 3).Select(c => Enumerable.Range(head + 2, 3).Count(row => sheet[row, c].Value != null)));
         }
 
         [Fact]

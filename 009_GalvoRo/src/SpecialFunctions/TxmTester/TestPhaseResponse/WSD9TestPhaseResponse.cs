@@ -512,7 +512,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestPhaseResponse
       MergeCells(fgResults, idx, (int)PhaseColIdEnum.Run, idx, (int)PhaseColIdEnum.Note, GetText(HKeyheadPhaseResponse), groupStyle);
 
       //2nd row
-      int rows = (int)((Setup.EndPhase.Value - Setup.StartPhase.Value) / Setup.PhaseIncrement.Value) + 1;
+      int rows = (int)Math.Round((Setup.EndPhase.Value - Setup.StartPhase.Value) / Setup.PhaseIncrement.Value) + 1;
       if (PhaseResults != null)
       {
         PhaseResults = null;
@@ -1955,17 +1955,17 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestPhaseResponse
         cell = excelSheet[TesterForm.ExcelRowIndex, (int)ZCalColIdEnum.Run - 1];
         // Runs are numbered from 0 here, while the grid numbers them from 1.
         cell.Value = i;
-        if (i <= StartZeroResults.Count)
+        if (i <= StartZeroResults.Count && !StartZeroResults[i].Dirty)
         {
           cell = excelSheet[TesterForm.ExcelRowIndex, (int)ZCalColIdEnum.BeforeTest - 1];
           cell.Value = StartZeroResults[i].ToUnit();
         }
-        if (i <= EndZeroResults.Count)
+        if (i <= EndZeroResults.Count && !EndZeroResults[i].Dirty)
         {
           cell = excelSheet[TesterForm.ExcelRowIndex, (int)ZCalColIdEnum.AfterTest - 1];
           cell.Value = EndZeroResults[i].ToUnit();
         }
-        if ((i <= StartZeroResults.Count) && (i <= EndZeroResults.Count))
+        if ((i <= StartZeroResults.Count) && (i <= EndZeroResults.Count) && !StartZeroResults[i].Dirty && !EndZeroResults[i].Dirty)
         {
           double diff = StartZeroResults[i].ToUnit() - EndZeroResults[i].ToUnit();
           cell = excelSheet[TesterForm.ExcelRowIndex, (int)ZCalColIdEnum.ZeroShift - 1];
