@@ -282,10 +282,20 @@ namespace RCTConsole.Tests
             Assert.Equal(new object[] { "[°F]", "[°F]" }, new[] { grid[3, 4], grid[3, 5] });   // verified temperature and its error
             for (int row = 4; row < 8; row++)
                 Assert.InRange(double.Parse((string)grid[row, 5]) - (double.Parse((string)grid[row, 4]) - double.Parse((string)grid[row, 3])), -0.011, 0.011);
+            var errors = Enumerable.Range(4, 4).Select(row => double.Parse((string)grid[row, 5])).ToList();
+            TesterRun.Press(r.Tester, "butSaveProject");
+            r.Settings.TxmTesterDialogTimeout = 0;
+            r.Tester.Close();
+            r.Dut.Items.UnitSystem = WSD9Utility.UnitSystemEnum.Metric;     // reopened under metric units
+            r.Open(TesterRun.OpenRecent);
+            r.ShowPage(rtd = r.Test<WSD9TestRtd>());
+            grid = rtd.ReportSheet;
+            Assert.Equal("[°C]", grid[3, 5]);
+            for (int row = 4; row < 8; row++) Assert.InRange(double.Parse((string)grid[row, 5]) - errors[row - 4] / 1.8, -0.011, 0.011);
         }
 
         [Fact]
-        public void ZeroCalibrationAveragesOnlyTheRunsMade()
+        public void PhaseResponseRunsEachPhaseAndAveragesAndExportsOnlyTheZeroRunsMade()
         {
             using var r = new TesterRun();
             r.OpenConnected();
@@ -293,10 +303,18 @@ namespace RCTConsole.Tests
             var setup = r.Test<WSD9TestPhaseResponseSetup>();
             setup.StartZeroCalRepeat = 1;
             setup.EndZeroCalRepeat = 3;
+            setup.EndPhase.Value = 0.00003;                                 // from 0.00001 s in steps of 0.00001 s
             var phase = r.Test<WSD9TestPhaseResponse>();
             r.Run(phase, 120);
+            Assert.Equal(3, phase.PhaseResults.Count(v => !v.Dirty));
             double written = Convert.ToDouble(r.Read(r.Dut, 20));          // the start average, written to the device
             Assert.All(new[] { written, phase.StartZeroResults.Average.Value, phase.EndZeroResults.Average.Value }, v => Assert.Equal(0.0012, v, 6));
+            r.Tester.ExportToExcel(false);                                  // as the auto test exports
+            var book = new C1.C1Excel.C1XLBook();
+            book.Load(r.Tests.ExportFileName);
+            var sheet = book.Sheets[0];
+            int head = Enumerable.Range(0, 100).First(row => "Before test".Equals(sheet[row, 1].Value));
+            Assert.Equal(new[] { 1, 3, 1 }, Enumerable.Range(1, 3).Select(c => Enumerable.Range(head + 2, 3).Count(row => sheet[row, c].Value != null)));
         }
 
         [Fact]
