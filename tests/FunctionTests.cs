@@ -292,12 +292,14 @@ namespace RCTConsole.Tests
                 r.Click("Save the data logger file");
                 Assert.True(File.Exists(dlgx));
                 var first = form.Samples[5].Values.Select(v => (float)v).ToArray();
+                var cells = Enumerable.Range(3, 7).Select(c => grid[2 + 5, c]).ToArray();
                 FunctionRun.OnFileDialog(dlgx);
                 r.Click("Open a data logger file");
                 Ui.Pump(500);
                 Assert.Equal(512, form.Samples.Count);
                 var again = form.Samples[5].Values.ToArray();   // the file keeps display units: the driver level in %
                 Assert.All(Enumerable.Range(0, first.Length), i => Assert.Equal(first[i], again[i], Math.Abs(first[i]) * 1e-6));
+                Assert.Equal(cells, Enumerable.Range(3, 7).Select(c => grid[2 + 5, c]));   // the driver level in % as before
                 Assert.Equal("dump.dlgx - Memory dump", form.Text);
 
                 FunctionRun.OnFileDialog(xls);

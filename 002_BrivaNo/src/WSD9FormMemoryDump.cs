@@ -1139,12 +1139,10 @@ namespace BrivaNo
                     var item = element.Item;
 
                     var variable = item.Variables[0];
-                    var unit = Transmitter.GetUnit(item, variable);
-                    var baseValue = Samples[sampleIndex].Values[itemIndex];
 
-                    // ToBase stores the sample into the transmitter item. GetItemValue then reads
-                    // it back formatted, so the item's current value is overwritten for each cell.
-                    Transmitter.ToBase(baseValue.ToString(), variable, unit);
+                    // The samples hold base values, as after an upload: the value is stored into the
+                    // transmitter item and GetItemValue reads it back formatted in the display unit.
+                    variable.Value = (float) Samples[sampleIndex].Values[itemIndex];
 
                     var value = Transmitter.GetItemValue(element.Item, 0, WSD9Utility.ItemDisplayMode.ValueOnly);
 
