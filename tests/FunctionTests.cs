@@ -305,6 +305,23 @@ namespace RCTConsole.Tests
                 FunctionRun.OnFileDialog(xls);
                 r.Click("Export to Excel");
                 Assert.True(new FileInfo(xls).Length > 0);
+
+                r.Click("Show the graph");   // item 59 added to its item list comes first; the others keep their own values
+                Ui.OnDialog<BrateTra.GraphWizard>(w =>
+                {
+                    var editor = Ui.Get<WSD9ItemListEditor>(w, "itmListEditor");
+                    Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(editor, "fgSource").Rows.Cast<C1.Win.C1FlexGrid.Row>().First(x => x.UserData == r.B.Item(59)).Selected = true;
+                    Ui.Get<ToolStripButton>(editor, "butAddItem").PerformClick();
+                    var steps = Ui.Get<WSD9Wizard.Wizard>(w, "wizSettings");
+                    foreach (var step in new[] { steps.UIStringNext, steps.UIStringNext, steps.UIStringFinsih }) Ui.Click(steps, step);
+                });
+                Ui.Call(r.Form<WSD9FormGraph>().GraphControl, "lnkItemList_LinkClicked", null, null);
+                r.Form<WSD9FormGraph>().Close();
+                r.Click("Show the graph");
+                var series = r.Form<WSD9FormGraph>().GraphControl.Graph1.Chart.ChartGroups[0].ChartData.SeriesList;
+                var driver = r.B.Item(184);
+                driver.BaseValue = form.Samples[5].Values[0];
+                Assert.Equal((float)txm.ToUnit(driver, 0), ((System.Drawing.PointF)series[1].PointData[5]).Y, 4);   // series 0 is item 59
             }
         }
 

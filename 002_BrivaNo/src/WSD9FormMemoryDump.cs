@@ -841,7 +841,7 @@ namespace BrivaNo
 
             // ItemList is taken over from the opened graph, so the grid columns follow the file,
             // not the seven default items.
-            ItemList = graph.ItemList;
+            SampleItemList = ItemList = graph.ItemList;
 
             if (ItemList.Count == 0)
                 return false;
@@ -1177,6 +1177,7 @@ namespace BrivaNo
                 (answer.Length >= DataLoggerByteCount))
             {
                 Samples = new WSD9Samples(null);
+                SampleItemList = ItemList;
                 grid.BeginUpdate();
                 // The answer is walked in 32-byte records (8 items × 4 bytes). A 16384-byte answer
                 // yields 512 rows. Slot 0 of each record is the sample time, and slots 1–7 map to
@@ -1379,9 +1380,12 @@ namespace BrivaNo
             if ((Samples != null) && (Samples.Count > 0))
             {
                 double timeValue = 0;
-                // Items added to the list in the graph window have no uploaded values.
-                for (var i = 0; i < ItemList.Count && i < Samples[0].Values.Count; i++)
+                for (var i = 0; i < ItemList.Count; i++)
                 {
+                    // Each item takes its values from its own column, its index in the list the
+                    // samples came with; an item added in the graph window has none.
+                    var column = SampleItemList.FindIndex(e => e.Item == ItemList[i].Item);
+                    if (column < 0) continue;
                     var data = new PointF[Samples.Count];
                     foreach (var sample in Samples)
                     {
@@ -1392,7 +1396,7 @@ namespace BrivaNo
 
                         var item = ItemList[i].Item;
                         var transmitter = ItemList[i].Transmitter;
-                        var value = sample.Values[i];
+                        var value = sample.Values[column];
 
                         //shoud never happend
                         if (transmitter != null && item != null)
@@ -1500,6 +1504,9 @@ namespace BrivaNo
         public DataLoggerModeEnum State { get; set; }
 
         public WSD9Samples Samples { get; set; }
+
+        // The item list of the upload or opened file: the samples' values are in its order.
+        private WSD9ItemList SampleItemList { get; set; }
 
         public string ExcelFileName { get; set; }
 
