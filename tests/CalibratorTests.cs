@@ -648,7 +648,7 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
-        public void RefusesToStartAnEmptyPlanOrWithoutAScale()
+        public void RefusesToStartAnEmptyPlanOrWithoutAScaleAndStartsANewPlanWithTheScaleSetUpBefore()
         {
             using (var r = new CalibratorRun())
             {
@@ -661,6 +661,13 @@ namespace RCTConsole.Tests
                 Ui.Pump(300);
                 Assert.Equal(new[] { "Empty calibration plan", "Scale not found" }, r.Messages.Where(x => !x.Contains("changed")));
                 Assert.Equal(AutoCalibrationStates.Idle, Ui.Get<WSD9Measurements>(form, "Measurements").AutoCalState);
+                Prepare(r, form);   // the scale set up, then a new plan that loads the scales from the settings again
+                CalibratorTests.NewCalibration(r, form, "newCalibrationRButton", 0.3);
+                CalibratorRun.Press(form, "startCalibrationRButton");
+                Ui.Pump(300);
+                Assert.Equal(AutoCalibrationStates.Executing, Ui.Get<WSD9Measurements>(form, "Measurements").AutoCalState);
+                CalibratorRun.OnDialog<WSD9FormAbortCal>(d => { Ui.Until(() => d.IsStopped); Ui.Get<Button>(d, "butCancel").PerformClick(); });
+                CalibratorRun.Press(form, "aborCalibrationRButton");
             }
         }
     }

@@ -136,6 +136,8 @@ namespace BrivaNo.Functions.Calibrator
 			// can correct the marked fields or retry the connection.
 			if (Save())
 			{
+				// The scales are kept in the program's settings, which load them again.
+				Scales.Save();
 				DialogResult = DialogResult.OK;		
 			}
 		}
