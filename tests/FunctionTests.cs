@@ -292,17 +292,36 @@ namespace RCTConsole.Tests
                 r.Click("Save the data logger file");
                 Assert.True(File.Exists(dlgx));
                 var first = form.Samples[5].Values.Select(v => (float)v).ToArray();
+                var cells = Enumerable.Range(3, 7).Select(c => grid[2 + 5, c]).ToArray();
                 FunctionRun.OnFileDialog(dlgx);
                 r.Click("Open a data logger file");
                 Ui.Pump(500);
                 Assert.Equal(512, form.Samples.Count);
                 var again = form.Samples[5].Values.ToArray();   // the file keeps display units: the driver level in %
                 Assert.All(Enumerable.Range(0, first.Length), i => Assert.Equal(first[i], again[i], Math.Abs(first[i]) * 1e-6));
+                Assert.Equal(cells, Enumerable.Range(3, 7).Select(c => grid[2 + 5, c]));   // the driver level in % as before
                 Assert.Equal("dump.dlgx - Memory dump", form.Text);
 
                 FunctionRun.OnFileDialog(xls);
                 r.Click("Export to Excel");
                 Assert.True(new FileInfo(xls).Length > 0);
+
+                r.Click("Show the graph");   // item 59 added to its item list comes first; the others keep their own values
+                Ui.OnDialog<BrateTra.GraphWizard>(w =>
+                {
+                    var editor = Ui.Get<WSD9ItemListEditor>(w, "itmListEditor");
+                    Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(editor, "fgSource").Rows.Cast<C1.Win.C1FlexGrid.Row>().First(x => x.UserData == r.B.Item(59)).Selected = true;
+                    Ui.Get<ToolStripButton>(editor, "butAddItem").PerformClick();
+                    var steps = Ui.Get<WSD9Wizard.Wizard>(w, "wizSettings");
+                    foreach (var step in new[] { steps.UIStringNext, steps.UIStringNext, steps.UIStringFinsih }) Ui.Click(steps, step);
+                });
+                Ui.Call(r.Form<WSD9FormGraph>().GraphControl, "lnkItemList_LinkClicked", null, null);
+                r.Form<WSD9FormGraph>().Close();
+                r.Click("Show the graph");
+                var series = r.Form<WSD9FormGraph>().GraphControl.Graph1.Chart.ChartGroups[0].ChartData.SeriesList;
+                var driver = r.B.Item(184);
+                driver.BaseValue = form.Samples[5].Values[0];
+                Assert.Equal((float)txm.ToUnit(driver, 0), ((System.Drawing.PointF)series[1].PointData[5]).Y, 4);   // series 0 is item 59
             }
         }
 
