@@ -141,37 +141,43 @@ namespace BrateTra
             InitAxisProperties(axisY1, Options.Axes.AxisY1, ghY1Axis, chkY1AutoScale, chkY1ZeroBased, cmbY1Zoom, txtY1Minimum, txtY1Maximum);
             InitAxisProperties(axisY2, Options.Axes.AxisY2, ghY2Axis, chkY2AutoScale, chkY2ZeroBased, cmbY2Zoom, txtY2Minimum, txtY2Maximum);
 
-            // The Y chart axes get their auto flags pushed from the options here. With a zero
-            // origin only Min is set to 0 and Max is left as the chart has it.
-            foreach (var a in new[] { Tuple.Create(AxisY1, Options.Axes.AxisY1), Tuple.Create(AxisY2, Options.Axes.AxisY2) })
-            {
-                if (a.Item2.AutoScaled)
-                {
-                    a.Item1.AutoMax = true;
-                    a.Item1.AutoMin = true;
-                    a.Item1.AutoOrigin = true;
-                }
-                else
-                {
-                    a.Item1.AutoMax = false;
-                    a.Item1.AutoMin = false;
-                    a.Item1.AutoOrigin = false;
-                    if (a.Item2.ZeroBased)
-                    {
-                        a.Item1.Min = 0;
-                    }
-                    else
-                    {
-                        a.Item1.Min = a.Item2.Minimum;
-                        a.Item1.Max = a.Item2.Maximum;
-                    }
-                }
-            }
+            // The Y chart axes get their auto flags pushed from the options here.
+            PushAxisOptions(AxisY1, Options.Axes.AxisY1);
+            PushAxisOptions(AxisY2, Options.Axes.AxisY2);
 
             // Labels are applied last and do not depend on the axis values.
             SetLanguage();
             FormLoad = false;
             return true;
+        }
+
+        /// <summary>
+        /// Sets the chart axis's auto flags, and its Min/Max when it is not auto scaled, from the options.
+        /// With a zero origin only Min is set to 0 and Max is left as the chart has it.
+        /// </summary>
+        private void PushAxisOptions(C1.Win.C1Chart.Axis axis, GraphOptionsAxis optionAxis)
+        {
+            if (optionAxis.AutoScaled)
+            {
+                axis.AutoMax = true;
+                axis.AutoMin = true;
+                axis.AutoOrigin = true;
+            }
+            else
+            {
+                axis.AutoMax = false;
+                axis.AutoMin = false;
+                axis.AutoOrigin = false;
+                if (optionAxis.ZeroBased)
+                {
+                    axis.Min = 0;
+                }
+                else
+                {
+                    axis.Min = optionAxis.Minimum;
+                    axis.Max = optionAxis.Maximum;
+                }
+            }
         }
 
         /// <summary>
