@@ -287,6 +287,9 @@ namespace RCTConsole.Tests
                 var graph = r.Form<WSD9FormGraph>().GraphControl.Graph1.Chart.ChartGroups[0].ChartData.SeriesList[0];
                 Assert.Equal(512, ((System.Drawing.PointF[])graph.PointData.CopyDataOut()).Length);
 
+                // The graph saves under its bare default name, so Mono's file dialog opens in its last folder (an earlier
+                // test's, gone) or else the desktop, with a warning if that is missing too.
+                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
                 string dlgx = Path.Combine(WSD9Utility.WinSD9_CONFIGDIR, "dump.dlgx"), xls = Path.ChangeExtension(dlgx, "xls");
                 FunctionRun.OnFileDialog(dlgx);
                 r.Click("Save the data logger file");
