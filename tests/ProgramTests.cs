@@ -63,7 +63,9 @@ namespace RCTConsole.Tests
             WinSD9Globals.Localizer = WSD9Localizer.FromFileName(WinSD9Globals.GetLocalizerFileFullPath());
             WinSD9Globals.Localizer.Languages.ActiveLanguageID = WinSD9Globals.Settings.UICultureName;
             WSD9Utility.HostLanguage = WinSD9Globals.Localizer.Languages.ActiveLanguage;
-            WinSD9Globals.HelpManager = new WSD9HelpManager.HelpManager { Localizer = WinSD9Globals.Localizer, Settings = WinSD9Globals.Settings };
+            WinSD9Globals.HelpManager = new WSD9HelpManager.HelpManager { Localizer = WinSD9Globals.Localizer, Settings = WinSD9Globals.Settings,
+                ExecutablePath = Path.Combine(repo, "001_WinSD9", "bin", "Debug", "WinSD9.exe"), HelpBaseFileName = WinSD9Globals.WinSD9_HELP_FILENAME,
+                HelpFolderName = WinSD9Globals.WinSD9_HELP_FOLDERNAME, HelpNodeName = WinSD9Globals.WinSD9_HELP_NODENAME };
             WinSD9Globals.CheckAppFolders();
             WinSD9Globals.ComPorts = new WSD9ComPorts(true);
             WinSD9Globals.Transmitters = new WSD9Transmitters(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Transmitters"), WinSD9Globals.Settings.Simulation);
@@ -333,6 +335,25 @@ namespace RCTConsole.Tests
             box.Text = "33"; Ui.Call(history, "txtCapacity_KeyDown", box, new KeyEventArgs(Keys.Return));
             for (int i = 0; i < 36; i++) r.Pick(i % 2 == 0 ? 65 : 70);
             Assert.Equal(("33 entries", 33), (Ui.Get<RibbonLabel>(history, "rlblItemCount").Text, Ui.Get<Grid>(history, "fgComHistoryView").Rows.Count - 1));
+        }
+
+        [Fact]
+        public void F1StartsTheHelpViewerOnceWithTheTopicOfTheFormItIsPressedIn()
+        {
+            using var r = new WinSD9Run();
+            using var dir = new TestFolder();
+            string log = dir.File("viewer.log", ""), viewer = dir.File("viewer", "#!/bin/sh\necho \"${1#*::}\" >> \"" + log + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + viewer).WaitForExit();
+            Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);   // as start.sh sets it
+            Click(r.Explorer, "OnComHistoryClick");
+            var history = r.Main.MdiChildren.OfType<TxmComHistory>().Single();
+            foreach (Control c in new[] { Ui.Get<Grid>(history, "fgComHistoryView"), r.Ex<RibbonComboBox>("mItemsComboBox").TextBox })
+            {
+                c.Focus();   // the key as the message loop hands it to the focused control
+                typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { Message.Create(c.Handle, 0x100, (IntPtr)Keys.F1, IntPtr.Zero) });
+                Ui.Pump(500);
+            }
+            Assert.Equal(new[] { "/TxmComHistory.htm", "/WinSD9Main.htm" }, File.ReadAllLines(log));
         }
 
         [Fact]

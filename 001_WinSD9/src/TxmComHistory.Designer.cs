@@ -250,6 +250,7 @@ namespace WinSD9
             this.Controls.Add(this.fgComHistoryView);
             this.Controls.Add(this.toolStrip1);
             this.Controls.Add(this.stsBarMain);
+            this.KeyPreview = true;
             this.Name = "TxmComHistory";
             this.Text = "ComHistory";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.TxmComHistory_FormClosing);

@@ -95,12 +95,14 @@ namespace WSD9HelpManager
         {
             // Only a bare F1 press counts. With Alt, Shift or Ctrl held, the method returns false
             // without opening help. The && operators short-circuit, so help opens only when the
-            // key test passes first.
+            // key test passes first. Shown help marks the key handled, so no other KeyPreview
+            // handler (the main window's for an MDI child) shows its own topic as well.
             return
                 (
                 (e.KeyCode == Keys.F1) &&
                 (e.Alt == false && e.Shift == false && e.Control == false) &&
-                (this.ShowHelp( form ) == true)
+                (this.ShowHelp( form ) == true) &&
+                (e.Handled = true)
                 );
         }
 
