@@ -283,6 +283,7 @@ namespace RCTConsole.Tests
             for (int row = 4; row < 8; row++)
                 Assert.InRange(double.Parse((string)grid[row, 5]) - (double.Parse((string)grid[row, 4]) - double.Parse((string)grid[row, 3])), -0.011, 0.011);
             var errors = Enumerable.Range(4, 4).Select(row => double.Parse((string)grid[row, 5])).ToList();
+            double offset = double.Parse((string)grid[8, 2]);                 // RTD 1 offset, under the [°F] of its column
             TesterRun.Press(r.Tester, "butSaveProject");
             r.Settings.TxmTesterDialogTimeout = 0;
             r.Tester.Close();
@@ -292,6 +293,7 @@ namespace RCTConsole.Tests
             grid = rtd.ReportSheet;
             Assert.Equal("[°C]", grid[3, 5]);
             for (int row = 4; row < 8; row++) Assert.InRange(double.Parse((string)grid[row, 5]) - errors[row - 4] / 1.8, -0.011, 0.011);
+            Assert.InRange(double.Parse((string)grid[8, 2]) - (offset - 32) / 1.8, -0.011, 0.011);   // in °C, as its column says
         }
 
         [Fact]
@@ -321,6 +323,7 @@ namespace RCTConsole.Tests
         public void AutoTestRunsEveryTestThenSavesExportsAnExcelReportAndWritesItsLog()
         {
             using var r = new TesterRun();
+            r.Sim.Items.UnitSystem = WSD9Utility.UnitSystemEnum.Metric;   // as the program loads it
             r.OpenConnected();
             r.ShortSettings();
             TesterRun.Press(r.Tester, "butAutoTest");
@@ -341,6 +344,8 @@ namespace RCTConsole.Tests
                                          "Current output 1", "Analog input 1", "Frequency output 1", "Digital IO test" })
                 Assert.Contains(v, cells);
             Assert.Equal(new[] { 5, 13 }, new[] { cells.Count(c => c == "Passed"), cells.Count(c => c == "Failed") });   // with each digital IO
+            var current = r.Test<WSD9TestCurrent>().ReportSheet;                      // reference, measured and error, all in mA
+            Assert.Equal(new[] { "[mA]", "[mA]", "[mA]", "[mA]", "[mA]", "[mA]" }, new[] { current[3, 2], current[3, 3], current[3, 4] }.Concat(cells.Where(c => c.StartsWith("[") && c.EndsWith("A]"))));
             Assert.True(r.TesterControl("MenuBar").Enabled);
         }
 

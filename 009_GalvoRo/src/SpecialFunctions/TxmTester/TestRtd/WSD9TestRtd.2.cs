@@ -533,8 +533,11 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
                     if (TransmitterTests.FixTemperatureErrorAndLimit(item)) Changed = true;
                 }
                 ok &= TransmitterTests.LoadNotes(RTDCalibration.RTD1Notes, testNode, XKEY_RTD1Notes);
+                // The offsets, like the lists, keep the unit they were built with (the current one).
+                int unit = RTDCalibration.RTD1Offset.Unit;
                 subNode = WSD9Xml.GetNode(testNode, XKEY_RTD1Offset);
                 RTDCalibration.RTD1Offset.Load                       (subNode, Transmitter);
+                RTDCalibration.RTD1Offset.Unit = unit;
                 subNode = WSD9Xml.GetNode(testNode, XKEY_RTD1Slope);
                 RTDCalibration.RTD1Slope.Load                        (subNode, Transmitter);
                 subNode = WSD9Xml.GetNode(testNode, XKEY_RTD1Qualification);
@@ -552,8 +555,10 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
                     if (TransmitterTests.FixTemperatureErrorAndLimit(item)) Changed = true;
                 }
                 ok &= TransmitterTests.LoadNotes(RTDCalibration.RTD2Notes, testNode, XKEY_RTD2Notes);
+                unit = RTDCalibration.RTD2Offset.Unit;
                 subNode = WSD9Xml.GetNode(testNode, XKEY_RTD2Offset);
                 RTDCalibration.RTD2Offset.Load(subNode, Transmitter);
+                RTDCalibration.RTD2Offset.Unit = unit;
                 subNode = WSD9Xml.GetNode(testNode, XKEY_RTD2Slope);
                 RTDCalibration.RTD2Slope.Load(subNode, Transmitter);
                 subNode = WSD9Xml.GetNode(testNode, XKEY_RTD2Qualification);
