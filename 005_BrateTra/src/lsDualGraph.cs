@@ -1136,8 +1136,6 @@ namespace BrateTra {
             if (!procced) { return procced;  }
 
             // get data points from the file and draw it
-            ChartDataSeriesCollection dataY1Chart1 = Graph1.Chart.ChartGroups.Group0.ChartData.SeriesList;
-            ChartDataSeriesCollection dataY1Chart2 = Graph2.Chart.ChartGroups.Group0.ChartData.SeriesList;
             foreach (WSD9ItemListElement ele in ItemList) {
                List<double> x = new List<double>();
                List<double> y = new List<double>();
@@ -1153,13 +1151,14 @@ namespace BrateTra {
                      y.Add(yValue);
                   }
                }
-               // The same X and Y arrays go into the group-0 series of both graphs, at the
-               // element's Index.
-               dataY1Chart1[ele.Index].X.CopyDataIn(x.ToArray());
-               dataY1Chart1[ele.Index].Y.CopyDataIn(y.ToArray());
-
-               dataY1Chart2[ele.Index].X.CopyDataIn(x.ToArray());
-               dataY1Chart2[ele.Index].Y.CopyDataIn(y.ToArray());
+               // As logging does, the same X and Y arrays go into the series of both groups (Y1
+               // and Y2 axis) of both graphs, at the element's Index.
+               for (int k = 0; k < 2; k++) {
+                  foreach (lsGraph graph in new[] { Graph1, Graph2 }) {
+                     graph.Chart.ChartGroups[k].ChartData.SeriesList[ele.Index].X.CopyDataIn(x.ToArray());
+                     graph.Chart.ChartGroups[k].ChartData.SeriesList[ele.Index].Y.CopyDataIn(y.ToArray());
+                  }
+               }
                x = null;
                y = null;
             }
@@ -1237,6 +1236,7 @@ namespace BrateTra {
                // Update directory name in app settings
                Globals.Settings.AppFolderGraph = Path.GetDirectoryName(ItemList.FileName);
                Changed = false;
+               Options.Changed = false;
                ItemList.Changed = false;
             } catch {
                procced = false;
