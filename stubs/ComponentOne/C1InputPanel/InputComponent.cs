@@ -16,6 +16,7 @@ namespace C1.Win.C1InputPanel
         int width, height;
         string toolTip, error;
         InputContentAlignment hAlign, vAlign = InputContentAlignment.Center;
+        bool entered;
 
         protected InputComponent(Control control)
         {
@@ -28,8 +29,11 @@ namespace C1.Win.C1InputPanel
             control.KeyPress += (s, e) => KeyPress?.Invoke(this, e);
             control.LostFocus += (s, e) => LostFocus?.Invoke(this, e);
             control.TextChanged += (s, e) => TextChanged?.Invoke(this, e);
-            control.Validating += (s, e) => Validating?.Invoke(this, e);
-            control.Validated += (s, e) => Validated?.Invoke(this, e);
+            // An item is validated when it loses the focus it had, as on Windows; not by a whole-form ValidateChildren
+            // (Mono's Form close validates every selectable child, also those never entered and disabled ones).
+            control.Enter += (s, e) => entered = true;
+            control.Validating += (s, e) => { if (entered) Validating?.Invoke(this, e); };
+            control.Validated += (s, e) => { if (entered) Validated?.Invoke(this, e); entered = false; };
         }
 
         public event EventHandler Click, LostFocus, TextChanged, Validated, MouseLeave;
