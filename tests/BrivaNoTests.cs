@@ -107,6 +107,30 @@ namespace RCTConsole.Tests
             }
         }
 
+        [Fact]
+        public void HomeScreenKeepsTheRegisterAddressAndCountTyped()
+        {
+            using (var b = new RealBrivaNo())
+            {
+                b.Txm.Protocols.Active = b.Txm.Protocols.OfType<WSD9ProtocolModBus>().Single();   // the boxes are ModBus's
+                var settings = new WSD9Settings(Path.Combine(WSD9Utility.WinSD9_CONFIGDIR, "winsd9.xml"));
+                WSD9HomeScreenForm Open()
+                {
+                    var f = new WSD9HomeScreenForm(b.Txm, b.Txm.Localizer, settings);
+                    f.Show();
+                    Assert.True(Ui.Until(() => f.HomeScreenMembers != null));
+                    return f;
+                }
+                decimal Box(Form f, string name) => Ui.Get<C1.Win.C1InputPanel.InputNumericBox>(f, name).Value;
+                var form = Open();
+                Ui.Get<C1.Win.C1InputPanel.InputNumericBox>(form, "RegisterAddressNumBox").Value = 4720;   // the count follows: 6 float registers are left
+                form.Close();
+                form = Open();
+                Assert.Equal(new[] { 4720m, 6m }, new[] { Box(form, "RegisterAddressNumBox"), Box(form, "RegisterCountNumBox") });
+                form.Close();
+            }
+        }
+
         /// <summary>Queues a request built by protocol and returns its entry without sending it.</summary>
         private static WSD9ComHistoryEntry Request(RealBrivaNo b, IWSD9Protocol protocol, WSD9Item item, bool write = false)
         {

@@ -559,8 +559,10 @@ namespace BrivaNo
                 nodeModbus.RemoveAll();
             }
 
-            // Saves the ModbusRegisterAddress and ModbusRegisterCount properties. Nothing in this
-            // form copies the numeric box values into them.
+            // The address and count typed in the numeric boxes are kept in ModbusRegisterAddress
+            // and ModbusRegisterCount and saved.
+            this.ModbusRegisterAddress = (int)this.RegisterAddressNumBox.Value;
+            this.ModbusRegisterCount = (int)this.RegisterCountNumBox.Value;
             WSD9Xml.CreateAttribute(nodeModbus, 
                 WSD9HomeScreenForm.HATTR_MODBUS_REGISTER_ADDRESS, this.ModbusRegisterAddress.ToString());
             WSD9Xml.CreateAttribute(nodeModbus, 
