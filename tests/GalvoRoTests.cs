@@ -269,21 +269,28 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
-        public void RtdErrorsShowInTheDevicesTemperatureUnit()
+        public void RtdErrorsAndOffsetsShowInTheDevicesTemperatureUnit()
         {
             using var r = new TesterRun();
             r.Dut.Items.UnitSystem = WSD9Utility.UnitSystemEnum.English;   // as the Unit System button does for the device
             r.OpenConnected();
             r.ShortSettings();
             r.Settings.TxmTesterDialogTimeout = 30;                          // with its dialogs (answered Yes) the test verifies the constants
+            r.Test<WSD9TestRtdSetup>().RTD2Execute = true;                  // RTD 2 runs after RTD 1
             var rtd = r.Test<WSD9TestRtd>();
-            r.Run(rtd);
+            r.Run(rtd, 90);
             var grid = rtd.ReportSheet;
             Assert.Equal(new object[] { "[°F]", "[°F]" }, new[] { grid[3, 4], grid[3, 5] });   // verified temperature and its error
             for (int row = 4; row < 8; row++)
                 Assert.InRange(double.Parse((string)grid[row, 5]) - (double.Parse((string)grid[row, 4]) - double.Parse((string)grid[row, 3])), -0.011, 0.011);
             var errors = Enumerable.Range(4, 4).Select(row => double.Parse((string)grid[row, 5])).ToList();
-            double offset = double.Parse((string)grid[8, 2]);                 // RTD 1 offset, under the [°F] of its column
+            var written = new[] { 51, 234 }.Select(id => Convert.ToDouble(r.Read(r.Dut, id))).ToArray();   // RTD 1 and 2 offsets written to the device, in °C (as floats)
+            void OffsetsShownIn(Func<double, double> unit)                  // each under the unit of its column
+            {
+                foreach (var (row, offset) in new[] { (8, written[0]), (19, written[1]) })
+                    Assert.Equal(unit(offset), double.Parse((string)rtd.ReportSheet[row, 2]), 0.01 + Math.Abs(offset) * 1e-6);
+            }
+            OffsetsShownIn(c => c * 1.8 + 32);
             TesterRun.Press(r.Tester, "butSaveProject");
             r.Settings.TxmTesterDialogTimeout = 0;
             r.Tester.Close();
@@ -293,7 +300,7 @@ namespace RCTConsole.Tests
             grid = rtd.ReportSheet;
             Assert.Equal("[°C]", grid[3, 5]);
             for (int row = 4; row < 8; row++) Assert.InRange(double.Parse((string)grid[row, 5]) - errors[row - 4] / 1.8, -0.011, 0.011);
-            Assert.InRange(double.Parse((string)grid[8, 2]) - (offset - 32) / 1.8, -0.011, 0.011);   // in °C, as its column says
+            OffsetsShownIn(c => c);
         }
 
         [Fact]

@@ -1457,8 +1457,6 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
 
                 // offset
                 Setup.TxmRtd1Offset.BaseValue    = stats.Offset;
-                // RTD-1 assigns Value directly, while RTD-2 below goes through ToBaseUnit. Keep
-                // this in mind if unit handling is changed.
                 RTD1Offset.Value                 = stats.Offset;
 
                 // slope
@@ -1480,11 +1478,11 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
 
                 // offset
                 Setup.TxmRtd2Offset.BaseValue    = stats.Offset;
-                RTD2Offset.ToBaseUnit(stats.Offset);
+                RTD2Offset.Value                 = stats.Offset;
 
                 // slope
                 Setup.TxmRtd2Slope.BaseValue     = stats.Slope;
-                RTD2Slope.ToBaseUnit(stats.Slope);
+                RTD2Slope.Value                  = stats.Slope;
 
                  RTD2Correlation = stats.Correlation;
                 
