@@ -598,5 +598,31 @@ namespace RCTConsole.Tests
             Assert.Equal("The password is wrong.", refused);
             Assert.True(r.Ex<RibbonButton>("mTxmsConfigEditorButton").Enabled);
         }
+
+        [Fact]
+        public void ModBusChosenInTheTransmitterEditorIsSaved()
+        {
+            using var r = new WinSD9Run();
+            string[] shown = null;
+            Ui.OnDialog<TxmManager>(m =>
+            {
+                Ui.OnDialog<TxmEditor>(e =>
+                {
+                    try
+                    {
+                        var box = Ui.Get<ComboBox>(Ui.Get<C1.Win.C1InputPanel.InputComboBox>(e, "cmbTxmProtocol"), "Control");
+                        shown = box.Items.Cast<object>().Select(box.GetItemText).ToArray();   // the drop-down's texts
+                        box.SelectedIndex = 1; Ui.Call(box, "OnSelectionChangeCommitted", EventArgs.Empty);   // Modbus clicked
+                    }
+                    finally { Click(e, "butOK_Click"); }
+                });
+                Click(m, "butEditTxm_Click");
+                m.Close();
+            });
+            Click(r.Explorer, "OnTransmittersManagerClick");
+            Assert.Equal(new[] { "ALLEDEX Massmeter", "Modbus" }, shown);
+            WinSD9Globals.Transmitters.SaveRecentTransmitters(WinSD9Globals.Settings.Document);   // as the main window does at close
+            Assert.Equal("1", ((System.Xml.XmlElement)WinSD9Globals.Settings.Document.SelectSingleNode("//RecentTransmitters/TXM")).GetAttribute("Protocol"));
+        }
     }
 }

@@ -155,7 +155,10 @@ namespace C1.Win.C1InputPanel
         public int SelectedIndex { get { return box.SelectedIndex; } set { box.SelectedIndex = value; } }
         public object SelectedItem { get { return box.SelectedItem; } set { box.SelectedItem = value; } }
         public object SelectedValue { get { return box.SelectedValue; } set { box.SelectedValue = value; } }
-        public object DataSource { get { return box.DataSource; } set { box.DataSource = value; } }
+        object source;
+        // Mono's ComboBox reads DisplayMember and ValueMember through the class of the list's first item; a list of items of
+        // several classes (a transmitter's protocols) is handed on as one whose members are read on each item, as the control it stands in for does.
+        public object DataSource { get { return source; } set { source = value; box.DataSource = value is System.Collections.IList list && !(value is ITypedList) ? new OwnMembers(list) : value; } }
         public string DisplayMember { get { return box.DisplayMember; } set { box.DisplayMember = value; } }
         public string ValueMember { get { return box.ValueMember; } set { box.ValueMember = value; } }
         public override string Text { get { return box.Text; } set { box.Text = value; } }
@@ -164,6 +167,37 @@ namespace C1.Win.C1InputPanel
         {
             get { return box.DropDownStyle == ComboBoxStyle.DropDownList ? InputComboBoxStyle.DropDownList : InputComboBoxStyle.DropDown; }
             set { box.DropDownStyle = value == InputComboBoxStyle.DropDownList ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown; }
+        }
+    }
+
+    // The items of a list bound to an InputComboBox, with each member read through the item's own class.
+    class OwnMembers : System.Collections.ArrayList, ITypedList
+    {
+        readonly PropertyDescriptorCollection members = new PropertyDescriptorCollection(null);
+
+        public OwnMembers(System.Collections.IList list) : base(list)
+        {
+            foreach (object item in this)
+                if (item != null)
+                    foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(item))
+                        if (members.Find(p.Name, false) == null) members.Add(new Member(p.Name));
+        }
+
+        public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors) => members;
+        public string GetListName(PropertyDescriptor[] listAccessors) => "";
+
+        class Member : PropertyDescriptor
+        {
+            public Member(string name) : base(name, null) { }
+            PropertyDescriptor Of(object item) => TypeDescriptor.GetProperties(item).Find(Name, false);
+            public override object GetValue(object component) => Of(component)?.GetValue(component);
+            public override void SetValue(object component, object value) { }
+            public override Type ComponentType => typeof(object);
+            public override Type PropertyType => typeof(object);
+            public override bool IsReadOnly => true;
+            public override bool CanResetValue(object component) => false;
+            public override void ResetValue(object component) { }
+            public override bool ShouldSerializeValue(object component) => false;
         }
     }
 
