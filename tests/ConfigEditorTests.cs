@@ -244,6 +244,32 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void AKeyWithNoPropertyRowChosenStartsNoEditAndOnARowStartsOneWithIt()
+        {
+            using (var r = new ConfigEditorRun())
+            {
+                Action<C1FlexGrid, int, Keys> clickAndPress = (grid, y, key) =>
+                {
+                    Ui.Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, grid.GetCellRect(1, 1).X + 5, y, 0));
+                    Ui.Call(grid, "OnKeyDown", new KeyEventArgs(key));
+                };
+                r.Call("SelectItem", 65);
+                var items = r.Get<C1FlexGrid>("fgItems");
+                clickAndPress(items, items.GetCellRect(items.Rows.Count - 1, 1).Bottom + 5, Keys.F1);   // the empty area below the rows
+                Assert.Null(items.Editor);
+                r.Tab(1);
+                var dims = r.Tree("twDims");
+                dims.SelectedNode = dims.Nodes[1].Nodes[0];
+                r.Call("ShowDimPropery", dims.SelectedNode);
+                var grid = r.Get<C1FlexGrid>("fgDims");
+                clickAndPress(grid, grid.GetCellRect(grid.Rows.Count - 1, 1).Bottom + 5, Keys.K);
+                Assert.Null(grid.Editor);
+                clickAndPress(grid, grid.GetCellRect(ConfigEditorRun.RowOf(grid, P("UnitProperties", "Title")), 1).Y + 5, Keys.K);
+                Assert.NotNull(grid.Editor);   // the Title cell is edited
+            }
+        }
+
+        [Fact]
         public void EditsAUnitAndAList()
         {
             using (var r = new ConfigEditorRun())

@@ -479,8 +479,10 @@ namespace WSD9ConfigEditor
         /// <param name="value">Start with the value.</param>
         private void StartEditItemProperty(string value)
         {
-            // Column 0 and row 0 hold captions and headers, which are never edited.
-            if (fgItems.Col < 1 || fgItems.Row == 0)
+            // Column 0 and row 0 hold captions and headers, which are never edited. Row is -1 when
+            // no row is chosen: the grid is refilled for each node, and a click below its rows
+            // chooses none.
+            if (fgItems.Col < 1 || fgItems.Row < 1)
                 return;
 
             bool ok = false;

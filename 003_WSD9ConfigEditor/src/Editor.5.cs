@@ -265,8 +265,9 @@ namespace WSD9ConfigEditor
         /// </summary>
         private void StartEditDimProperty(string value)
         {
-            // Column 0 holds the labels and row 0 is the header, so neither can be edited.
-            if ((fgDims.Col < 1) || (fgDims.Row == 0))
+            // Column 0 holds the labels and row 0 is the header, so neither can be edited; Row is
+            // -1 when no row is chosen (the grid is refilled for each node).
+            if ((fgDims.Col < 1) || (fgDims.Row < 1))
             {
                 return;
             }
