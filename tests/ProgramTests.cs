@@ -18,14 +18,17 @@ namespace RCTConsole.Tests
     /// WinSD9 started as Program.Main starts it: its data files in the documents folder ($HOME under
     /// Mono), a BrivaNo transmitter among the recent transmitters, simulation on. Message boxes are
     /// answered with their default button and their texts kept; forms are driven through their handlers.
+    /// Another dialog that no test waits for or acts on is closed and fails the test.
     /// </summary>
     public sealed class WinSD9Run : IDisposable
     {
         public const string BrivaNoTxm = "<TXM ID=\"0\" Name=\"Flow 1\" TxmType=\"BrivaNo.BrivaNo\" ComAddress=\"1\" Port=\"COM1\" Baud=\"9600\" Protocol=\"0\" Active=\"True\" />";
         public static readonly string Docs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Contoso Instruments", "RCT Console");
-        static readonly List<Exception> Errors = new List<Exception>();   // thrown in the message loop, e.g. in a dialog's act
+        static List<Exception> Errors => Ui.Errors;   // thrown in the message loop, e.g. in a dialog's act
         static WinSD9Run() { Application.ThreadException += (s, e) => Errors.Add(e.Exception); }
         readonly Timer answer = new Timer { Interval = 50, Enabled = true };
+        readonly Dictionary<Form, DateTime> unexpected = new Dictionary<Form, DateTime>();
+        readonly HashSet<Form> closed = new HashSet<Form>();
         public WinSD9Main Main { get; }
         public Splash Splash { get; } = new Splash();
         public List<string> Messages { get; } = new List<string>();
@@ -47,15 +50,7 @@ namespace RCTConsole.Tests
                 File.Copy(f, Path.Combine(config, Path.GetFileName(f)));
             File.WriteAllText(settings, File.ReadAllText(settings).Replace("<RecentTransmitters />", "<RecentTransmitters>" + recentTxms + "</RecentTransmitters>")
                 .Replace("<Enabled Value=\"true\" />", "<Enabled Value=\"false\" />"));
-            answer.Tick += (s, e) =>
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Tag == null && (f is HtmlMessageBox || f.GetType().Name == "MessageBoxForm")).ToList())
-                {
-                    box.Tag = Messages;
-                    Messages.Add(box is HtmlMessageBox h ? h.Message : Ui.Get<string>(box, "msgbox_text"));
-                    box.BeginInvoke(new Action(() => { if (box.AcceptButton != null) box.AcceptButton.PerformClick(); else box.Close(); }));
-                }
-            };
+            answer.Tick += (s, e) => { try { Answer(); } catch (Exception x) { Errors.Add(x); } };   // nothing thrown into the program's loops
             // InitializeWinSD9Application's steps. It can't run here as a whole: it looks for the
             // plug-ins in Transmitters/ beside the running program, which for the tests is the test host.
             WinSD9Globals.Settings = new WSD9Settings(WinSD9Globals.GetSettingsFileFullPath());
@@ -74,27 +69,49 @@ namespace RCTConsole.Tests
             WinSD9Globals.Historian = new WSD9Historian(WinSD9Globals.Settings, WinSD9Globals.Localizer);
             WinSD9Globals.Settings.GetPassword();
             Splash.Show();
-            (Main = new WinSD9Main(new string[0], Splash)).Show();
-            Ui.Pump(100);
+            Main = Start(new WinSD9Main(new string[0], Splash));
+        }
+
+        /// <summary>Answers the message boxes; a dialog left open a while with nothing to answer it (e.g. a file dialog) is closed, at last disposed.</summary>
+        void Answer()
+        {
+            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Tag == null && (f is HtmlMessageBox || f.GetType().Name == "MessageBoxForm")).ToList())
+            {
+                box.Tag = Messages;
+                Messages.Add(box is HtmlMessageBox h ? h.Message : Ui.Get<string>(box, "msgbox_text"));
+                box.BeginInvoke(new Action(() => { if (box.AcceptButton != null) box.AcceptButton.PerformClick(); else box.Close(); }));
+            }
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != null && f.Visible && f.Modal && !Ui.Expected(f)).ToList())
+                if (!unexpected.TryGetValue(f, out var seen)) unexpected[f] = DateTime.Now;
+                else if (DateTime.Now > seen.AddSeconds(3))
+                {
+                    if (!closed.Add(f)) f.Dispose();
+                    else
+                    {
+                        Errors.Add(new Exception($"The dialog '{f.Text}' ({f.GetType().Name}) was open with nothing to answer it; messages: {string.Join(" | ", Messages)}"));
+                        f.DialogResult = DialogResult.Cancel;
+                    }
+                    unexpected[f] = DateTime.Now;
+                }
+            foreach (Form f in unexpected.Keys.Where(f => !f.Visible || Ui.Expected(f)).ToList()) unexpected.Remove(f);
+        }
+
+        /// <summary>Shows a main window and waits until it has shown its messages and read its item.</summary>
+        public static WinSD9Main Start(WinSD9Main main)
+        {
+            bool shown = false;
+            main.Shown += (s, e) => shown = true;   // after the window's own handler
+            main.Show();
+            Assert.True(Ui.Until(() => shown, 30));
+            Settle();
+            return main;
         }
 
         /// <summary>Runs an event handler of a form, e.g. butOK_Click.</summary>
         public static void Click(object o, string handler, object sender = null) => Ui.Call(o, handler, sender, EventArgs.Empty);
 
-        /// <summary>Once a visible form matches, runs act on it queued on the UI thread (so act may open further dialogs).</summary>
-        public static void When(Func<Form, bool> match, Action<Form> act)
-        {
-            var timer = new Timer { Interval = 100, Enabled = true };
-            timer.Tick += (s, e) =>
-            {
-                if (!(Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f)) is Form form)) return;
-                timer.Dispose();
-                form.BeginInvoke(new Action(() => act(form)));
-            };
-        }
-
         /// <summary>Answers the next open or save file dialog with a file name, as the user types it and clicks Open/Save.</summary>
-        public static void OnFileDialog(string file) => When(f => f.GetType().Name == "DialogForm", f =>
+        public static void OnFileDialog(string file) => Ui.When(f => f.GetType().Name == "DialogForm", f =>
         {
             Ui.Get<ComboBox>(Ui.Get<CommonDialog>(f, "owner"), "fileNameComboBox").Text = file;
             Ui.Get<Button>(Ui.Get<CommonDialog>(f, "owner"), "openSaveButton").PerformClick();
@@ -128,11 +145,14 @@ namespace RCTConsole.Tests
             Settle();
         }
 
+        /// <summary>Ends the program: nothing of it is left to run in the next test.</summary>
         public void Dispose()
         {
-            answer.Dispose();
+            Ui.StopWaiting(); answer.Dispose();
             WinSD9Globals.Transmitters.ComServer.Reset();
             foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != null).ToList()) f.Dispose();
+            Application.DoEvents();   // what is still queued for the disposed forms runs here, not in the next test
+            WinSD9Globals.Transmitters.ComServer.Reset();   // with any read it queued
             Assert.Empty(Errors);
         }
     }
@@ -216,11 +236,11 @@ namespace RCTConsole.Tests
             string file = Path.Combine(Docs, "batch.ilsx");
             File.WriteAllText(file, "<ItemList><Txms><Txm ID=\"0\" Type=\"BrivaNo.BrivaNo\" Title=\"Flow 1\"><Items><Item ID=\"93\"><Vars>"
                 + "<Var Var=\"0\" Value=\"10\" Unit=\"0\" Decimals=\"3\" /></Vars></Item></Items></Txm></Txms></ItemList>");
-            r.Main.LoadDocument(file); r.Main.LoadDocument(file);
+            r.Main.LoadDocument(file); r.Main.LoadDocument(file); Settle();   // the browsers read their items
             var recent = Ui.Get<RecentDocumentList>(r.Main, "mRecentDocuments");
             Assert.Equal(new[] { file }, Enumerable.Range(0, recent.Count).Select(i => recent[i].FullFileName));
             r.Main.Close();   // keeps the list in the settings
-            var again = new WinSD9Main(new string[0], null); again.Show();   // the next start
+            var again = Start(new WinSD9Main(new string[0], null));   // the next start
             Ui.Call(Ui.Get<RecentDocumentList>(again, "mRecentDocuments")[0], "OnClick", EventArgs.Empty);   // the user clicks the entry
             Assert.Equal("93, Batch setpoint", Ui.Get<Grid>(again.MdiChildren.OfType<TxmBrowser>().Single(), "fgItems").GetData(2, 0));
         }
@@ -347,11 +367,13 @@ namespace RCTConsole.Tests
             Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);   // as start.sh sets it
             Click(r.Explorer, "OnComHistoryClick");
             var history = r.Main.MdiChildren.OfType<TxmComHistory>().Single();
+            var pressed = 0;
             foreach (Control c in new[] { Ui.Get<Grid>(history, "fgComHistoryView"), r.Ex<RibbonComboBox>("mItemsComboBox").TextBox })
             {
                 c.Focus();   // the key as the message loop hands it to the focused control
                 typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { Message.Create(c.Handle, 0x100, (IntPtr)Keys.F1, IntPtr.Zero) });
-                Ui.Pump(500);
+                Ui.Until(() => File.ReadAllLines(log).Length > pressed);   // the viewer has written its topic
+                pressed++;
             }
             Assert.Equal(new[] { "/TxmComHistory.htm", "/WinSD9Main.htm" }, File.ReadAllLines(log));
         }
@@ -564,10 +586,11 @@ namespace RCTConsole.Tests
             Func<float> samples = () => Ui.Get<float>(graph, "SampleCounter");
             Assert.Equal(new[] { 58, 59, 65 }, graph.ItemList.Select(e => e.Item.ItemID));
             Assert.True(Ui.Until(() => samples() >= 2));
-            Click(form, "rbutPause_Click");
-            Ui.Pump(300);
+            Click(form, "rbutPause_Click"); Settle();   // the round being read ends
             float paused = samples();
-            Ui.Pump(1500);
+            int ticks = 0;   // the logger's timer ticks past the time of its next sample
+            Ui.Get<Timer>(graph, "tmrSampling").Tick += (s, e) => ticks += DateTime.Now > graph.DlogTimer.SampleDateTime ? 1 : 0;
+            Assert.True(Ui.Until(() => ticks >= 2));
             Assert.Equal(paused, samples());
             Click(form, "rbutStop_Click");
             Assert.Equal(WSD9Timer.TimerStateEnum.Stopped, graph.DlogTimer.TimerState);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -8,22 +9,42 @@ namespace RCTConsole.Tests
     /// <summary>Drives forms the way a user does: waits for a form to open, then acts on it.</summary>
     public static class Ui
     {
-        /// <summary>Once a form of type T is open (e.g. a modal dialog), runs act on it on the UI thread.</summary>
-        public static void WhenOpen<T>(Action<T> act) where T : Form
+        /// <summary>What a queued act threw, which Mono's message loop drops.</summary>
+        public static readonly List<Exception> Errors = new List<Exception>();
+        static readonly Dictionary<Timer, Func<Form, bool>> waits = new Dictionary<Timer, Func<Form, bool>>();
+        static readonly List<Form> acting = new List<Form>();
+
+        /// <summary>Once a visible form matches (e.g. a modal dialog), runs act on it on the UI thread, queued or at once.</summary>
+        public static void When(Func<Form, bool> match, Action<Form> act, bool queued = true)
         {
             var timer = new Timer { Interval = 100 };
+            waits[timer] = match;
             timer.Tick += (s, e) =>
             {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (form == null) return;
-                timer.Stop();
-                act(form);
+                if (!(Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != null && f.Visible && match(f)) is Form form)) return;
+                waits.Remove(timer); timer.Dispose();
+                acting.Add(form);
+                Action run = () => { try { act(form); } catch (Exception x) when (queued) { Errors.Add(x); } finally { acting.Remove(form); } };
+                if (queued) form.BeginInvoke(run); else run();
             };
             timer.Start();
         }
 
+        /// <summary>Once a form of type T is open (e.g. a modal dialog), runs act on it on the UI thread.</summary>
+        public static void WhenOpen<T>(Action<T> act) where T : Form => When(f => f is T, f => act((T)f), false);
+
         /// <summary>Acts on the next modal dialog of type T; the act runs queued, so it may open further dialogs.</summary>
-        public static void OnDialog<T>(Action<T> act) where T : Form => WhenOpen<T>(f => f.BeginInvoke(new Action(() => act(f))));
+        public static void OnDialog<T>(Action<T> act) where T : Form => When(f => f is T, f => act((T)f));
+
+        /// <summary>Whether a test waits for the form or acts on it.</summary>
+        public static bool Expected(Form form) => acting.Contains(form) || waits.Values.Any(match => match(form));
+
+        /// <summary>Stops waiting for the forms that have not opened.</summary>
+        public static void StopWaiting()
+        {
+            foreach (var timer in waits.Keys) timer.Dispose();
+            waits.Clear(); acting.Clear();
+        }
 
         /// <summary>A field or property of o or of its base types, public or not.</summary>
         public static T Get<T>(object o, string name)
