@@ -520,6 +520,26 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void ABackupStartedAsAReadIsAnsweredReadsTheTransmitter()
+        {
+            using var r = new WinSD9Run();
+            WinSD9Globals.Settings.BackupWaitTime = 50;
+            Ui.OnDialog<BackupWizard>(w =>
+            {
+                Ui.Get<WSD9ItemListEditor>(w, "itmListEditor").AddItemByItemNumber("93");
+                var wiz = Ui.Get<WSD9Wizard.Wizard>(w, "wizBackup");
+                Click(wiz, "ButNext_Click"); Click(wiz, "ButNext_Click");
+                WSD9ComHistory.OnChangedEventHandler start = null;   // Start is clicked while the explorer's read is answered
+                r.Txm.ComHistory.OnChanged += start = (s, e) => { r.Txm.ComHistory.OnChanged -= start; w.BeginInvoke(new Action(() => Click(w, "butStart_Click"))); };
+                Click(r.Explorer, "OnReadItemButtonClick");
+                Ui.Until(() => w.State == BackupWizard.BackupWizardStateEnum.Finished);
+                Click(wiz, "ButNext_Click");
+            });
+            Click(r.Main, "rbutBackup_Click");
+            Assert.Equal("The backup is finished.", r.Messages.Last());
+        }
+
+        [Fact]
         public void MasstrackRecordsTheTransmitterAndTheViewerShowsAndSavesIt()
         {
             using var r = new WinSD9Run();

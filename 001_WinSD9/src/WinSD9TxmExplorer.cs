@@ -1779,7 +1779,9 @@ namespace WinSD9
             ShowItem(e.Entry.Transmitter,
                      txmItem,
                      GetCurrentVariable());
-            SelectItemsComboBox(e);
+            // Queued: its DoEvents would run a click made meanwhile (e.g. a backup's Start) inside
+            // the communication timer's Tick, which Mono does not tick again until it returns.
+            mParentForm.BeginInvoke(new Action(() => SelectItemsComboBox(e)));
         }
 
         /// <summary>
