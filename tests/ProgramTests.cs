@@ -583,6 +583,26 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void TheBackupAndRestoreWizardsTakeTheWaitTimeTyped()
+        {
+            using var r = new WinSD9Run();
+            Settle();   // the explorer's first reads are done
+            var taken = new List<decimal>();
+            // A wait time typed, taken (as when the focus leaves the box), then one key typed again.
+            void Type(Form w)
+            {
+                var box = Ui.Get<NumericUpDown>(w, "nudWaitTime");
+                box.Controls.OfType<TextBox>().Single().Text = "60";
+                taken.Add(box.Value);
+                box.Controls.OfType<TextBox>().Single().Text = "7";
+            }
+            RunWizard<BackupWizard>(r, "rbutBackup_Click", "wizBackup", w => { Ui.Get<WSD9ItemListEditor>(w, "itmListEditor").AddItemByItemNumber("93"); Type(w); });
+            RunWizard<RestoreWizard>(r, "rbutRestore_Click", "wizRestore", w => { Ui.Get<ComboBox>(w, "cmdRestoreType").SelectedIndex = 1; Type(w); });
+            Assert.Equal(new[] { 60m, 60m }, taken);
+            Assert.Equal((7, 7), (WinSD9Globals.Settings.BackupWaitTime, WinSD9Globals.Settings.RestoreWaitTime));
+        }
+
+        [Fact]
         public void TheEngineeringPasswordUnlocksTheConfigEditorAndAWrongOneIsRefused()
         {
             using var r = new WinSD9Run();

@@ -1184,6 +1184,12 @@ namespace WinSD9
                 WinSD9Globals.Settings.BackupType = (WSD9Settings.BackupTypeEnum)cmdBackupType.SelectedIndex;
             }
             
+            // Mono's NumericUpDown does not count the first key typed after it shows a value as an
+            // edit, so Value would keep the number shown before: the box is given its typed text
+            // again, which it then takes.
+            string typed = nudWaitTime.Text;
+            nudWaitTime.Text = "";
+            nudWaitTime.Text = typed;
             WinSD9Globals.Settings.BackupWaitTime = (int)nudWaitTime.Value;
 
             bool rc = false;

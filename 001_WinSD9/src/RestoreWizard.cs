@@ -923,6 +923,12 @@ namespace WinSD9
 
     private bool CheckRestoreSettings()
     {
+      // Mono's NumericUpDown does not count the first key typed after it shows a value as an
+      // edit, so Value would keep the number shown before: the box is given its typed text
+      // again, which it then takes.
+      string typed = this.nudWaitTime.Text;
+      this.nudWaitTime.Text = "";
+      this.nudWaitTime.Text = typed;
       WinSD9Globals.Settings.RestoreWaitTime = (int)this.nudWaitTime.Value;
 
       bool isError = false;

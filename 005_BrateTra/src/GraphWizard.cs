@@ -338,6 +338,15 @@ public class GraphWizard : ChildRibbonForm
 	/// </summary>
 	private void SaveSettings()
 	{
+		// Mono's NumericUpDown does not count the first key typed after it shows a value as an
+		// edit, so Value would keep the number shown before: each box is given its typed text
+		// again, which it then takes.
+		foreach (NumericUpDown nud in new NumericUpDown[] { nudSampleTime, nudInterval })
+		{
+			string typed = nud.Text;
+			nud.Text = "";
+			nud.Text = typed;
+		}
 		mItemList.SampleTime = TimeSpan.FromSeconds((double)nudSampleTime.Value);
 		// With no selection the mode already held in the list is kept.
 		if (cmbMode.SelectedIndex > -1)

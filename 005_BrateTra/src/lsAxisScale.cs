@@ -141,7 +141,9 @@ namespace BrateTra
             InitAxisProperties(axisY1, Options.Axes.AxisY1, ghY1Axis, chkY1AutoScale, chkY1ZeroBased, cmbY1Zoom, txtY1Minimum, txtY1Maximum);
             InitAxisProperties(axisY2, Options.Axes.AxisY2, ghY2Axis, chkY2AutoScale, chkY2ZeroBased, cmbY2Zoom, txtY2Minimum, txtY2Maximum);
 
-            // The Y chart axes get their auto flags pushed from the options here.
+            // The chart axes get their auto flags pushed from the options here, X on both charts.
+            PushAxisOptions(AxisX1, Options.Axes.AxisX);
+            PushAxisOptions(AxisX2, Options.Axes.AxisX);
             PushAxisOptions(AxisY1, Options.Axes.AxisY1);
             PushAxisOptions(AxisY2, Options.Axes.AxisY2);
 
@@ -283,14 +285,21 @@ namespace BrateTra
                 // ZoomID is used as an index into the combo's list, so it must be a valid position
                 // in the cloned zoom list.
                 zoom.SelectedIndex = optionAxis.ZoomID;
-                // The min and max boxes are refreshed from the axis only when it is auto scaled.
+                // The min and max boxes are refreshed from the axis while it is auto scaled, and
+                // once more when its auto scale has gone off (the boxes are still disabled then),
+                // which keeps the bounds the chart shows as the manual ones in the options too.
                 // Otherwise they keep the manually entered values.
-                if (f)
+                if (f || !min.Enabled)
                 {
                     // Axis bounds must be finite and within decimal range, because the explicit
                     // double-to-decimal cast throws OverflowException otherwise.
                     min.Value = (decimal)axis.Min;
                     max.Value = (decimal)axis.Max;
+                    if (!f)
+                    {
+                        optionAxis.Minimum = axis.Min;
+                        optionAxis.Maximum = axis.Max;
+                    }
                 }
                 max.Enabled = !optionAxis.AutoScaled;
                 min.Enabled = !optionAxis.AutoScaled;

@@ -947,8 +947,11 @@ namespace BrateTra {
                                 grGraph1.Chart.ChartArea.AxisY,
                                 grGraph2.Chart.ChartArea.AxisY,
                                 Options);
+            // The boxes show the file's note and title, which changes nothing.
+            FormLoad = true;
             txtGraphNote.Text = ItemList.Note;
             txtGraphTitle.Text = ItemList.Title;
+            FormLoad = false;
             NewGraph = false;
          } else {
             // Cancelling the dialog or naming a missing file clears FileName.

@@ -171,6 +171,7 @@ namespace C1.Win.C1Chart
                 int top = fh / 2 + 2;
                 plotRect = new Rectangle(r.Left + left, r.Top + top, Math.Max(10, r.Width - left - right), Math.Max(10, r.Height - top - bottom));
             }
+            for (int i = 0; i < 3; i++) axes[i].Drawn(lo[i], hi[i]);
 
             DrawGrid(g, axes, step);
             GraphicsState state = g.Save();

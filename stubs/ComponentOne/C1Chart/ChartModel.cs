@@ -107,6 +107,10 @@ namespace C1.Win.C1Chart
         Color foreColor = Color.Black;
         FormatEnum annoFormat;
         string annoFormatString = string.Empty;
+        // The limits last drawn, with the auto flags, data extent and plot size they were drawn with.
+        double drawnLo, drawnHi, drawnDmin = double.NaN, drawnDmax;
+        bool drawnAutoMin, drawnAutoMax;
+        Rectangle drawnRect;
 
         internal Axis(C1Chart chart, int index)
         {
@@ -118,9 +122,10 @@ namespace C1.Win.C1Chart
         }
         void Changed() { chart.Modified(); }
 
-        /// <summary>Switching an automatic limit off keeps the limit it had.</summary>
-        public bool AutoMin { get { return autoMin; } set { if (autoMin && !value) min = GetMin(); autoMin = value; Changed(); } }
-        public bool AutoMax { get { return autoMax; } set { if (autoMax && !value) max = GetMax(); autoMax = value; Changed(); } }
+        /// <summary>Switching an automatic limit off keeps the limit it had: the one drawn while the data and plot size are still as then
+        /// (so switching Min and then Max off keeps the range shown), else the one it has now.</summary>
+        public bool AutoMin { get { return autoMin; } set { if (autoMin && !value) min = Kept(true); autoMin = value; Changed(); } }
+        public bool AutoMax { get { return autoMax; } set { if (autoMax && !value) max = Kept(false); autoMax = value; Changed(); } }
         public bool AutoOrigin { get { return autoOrigin; } set { autoOrigin = value; Changed(); } }
         /// <summary>Setting a limit fixes it, as SetMinMax does.</summary>
         public double Min { get { return autoMin ? GetMin() : min; } set { min = value; autoMin = false; Changed(); } }
@@ -141,6 +146,21 @@ namespace C1.Win.C1Chart
             autoMin = autoMax = false;
             Changed();
         }
+        /// <summary>Notes the limits the chart has just drawn the axis with.</summary>
+        internal void Drawn(double lo, double hi)
+        {
+            drawnLo = lo; drawnHi = hi; drawnAutoMin = autoMin; drawnAutoMax = autoMax; drawnRect = chart.PlotRect;
+            chart.DataExtent(index, out drawnDmin, out drawnDmax);
+        }
+
+        double Kept(bool lower)
+        {
+            double dmin, dmax;
+            chart.DataExtent(index, out dmin, out dmax);
+            bool drawn = (lower ? drawnAutoMin : drawnAutoMax) && dmin == drawnDmin && dmax == drawnDmax && chart.PlotRect == drawnRect;
+            return lower ? (drawn ? drawnLo : GetMin()) : (drawn ? drawnHi : GetMax());
+        }
+
         public double GetMin() { double lo, hi, step; GetScale(out lo, out hi, out step); return lo; }
         public double GetMax() { double lo, hi, step; GetScale(out lo, out hi, out step); return hi; }
         /// <summary>The plot rectangle of the last layout (paint or GetImage), in chart coordinates.</summary>
