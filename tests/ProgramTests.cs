@@ -629,7 +629,6 @@ namespace RCTConsole.Tests
         public void TheBackupAndRestoreWizardsTakeTheWaitTimeTyped()
         {
             using var r = new WinSD9Run();
-            Settle();   // the explorer's first reads are done
             var taken = new List<decimal>();
             // A wait time typed, taken (as when the focus leaves the box), then one key typed again.
             void Type(Form w)
