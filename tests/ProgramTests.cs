@@ -665,7 +665,7 @@ namespace RCTConsole.Tests
         public void ModBusChosenInTheTransmitterEditorIsSaved()
         {
             using var r = new WinSD9Run();
-            string[] shown = null;
+            string[] shown = null, parities = null;
             Ui.OnDialog<TxmManager>(m =>
             {
                 Ui.OnDialog<TxmEditor>(e =>
@@ -675,6 +675,10 @@ namespace RCTConsole.Tests
                         var box = Ui.Get<ComboBox>(Ui.Get<C1.Win.C1InputPanel.InputComboBox>(e, "cmbTxmProtocol"), "Control");
                         shown = box.Items.Cast<object>().Select(box.GetItemText).ToArray();   // the drop-down's texts
                         box.SelectedIndex = 1; Ui.Call(box, "OnSelectionChangeCommitted", EventArgs.Empty);   // Modbus clicked
+                        ComboBox Box(string name) => Ui.Get<ComboBox>(Ui.Get<C1.Win.C1InputPanel.InputComboBox>(e, name), "Control");
+                        parities = Box("cmbComParity").Items.Cast<object>().Select(Box("cmbComParity").GetItemText).ToArray();
+                        foreach (var (name, i) in new[] { ("cmbComParity", 0), ("cmbComStopBits", 1), ("cmbComEndianness", 1) })   // None, two stop bits, big endian
+                        { Box(name).SelectedIndex = i; Ui.Call(Box(name), "OnSelectionChangeCommitted", EventArgs.Empty); }
                     }
                     finally { Click(e, "butOK_Click"); }
                 });
@@ -684,7 +688,9 @@ namespace RCTConsole.Tests
             Click(r.Explorer, "OnTransmittersManagerClick");
             Assert.Equal(new[] { "ALLEDEX Massmeter", "Modbus" }, shown);
             WinSD9Globals.Transmitters.SaveRecentTransmitters(WinSD9Globals.Settings.Document);   // as the main window does at close
-            Assert.Equal("1", ((System.Xml.XmlElement)WinSD9Globals.Settings.Document.SelectSingleNode("//RecentTransmitters/TXM")).GetAttribute("Protocol"));
+            Assert.Equal(new[] { "None", "Odd", "Even" }, parities);
+            var txm = (System.Xml.XmlElement)WinSD9Globals.Settings.Document.SelectSingleNode("//RecentTransmitters/TXM");
+            Assert.Equal(new[] { "1", "0", "2", "1" }, new[] { "Protocol", "Parity", "StopBits", "Endianness" }.Select(txm.GetAttribute));
         }
     }
 }
