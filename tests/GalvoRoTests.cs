@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -143,8 +144,21 @@ namespace RCTConsole.Tests
             current.TestDuration.Value = anaIn.TestDuration.Value = freqOut.TestDuration.Value = 1;
         }
 
-        /// <summary>On the start screen, double-clicks the first recent document.</summary>
-        public static void OpenRecent(WSD9FormStartTester f) => f.GetType().GetMethod("fgRecentFiles_MouseDoubleClick", Any).Invoke(f, new object[] { null, null });
+        /// <summary>On the start screen, double-clicks a recent document (the first by default) on its text, as the mouse does.</summary>
+        public static void OpenRecent(WSD9FormStartTester f) => OpenRecent(f, 0);
+        public static void OpenRecent(WSD9FormStartTester f, int row)
+        {
+            var grid = Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(f, "fgRecentFiles");
+            var at = grid.GetCellRect(row, 1).Location + new Size(5, 5);
+            Cursor.Position = grid.PointToScreen(at);   // where the grid's double click looks
+            foreach (int clicks in new[] { 1, 2 })
+            {
+                var e = new MouseEventArgs(MouseButtons.Left, clicks, at.X, at.Y, 0);
+                Ui.Call(grid, "OnMouseDown", e);
+                if (clicks == 2) foreach (string on in new[] { "OnDoubleClick", "OnMouseDoubleClick" }) Ui.Call(grid, on, e);
+                Ui.Call(grid, "OnMouseUp", e);
+            }
+        }
 
         /// <summary>Clicks the test's link in the tester's menu, as the mouse does.</summary>
         public void ShowPage(IWSD9TransmitterTest test)
@@ -366,14 +380,33 @@ namespace RCTConsole.Tests
             string file = r.Tests.FullFileName;
             Assert.Equal(r.Config, Path.GetDirectoryName(file));
             Assert.Contains("<TransmitterTests>", File.ReadAllText(file));
+            string other = r.Tests.FullFileName = Path.Combine(r.Config, "other.tstx");   // saved again under another name, which goes first
+            TesterRun.Press(r.Tester, "butSaveProject");
             r.Tester.Close();
             Assert.Null(Ui.Get<object>(r.Function, "TesterForm"));
             string[] recent = null;
-            r.Open(f => { recent = f.TransmitterTests.RecentDocuments.Select(d => d.FullFilePath).ToArray(); TesterRun.OpenRecent(f); });
-            Assert.Equal(new[] { file }, recent);
+            r.Open(f => { recent = f.TransmitterTests.RecentDocuments.Select(d => d.FullFilePath).ToArray(); TesterRun.OpenRecent(f, 1); });
+            Assert.Equal(new[] { other, file }, recent);
+            Assert.Equal(file, r.Tests.FullFileName);
+            Assert.Equal(new[] { file, other }, r.Tests.RecentDocuments.Select(d => d.FullFilePath));   // both kept, the one opened first
             Assert.Equal(TestModeEnum.ViewTest, r.Tests.TestMode);
             Assert.Equal(new[] { "Tester", "Lab", "123456" }, new[] { r.Tests.Calibrators, r.Tests.Laboratory, r.Tests.TxmSerialNumber.BaseValue.ToString() });
             Assert.Equal(7, r.Test<WSD9TestFreqOutSetup>().TestDuration.Value);
+            r.Tester.Close();
+            Color seen = Color.Empty;
+            r.Open(f =>
+            {
+                var grid = Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(f, "fgRecentFiles");
+                var cell = grid.GetCellRect(grid.Row, 1);
+                using (var shown = new Bitmap(grid.Width, grid.Height)) { grid.DrawToBitmap(shown, new Rectangle(Point.Empty, grid.Size)); seen = shown.GetPixel(cell.Right - 16, cell.Y + 3); }
+                var e = new MouseEventArgs(MouseButtons.Left, 1, cell.Right - 10, cell.Y + 10, 0);   // a click on the chosen row's button
+                Ui.Call(grid, "OnMouseDown", e);
+                Ui.Call(grid, "OnMouseUp", e);
+                recent = f.TransmitterTests.RecentDocuments.Select(d => d.FullFilePath).ToArray();
+                TesterRun.Press(f, "butClose");
+            });
+            Assert.Equal(SystemColors.Control.ToArgb(), seen.ToArgb());   // the button is seen
+            Assert.Equal(new[] { other }, recent);
         }
 
         [Fact]

@@ -1215,6 +1215,7 @@ namespace C1.Win.C1FlexGrid
                 OwnerDrawCell(this, args);
                 if (args.DrawnByHandler)
                 {
+                    DrawCellButton(g, row, col, rc, false);
                     return;
                 }
             }
@@ -1279,7 +1280,12 @@ namespace C1.Win.C1FlexGrid
                     g.DrawString(text, style.Font ?? Font, fb, tr, sf);
                 }
             }
-            if (row >= Rows.Fixed && col >= Cols.Fixed && Cols[col].ComboList == "..." && (ShowButtons == ShowButtonsEnum.Always || row == mRow && col == mCol))
+            DrawCellButton(g, row, col, rc, ShowButtons == ShowButtonsEnum.Always);
+        }
+
+        private void DrawCellButton(Graphics g, int row, int col, Rectangle rc, bool always)
+        {
+            if (row >= Rows.Fixed && col >= Cols.Fixed && Cols[col].ComboList == "..." && (always || row == mRow && col == mCol))
             {
                 Rectangle br = ButtonRect(rc);
                 ControlPaint.DrawButton(g, br, ButtonState.Normal);
@@ -1992,7 +1998,7 @@ namespace C1.Win.C1FlexGrid
             return StartEditing(mRow, mCol);
         }
 
-        // Opens the cell's editor: a check box toggles, a combo list gives a combo box, "..." a button, anything else a text box.
+        // Opens the cell's editor: a check box toggles, a combo list gives a combo box, "..." none (a click on its button raises CellButtonClick), anything else a text box.
         public bool StartEditing(int row, int col)
         {
             if (row < Rows.Fixed || col < Cols.Fixed || row >= Rows.Count || col >= Cols.Count)
@@ -2029,10 +2035,6 @@ namespace C1.Win.C1FlexGrid
             string text = value == null ? string.Empty : (value is IFormattable && !string.IsNullOrEmpty(Cols[col].Format) ? GetDataDisplay(row, col) : value.ToString());
             if (list == "...")
             {
-                if (CellButtonClick != null)
-                {
-                    CellButtonClick(this, args);
-                }
                 return true;
             }
             Control editor;
