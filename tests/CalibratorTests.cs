@@ -399,6 +399,22 @@ namespace RCTConsole.Tests
                 Assert.Equal(cals.DensityBeta, Convert.ToDouble(r.B.Item(73).Variables[0].Value), Math.Abs(cals.DensityBeta) * 1e-6);
             }
         }
+
+        [Fact]
+        public void DensityMaterialPickedFromTheDropDownIsWritten()
+        {
+            using (var r = new CalibratorRun())
+            {
+                r.EnterPassword();
+                var form = r.Open<WSD9FormDensity>(r.Function<WSD9FunctionDensity>(), "DensityCalibrationForm");
+                var box = Ui.Get<ComboBox>(Ui.Get<InputComboBox>(form, "cmbSensorMaterial"), "Control");
+                Ui.Call(box, "OnDropDown", EventArgs.Empty);   // the arrow clicked
+                box.SelectedIndex = 2; Ui.Call(box, "OnSelectionChangeCommitted", EventArgs.Empty);   // Titanium clicked
+                Ui.Call(form, "ProcessTabKey", true);   // Tab to the next box
+                Assert.Equal(WSD9ComHistoryEntry.ComErrorEnum.Ok, r.B.Access(r.B.Item(38))?.Result);   // read back
+                Assert.Equal("Titanium", box.Items[Convert.ToInt32(r.B.Item(38).BaseValue)].ToString());
+            }
+        }
     }
 
 

@@ -148,6 +148,7 @@ namespace C1.Win.C1InputPanel
             box = (ComboBox)Control;
             box.SelectionChangeCommitted += (s, e) => ChangeCommitted?.Invoke(this, e);
             box.SelectedIndexChanged += (s, e) => SelectedIndexChanged?.Invoke(this, e);
+            box.DropDown += (s, e) => box.Focus();   // a click on the arrow gives the combo the focus, also in a form that was not active
         }
 
         public event EventHandler ChangeCommitted, SelectedIndexChanged;
