@@ -449,8 +449,9 @@ namespace BrateTra {
       }
 
       /// <summary>
-      /// ChangeAxisColor copies an element's pen color to the matching group-0 series of the given
-      /// graph. It returns false when the element's Index is outside that graph's series list.
+      /// ChangeAxisColor copies an element's pen color to the matching group-0 (Y1) and group-1 (Y2)
+      /// series of the given graph. It returns false when the element's Index is outside that graph's
+      /// series list.
       /// </summary>
       bool ChangeAxisColor(lsGraph graph, WSD9ItemListElement element) {
          bool procced = false;
@@ -460,6 +461,7 @@ namespace BrateTra {
          if (element.Index > -1 && element.Index < ds.Count) {
             procced = true;
             ds[element.Index].LineStyle.Color = element.PenColor;
+            graph.Chart.ChartGroups.Group1.ChartData.SeriesList[element.Index].LineStyle.Color = element.PenColor;
             graph.UpdateControlPanel();
          }
          return procced;

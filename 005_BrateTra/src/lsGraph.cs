@@ -2238,6 +2238,7 @@ namespace BrateTra
                             element.PenColor = dlgColors.Color;
                             fgLegend.SetCellImage(e.Row, e.Col, MakeBitmap(element.PenColor, 16, 16));
                             grGraph.ChartGroups[0].ChartData.SeriesList[element.Index].LineStyle.Color = element.PenColor;
+                            grGraph.ChartGroups[1].ChartData.SeriesList[element.Index].LineStyle.Color = element.PenColor;
                             grGraph.Repaint = true;
                             if (OnAxisColorChanged != null)
                             {
