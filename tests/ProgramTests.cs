@@ -672,13 +672,13 @@ namespace RCTConsole.Tests
                 {
                     try
                     {
-                        var box = Ui.Get<ComboBox>(Ui.Get<C1.Win.C1InputPanel.InputComboBox>(e, "cmbTxmProtocol"), "Control");
-                        shown = box.Items.Cast<object>().Select(box.GetItemText).ToArray();   // the drop-down's texts
-                        box.SelectedIndex = 1; Ui.Call(box, "OnSelectionChangeCommitted", EventArgs.Empty);   // Modbus clicked
                         ComboBox Box(string name) => Ui.Get<ComboBox>(Ui.Get<C1.Win.C1InputPanel.InputComboBox>(e, name), "Control");
-                        parities = Box("cmbComParity").Items.Cast<object>().Select(Box("cmbComParity").GetItemText).ToArray();
-                        foreach (var (name, i) in new[] { ("cmbComParity", 0), ("cmbComStopBits", 1), ("cmbComEndianness", 1) })   // None, two stop bits, big endian
-                        { Box(name).SelectedIndex = i; Ui.Call(Box(name), "OnSelectionChangeCommitted", EventArgs.Empty); }
+                        string[] Texts(ComboBox box) => box.Items.Cast<object>().Select(box.GetItemText).ToArray();   // the drop-down's texts
+                        void Pick(string name, int i) { var box = Box(name); box.SelectedIndex = i; Ui.Call(box, "OnSelectionChangeCommitted", EventArgs.Empty); }   // an entry clicked
+                        shown = Texts(Box("cmbTxmProtocol"));
+                        Pick("cmbTxmProtocol", 1);   // Modbus
+                        parities = Texts(Box("cmbComParity"));
+                        Pick("cmbComParity", 0); Pick("cmbComStopBits", 1); Pick("cmbComEndianness", 1);   // None, two stop bits, big endian
                     }
                     finally { Click(e, "butOK_Click"); }
                 });
