@@ -295,13 +295,13 @@ namespace WinSD9
                 switch (m.Show(this, txt, title, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Exclamation))
                 {
                     case DialogResult.Yes:
-                        // If saving the list fails, closing goes on unless e.Cancel was already
-                        // set.
+                        // If saving the list fails, the form stays open.
                         if (itmListEditor.SaveItemList())
                         {
                             e.Cancel = false;
                             return;
                         }
+                        e.Cancel = true;
                         break;
 
                     case DialogResult.No:
@@ -824,7 +824,7 @@ namespace WinSD9
 
             // Reads are strictly one at a time. A new element is only sent once the received index
             // has caught up with the sent index, so at most one request is outstanding.
-            if (mSentElementIndex < (int)itmListEditor.ItemList.Count)
+            if ((mSentElementIndex < (int)itmListEditor.ItemList.Count) || (mReceivedElementIndex < mSentElementIndex))
             {
                 if (mSentElementIndex == mReceivedElementIndex)
 				{
@@ -843,7 +843,7 @@ namespace WinSD9
                     // Each tick adds one timer interval in seconds, so with a 500 ms interval a
                     // read that has not answered reaches 1.5 s after three ticks.
                     mComTimeOut += (mBackupInterval / 1000.0);
-                    WSD9ItemListElement element = itmListEditor.ItemList[mSentElementIndex];
+                    WSD9ItemListElement element = itmListEditor.ItemList[mReceivedElementIndex];
 
                     // If the reply has not come within three times the item's own wait value, the
                     // sent index is reset to the received index. The next tick then resends the
@@ -864,13 +864,15 @@ namespace WinSD9
                 fgDest.Update();
 				pgbBackup.Visible = false;
 
-                Save();
+                bool saved = Save();
 
                 HtmlMessageBox m = new HtmlMessageBox(WinSD9Globals.MessageBoxButtonNames);
                 m.VisualStyle = WinSD9Globals.Settings.UIVisualStyle;
 
                 string txt = WinSD9Globals.Localizer.GetText(this.Name, HKEYtxtBackupFinished);
-                m.Show(this, txt, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                if (!saved)
+                    txt = (mError != null) ? mError.Message : WinSD9Globals.Localizer.GetText(this.Name, HKEYtxtNoBackupFile);
+                m.Show(this, txt, this.Text, MessageBoxButtons.OK, saved ? MessageBoxIcon.Asterisk : MessageBoxIcon.Hand);
             }
 
 			return rc;
@@ -898,13 +900,15 @@ namespace WinSD9
 
 				fgDest.Update();
 				pgbBackup.Visible = false;
-                Save();
+                bool saved = Save();
 
                 HtmlMessageBox m = new HtmlMessageBox(WinSD9Globals.MessageBoxButtonNames);
                 m.VisualStyle = WinSD9Globals.Settings.UIVisualStyle;
                 
                 string txt = WinSD9Globals.Localizer.GetText(this.Name, HKEYtxtBackupFinished);
-				m.Show(this, txt, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                if (!saved)
+                    txt = (mError != null) ? mError.Message : WinSD9Globals.Localizer.GetText(this.Name, HKEYtxtNoBackupFile);
+				m.Show(this, txt, this.Text, MessageBoxButtons.OK, saved ? MessageBoxIcon.Asterisk : MessageBoxIcon.Hand);
 
 			}
 			else
@@ -988,7 +992,7 @@ namespace WinSD9
 
                     // The wait time from the start page, in milliseconds, becomes both the timer
                     // period and the step that ExecuteBackup adds to the timeout counter.
-                    BackupInterval = WinSD9Globals.Settings.BackupWaitTime;
+                    BackupInterval = Math.Max(1, WinSD9Globals.Settings.BackupWaitTime);
                     tmrBackup.Interval = BackupInterval;
                     tmrBackup.Start();
                 }
