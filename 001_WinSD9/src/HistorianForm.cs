@@ -538,6 +538,12 @@ namespace WinSD9
                 }
             }
 
+            if (entry.Item == null)
+            {
+                this.ErrorInfo.Append(entry.ErrorInfo.ToString());
+                return false;
+            }
+
             // Retrieve Transmitter and Item pair for History entry.
             item = entry.Item;
             transmitter = entry.Transmitter;
@@ -712,7 +718,10 @@ namespace WinSD9
                     // grid is reloaded from this form's Historian.
                     File.Delete(this.Historian.HistorianFileName);
 
+                    this.Historian.OnNewItemAdded -= new WSD9Historian.OnNewItemAddedHandler(this.Historian_OnNewItemAdded);
                     WinSD9Globals.Historian = new WSD9Historian(WinSD9Globals.Settings, WinSD9Globals.Localizer);
+                    this.Historian = WinSD9Globals.Historian;
+                    this.Historian.OnNewItemAdded += new WSD9Historian.OnNewItemAddedHandler(this.Historian_OnNewItemAdded);
 
                     ShowHistory();
 
