@@ -336,7 +336,7 @@ namespace WinSD9
             CultureInfo culture = new CultureInfo(WinSD9Globals.Settings.UICultureName);
             // The date part follows the UI culture's short date pattern, and a fixed time part is
             // appended after it.
-            grid.Cols[col].Format = culture.DateTimeFormat.ShortDatePattern + " hh:mm:ss";
+            grid.Cols[col].Format = culture.DateTimeFormat.ShortDatePattern + " HH:mm:ss";
 
             grid.SetData(1, col, strValue);
             grid.SetData(2, col, string.Empty);
