@@ -46,12 +46,6 @@ namespace WinSD9
             {
                 loadDocument(FullFileName);
             };
-            // A pinned entry loads its document immediately while being constructed, so restoring
-            // pinned entries from settings opens those files.
-            if (pinned)
-            {
-                loadDocument(FullFileName);
-            }
         }
         public void SetPinImage()
         {
