@@ -65,14 +65,14 @@ namespace WinSD9
                 s = note;
             var itemExistsAt = IndexOf(fullFilename);
             // An existing entry is moved to the top rather than duplicated; it is re-created
-            // unpinned.
+            // with its pin.
             if (itemExistsAt >= 0)
             {
                 var item = this[itemExistsAt];
                 
                 var pinned = item.Pinned;
                 RemoveAt(itemExistsAt);
-                Insert(0, new RecentDocumentItem(fullFilename, s, false, LoadDocument, this));
+                Insert(0, new RecentDocumentItem(fullFilename, s, pinned, LoadDocument, this));
                 return;
             }
             Insert(0, new RecentDocumentItem(fullFilename, s, false, LoadDocument, this));
@@ -147,7 +147,6 @@ namespace WinSD9
                 string attributeValue3 = WSD9Xml.GetAttributeValue(childNode, HKEY_RECDOCS_PINNED);
                 if (!string.IsNullOrEmpty(attributeValue1))
                 {
-                    // Constructing a pinned entry loads that document at once.
                     var recentDoc = new RecentDocumentItem(attributeValue1, attributeValue2, WSD9Utility.lsCBool(attributeValue3), LoadDocument, this);
                     ((RibbonItemCollectionBase) RightPaneItems).Add(recentDoc);
                 }
