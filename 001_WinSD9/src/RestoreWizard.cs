@@ -242,8 +242,7 @@ namespace WinSD9
       }
       else
       {
-        Open(mTransmitters, mItemList);
-        butRestoreNow.Enabled = true;
+        butRestoreNow.Enabled = Open(mTransmitters, mItemList);
         this.txtTitle.Text = mTitle;
         this.txtNote.Text = mNote;
         this.txtBackupFileName.Text = Path.GetFileName(fName);
@@ -492,10 +491,17 @@ namespace WinSD9
       {
         mError = ex;
         isOK = false;
+        mItemList.Clear();
+        mTitle = string.Empty;
+        mNote = string.Empty;
+
+        HtmlMessageBox MsgBox = new HtmlMessageBox(WinSD9Globals.MessageBoxButtonNames);
+        MsgBox.VisualStyle = WinSD9Globals.Settings.UIVisualStyle;
+        MsgBox.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
       }
 
       // update the edi fields / source grid
-      butRestoreNow.Enabled = true;
+      butRestoreNow.Enabled = isOK;
       this.txtTitle.Text = mTitle;
       this.txtNote.Text = mNote;
       this.txtBackupFileName.Text = Path.GetFileName(fileName);
