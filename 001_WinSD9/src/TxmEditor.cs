@@ -775,6 +775,7 @@ namespace WinSD9
                     html.Show(this, s,
                     System.Windows.Forms.Application.ProductName,
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    mFormLoad = false;
                     return false;
                 }
 
