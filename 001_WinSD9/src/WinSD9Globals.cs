@@ -465,7 +465,7 @@ namespace WinSD9
                     frmSplash.Close();
                 }
 
-                MessageBox.Show(string.Format(cstrMissingLocalizationFile, Localizer.FileName), cstrScrewDRIVER9, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(string.Format(cstrMissingLocalizationFile, WinSD9Globals.GetLocalizerFileFullPath()), cstrScrewDRIVER9, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 returnValue = null;   // HACK: to prevent main form loading
                 return returnValue;
             }
