@@ -537,8 +537,8 @@ namespace BrivaNo
                         }
                         else
                         {
-                            Protocols.Active.ReadTxm(this, e.Entry.Item, e.Entry.Item, e.Entry.OnCompleteUser,
-                                                     e.Entry.OnCompleteUser);
+                            Protocols.Active.ReadTxm(this, e.Entry.Item, e.Entry.Item, onReadUserItemComplete,
+                                                     null);
                         }
                     }
                 }
@@ -574,7 +574,7 @@ namespace BrivaNo
                 }
                 if (parentItem != null)
                 {
-                    Protocols.Active.ReadTxm(this, parentItem, e.Entry.ItemUser, onReadParentItemComplete,
+                    Protocols.Active.ReadTxm(this, parentItem, e.Entry.ItemUser, onWriteParentItemComplete,
                                              e.Entry.OnCompleteUser);
                 }
                 else
@@ -1044,7 +1044,11 @@ namespace BrivaNo
                                     RetVal = iItem.TitleForList;
                                     break;
                                 default:
-                                    RetVal = lle.Title;
+                                    lle = lList.ListElements.GetElement(WSD9Utility.lsCInt(lVar.Value.ToString()));
+                                    if (lle != null)
+                                    {
+                                        RetVal = lle.Title;
+                                    }
                                     break;
                             }
                             if (ItemDisplayMode == WSD9Utility.ItemDisplayMode.UnitOnly)
@@ -2396,9 +2400,7 @@ namespace BrivaNo
             WriteTxm(lItem, OnWriteMakeBackup);
 
             //now wait for answer!            
-            WaitForAnswer(lItem);
-
-            lRetVal = true;
+            lRetVal = WaitForAnswer(lItem) && WSD9Utility.lsCUint(lItem.BaseValue.ToString()) != 0;
 
             return lRetVal;
         }
@@ -2408,6 +2410,10 @@ namespace BrivaNo
             WSD9Item lItem = Items.GetItem(ITEMID_MAKE_BACKUP);
             if (lItem != null)
             {
+                if (e.Result != WSD9ComHistoryEntry.ComErrorEnum.Ok)
+                {
+                    lItem.BaseValue = (int)0;
+                }
                 lItem.Tag = true;
             }
         }
