@@ -194,9 +194,13 @@ namespace BrivaNo.Functions.Calibrator.Scales
                     {
                         OnComOpenError(this, new ScaleComErrorEventArgs(ex));
                     }
-                    // A failed write is reported as ComPortOpenError, and OnComplete is not called
-                    // on this path.
+                    // A failed write is reported as ComPortOpenError through the return value and
+                    // onComplete.
                     ret = ScaleComSateEnum.ComPortOpenError;
+                    if (onComplete != null)
+                    {
+                        onComplete(this, new ScaleAsyncCommEventAgs(ret, string.Empty));
+                    }
                 }
                 return ret;
             }
