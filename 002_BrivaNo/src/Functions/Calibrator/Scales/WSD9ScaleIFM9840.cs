@@ -244,9 +244,10 @@ namespace BrivaNo.Functions.Calibrator.Scales
             catch (System.Exception ex)
             {
                 if (OnComOpenError != null) OnComOpenError(this, new ScaleComErrorEventArgs(ex));
-                // A write failure returns ComPortOpenError, but onComplete is not called on this
-                // path, unlike the open-failure and unknown-command paths.
+                // A write failure returns ComPortOpenError and, like the open-failure and
+                // unknown-command paths, calls onComplete.
                 state = ScaleComSateEnum.ComPortOpenError;
+                if (onComplete != null) onComplete(this, new ScaleAsyncCommEventAgs(state, string.Empty));
             }
             return state;
         }
@@ -369,7 +370,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                     double scaleValue = WSD9Utility.lsCDbl(num);
 
                     //The word after the number gives us the unit of measure.
-                    unitText = words[index + 1];
+                    unitText = index + 1 < words.Length ? words[index + 1] : string.Empty;
 
                     //Does unit contain odd "\r"?
                     if (unitText.Contains("\r"))
