@@ -162,11 +162,11 @@ namespace BrivaNo.Functions.Calibrator.Scales
                         }
                     if (s!=null)
                     {
-                        rc &= s.Load(node1);
-                        // Once any scale fails to load, rc stays false and every later scale is
-                        // skipped as well, even if it loads correctly, so the list may hold only
-                        // the scales before the first failure.
-                        if (rc) this.Add(s);
+                        bool rcs = s.Load(node1);
+                        rc &= rcs;
+                        // Once any scale fails to load, rc stays false, but only the failing
+                        // scale is skipped; later scales that load correctly are still added.
+                        if (rcs) this.Add(s);
                         s = null;
                     }
                 }
