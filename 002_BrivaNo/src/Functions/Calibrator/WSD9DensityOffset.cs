@@ -82,8 +82,13 @@ namespace BrivaNo.Functions.Calibrator
             BackupDocument = null;
 
             BackupDocument = TelsaVan.WSD9Xml.CreateXmlDocument(HKeyBackupNodeName);
+            System.Xml.XmlNode lsDensityNode = BackupDocument.CreateElement("Density");
+            BackupDocument.DocumentElement.AppendChild(lsDensityNode);
             
-            return Save(BackupDocument);
+            bool lsChanged = Changed;
+            bool lsResult = Save(lsDensityNode);
+            Changed = lsChanged;
+            return lsResult;
         }
 
         public bool Restore()
@@ -95,7 +100,7 @@ namespace BrivaNo.Functions.Calibrator
                 return lsResult;
             }
 
-            lsResult = Load(BackupDocument);
+            lsResult = Load(BackupDocument.SelectSingleNode("/*/Density"));
             Changed = false;
             return lsResult;
         }
