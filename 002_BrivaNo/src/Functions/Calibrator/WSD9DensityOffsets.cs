@@ -36,10 +36,11 @@ namespace BrivaNo.Functions.Calibrator
             FileName = fileName;
 
             // A file that is missing or unreadable falls back to the default offset, and
-            // CreateDefaultDensities also clears FileName.
+            // FileName is kept so that Save can write the file.
             if (!Load(fileName))
             {
                 CreateDefaultDensities();
+                FileName = fileName;
             }
         }
 
@@ -96,8 +97,11 @@ namespace BrivaNo.Functions.Calibrator
 
             foreach (System.Xml.XmlNode childNode in node.ChildNodes)
             {
-                // Every child node is added, even one that is not a Density node and fails to
-                // load, giving an entry with default values.
+                // Only Density nodes are added; other child nodes are skipped.
+                if (!childNode.Name.Equals(HKeyDensity))
+                {
+                    continue;
+                }
                 WSD9DensityOffset newOffset = new WSD9DensityOffset(this);
 
                 newOffset.Load(childNode);
@@ -137,6 +141,7 @@ namespace BrivaNo.Functions.Calibrator
                 {
                     Error = ex;
                     lsResult = false;
+                    Changed = true;
                 }
             }
 
@@ -231,7 +236,13 @@ namespace BrivaNo.Functions.Calibrator
 
             BackupNode = TelsaVan.WSD9Xml.CreateNode(lsDocument.DocumentElement,HSecDensities);
 
-            return Save(BackupNode);
+            bool[] lsChanged = this.Select(density => density.Changed).ToArray();
+            bool lsResult = Save(BackupNode);
+            for (int i = 0; i < lsChanged.Length; i++)
+            {
+                this[i].Changed = lsChanged[i];
+            }
+            return lsResult;
         }
 
         public bool Restore()
