@@ -308,6 +308,8 @@ namespace BrivaNo.Functions.Calibrator
                 return averageTemperature;
 
             Int32 tempIdx = GetTemperatureItemIndex(MeasurementPoint);
+            if (tempIdx < 0)
+                return averageTemperature;
             double sum = 0;
             Int32 count = 0;
             // Sums the temperature column of each sample, using the index of the temperature item
@@ -317,7 +319,8 @@ namespace BrivaNo.Functions.Calibrator
                 sum += sample.Values[tempIdx];
                 count++;
             }
-            averageTemperature = (sum / count);
+            if (count > 0)
+                averageTemperature = (sum / count);
 
             return averageTemperature;
         }
@@ -396,16 +399,8 @@ namespace BrivaNo.Functions.Calibrator
         private WSD9DensityOffsets GetDensityOffsets()
         {
             string filePath = Path.Combine(Settings.AppFolderConfiguration, FileNameDensityOffsets);
-            WSD9DensityOffsets densities = null;
-
-            // When the file is missing, the offsets are built from an empty path instead of a file
-            // path.
-            if (File.Exists(filePath))
-                densities = new WSD9DensityOffsets(filePath);
-            else
-                densities = new WSD9DensityOffsets(String.Empty);
-
-            return densities;
+            // A missing file gives the default offsets; Save then creates the file.
+            return new WSD9DensityOffsets(filePath);
         }
 
         private void ShowDensityOffsetValue()
