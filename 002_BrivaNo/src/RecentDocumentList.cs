@@ -147,14 +147,14 @@ namespace BrivaNo
         }
 
         /// <summary>
-        /// Once Count reaches MaxDocuments - 1, the pane item at absolute index MaxDocuments - 1 is
-        /// dropped before inserting; with 16 that is list position 13 after the two header rows.
+        /// Once Count reaches MaxDocuments - 1, the last entry in the list is dropped before
+        /// inserting.
         /// </summary>
         public void Insert(int index, RecentDocumentItem item)
         {
             if (this.Count >= this.MaxDocuments - 1)
             {
-                this.RightPaneItems.RemoveAt(this.MaxDocuments - 1);
+                this.RemoveAt(this.Count - 1);
             }
             this.RightPaneItems.Insert(this.ListTopIndex + index, item);
         }
