@@ -283,6 +283,7 @@ namespace BrivaNo
                 base.Add(sample);
             }
             this.Changed = false;
+            result = true;
 
             return result;
         }
