@@ -47,9 +47,9 @@ namespace BrivaNo
             }
             else if (MinimumValue == MaximumValue)
             {
-                // Equal non-zero bounds: minimum is set to 0.9 of maximum so the difference is
-                // non-zero.
-                MinimumValue = 0.9 * MaximumValue;
+                // Equal non-zero bounds: minimum is set 10% of |maximum| below maximum so the
+                // difference is positive.
+                MinimumValue = MaximumValue - 0.1 * Math.Abs(MaximumValue);
                 MaximumValue = 1.0 * MaximumValue;
             }
 
