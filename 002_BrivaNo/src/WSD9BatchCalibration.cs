@@ -760,8 +760,8 @@ namespace BrivaNo
                     this.PreSamplingCounter++;
 
                     // Once StartX is called the state stays PreSamping until the start chain
-                    // succeeds; any tick in between calls StartX again as long as all items are
-                    // read.
+                    // succeeds; ticks in between do not call StartX again, because the counter
+                    // has already passed its limit.
                     if (this.PreSamplingCounter < this.PreSamplingMax)
                     {
                         //read next record
@@ -771,7 +771,7 @@ namespace BrivaNo
                             this.Transmitter.ReadTxm(element.Item, this.onItemListComplete);
                         }
                     }
-                    else
+                    else if (this.PreSamplingCounter == System.Math.Max(this.PreSamplingMax, 1))
                     {
                         //We are ready to start the calibration
                         this.StartX();
@@ -1355,14 +1355,11 @@ namespace BrivaNo
 
                 this.Samples.Clear();
                 System.Xml.XmlNode samplesNode = TelsaVan.WSD9Xml.GetNode(pointNode, "Samples");
-                if (samplesNode == null)
+                // A point without a Samples node was saved with no samples and loads empty.
+                if (samplesNode != null)
                 {
-                    // A point without a Samples node still returns false, even though its
-                    // attributes have been applied.
-                    return result;
+                    result = this.Samples.Load(samplesNode);
                 }
-
-                result = this.Samples.Load(samplesNode);
                 // Recomputing the error after loading picks up a parent buoyancy factor that
                 // differs from the one the file was saved with. The flag set here is cleared again
                 // below, before the method returns.
@@ -1440,8 +1437,8 @@ namespace BrivaNo
                 TelsaVan.WSD9Xml.CreateAttribute(pointNode, "EnableConstantPumpCurrent3", this.EnableConstantPumpCurrent3.ToString());
                 TelsaVan.WSD9Xml.CreateAttribute(pointNode, "EnableAltCurrentId3", this.EnableAltCurrentId3.ToString());
 
-                // A Samples node is only created when there are samples. Load then returns false
-                // for such a point because it finds no Samples node.
+                // A Samples node is only created when there are samples. Load then leaves the
+                // samples empty for such a point.
                 if (this.Samples.Count > 0)
                 {
                     System.Xml.XmlNode samplesNode = TelsaVan.WSD9Xml.CreateNode(pointNode, "Samples");
@@ -1458,9 +1455,6 @@ namespace BrivaNo
                 }
 
                 this.Changed = false;
-                // This overwrites the result of Samples.Save, so a failed sample save still
-                // reports success.
-                result = true;
             }
             catch (System.Exception ex)
             {
@@ -1700,11 +1694,10 @@ namespace BrivaNo
                             this.OnStartError(this, e);
                         }
 
-                        break;
+                        return;
                 }
 
-                // The setpoint is still written after the error branch above, because the error
-                // branch does not return.
+                // The setpoint is written only for a known batch type.
                 this.itmPIDSetpoint.BaseValue = this.PIDSetpoint;
                 this.Transmitter.WriteTxm(this.itmPIDSetpoint, this.onWritePIDSetPointComplete);
             }
@@ -2004,9 +1997,8 @@ namespace BrivaNo
         {
             if (e.Result == TelsaVan.WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
-                // At least 16 variables are required before variables 5 and 6 are accessed; a
-                // shorter item is left alone.
-                if ((this.itmAPPControl != null) && (this.itmAPPControl.Variables.Count >= 16))
+                // Variables 5 and 6 must exist; a shorter item is left alone.
+                if ((this.itmAPPControl != null) && (this.itmAPPControl.Variables.Count > 6))
                 {
                     TelsaVan.WSD9Variable AP_AtDelivAvail = this.itmAPPControl.Variables[5];
                     TelsaVan.WSD9Variable AP_AtDelivManual = this.itmAPPControl.Variables[6];
