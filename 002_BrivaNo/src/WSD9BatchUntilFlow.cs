@@ -230,7 +230,7 @@ namespace BrivaNo
                             Transmitter.ReadTxm(element.Item, onItemListComplete);
                         }
                     }
-                    else
+                    else if (PreSamplingCounter == Math.Max(PreSamplingMax, 1))
                     {
                         // Do Startup Batching while we are Presampling
                         StartX();
@@ -1058,8 +1058,8 @@ namespace BrivaNo
                 {
                     retVal = true;
                 }
-                Changed = false;
-                retVal = true;
+                if (retVal == true)
+                    Changed = false;
 
             }
             catch (Exception e)
@@ -1216,8 +1216,8 @@ namespace BrivaNo
             if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 BatchType = (BatchTypeEnum)WSD9Utility.lsCInt(itmBatchType.BaseValue);
-                // An unknown batch type raises a start error, but the PID setpoint is still
-                // written afterwards.
+                // An unknown batch type raises a start error, and the PID setpoint is not
+                // written.
                 switch (BatchType)
                 {
                     case BatchTypeEnum.StartStopBatching:
@@ -1236,7 +1236,7 @@ namespace BrivaNo
                         State = MeasurementStateEnum.Error;
                         if (OnStartError != null)
                             OnStartError(this, e);
-                        break;
+                        return;
                 }
                 // Write PID setpoint
                 itmPIDSetpoint.BaseValue = PIDSetpoint;
@@ -1537,7 +1537,7 @@ namespace BrivaNo
             const int VARID_CONTROL_NOBATCHPCSCR = 6;
             if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
-                if ((itmAPPControl != null) && (itmAPPControl.Variables.Count >= (int)MASK_BATCH))
+                if ((itmAPPControl != null) && (itmAPPControl.Variables.Count > VARID_CONTROL_NOBATCHPCSCR))
                 {
                     var vControlBatchMachine = itmAPPControl.Variables[VARID_CONTROL_BATCHMACHINE];
                     var vControlNoBatchPCSCR = itmAPPControl.Variables[VARID_CONTROL_NOBATCHPCSCR];
