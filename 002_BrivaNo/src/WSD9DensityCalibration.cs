@@ -152,10 +152,11 @@ namespace BrivaNo
                 {
                     result = true;
                 }
-                Changed = false;
-                // Overrides the Samples.Save result, so a sample write failure is not reported
-                // unless it throws.
-                result = true;
+                // A failed sample write is reported and leaves Changed set.
+                if (result)
+                {
+                    Changed = false;
+                }
             }
             catch (Exception ex)
             {
