@@ -577,9 +577,7 @@ namespace BrivaNo
             XmlDocument doc = new XmlDocument();
             try
             {
-                // Clearing here means a failed load leaves the project with no calibration lines,
-                // so CalibrationAir and CalibrationWater return null.
-                Clear();
+                // The current calibration lines are kept until the points are read below.
                 doc.Load(fileName);
                 XmlNode rootNode = doc.DocumentElement;
                 if (!rootNode.Name.Equals(XKEY_Calibration, StringComparison.CurrentCultureIgnoreCase))
@@ -655,8 +653,7 @@ namespace BrivaNo
                 }
 
                 XmlNode constantsNode = TelsaVan.WSD9Xml.GetNode(rootNode, XKEY_Constants);
-                // Duration is never read from the file; it keeps its current value when the
-                // Constants node exists.
+                // Constants are read from the file; missing values fall back to the defaults.
                 if (constantsNode == null)
                 {
                     Duration = DEFAULT_DURATION;
@@ -667,7 +664,14 @@ namespace BrivaNo
                 else
                 {
                     // optional, use default when not present
-                    string constant = TelsaVan.WSD9Xml.GetAttributeValue(constantsNode, XKEY_DurationDecimals);
+                    string constant = TelsaVan.WSD9Xml.GetAttributeValue(constantsNode, XKEY_Duration);
+                    if (!string.IsNullOrEmpty(constant))
+                        Duration = TelsaVan.WSD9Utility.lsCDbl(constant);
+                    else
+                        Duration = DEFAULT_DURATION;
+
+                    // optional, use default when not present
+                    constant = TelsaVan.WSD9Xml.GetAttributeValue(constantsNode, XKEY_DurationDecimals);
                     if (!string.IsNullOrEmpty(constant))
                         DurationDecimals = TelsaVan.WSD9Utility.lsCInt(constant);
                     else
