@@ -163,15 +163,19 @@ namespace BrivaNo
         /// </summary>
         private string GetUntitledFileName()
         {
-            // The counter goes up on every call. The generated name is written back to
-            // Measurements.FileName, so later calls to GetFormTitle take the first branch and keep
-            // the same number.
+            // The counter goes up on every call. When a measurements object is assigned, the
+            // generated name is written back to Measurements.FileName, so later calls to
+            // GetFormTitle take the first branch and keep the same number.
             this.UntitledCount++;
             // The format is text from the localizer, then the counter with no padding, then the
             // extension. A count of 3 gives e.g. "Untitled3.ext".
             string fileName = string.Format("{0}{1:D}.{2}", this.GetText(HKeytxtUntitledCal), this.UntitledCount, defCalibrationFileExtension);
-            this.Measurements.FileName = Path.Combine(this.Settings.AppFolderCalibration, fileName);
-            return this.Measurements.FileName;
+            string fullName = Path.Combine(this.Settings.AppFolderCalibration, fileName);
+            if (this.Measurements != null)
+            {
+                this.Measurements.FileName = fullName;
+            }
+            return fullName;
         }
 
         /// <summary>
