@@ -432,12 +432,14 @@ namespace BrivaNo
 			if (!CurrentScale.Enabled)
 			{
 				AppendAndSaveLog(LogScaleDisabled);
+				Measurements.AutoCalStateMachine = AutoCalibrationPhases.FinalEmptingCatchContainerFinished;
 				return result;
 			}
 
 			if (!CurrentScale.EnableAutomatedEmptying)
 			{
 				AppendAndSaveLog(LogAutoCalDisabled);
+				Measurements.AutoCalStateMachine = AutoCalibrationPhases.FinalEmptingCatchContainerFinished;
 				return result;
 			}
 
