@@ -310,7 +310,7 @@ namespace BrivaNo
                     result = true;
                 }
                 else
-                    measurementPoint.ValueValid = true;
+                    measurementPoint.ValueValid = false;
             }
             dlg.Close();
             return result;
