@@ -772,9 +772,11 @@ namespace BrivaNo
     {
       txtSensorSerial.Text = Transmitter.GetItemValue(e.Entry.Item);
 
-      // A new sensor serial leads to a new default file name, because GetNewFileName includes the
-      // serial.
-      DensityCalibrations.FileName = GetNewFileName();
+      // While the calibration has no file that was opened or saved, a new sensor serial leads to a
+      // new default file name, because GetNewFileName includes the serial.
+      if (string.IsNullOrEmpty(DensityCalibrations.FileName) ||
+          string.IsNullOrEmpty(Path.GetDirectoryName(DensityCalibrations.FileName)))
+        DensityCalibrations.FileName = GetNewFileName();
       ShowFormTitle();
 
       return;
@@ -1304,9 +1306,9 @@ namespace BrivaNo
 
       if (openFileDialog.ShowDialog() == DialogResult.OK)
       {
-        DensityCalibrations.FileName = openFileDialog.FileName;
-        if (DensityCalibrations.Load(DensityCalibrations.FileName))
+        if (DensityCalibrations.Load(openFileDialog.FileName))
         {
+          DensityCalibrations.FileName = openFileDialog.FileName;
           Settings.AppFolderCalibration = Path.GetDirectoryName(DensityCalibrations.FileName);
           ShowOpenedFile();
           ShowFormTitle();
