@@ -853,6 +853,10 @@ namespace BrivaNo
 					item.BaseValue = value.Value;
 					allow = true;
                 }
+                else
+                {
+                    allow = false;
+                }
                 // The message box option to stop asking is carried to the following constants
                 // through the ref parameter.
                 ignoreNextTime = form.IgnoreNextTime;
