@@ -281,8 +281,8 @@ namespace BrivaNo
                 }
                 this.errorChart.ChartArea.AxisX.AutoMax = true;
                 this.errorChart.ChartArea.AxisX.AutoMin = false;
-                // This assigns the y axis minimum, and the y range is set again further down.
-                this.errorChart.ChartArea.AxisY.Min = this.XAxisMin;
+                // This assigns the x axis minimum; the x maximum follows the data automatically.
+                this.errorChart.ChartArea.AxisX.Min = this.XAxisMin;
                 this.XAxisMax = maxX;
             }
             else
