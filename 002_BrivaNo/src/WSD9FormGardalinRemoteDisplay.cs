@@ -450,7 +450,10 @@ namespace BrivaNo
 
         private void ChangeTheme()
         {
-            mSettings.SetWindowTheme(this);
+            if ( mSettings != null )
+            {
+                mSettings.SetWindowTheme(this);
+            }
         }
 
         private LedControl mLedGreen;
