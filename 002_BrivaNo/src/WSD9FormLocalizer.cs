@@ -518,6 +518,18 @@ namespace BrivaNo
                     RowIndex = 1;
                     WrittenPageCount = 0;
                     FileRows = GetFileRows(FileNames[FileIndex]);
+                    if (FileRows == null)
+                    {
+                        EEWriteTimer.Stop();
+                        WriteState = WriteStates.Idle;
+                        HtmlMessageBox errBox = new HtmlMessageBox(GetTextApp(HKeybutMsgBoxButtonNames));
+                        string errMsg = string.Format("{0}: {1}", Path.GetFileName(FileNames[FileIndex]), GetText(HKeyFileNotFoundError));
+                        errBox.Show(this, errMsg, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        errBox.Close();
+                        EEWriteEnable.BaseValue = 0;
+                        Transmitter.WriteTxm(EEWriteEnable, onWriteEEWriteDisableComplete);
+                        break;
+                    }
                     // The first page number comes from the Page column of the first data row. It
                     // is increased by one after each verified page, so the 64 pages go to
                     // consecutive device pages.
@@ -678,7 +690,9 @@ namespace BrivaNo
                 EEWriteTimer.Stop();
                 WriteState = WriteStates.Idle;
                 HtmlMessageBox msgBox = new HtmlMessageBox(GetTextApp(HKeybutMsgBoxButtonNames));
-                MessageBox.Show(string.Format("", EEPageIndex.BaseValue.ToString(), e.Result.ToString()));
+                string msg = string.Format(GetText(HKeydownloadPageWriteError), EEPageIndex.BaseValue.ToString(), e.Result.ToString());
+                msgBox.Show(this, msg, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                msgBox.Close();
             }
         }
         
@@ -1033,7 +1047,7 @@ namespace BrivaNo
         
         /// <summary>
         /// Returns null when the file is gone or unreadable since it was checked. WriteNextEEBlock
-        /// passes that straight on, and GetOnePageData then fails on the null array.
+        /// then stops the run with a message.
         /// </summary>
         private string[] GetFileRows(string fileName)
         {
