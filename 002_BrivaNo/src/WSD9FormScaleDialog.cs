@@ -209,9 +209,9 @@ namespace BrivaNo
             double factor = (double)(double)inbScaleFactor.Value;
 
             // The corrected value is value × scale factor × (1 + buoyancy). For example, 10 ×
-            // 1.001 × 1.02 = 10.2102. BuoyancyFactor is the value passed in, not the current
-            // content of inbBuoyancyFactor.
-            return (decimal)(value * factor * (1 + BuoyancyFactor));
+            // 1.001 × 1.02 = 10.2102. The buoyancy factor is the current content of
+            // inbBuoyancyFactor.
+            return (decimal)(value * factor * (1 + (double)inbBuoyancyFactor.Value));
         }
 
         private bool ControlReadScaleButton()
