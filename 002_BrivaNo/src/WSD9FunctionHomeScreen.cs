@@ -175,6 +175,8 @@ namespace BrivaNo
         {
             // Starts from a default type for every click, before the device answers.
             TransmitterType = TransmitterTpyes.RCTN; 
+            if (mTransmitter == null)
+                return;
             TransmitterTypeItem = mTransmitter.Items.GetItem(ItemIdTxmType);
             // A transmitter that has no type item at all is reported as not supported without any
             // device access.
@@ -367,7 +369,7 @@ namespace BrivaNo
             }
             set
             {
-                mChanged = true;
+                mChanged = value;
             }
         }
         public int Index
