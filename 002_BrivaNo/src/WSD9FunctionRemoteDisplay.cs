@@ -240,7 +240,7 @@ namespace BrivaNo
 		public bool Changed
 		{
 			get { return mChanged; }
-			set { mChanged = true; }
+			set { mChanged = value; }
 		}
 		public int Index
 		{
