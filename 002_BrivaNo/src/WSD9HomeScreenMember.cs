@@ -91,9 +91,11 @@ namespace BrivaNo
 
             // Placeholder unit; this class never sets it to anything else.
             ModbusUnit = "?";
-            // Returns whether the read was started; CreatingMember stays true until a completion
-            // callback clears it.
+            // Returns whether the read was started; once started, CreatingMember stays true until a
+            // completion callback clears it.
             initiated = Transmitter.ReadTxm(SelectorItem, OnSelectorItemReadComplete);
+            if (!initiated)
+                CreatingMember = false;
 
             return initiated;
         }
@@ -114,7 +116,8 @@ namespace BrivaNo
                 {
                     // On success the display item is read next, and its callback clears
                     // CreatingMember and raises OnUpdated.
-                    Transmitter.ReadTxm(DisplayItem, OnDisplayItemReadComplete);
+                    if (!Transmitter.ReadTxm(DisplayItem, OnDisplayItemReadComplete))
+                        CreatingMember = false;
                 }
                 else
                 {
