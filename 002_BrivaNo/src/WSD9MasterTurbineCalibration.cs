@@ -390,7 +390,7 @@ namespace BrivaNo{
                             i.Item.Dirty = true;
                             Transmitter.ReadTxm(i.Item, onItemListComplete);
                         }
-                    } else {
+                    } else if (PreSamplingCounter == Math.Max(PreSamplingMax, 1)) {
                         // After PreSamplingMax ticks, the batch sequence begins: write the
                         // setpoint, read the flow factor, then start the batch or wait for a
                         // remote start. Meter zero is read in parallel.
@@ -797,9 +797,8 @@ namespace BrivaNo{
                 NewData = false;
                 Samples.Clear();
                 XmlNode samplesNode = WSD9Xml.GetNode(pointNode, "Samples");
-                // Without a Samples node, Load returns false and skips the error check, although
-                // the attributes have already been applied.
-                if (samplesNode == null) return ret;
+                // Without a Samples node, the point is loaded with no samples.
+                if (samplesNode != null)
                     ret = Samples.Load(samplesNode);
                 // This result is overwritten when Changed is set to false below, so after loading
                 // the point always counts as unchanged.
@@ -861,8 +860,8 @@ namespace BrivaNo{
                 WSD9Xml.CreateAttribute(pointNode, "ConstantPumpCurrent3", ConstantPumpCurrent3.ToString());
                 WSD9Xml.CreateAttribute(pointNode, "EnableConstantPumpCurrent3", EnableConstantPumpCurrent3.ToString());
                 WSD9Xml.CreateAttribute(pointNode, "EnableAltCurrentId3", EnableAltCurrentId3.ToString());
-                // No Samples node is written when there are no samples. Load then returns false
-                // for that point.
+                // No Samples node is written when there are no samples. Load then leaves the
+                // point with no samples.
                 if (Samples.Count > 0) {
                     XmlNode samplesNode = WSD9Xml.CreateNode(pointNode, "Samples");
                     if (samplesNode == null) return ret;
@@ -1042,15 +1041,15 @@ namespace BrivaNo{
                     case BatchTypeEnum.FlowEndsBatching:
                         PIDDelayedStart = true;
                         break;
-                    // An unknown batch type ends the point in Error. The setpoint below is still
-                    // written afterwards.
+                    // An unknown batch type ends the point in Error. The setpoint below is not
+                    // written then.
                     default:
                         PIDDelayedStart = false;
                         mTimer.Stop();
                         CalculateDuration();
                         State = MeasurementStateEnum.Error;
                         if (OnStartError != null) OnStartError(this, e);
-                        break;
+                        return;
                 }
                 itmPIDSetpoint.BaseValue = PIDSetpoint;
                 Transmitter.WriteTxm(itmPIDSetpoint, onWritePIDSetPointComplete);
