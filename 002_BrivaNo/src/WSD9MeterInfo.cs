@@ -309,15 +309,16 @@ namespace BrivaNo
 
             // Scans the table in index order and stops at the first match, so the table order
             // decides which size is chosen when several sizes fit.
-            for (int index = 0; index < this.Parent.SensorSizes.Count; index++)
+            for (int index = 0; this.Parent.SensorSizes != null && index < this.Parent.SensorSizes.Count; index++)
             {
                 Functions.SensorSizeTable.RCSSensorSize sensor = this.Parent.SensorSizes.GetSensor(index);
                 if (sensor != null)
                 {
                     // The tolerance is 1% of the sensor's maximum flow. For a sensor maximum of
-                    // 2.0 the tolerance is 0.02, so any MaxFlowRate below 2.02 matches that entry.
+                    // 2.0 the tolerance is 0.02, so any MaxFlowRate between 1.98 and 2.02
+                    // matches that entry.
                     double tolerance = 0.01d * sensor.MaxFlow.Value;
-                    if (this.MaxFlowRate.Value - sensor.MaxFlow.Value < tolerance)
+                    if (Math.Abs(this.MaxFlowRate.Value - sensor.MaxFlow.Value) < tolerance)
                     {
                         // The index into the table is what gets stored as SensorSize. It is later
                         // looked up with GetSensor on the same table.
