@@ -1034,6 +1034,7 @@ namespace BrivaNo
 				var txmItem = transmitter.Items.GetItem(userItemId++);
 				if (txmItem == null)
 				{
+					index += 4;
 					continue;
 				}
 
