@@ -444,8 +444,10 @@ namespace BrivaNo
                 if (bank > bankOffset)
                 {
                     bankFactor = bank - bankOffset;
-                    // The bank character is an ASCII digit offset by 0x30, and each bank step adds
-                    // 256. For example, "A3" with bank '1' gives 0xA3 + 1*256 = 419. A bank
+                    if (bank >= 'A')
+                        bankFactor = bank - 'A' + 10;
+                    // The bank character is a hex digit ('0'-'9' or 'A'-'F'), and each bank step
+                    // adds 256. For example, "A3" with bank '1' gives 0xA3 + 1*256 = 419. A bank
                     // character at or below '0' adds nothing.
                     entry.AnswItemID = Convert.ToByte(value, 16) + bankFactor * bankMultiplyer;
                 }
