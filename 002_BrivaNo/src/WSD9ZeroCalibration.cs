@@ -203,6 +203,7 @@ public class WSD9ZeroCalibration : IWSD9Measurement
 				{
 					isError = false;
 					State = MeasurementStateEnum.Executing;
+					mTimer.Start();
 
 					// The limit was lowered only to get the calibration going. It is put back as
 					// soon as the start is confirmed, and the result of that write is not checked.
