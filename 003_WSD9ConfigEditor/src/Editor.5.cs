@@ -285,8 +285,8 @@ namespace WSD9ConfigEditor
                     // the new value instead.
                     if (string.IsNullOrWhiteSpace(value))
                     {
-                        // GetData returns null for an empty cell, and ToString on it would throw.
-                        originalData = fgDims.GetData(fgDims.Row, fgDims.Col).ToString();
+                        // GetData returns null for an empty cell, which is read as an empty string.
+                        originalData = Convert.ToString(fgDims.GetData(fgDims.Row, fgDims.Col));
                     }
                     else
                     {
@@ -439,9 +439,13 @@ namespace WSD9ConfigEditor
             }
 
             // Test for 0-9, A-Z
-            if (char.IsLetterOrDigit((char)e.KeyCode))
+            if ((e.KeyCode >= Keys.A && e.KeyCode <= Keys.Z) || (e.KeyCode >= Keys.D0 && e.KeyCode <= Keys.D9))
             {
                 StartEditDimProperty(((char)e.KeyCode).ToString());
+            }
+            else if (e.KeyCode >= Keys.NumPad0 && e.KeyCode <= Keys.NumPad9)
+            {
+                StartEditDimProperty(((char)('0' + (e.KeyCode - Keys.NumPad0))).ToString());
             }
         }
 
@@ -463,8 +467,8 @@ namespace WSD9ConfigEditor
                 Row thisRow = fgDims.Rows[e.Row];
                 if ((item.Tag != null) && (thisRow != null))
                 {
-                    // GetData may return null for an emptied cell, and ToString on it would throw.
-                    string value = fgDims.GetData(e.Row, e.Col).ToString();
+                    // GetData may return null for an emptied cell, which is read as an empty string.
+                    string value = Convert.ToString(fgDims.GetData(e.Row, e.Col));
 
                     if (item.Tag.GetType() == typeof(TelsaVan.WSD9Dimension))
                     {
@@ -1130,8 +1134,8 @@ namespace WSD9ConfigEditor
                 {
                     if (string.IsNullOrWhiteSpace(value))
                     {
-                        // GetData returns null for an empty cell, and ToString on it would throw.
-                        originalData = fgLists.GetData(fgLists.Row, fgLists.Col).ToString();
+                        // GetData returns null for an empty cell, which is read as an empty string.
+                        originalData = Convert.ToString(fgLists.GetData(fgLists.Row, fgLists.Col));
                     }
                     else
                     {
