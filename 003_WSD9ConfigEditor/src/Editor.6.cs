@@ -44,8 +44,10 @@ namespace WSD9ConfigEditor
 		{
 			if (e.KeyCode == Keys.Enter)
 				StartEditListProperty(string.Empty);
-			else if (Char.IsLetterOrDigit((char) e.KeyCode))
+			else if ((e.KeyCode >= Keys.A && e.KeyCode <= Keys.Z) || (e.KeyCode >= Keys.D0 && e.KeyCode <= Keys.D9))
 				StartEditListProperty(((char) e.KeyCode).ToString());
+			else if (e.KeyCode >= Keys.NumPad0 && e.KeyCode <= Keys.NumPad9)
+				StartEditListProperty(((char) ('0' + (e.KeyCode - Keys.NumPad0))).ToString());
 		}
 
 		private void fgLists_AfterEdit(object sender, RowColEventArgs e)
@@ -56,7 +58,7 @@ namespace WSD9ConfigEditor
 				Row row = fgLists.Rows[e.Row];
 				if (selected.Tag != null && row != null)
 				{
-					string val = fgLists.GetData(e.Row, e.Col).ToString();
+					string val = Convert.ToString(fgLists.GetData(e.Row, e.Col));
 
 					if (selected.Tag.GetType() == typeof (WSD9List))
 						e.Cancel = !AfterListEdit((WSD9List) selected.Tag, (ListProperties) row.UserData, val);
@@ -445,9 +447,8 @@ namespace WSD9ConfigEditor
 				nBaudRate.SelectedImageIndex = 6;
 			}
 
-			// The edit is always reported as cancelled to the grid, even when the value was
-			// applied, so the cell keeps showing what the grid had before.
-			return false;
+			// The edit is reported to the grid as accepted only when the value was applied.
+			return retVal;
 		}
 
 		private WSD9BaudRate AddNewBaudRate()
@@ -607,7 +608,7 @@ namespace WSD9ConfigEditor
 				Row row = fgBauds.Rows[e.Row];
 				if (selected.Tag != null && row != null)
 				{
-					string val = fgBauds.GetData(e.Row, e.Col).ToString();
+					string val = Convert.ToString(fgBauds.GetData(e.Row, e.Col));
 
 					if (selected.Tag.GetType() == typeof (WSD9BaudRates))
 						e.Cancel = !AfterBaudsEdit((WSD9BaudRates) selected.Tag, (BaudsProperties) row.UserData, val);
@@ -640,7 +641,7 @@ namespace WSD9ConfigEditor
 				Row row = fgBauds.Rows[fgBauds.Row];
 				if (selected.Tag != null && row != null)
 				{
-					string val = fgBauds.GetData(fgBauds.Row, fgBauds.Col).ToString();
+					string val = Convert.ToString(fgBauds.GetData(fgBauds.Row, fgBauds.Col));
 
 					if (selected.Tag.GetType() == typeof (WSD9BaudRates))
 						showEdit = BeforeBaudsEdit((WSD9BaudRates) selected.Tag, (BaudsProperties) row.UserData, val);
