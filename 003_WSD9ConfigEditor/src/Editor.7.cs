@@ -77,7 +77,7 @@ namespace WSD9ConfigEditor
                                          xmlNode.Attributes[HkeyValue].Value);
                 }
             }
-            else
+            else if (xmlNode.Attributes != null)
             {
                 if (xmlNode.Attributes[HkeyXmlID] != null)
                 {
@@ -101,6 +101,7 @@ namespace WSD9ConfigEditor
 
             // Attributes are added before the children are recursed into, so a node's attributes
             // always come right after its own row and before any child element.
+            if (xmlNode.Attributes != null)
             foreach (XmlAttribute xmlAttribute in xmlNode.Attributes)
             {
                 i = fgXml.Rows.Count;
@@ -984,14 +985,15 @@ namespace WSD9ConfigEditor
                 hBox.Show(this, msg, WSDGlobals.WinSD9_APPTITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 
-            if (!transmitter.Localizer.Exists(XmlSectionItems))
+            bool itemsExisted = transmitter.Localizer.Exists(XmlSectionItems);
+            if (!itemsExisted)
             {
                 created = CreateItemsLocalization(transmitter);
+            }
 
-                if (!transmitter.Localizer.Exists(XmlSectionLists))
-                {
-                    created &= CreateListsLocalization(transmitter);
-                }
+            if (!transmitter.Localizer.Exists(XmlSectionLists))
+            {
+                created = (created || itemsExisted) & CreateListsLocalization(transmitter);
             }
             return created;
         }
