@@ -139,7 +139,7 @@ namespace WSD9ConfigEditor
 			WriteableAtLevel2,
 			WriteableAtLevel3,
 			WriteableAtLevel4,
-			WriteableAtLevel5 = 6,
+			WriteableAtLevel5 = 5,
 			WriteableAtLevel6 = 6,
 			WriteableAtLevel7
 		}
