@@ -222,9 +222,13 @@ namespace WSD9ConfigEditor
             {
                 StartEditItemProperty(string.Empty);
             }
-            else if (char.IsLetterOrDigit((char)e.KeyCode))
+            else if ((e.KeyCode >= Keys.A && e.KeyCode <= Keys.Z) || (e.KeyCode >= Keys.D0 && e.KeyCode <= Keys.D9))
             {
                 StartEditItemProperty(((char)e.KeyCode).ToString());
+            }
+            else if (e.KeyCode >= Keys.NumPad0 && e.KeyCode <= Keys.NumPad9)
+            {
+                StartEditItemProperty(((char)('0' + (e.KeyCode - Keys.NumPad0))).ToString());
             }
         }
 
