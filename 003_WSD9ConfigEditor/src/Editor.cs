@@ -607,7 +607,8 @@ namespace WSD9ConfigEditor
 
         public string GetText(string key, string defaultText)
         {
-            return WSDGlobals.gLocalizer.GetText(HSEC_CONFIGEDITOR, key);
+            string text = WSDGlobals.gLocalizer.Exists(HSEC_CONFIGEDITOR, key);
+            return string.IsNullOrEmpty(text) ? defaultText : text;
         }
 
         private void ChangeTheme()
