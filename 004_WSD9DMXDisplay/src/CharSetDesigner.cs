@@ -281,6 +281,7 @@ namespace WSD9DMXDisplay
             {
                 CharactersDataTable = CreateCharactersDataTable();
                 this.ShowCharacters(CharactersDataTable, this.fgCharacters.Grid);
+                this.FileName = fileName;
                 this.UpdateFormTitle();
                 // A freshly loaded set counts as unchanged, which also disables the Save button.
                 this.Changed = false;
@@ -334,8 +335,7 @@ namespace WSD9DMXDisplay
                 {
                     case DialogResult.Yes:
                         // Save
-                        SaveProject();
-                        canClose = true;
+                        canClose = SaveProject();
                         break;
                     case DialogResult.No:
                         // Don't save
@@ -364,6 +364,10 @@ namespace WSD9DMXDisplay
             if (!string.IsNullOrEmpty(saveFile))
             {
                 ret = this.dmxPreview.SaveCharacterSet(saveFile);
+                if (ret)
+                {
+                    this.FileName = saveFile;
+                }
             }
             // A cancelled dialog leaves ret false, so Changed becomes true even if nothing was
             // edited.
@@ -673,12 +677,16 @@ namespace WSD9DMXDisplay
                     // the identifier/key is the character
                     if (int.TryParse(strVal, out iVal))
                     {
+                        if (iVal != this.EditedCharacter.Code && dmxPreview.Characters.ContainsKey(iVal))
+                        {
+                            grid.SetData(rowID, colID, this.EditedCharacter.Code);
+                            break;
+                        }
                         // The dictionary is keyed by Code, so the entry is taken out under the old
                         // code and added again under the new one.
                         dmxPreview.Characters.Remove(this.EditedCharacter.Code);
                         this.EditedCharacter.Code = iVal;
-                        // An add that fails, for example because the new code is already in use,
-                        // is ignored here.
+                        // An add that fails is ignored here.
                         try { dmxPreview.Characters.Add(this.EditedCharacter.Code, this.EditedCharacter); }
                         catch {}
                         ret = true;
@@ -902,6 +910,8 @@ namespace WSD9DMXDisplay
                 // Redraws the editor from the pasted data, since the old pixel marks no longer
                 // match.
                 this.ShowCharacter(this.fgCharacters.Grid.Row);
+                this.Changed = true;
+                ret = true;
             }
             return ret;
         }
@@ -933,6 +943,7 @@ namespace WSD9DMXDisplay
                     // shows whichever row becomes selected.
                     this.dmxPreview.Characters.Remove(character.Code);
                     this.fgCharacters.Grid.RemoveItem(this.fgCharacters.Grid.Row);
+                    this.Changed = true;
                     ShowCharacter(this.fgCharacters.Grid.Row);
                     ret = true;
                     break;
