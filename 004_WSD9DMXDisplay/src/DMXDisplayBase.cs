@@ -944,15 +944,19 @@ namespace WSD9DMXDisplay
 
         private int GetCharacterWidth(char character)
         {
-            // The indexer throws KeyNotFoundException when the character has no glyph.
-            DMXCharacter drawedChar = mCharacters[character];
+            // A character with no glyph falls back to X, then to any existing glyph.
+            DMXCharacter drawedChar;
+            mCharacters.TryGetValue(character, out drawedChar);
             // check not exist
             if (drawedChar == null)
             {
                 // use instead default
-                drawedChar = mCharacters['X'];
+                if (!mCharacters.TryGetValue('X', out drawedChar))
+                {
+                    drawedChar = mCharacters.Values.FirstOrDefault();
+                }
             }
-            return drawedChar.GetNextCharXPostion(0);
+            return drawedChar == null ? 0 : drawedChar.GetNextCharXPostion(0);
         }
 
         /// <summary>
@@ -1189,19 +1193,18 @@ namespace WSD9DMXDisplay
             XmlDocument doc = WSD9Xml.CreateXmlDocument(HKeyRoot);
             XmlNode root = doc.DocumentElement;
             WSD9Xml.CreateAttribute(root, HKeyRootName, HKeyRootNameText);
-            // The root always records the 5 x 7 defaults, not the current PixelsProCharX and
-            // PixelsProCharY.
-            WSD9Xml.CreateAttribute(root, HKeyRootDotsX, DefaultCharWidth.ToString());
-            WSD9Xml.CreateAttribute(root, HKeyRootDotsY, DefaultCharHeight.ToString());
+            // The root records the current PixelsProCharX and PixelsProCharY.
+            WSD9Xml.CreateAttribute(root, HKeyRootDotsX, mPixelsProCharX.ToString());
+            WSD9Xml.CreateAttribute(root, HKeyRootDotsY, mPixelsProCharY.ToString());
 
             foreach (KeyValuePair<int, DMXCharacter> pair in Characters)
             {
                 // output data
                 XmlNode node = WSD9Xml.CreateNode(root, HKeyChar);
-                // The id comes from each glyph's Code, not its dictionary key. LoadCharacterSet
-                // keys by id, so the two must agree to reload the same set. {0:x2} pads to two
+                // The id comes from each glyph's dictionary key. LoadCharacterSet keys by id, so
+                // the same set reloads. {0:x2} pads to two
                 // digits: 48 gives "30" and 255 gives "ff".
-                WSD9Xml.CreateAttribute(node, HKeyCharID, String.Format("{0:x2}", pair.Value.Code));
+                WSD9Xml.CreateAttribute(node, HKeyCharID, String.Format("{0:x2}", pair.Key));
                 WSD9Xml.CreateAttribute(node, HKeyCharName, pair.Value.Name);
                 WSD9Xml.CreateAttribute(node, HKeyCharWidth, pair.Value.Width.ToString());
                 // LoadCharacterSet reads this text back as comma-separated hex bytes, one per dot
@@ -1236,6 +1239,7 @@ namespace WSD9DMXDisplay
             // in InitializeComponent.
             mGraphics = e.Graphics;
             Draw();
+            mGraphics = null;
         }
     }
 }
