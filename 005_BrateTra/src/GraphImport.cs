@@ -306,8 +306,8 @@ namespace BrateTra
             while (loopData)
             {
                 string sectionName = string.Format("[ITEM{0:D}]", count);
-                // An ITEM section that is missing is not counted, so the loop only ends through
-                // the Count test below; items must be numbered from 1 without gaps.
+                // A missing ITEM section is skipped by number, so the loop ends through the
+                // Count test below once count reaches the stated Count.
                 if (FindSection(ref startIndex, sectionName, info))
                 {
                     int varCount = GetSectionValueInt(ref startIndex, "Count", info);
@@ -367,9 +367,10 @@ namespace BrateTra
                 }
                 else
                 {
-                    // The loop ends only once count has reached itemCount; if the next section is
-                    // missing before that, the loop never ends.
+                    // The loop ends once count has reached itemCount; before that, the missing
+                    // section number is skipped.
                     if (count >= itemCount) loopData = false;
+                    else count++;
                 }
             }
             
@@ -467,8 +468,7 @@ namespace BrateTra
                     // on a miss the result is an empty string.
                     for (int i = 0; i < info.Length; i++)
                     {
-                        // itemIndex never moves forward inside this loop, so only the line after
-                        // the cursor, or line 0 when at the end, is ever checked.
+                        // itemIndex moves forward each pass and wraps to line 0 at the end.
                         if (itemIndex >= info.Length) itemIndex = 0;
                         if (info[itemIndex].Contains(keyName))
                         {
@@ -477,6 +477,7 @@ namespace BrateTra
                             startIndex++;
                             break;
                         }
+                        itemIndex++;
                     }
                 }
             }
