@@ -227,9 +227,10 @@ namespace BrateTra
             if (baseNode == null)
                 baseNode = WSD9Xml.CreateNode(document.DocumentElement, XKEY_GraphOptions);
 
-            // The whole stored content is taken from BaseNode, then the AxisXUnit attribute and
-            // the two flags are written over it.
-            baseNode.InnerXml = this.BaseNode.InnerXml;
+            // The whole stored content is taken from BaseNode unless it is that same node, then
+            // the AxisXUnit attribute and the two flags are written over it.
+            if (baseNode != this.BaseNode)
+                baseNode.InnerXml = this.BaseNode.InnerXml;
             WSD9Xml.ModifyAttributeValue(baseNode, XKEY_GraphOptions_AxisXUnit, ((int)AxisXUnit).ToString());
 
             XmlNode showScrollBarsNode = WSD9Xml.GetNode(baseNode, XKEY_ShowScrollBars);
