@@ -77,8 +77,7 @@ namespace BrateTra
         /// </summary>
         public int Index { get { return WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(mBaseNode, "ID")); } set { WSD9Xml.SetAttributeValue(mBaseNode, "ID", value.ToString()); } }
         /// <summary>
-        /// Stored as a zoom ID, but Default uses it as a list position, so the two only agree when
-        /// IDs run 0, 1, 2 in document order.
+        /// Stored as a zoom ID; Default looks up the entry whose ID matches it.
         /// </summary>
         public int DefaultIndex { get { return WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(mBaseNode, "Default")); } set { WSD9Xml.SetAttributeValue(mBaseNode, "Default", value.ToString()); } }
 
@@ -86,7 +85,7 @@ namespace BrateTra
         /// The setter compares doubles exactly; a value not present in the list leaves the default
         /// unchanged. Example: list values 1, 2, 5 and setting 2 stores the ID of that entry.
         /// </summary>
-        public double Default { get { return this[this.DefaultIndex].Value; } set { foreach (GraphOptionsZoom zoom in this) if (zoom.Value == value) { this.DefaultIndex = zoom.ID; return; } } }
+        public double Default { get { int id = this.DefaultIndex; foreach (GraphOptionsZoom zoom in this) if (zoom.ID == id) return zoom.Value; return this[id].Value; } set { foreach (GraphOptionsZoom zoom in this) if (zoom.Value == value) { this.DefaultIndex = zoom.ID; return; } } }
 
         //methods
         public GraphOptionsZoom GetZoom(int index) { return (index > -1 && index < this.Count) ? this[index] : null; }
