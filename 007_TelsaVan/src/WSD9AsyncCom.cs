@@ -509,8 +509,8 @@ namespace TelsaVan
                         chars2Read = mComHistoryEntry.AnswBuffer.Length - ModBusRxdPtr;
                     }
 
-                    mComObject.Read(mComHistoryEntry.AnswBuffer, ModBusRxdPtr, chars2Read);
-                    ModBusRxdPtr += chars2Read;
+                    int charsRead = mComObject.Read(mComHistoryEntry.AnswBuffer, ModBusRxdPtr, chars2Read);
+                    ModBusRxdPtr += charsRead;
 
                     // Any received byte restarts both the overall receive timeout and the silence
                     // timer.
@@ -827,8 +827,8 @@ namespace TelsaVan
         }
 
         /// <summary>
-        /// Despite its name this keeps only queued entries for the given transmitter with a
-        /// different item id; the matching item and all other transmitters' entries are dropped.
+        /// Drops queued entries for the given transmitter with the given item id; all other
+        /// entries are kept in their order.
         /// </summary>
         public int Remove(IWSD9Transmitter transmitter, WSD9Item item)
         {
@@ -839,12 +839,12 @@ namespace TelsaVan
                 discard = false;
                 if (entry.Transmitter.TxmTypeName == transmitter.TxmTypeName && entry.Transmitter.Index == transmitter.Index)
                 {
-                    if (entry.Item.ItemID != item.ItemID)
+                    if (entry.Item.ItemID == item.ItemID)
                     {
                         discard = true;
                     }
                 }
-                if (discard)
+                if (!discard)
                 {
                     temp.Add(entry);
                 }
