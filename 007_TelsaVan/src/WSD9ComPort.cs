@@ -381,19 +381,22 @@ namespace TelsaVan
         /// </summary>
         private void Mwe_deletion_EventArrived(object sender, EventArrivedEventArgs e)
         {
-            string[] comPorts = System.IO.Ports.SerialPort.GetPortNames();
-            var newComPorts = GetRemovedComPorts(comPorts);
-            if (newComPorts.Count > 0)
+            lock (mPortsLock)
             {
-                // The list is refreshed before the event is raised, so handlers see the new state,
-                // while args carries the removed ports.
-                CheckPorts();
-                if (OnComPortsChanged != null)
+                string[] comPorts = System.IO.Ports.SerialPort.GetPortNames();
+                var newComPorts = GetRemovedComPorts(comPorts);
+                if (newComPorts.Count > 0)
                 {
-                    var args = new ComPortsChangedArgs(newComPorts, ComPortsChangedArgs.ChangeDirectionEnum.Removed);
+                    // The list is refreshed before the event is raised, so handlers see the new state,
+                    // while args carries the removed ports.
+                    CheckPorts();
+                    if (OnComPortsChanged != null)
+                    {
+                        var args = new ComPortsChangedArgs(newComPorts, ComPortsChangedArgs.ChangeDirectionEnum.Removed);
 
-                    OnComPortsChanged(this, args);
+                        OnComPortsChanged(this, args);
 
+                    }
                 }
             }
 
@@ -404,18 +407,21 @@ namespace TelsaVan
         /// </summary>
         private void Mwe_creation_EventArrived(object sender, EventArrivedEventArgs e)
         {
-            // Compare the old com ports with new values
-            string[] comPorts = System.IO.Ports.SerialPort.GetPortNames();
-            var newComPorts = GetAddedComPorts(comPorts);
-            if (newComPorts.Count > 0)
+            lock (mPortsLock)
             {
-                CheckPorts();
-                if (OnComPortsChanged != null)
+                // Compare the old com ports with new values
+                string[] comPorts = System.IO.Ports.SerialPort.GetPortNames();
+                var newComPorts = GetAddedComPorts(comPorts);
+                if (newComPorts.Count > 0)
                 {
-                    var args = new ComPortsChangedArgs(newComPorts, ComPortsChangedArgs.ChangeDirectionEnum.Added);
+                    CheckPorts();
+                    if (OnComPortsChanged != null)
+                    {
+                        var args = new ComPortsChangedArgs(newComPorts, ComPortsChangedArgs.ChangeDirectionEnum.Added);
 
-                    OnComPortsChanged(this, args);
+                        OnComPortsChanged(this, args);
 
+                    }
                 }
             }
         }
@@ -449,6 +455,7 @@ namespace TelsaVan
         #region Properties
         private ManagementEventWatcher mwe_creation;
         private ManagementEventWatcher mwe_deletion;
+        private readonly object mPortsLock = new object();
 
         /// <summary>
         /// True whenever at least one port is listed; whether a port is in use is not checked.
