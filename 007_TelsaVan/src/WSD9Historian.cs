@@ -117,6 +117,7 @@ namespace TelsaVan
                 try
                 {
                     xmlDoc.Save(HistorianFileName);
+                    HistorianDocument = WSD9Xml.CreateXmlDocument(HSecRootNode);
                     retValue = true;
                 }
                 catch (Exception ex)
@@ -165,7 +166,7 @@ namespace TelsaVan
 
         /// <summary>
         /// Returns the file's contents with the in-memory entries appended. The buffer itself is
-        /// not cleared here, so each Save appends the same entries again.
+        /// not cleared here; Save clears it after the file is written.
         /// </summary>
         public XmlDocument GetCurrentHistorianDocument()
         {
