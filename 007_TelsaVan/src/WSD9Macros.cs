@@ -74,11 +74,12 @@ namespace TelsaVan
         public string Encode(string text)
         {
             string rtn = text;
-            if (string.IsNullOrEmpty(text) || (!text.Contains("{") && !text.Contains("}")))
+            if (string.IsNullOrEmpty(text))
                 return rtn;
             foreach (WSD9Macro macro in this)
             {
-                rtn = rtn.Replace(macro.Code, macro.Id);
+                if (!string.IsNullOrEmpty(macro.Code))
+                    rtn = rtn.Replace(macro.Code, macro.Id);
             }
             return rtn;
         }
@@ -115,6 +116,7 @@ namespace TelsaVan
 		{
             Id = id;
             HtmlCode = htmlCode;
+            mCode = htmlCode;
             Note = note;
 		}
     }
