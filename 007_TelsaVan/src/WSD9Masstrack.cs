@@ -96,7 +96,7 @@ namespace TelsaVan
             }
 
             // preconditions
-            if (Records.Count == 0)
+            if (Records == null || Records.Count == 0)
             {
                 CreateNewDocument();
             }
@@ -191,7 +191,7 @@ namespace TelsaVan
             }
 
             // preconditions
-            if (Records.Count == 0)
+            if (Records == null || Records.Count == 0)
             {
                 CreateNewDocument();
             }
@@ -230,6 +230,9 @@ namespace TelsaVan
 
             // add record
             Records.Add(record);
+
+            // something changed
+            Changed = true;
 
             // success
             result = true;
