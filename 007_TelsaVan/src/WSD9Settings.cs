@@ -672,6 +672,7 @@ namespace TelsaVan
             XmlNode nVars = null;
 
             WSD9Transmitters txms = new WSD9Transmitters();
+            List<XmlNode> txmItemsNodes = new List<XmlNode>();
             bool addTxm = false;
 
             foreach (WSD9ItemListElement listElement in ItemList)
@@ -682,6 +683,7 @@ namespace TelsaVan
                     if (System.Object.ReferenceEquals(t, listElement.Transmitter))
                     {
                         addTxm = false;
+                        nItems = txmItemsNodes[txms.IndexOf(t)];
                         break;
                     }
                 }
@@ -693,6 +695,7 @@ namespace TelsaVan
                     WSD9Xml.CreateAttribute(nTxm, HKEY_RECITMS_TXMTYPE, listElement.Transmitter.TxmTypeName);
                     nItems = WSD9Xml.CreateNode(nTxm, HKEY_RECITMS_ITEMS);
                     txms.Add(listElement.Transmitter);
+                    txmItemsNodes.Add(nItems);
                 }
 
                 // New segment
@@ -1094,7 +1097,7 @@ namespace TelsaVan
 
             if (String.IsNullOrEmpty(mRefPassword))
             {
-                mRefPassword = defRefPassword;
+                mRefPassword = Encrypt(defRefPassword);
                 return rc;
             }
             string decrypted = Decrypt(mRefPassword);
@@ -1208,7 +1211,7 @@ namespace TelsaVan
 
         public bool RestoreDefaultFactoryPassword()
         {
-            mRefPassword = defRefPassword;
+            mRefPassword = Encrypt(defRefPassword);
             return true;
         }
 
