@@ -57,9 +57,9 @@ namespace TelsaVan
 
         public void Finish()
         {
-            // SumSquare accumulates, so calling Finish twice without Clear adds Sum² again and
-            // changes StdDev.
-            SumSquare += Sum * Sum;
+            // SumSquare is set from the current Sum, so calling Finish again without Clear keeps
+            // StdDev consistent.
+            SumSquare = Sum * Sum;
             Average = 0.0;
             if (Sample > 0.0)
             {
