@@ -42,10 +42,13 @@ namespace TelsaVan
             double x = 0.0;
             double y = 0.0;
 
+            int startX = StatisticsX.Samples.Count() - (int)StatisticsX.Sample;
+            int startY = StatisticsY.Samples.Count() - (int)StatisticsY.Sample;
+
             for (int i = 0; i < StatisticsX.Sample; i++)
             {
-                x = StatisticsX.Samples[i];
-                y = StatisticsY.Samples[i];
+                x = StatisticsX.Samples[startX + i];
+                y = StatisticsY.Samples[startY + i];
                 value += (x * y);
             }
 
