@@ -98,9 +98,16 @@ namespace TelsaVan
         public TimerStateEnum Continue()
         {
             // Rescheduling on continue skips the samples that fell due while paused. In FreeRun
-            // mode sampling resumes at once; in the other modes the schedule restarts from
-            // StartDateTime.
-            mSampleDateTime = CalculateFirstSample();
+            // mode sampling resumes at once; in the other modes the schedule keeps its grid from
+            // StartDateTime and resumes at the latest sample time already reached.
+            DateTime resumeSample = CalculateFirstSample();
+            DateTime resumeNow = DateTime.Now;
+            if (resumeSample < resumeNow && mSamplingInterval > 0)
+            {
+                double missed = Math.Floor((resumeNow - resumeSample).TotalSeconds / mSamplingInterval);
+                resumeSample = resumeSample.AddSeconds(missed * mSamplingInterval);
+            }
+            mSampleDateTime = resumeSample;
             mTimerState = TimerStateEnum.Started;
 
             if (OnCountinue != null)
