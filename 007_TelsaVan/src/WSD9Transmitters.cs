@@ -87,6 +87,14 @@ namespace TelsaVan
 
 						MessageBox.Show(errors.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
+					catch (BadImageFormatException)
+					{
+						// Native or unreadable libraries are not plug-ins and are skipped.
+					}
+					catch (FileLoadException)
+					{
+						// Libraries that cannot be loaded are skipped.
+					}
 				}
 			}
 
