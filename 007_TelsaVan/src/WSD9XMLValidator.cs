@@ -11,10 +11,10 @@ namespace TelsaVan
     public class WSD9XMLValidator
     {
         /// <summary>
-        /// The list is static, so every instance shares it, and each Validate call clears the
-        /// errors gathered by another instance.
+        /// The list belongs to this instance, and each Validate call clears the errors gathered
+        /// by the previous call.
         /// </summary>
-        static private List<ValidationEventArgs> mErrors = new List<ValidationEventArgs>();
+        private List<ValidationEventArgs> mErrors = new List<ValidationEventArgs>();
         private string mValidateError;
         public List<ValidationEventArgs> Errors
         {
@@ -72,7 +72,7 @@ namespace TelsaVan
         }
 
         //CallBack function Definition
-        static void ValidationCallBack(object sender, ValidationEventArgs e)
+        void ValidationCallBack(object sender, ValidationEventArgs e)
         {
             mErrors.Add(e);
         }
