@@ -103,8 +103,10 @@ namespace TelsaVan
 		public WSD9BaudRate Add()
 		{
 			if (BaseNode == null) return null;
+			XmlNode baudsNode = GetBaudRates();
+			if (baudsNode == null) return null;
 			Int32 newID = this.Count;
-			XmlNode newNode = WSD9Xml.CreateNode(BaseNode, "Baud");
+			XmlNode newNode = WSD9Xml.CreateNode(baudsNode, "Baud");
 			WSD9Xml.CreateAttribute(newNode, "ID", newID.ToString());
 			WSD9Xml.CreateAttribute(newNode, "Value", "1200");
 			WSD9BaudRate newBaud = new WSD9BaudRate(newNode, this);
@@ -120,7 +122,7 @@ namespace TelsaVan
 		}
 		public Boolean RemoveBaudRate(Int32 baudRateID)
 		{
-			XmlNode baseNode = mBaseNode;
+			XmlNode baseNode = GetBaudRates();
 			if (baseNode == null) return false;
 			// At least one baud rate must always remain, so removal stops when only one child node
 			// is left.
