@@ -121,9 +121,12 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
                 currentTest.OnTestComError += CurrentTest_OnTestComError;
                 currentTest.OnTestFinished += CurrentTest_OnTestFinished;
                 TransmitterTests.TesterForm.RemoteShowTest(currentTest);
-                if (currentTest.StartTest() == TestStateEnum.Executing)
+                State = TestStateEnum.Executing;
+                if (currentTest.StartTest() != TestStateEnum.Executing
+                    && State == TestStateEnum.Executing
+                    && TransmitterTests.CurrentTest == currentTest)
                 {
-                    State = TestStateEnum.Executing;
+                    State = TestStateEnum.Idle;
                 }
             }
 
