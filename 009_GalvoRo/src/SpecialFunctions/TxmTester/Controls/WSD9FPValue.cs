@@ -447,7 +447,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
                     {
                         WSD9Unit selUnit = selDimension.Units.GetUnit(this.Unit);
                         if (selUnit != null)
-                            increment = (decimal)((Increment.Value * selUnit.Slope) + selUnit.Offset);
+                            increment = (decimal)(Increment.Value * selUnit.Slope);
                     }
                 }
             }
@@ -461,7 +461,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
 
             if(Minimum.HasValue)
             {
-                if(Minimum.Value > minimum)
+                if(Minimum.Value < minimum)
                 {
                     Minimum = minimum;
                     changed = true;
