@@ -84,8 +84,8 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
         //============================================================
         public bool Load(XmlNode samplesNode)
         {
-            // ok is never set to true, so callers always receive false whatever was read.
-            bool ok = false;
+            // ok stays true once every sample node has been read.
+            bool ok = true;
             this.Clear();
             TimeSpan beginningOfTime = TimeSpan.FromSeconds(0);
             TimeSpan invalidSampleTime = TimeSpan.FromSeconds(-1);
