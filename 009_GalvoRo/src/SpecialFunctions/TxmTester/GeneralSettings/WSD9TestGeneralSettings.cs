@@ -117,6 +117,8 @@ namespace GalvoRo.SpecialFunctions.TxmTester.GeneralSettings
 
         const int DefaultRCTPassword = 1225;
 
+        private bool txmDefaultPwWritten = false;
+
         #region Constructor
 
 		/// <summary>
@@ -763,7 +765,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.GeneralSettings
                 Error = ex;
                 retValue = false;
             }
-            retValue = true;
+            retValue = (Error == null);
             return retValue;
         }
 
@@ -1335,6 +1337,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.GeneralSettings
 
                     imgTxmPwState.Image = Properties.Resources.ok;
                     butModifyTxmPw.Enabled = false;
+                    txmDefaultPwWritten = false;
                 }
                 else
                 {
@@ -1344,11 +1347,16 @@ namespace GalvoRo.SpecialFunctions.TxmTester.GeneralSettings
                     imgTxmPwState.Image = Properties.Resources.error;
                     butModifyTxmPw.Enabled = true;
 
-                    // When the transmitter level is not 8, DefaultRCTPassword is written to the
+                    // When the transmitter level is not 8, DefaultRCTPassword is written once to the
                     // user password item. The write's completion handler calls CheckPasswords, so
                     // the level is read again afterwards.
-                    TxmPasswordUser.BaseValue = DefaultRCTPassword;
-                    TransmitterTests.Transmitter.WriteTxm(TxmPasswordUser, new WSD9AsyncCom.OnCompleteEventHandler(onWriteTxmPasswordUserComplete));
+                    if (txmDefaultPwWritten == false)
+                    {
+                        txmDefaultPwWritten = true;
+                        TxmPasswordUser.BaseValue = DefaultRCTPassword;
+                        TransmitterTests.Transmitter.WriteTxm(TxmPasswordUser, new WSD9AsyncCom.OnCompleteEventHandler(onWriteTxmPasswordUserComplete));
+                    }
+                    else txmDefaultPwWritten = false;
                 }
             }
             else
