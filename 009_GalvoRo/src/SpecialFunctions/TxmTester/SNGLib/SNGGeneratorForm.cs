@@ -486,11 +486,14 @@ namespace GalvoRo.SpecialFunctions.TxmTester.SNGLib
                     Project.Operators.SelectedIndex = op.ID;
 
                     // Choosing an operator also moves the location combo to that operator's
-                    // location. Project.Locations.SelectedIndex is not updated here, because
+                    // location. Project.Locations.SelectedIndex is updated here as well, because
                     // ChangeCommitted does not fire from this code.
                     SNGLocation loc = op.Location;
                     if (loc != null)
+                    {
                         cmbLocations.SelectedItem = loc;
+                        Project.Locations.SelectedIndex = loc.ID;
+                    }
                     
                     result = true;
                 }
