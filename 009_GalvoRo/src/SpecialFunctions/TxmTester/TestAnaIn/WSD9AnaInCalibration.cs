@@ -759,8 +759,14 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestAnaIn
     private bool SaveCalibrationResults( WSD9SimDataLogger.SimDataLoggerEventArgs e )
     {
       bool result = false;
-      // With no samples no result is stored, and the step index is not advanced.
-      if ( e == null || e.Samples == null || e.Samples.Count == 0 ) return result;
+      // With no samples no result is stored, and the step index is not advanced. The calibration
+      // then ends with a communication error.
+      if ( e == null || e.Samples == null || e.Samples.Count == 0 )
+      {
+        State = AnaInCalStateEnum.ComError;
+        RaiseComError( null );
+        return result;
+      }
 
       WSD9Statistics st = e.Samples.GetStatistics( 0 );   // Index 0 ist the only item value we are interested in
       if ( st == null ) return result;
