@@ -131,13 +131,17 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestAnaIn
             if (Setup.Voltage1TestEnabled)
             {
                 // A new calibration object is built on every run. If an input is disabled on this
-                // run, its object from an earlier run is kept, because nothing here clears it.
+                // run, its object from an earlier run is dropped.
                 Analog1InCalibration = new WSD9AnaInCalibration(Simulator
                                                               , Transmitter
                                                               , TransmitterTests.Localizer
                                                               , Setup
                                                               , this
                                                               , WSD9AnaInCalibration.AnaInCalModeEnum.AnaIn1Test);
+            }
+            else
+            {
+                Analog1InCalibration = null;
             }
 
             if (Setup.Voltage2TestEnabled)
@@ -148,6 +152,10 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestAnaIn
                                                               , Setup
                                                               , this
                                                               , WSD9AnaInCalibration.AnaInCalModeEnum.AnaIn2Test);
+            }
+            else
+            {
+                Analog2InCalibration = null;
             }
 
             ChangeTheme();
@@ -967,9 +975,6 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestAnaIn
             // be running and keeps its handlers.
             DetachEvents(e.CalibrationMode);
 
-            State = StateEnum.Idle;
-            HandleButtons();
-
             bool running = true;
 
             if (Analog1InCalibration != null)
@@ -982,9 +987,15 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestAnaIn
                 running &= (Analog2InCalibration.State == WSD9AnaInCalibration.AnaInCalStateEnum.Finished);
             }
 
-            // This handler runs once for each calibration that finishes, so with both inputs
-            // enabled OnTestFinished is raised twice.
-            if (OnTestFinished != null)
+            if (running)
+            {
+                State = StateEnum.Idle;
+                HandleButtons();
+            }
+
+            // This handler runs once for each calibration that finishes, but OnTestFinished is
+            // raised only when all calibrations of this run have finished.
+            if (running && OnTestFinished != null)
             {
                 WSD9TransmitterTestEventArgs args = new WSD9TransmitterTestEventArgs(this);
 
@@ -1013,11 +1024,11 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestAnaIn
 
             HandleButtons();
 
-            if (OnTestComError != null)
+            if (OnTestAborted != null)
             {
                 WSD9TransmitterTestEventArgs args = new WSD9TransmitterTestEventArgs(this);
 
-                OnTestComError(this, args);
+                OnTestAborted(this, args);
             }
         }
 
