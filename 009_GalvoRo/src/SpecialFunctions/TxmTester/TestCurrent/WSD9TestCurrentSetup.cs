@@ -376,7 +376,6 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestCurrent
                 Error = ex;
                 success = false;
             }
-            success = true;
             return success;
         }
 
