@@ -559,7 +559,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDigitalIO
             this.State = DigitalIOCalStateEnum.AbortedByUser;
 
             // Stop the control timer
-            this.ControlTimer.Stop();
+            this.ControlTimer?.Stop();
 
             // Reset ioInput register in simulator
             this.SimDigitalInputs.BaseValue = 0x00;
@@ -648,11 +648,11 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDigitalIO
                 // After a successful re-enable the phase returns to Idle, so any later tick does
                 // nothing.
                 this.TestPhase = TestPhasesEnum.Idle;
-                this.ControlTimer.Stop();
+                this.ControlTimer?.Stop();
 
                 // set qualifications to prevent further crap
-                this.QualificationInputs.Value = (int)TestQualifyingEnum.Passed;
-                this.QualificationOutputs.Value = (int)TestQualifyingEnum.Passed;
+                this.QualificationInputs.Value = (int)TestQualifyingEnum.NotQualified;
+                this.QualificationOutputs.Value = (int)TestQualifyingEnum.NotQualified;
 
                 // Update called by owner
             }
