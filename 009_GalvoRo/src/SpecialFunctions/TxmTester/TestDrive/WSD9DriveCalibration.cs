@@ -1538,12 +1538,13 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDrive
                 TestForm.ProgressBar.Value = e.Value;
                 TestForm.ProgressLabel.Text = string.Format(GetText(HKeyinfoCheckDriveLevelProgress), e.Value.ToString());
 
-                // The settings check reacts only when the simulator drive level is below
-                // DriveVoltage0.
+                // The settings check counts consecutive samples in which the simulator drive level
+                // is below DriveVoltage0.
                 if (Setup.SimDriveLevel.BaseValue != null)
                 {
                     if (WSD9Utility.lsCDbl(Setup.SimDriveLevel.BaseValue) < Setup.DriveVoltage0.Value)
                     {
+                        StopDataLoggerCounter++;
                         if (StopDataLoggerCounter >= StopDataLoggerCounterMaximum)
                         {
                             // When the check stops, the full-scale test starts from inside this
@@ -1554,10 +1555,10 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDrive
                             // Start the next test; which is full-scale drive test
                             StartFullScaleDriveTest();
                         }
-                        else
-                        {
-                            StopDataLoggerCounterMaximum = 0;
-                        }
+                    }
+                    else
+                    {
+                        StopDataLoggerCounter = 0;
                     }
                 }
             }
@@ -1719,8 +1720,16 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDrive
 
         void FullScaleDriveTestsDataLogger_OnCommError(object sender, WSD9AsyncCommEventArgs e)
         {
-            // A communication error during a drive test only detaches the handlers and hides
-            // progress. It raises no event of this class.
+            // A communication error during a drive test detaches the handlers, hides progress,
+            // raises OnCommError and restores the amplitude and driver constants.
+            State = DriveCalStateEnum.ComError;
+            if (OnCommError != null)
+            {
+                OnCommError(this, e);
+            }
+            SetBackOrigianlAmplitude();
+            SetBackDriverConstants();
+
             DetachFullScaleDriveTestDataLoggerEvents(FullScaleDriveTestDataLogger);
 
             TestForm.ProgressBar.Visible = false;
@@ -1761,7 +1770,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDrive
                         OnFinished(this, new SimDriveCalibrationEventArgs(100, 100));
                     }
 
-                    // This is the only place the run is marked Finished.
+                    // The run is marked Finished here and when the zero logger finishes.
                     State = DriveCalStateEnum.Finished;
 
                     TestForm.ProgressBar.Visible = false;
@@ -1811,11 +1820,36 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDrive
         void ZeroDriveTestDataLogger_OnFinished(object sender, WSD9SimDataLogger.SimDataLoggerEventArgs e)
         {
             // For completely and precisely shutting down the amplitude, one more update should be invoked.
-            ZeroDriveTestDataLogger_OnUpdated(sender, e);
+            UpdateZeroDriveTest();
+
+            // Qualify and calculate statistics of reading which have collected after disactivating the drive.
+            QualifyZeroDriveTest(e.Samples);
+            DetachZeroDriveTestDataLoggerEvents(NullDriveTestDataLogger);
+
+            if (OnFinished != null)
+            {
+                OnFinished(this, new SimDriveCalibrationEventArgs(100, 100));
+            }
+
+            State = DriveCalStateEnum.Finished;
+
+            TestForm.ProgressBar.Visible = false;
+            TestForm.ProgressLabel.Visible = false;
+
+            SetBackOrigianlAmplitude();
+            SetBackDriverConstants();
         }
 
         void ZeroDriveTestsDataLogger_OnCommError(object sender, WSD9AsyncCommEventArgs e)
         {
+            State = DriveCalStateEnum.ComError;
+            if (OnCommError != null)
+            {
+                OnCommError(this, e);
+            }
+            SetBackOrigianlAmplitude();
+            SetBackDriverConstants();
+
             DetachZeroDriveTestDataLoggerEvents(NullDriveTestDataLogger);
 
             TestForm.ProgressBar.Visible = false;
