@@ -741,10 +741,6 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestPhaseResponse
                 Error = excep;
                 ok = false;
             }
-            // The result is set to true here after the try and catch, so this method returns true
-            // for any non-null node. Callers learn of a failure only through Error, which the
-            // catch has set.
-            ok = true;
             return ok;
         }
 
