@@ -1578,6 +1578,12 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
                     QualifyFunctionalTest(RTD1RefTemperatures, RTD1Results, RTD1Errors, RTD1Qualification);
                     ShowQualification(RTD1Qualification);
                     ShowFPValues(RTD1Errors);
+                    if (this.Setup.RTD2Execute)
+                    {
+                        this.StartRTD2();
+                        HandleButtons();
+                        return;
+                    }
                 }
                 else
                 {
