@@ -184,6 +184,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
             {
                 // A false return from Start leaves the panel Idle, so the Start button is enabled
                 // again.
+                DetachRTDCalibrationEvents();
                 State = StateEnum.Idle;
             }
             Changed = true;
