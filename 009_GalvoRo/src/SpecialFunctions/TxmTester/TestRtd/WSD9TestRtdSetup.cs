@@ -774,7 +774,6 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
                 Error = ex;
                 success = false;
             }
-            success = true;
             return success;
         }
         /// <summary>
