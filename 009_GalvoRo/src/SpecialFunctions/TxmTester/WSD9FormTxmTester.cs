@@ -133,9 +133,9 @@ namespace GalvoRo.SpecialFunctions.TxmTester {
             TransmitterTests.UntitledCount++;
             string fileName = string.Format("{0}{1:D}.{2}", GetText(HKeytxtUntitledTests), 
                                 TransmitterTests.UntitledCount, defTxmTestsFileExtension);
-            // The untitled file goes into the calibration folder, not the test folder. SaveProject
+            // The untitled file goes into the last test folder. SaveProject
             // only relocates names that have no folder at all.
-            TransmitterTests.FullFileName = Path.Combine(TransmitterTests.Settings.AppFolderCalibration, fileName);
+            TransmitterTests.FullFileName = Path.Combine(TransmitterTests.Settings.AppFolderTxmTester, fileName);
             return TransmitterTests.FileName;
         }
         /// <summary>
