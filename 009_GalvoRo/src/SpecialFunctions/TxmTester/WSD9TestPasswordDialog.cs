@@ -179,7 +179,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester
             }
         }
         /// <summary>
-        /// Closes the dialog automatically when the simulator level read here is 8.
+        /// Closes the dialog automatically when the simulator level read here and the transmitter level are both 8.
         /// </summary>
         private void onReadSimPasswordLevelComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
@@ -187,7 +187,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester
             txtSimPassword.ReadOnly = false;
             imgSimPassword.Image = Properties.Resources.error;
 
-            int p2 = WSD9Utility.lsCInt(e.Entry.Item.BaseValue);
+            int p2 = WSD9Utility.lsCInt(TxmPasswordLevel.BaseValue);
             int p1 = 0;
 
             if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
