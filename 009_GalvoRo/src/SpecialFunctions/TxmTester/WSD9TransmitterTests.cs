@@ -589,9 +589,9 @@ namespace GalvoRo.SpecialFunctions.TxmTester
             {
                 if (tester.TestType != TestTypeEnum.TestGroup)
                 {
-                    // A test is initialised only when skipThisTest is non-null and of a different
-                    // runtime type. Group rows are never initialised.
-                    if (skipThisTest != null &&
+                    // A test is initialised when skipThisTest is null or of a different runtime
+                    // type. Group rows are never initialised.
+                    if (skipThisTest == null ||
                         skipThisTest.GetType() != tester.GetType())
                     {
                         tester.InitializeTest();
