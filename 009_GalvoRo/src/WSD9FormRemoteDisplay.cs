@@ -347,8 +347,8 @@ namespace GalvoRo
       mLocalizer = localizer;
       mSettings = settings;
 
-      // The character set and both LED controls are created only when SetLanguage succeeds, that
-      // is, when a localizer is given. Otherwise mLedGreen and mLedRed stay null.
+      // The character set is loaded only when SetLanguage succeeds, that is, when a localizer is
+      // given. Both LED controls are always created.
       if (SetLanguage())
       {
         if (mTransmitter != null)
@@ -359,9 +359,9 @@ namespace GalvoRo
           }
         }
         dmxDisplay.LoadCharacterSet(charSetFileFullPath);
-        mLedGreen = new LedControl(lblLedGreen, LedControl.LedColorEnum.Green, LedControl.LedStateEnum.Off);
-        mLedRed = new LedControl(lblLedRed, LedControl.LedColorEnum.Red, LedControl.LedStateEnum.Off);
       }
+      mLedGreen = new LedControl(lblLedGreen, LedControl.LedColorEnum.Green, LedControl.LedStateEnum.Off);
+      mLedRed = new LedControl(lblLedRed, LedControl.LedColorEnum.Red, LedControl.LedStateEnum.Off);
 
       InitializeButtonImages();
     }
@@ -422,9 +422,10 @@ namespace GalvoRo
       switch (mState)
       {
         case RemoteDisplayStateEnum.Running:
-          // A close while running is cancelled and only flagged. The next timer tick stops the
-          // timer, sets Stopped and calls Close again, which then passes because the state is no
-          // longer Running.
+          // A close while running with the timer active is cancelled and only flagged. The next
+          // timer tick stops the timer, sets Stopped and calls Close again, which then passes
+          // because the state is no longer Running.
+          if (!tmrTimer.Enabled) break;
           e.Cancel = true;
           mCloseMe = true;
           break;
@@ -672,7 +673,7 @@ namespace GalvoRo
         dmxDisplay.CharacterCount = 20;
         dmxDisplay.CursorPosition = 0xFF;
         dmxDisplay.ErrorByte = 0x00;
-        dmxDisplay.SetText(0, mLocalizer.GetText(HSecRemoteDisplay, HKEYcomErrorNoReplyFromTxm), false);
+        dmxDisplay.SetText(0, mLocalizer != null ? mLocalizer.GetText(HSecRemoteDisplay, HKEYcomErrorNoReplyFromTxm) : string.Empty, false);
         dmxDisplay.SetText(1, "", false);
         dmxDisplay.SetText(2, "", false);
         dmxDisplay.SetText(3, "", true);
