@@ -276,10 +276,11 @@ namespace WSD9UpdateLib
 
       private void WSD9DownloadDialog_FormClosing(object sender, FormClosingEventArgs e)
       {
-         // The close is not blocked while a download is running. The download is cancelled, and
+         // The close is held back while a download is running. The download is cancelled, and
          // CloseMe makes the completion handler close the dialog once more.
          if (this.DownloadState == DownloadStatesEnum.Downloading)
          {
+            e.Cancel = true;
             Client.CancelAsync();
             this.CloseMe = true;
          }
