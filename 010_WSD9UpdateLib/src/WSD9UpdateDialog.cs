@@ -237,10 +237,10 @@ namespace WSD9UpdateLib
                         !Directory.Exists(Client.DownloadFolder))
                         {
                         WhatsNewLabel.Text = Client.GetText(HSecAutoUpdate, HKeymsgUpdateInfoError);
-                        result = false;
+                        return false;
                         }
                     }
-                else
+
                     {
                     // A stored folder that no longer exists is recreated, so a saved path survives
                     // the folder being deleted.
