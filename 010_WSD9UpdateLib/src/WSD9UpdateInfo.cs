@@ -317,10 +317,17 @@ namespace WSD9UpdateLib
                 {
                 SoftwareName = strParts[0];
                 VendorName = strParts[1].ToUpper();
-                // Text after the version inside the third part becomes extra fields. "9-1-2.zip"
-                // gives a non-numeric fourth field and throws FormatException, while "9-1-2-0.zip"
-                // parses because fields after the fourth are ignored.
-                SoftwareVersion = strParts[2].Replace('-', '.');
+                // A trailing non-numeric extension is dropped from the third part, so "9-1-2.zip"
+                // gives 9.1.2.0 and "9-1-2-0.zip" gives 9.1.2.0.
+                string versionPart = strParts[2];
+                int extensionDot = versionPart.LastIndexOf('.');
+                int extensionNumber;
+                if (extensionDot >= 0 &&
+                    !int.TryParse(versionPart.Substring(extensionDot + 1), out extensionNumber))
+                    {
+                    versionPart = versionPart.Substring(0, extensionDot);
+                    }
+                SoftwareVersion = versionPart.Replace('-', '.');
                 result = true;
                 }
 
