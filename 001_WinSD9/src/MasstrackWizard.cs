@@ -1810,9 +1810,8 @@ namespace WinSD9
             StringBuilder b = new StringBuilder();
 
             CultureInfo info1 = new System.Globalization.CultureInfo(WinSD9Globals.Settings.UICultureName);
-            // The time uses "hh", which is a 12-hour clock. For example, 15:04:09 shows as
-            // 03:04:09 after the culture's short date.
-            string formatString = string.Format("{0} {1}", info1.DateTimeFormat.ShortDatePattern, "hh:mm:ss");
+            // The time uses "HH", a 24-hour clock, after the culture's short date.
+            string formatString = string.Format("{0} {1}", info1.DateTimeFormat.ShortDatePattern, "HH:mm:ss");
 
             b.Append(DateTime.Now.ToString(formatString));
             b.AppendFormat(": {0}", info);
