@@ -77,6 +77,12 @@ namespace RCTConsole.Tests
                 Assert.True(again.LoadCharacterSet(dir.File("saved.xml")));
                 Func<DMXDisplayBase, string[]> glyphs = d => d.Characters.Select(p => $"{p.Key} {p.Value.Code} {p.Value.Name} {p.Value.Width} {p.Value}").ToArray();
                 Assert.Equal(glyphs(dmx), glyphs(again));
+                // The built-in set (digits, '-', ':', space; no 'X' to size a row by) sizes, saves and loads back.
+                var builtIn = new DMXDisplayBase();
+                Assert.True(builtIn.GetDisplaySize(1, 4).Width > builtIn.Margin.Horizontal);
+                Assert.True(builtIn.SaveCharacterSet(dir.File("builtin.xml")));
+                Assert.True(again.LoadCharacterSet(dir.File("builtin.xml")));
+                Assert.Equal(builtIn.Characters.Keys, again.Characters.Keys);
 
                 // A character without width gets the default one, written back to the file.
                 string old = dir.File("old.xml", "<charset dotsX='5' dotsY='7'><char id='41' pic='A'>0e,11,11,11,1f,11,11</char></charset>");

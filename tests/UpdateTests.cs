@@ -148,6 +148,17 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void CheckFindsANewerVersionNamedWithThreeFields()
+        {
+            using (var r = new UpdateRun(true, "RCTConsole_Contoso_1-0-1.zip"))
+            {
+                r.On[typeof(WSD9UpdateDialog)] = f => { UpdateRun.Click(f, "DoNotInsallButton"); return true; };
+                r.Check(true);
+                Assert.Equal(new[] { nameof(WSD9UpdateDialog) }, r.Shown);
+            }
+        }
+
+        [Fact]
         public void NewerVersionIsShownDownloadedUnzippedAndHandedOn()
         {
             using (var r = new UpdateRun(true, "RCTConsole_Contoso_0-9-0-0.zip", UpdateRun.Zip))
