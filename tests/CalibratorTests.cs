@@ -397,6 +397,11 @@ namespace RCTConsole.Tests
                 Ui.Pump(500);
                 Assert.Equal(cals.DensityAlpha, Convert.ToDouble(r.B.Item(72).Variables[0].Value), Math.Abs(cals.DensityAlpha) * 1e-6);   // as a float
                 Assert.Equal(cals.DensityBeta, Convert.ToDouble(r.B.Item(73).Variables[0].Value), Math.Abs(cals.DensityBeta) * 1e-6);
+                string file = Path.Combine(r.B.Dir.Path, "density.xml");
+                Assert.True(cals.Save(file));
+                cals.Duration = 10;
+                Assert.True(cals.Load(file));
+                Assert.Equal(3, cals.Duration);   // the duration typed is read back
             }
         }
 
