@@ -125,6 +125,7 @@ namespace RCTConsole.Tests
                 Assert.Equal(Ok, b.Access(b.Item(1), write: true)?.Result);   // not a historian item
                 Ui.Until(() => historian.HistorianDocument.DocumentElement.HasChildNodes && b.Transmitters.ComServer.CommandFIFO.Count == 0);
                 Assert.True(historian.Save(), historian.Error?.Message);
+                Assert.True(historian.Save(), historian.Error?.Message);      // a second save adds no copies
 
                 var saved = new XmlDocument();
                 saved.Load(historian.HistorianFileName);
@@ -150,6 +151,8 @@ namespace RCTConsole.Tests
                 Assert.True(protocol.ReadTxm(b.Txm, b.Item(29), (s, e) => answers.Add(e)));
                 Assert.True(protocol.ReadTxm(b.Txm, b.Item(3), (s, e) => answers.Add(e)));
                 Assert.Equal(2, com.CommandFIFO.Count);
+                var other = b.Transmitters.CreateInstance("BrivaNo.BrivaNo"); other.Index = b.Txm.Index + 1;
+                Assert.Equal(2, com.Remove(other, b.Item(29)));               // another transmitter's withdrawal keeps these
                 Ui.Until(() => answers.Count == 2);
 
                 Assert.Equal(new[] { 29, 3 }, answers.Select(a => a.Entry.Item.ItemID));
