@@ -552,10 +552,12 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestCurrent
         private bool SaveCalibrationResults(WSD9SimDataLogger.SimDataLoggerEventArgs e)
         {
             bool success = false;
-            // Without samples nothing is stored and the position does not advance, so the chain
-            // stops at this setpoint.
+            // Without samples nothing is stored and the position does not advance; the calibration
+            // then ends with a communication error.
             if (((e == null) || (e.Samples == null)) || (e.Samples.Count == 0))
             {
+                this.State = CurrentOutCalStateEnum.ComError;
+                this.RaiseComError(null);
                 return success;
             }
             WSD9Statistics statResult = e.Samples.GetStatistics(0);
