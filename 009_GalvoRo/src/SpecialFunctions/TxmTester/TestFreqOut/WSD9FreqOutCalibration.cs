@@ -677,6 +677,8 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestFreqOut
 
             if(e == null || e.Samples == null || e.Samples.Count == 0)
             {
+                State = FrequencyOutCalStateEnum.ComError;
+                RaiseComError(null);
                 return result;
             }
             WSD9Statistics s = e.Samples.GetStatistics(0);
