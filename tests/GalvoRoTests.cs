@@ -283,6 +283,22 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void AnalogInputTestWithBothInputsFinishesOnceWhenBothHaveFinished()
+        {
+            using var r = new TesterRun();
+            r.OpenConnected();
+            r.ShortSettings();
+            r.Test<WSD9TestAnaInSetup>().Voltage2TestEnabled = true;
+            var test = r.Test<WSD9TestAnaIn>();
+            int finished = 0;
+            test.OnTestFinished += (s, e) => finished++;
+            r.Run(test);
+            Assert.All(new[] { test.Analog1InCalibration, test.Analog2InCalibration }, c => Assert.Equal(WSD9AnaInCalibration.AnaInCalStateEnum.Finished, c.State));
+            Ui.Pump(3000);
+            Assert.Equal(1, finished);
+        }
+
+        [Fact]
         public void RtdErrorsAndOffsetsShowInTheDevicesTemperatureUnit()
         {
             using var r = new TesterRun();
@@ -479,9 +495,10 @@ namespace RCTConsole.Tests
             r.OpenConnected();
             var rtd = r.Test<WSD9TestRtd>();
             r.ShowPage(rtd);
-            TesterRun.Press(rtd, "butStart");                    // before its setup page read the constants
-            Assert.True(Ui.Until(() => r.Messages.Count > 0));
-            Assert.Equal("Run the test setup first.", r.Messages.Single());
+            for (int i = 0; i < 2; i++) TesterRun.Press(rtd, "butStart");   // before its setup page read the constants, twice
+            Assert.True(Ui.Until(() => r.Messages.Count > 1));
+            Ui.Pump();
+            Assert.Equal(new[] { "Run the test setup first.", "Run the test setup first." }, r.Messages);   // once a press
             Assert.Equal(TestStateEnum.Idle, rtd.TestState);
             TesterRun.Press(r.Tester, "butSaveProject");
             string file = r.Tests.FullFileName;
