@@ -523,8 +523,10 @@ namespace BrivaNo
 
         private void ChangeTheme()
         {
-            // mSettings is used here without a null check, unlike the load and close handlers.
-            mSettings.SetWindowTheme(this);
+            if (mSettings != null)
+            {
+                mSettings.SetWindowTheme(this);
+            }
         }
 
         #region Tool bar events
