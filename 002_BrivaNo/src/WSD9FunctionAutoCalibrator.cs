@@ -224,14 +224,10 @@ namespace BrivaNo
             }
         }
 
-        /// <summary>
-        /// The setter always sets the flag to true regardless of the assigned value, so Changed
-        /// cannot be reset through it.
-        /// </summary>
         public bool Changed
         {
             get { return this.mChanged; }
-            set { this.mChanged = true; }
+            set { this.mChanged = value; }
         }
 
         public int Index
