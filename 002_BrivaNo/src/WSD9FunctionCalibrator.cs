@@ -224,14 +224,10 @@ namespace BrivaNo
             }
         }
 
-        /// <summary>
-        /// The setter ignores value and always sets the flag to true, so Changed cannot be reset
-        /// through this property.
-        /// </summary>
         public bool Changed
         {
             get { return mChanged; }
-            set { mChanged = true; }
+            set { mChanged = value; }
         }
 
         public int Index
