@@ -265,7 +265,7 @@ namespace BrivaNo
 		public bool Changed
 		{
 			get { return this.mChanged; }
-			set { this.mChanged = true; }
+			set { this.mChanged = value; }
 		}
 
 		public int Index
