@@ -217,9 +217,7 @@ namespace BrivaNo
         public bool Changed
         {
             get { return mChanged; }
-            // The setter ignores the assigned value and always sets the flag; assigning false does
-            // not clear it.
-            set { mChanged = true; }
+            set { mChanged = value; }
         }
 
         public int Index
