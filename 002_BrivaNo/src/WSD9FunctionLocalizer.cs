@@ -145,9 +145,7 @@ namespace BrivaNo
         public bool Changed
         {
             get { return mChanged; }
-            // The assigned value is ignored, so Changed can only be set to true and never reset
-            // through this setter.
-            set { mChanged = true; }
+            set { mChanged = value; }
         }
         protected bool mChanged;
 
