@@ -397,9 +397,6 @@ namespace BrivaNo
             }
         }
 
-        /// <summary>
-        /// The setter ignores its value and can only set the flag to true.
-        /// </summary>
         public bool Changed
         {
             get
@@ -408,8 +405,7 @@ namespace BrivaNo
             }
             set
             {
-                // Any assigned value, including false, marks the function as changed.
-                mChanged = true;
+                mChanged = value;
             }
         }
 
