@@ -373,11 +373,13 @@ namespace BrivaNo
             if (!CurrentScale.Enabled)
             {
                 AppendAndSaveLog(LogScaleDisabled);
+                Measurements.AutoCalStateMachine = AutoCalibrationPhases.EmptingyCatchContainerFinished;
                 return result;
             }
             if (!CurrentScale.EnableAutomatedEmptying)
             {
                 AppendAndSaveLog(LogAutoCalDisabled);
+                Measurements.AutoCalStateMachine = AutoCalibrationPhases.EmptingyCatchContainerFinished;
                 return result;
             }
             // prapare timer
