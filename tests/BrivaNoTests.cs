@@ -131,6 +131,16 @@ namespace RCTConsole.Tests
             }
         }
 
+        [Fact]
+        public void HomeScreenMemberIsDoneWhenItsReadCannotStart()
+        {
+            using (var b = new RealBrivaNo())
+            {
+                b.Txm.ComServer = null;   // no line: the selector read is refused, no answer will come
+                Assert.False(new WSD9HomeScreenMember(b.Txm, 0).CreatingMember);   // the home screen waits on it
+            }
+        }
+
         /// <summary>Queues a request built by protocol and returns its entry without sending it.</summary>
         private static WSD9ComHistoryEntry Request(RealBrivaNo b, IWSD9Protocol protocol, WSD9Item item, bool write = false)
         {
