@@ -259,7 +259,14 @@ namespace RCTConsole.Tests
 
                 var m = form.Measurements;
                 var world = r.FillDuringBatches(m, 0.98);
-                Measure(form, m[0]);
+                var status = r.B.Item(11).Variables[0];
+                string running = status.Expression;
+                status.Expression = "2*(ITM21+(ITM21^2)^0.5)/(ITM21+(ITM21^2)^0.5)*(ITM29-0.05)/0.95";   // runs only above the start limit of 0.05
+                r.Replies.Enqueue("Yes");   // the zero flow error: started all the same
+                Select(form, m[0]);
+                CalibratorRun.Press(form, "rbutStart");
+                Assert.True(Ui.Until(() => m[0].State == MeasurementStateEnum.Ready, 60));
+                status.Expression = running;
                 Assert.Equal(0.0012, m[0].MeterZero, 6);
                 CalibratorRun.OnDialog<WSD9FormScaleDialog>(d =>
                 {
