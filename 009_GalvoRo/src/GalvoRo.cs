@@ -382,7 +382,7 @@ namespace GalvoRo
                              * Copy equipment value to Current value
                              */
 
-                            mProtocols.Active.ReadTxm(this, e.Entry.Item, e.Entry.Item, e.Entry.OnCompleteUser, e.Entry.OnCompleteUser);
+                            mProtocols.Active.ReadTxm(this, e.Entry.Item, e.Entry.Item, new WSD9AsyncCom.OnCompleteEventHandler(onReadUserItemComplete), null);
                         }
                     }
                 }
@@ -398,8 +398,8 @@ namespace GalvoRo
             }
         }
         /// <summary>
-        /// Version probe before a write. A dependent item goes through the parent read path, whose
-        /// completion reads the user item; an independent item is written directly.
+        /// Version probe before a write. A dependent item reads its parent first, whose completion
+        /// writes the user item; an independent item is written directly.
         /// </summary>
         private void onWriteSWVersionComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
@@ -412,7 +412,7 @@ namespace GalvoRo
                 }
                 if (item2 != null)
                 {
-                    mProtocols.Active.ReadTxm(this, item2, e.Entry.ItemUser, new WSD9AsyncCom.OnCompleteEventHandler(onReadParentItemComplete), e.Entry.OnCompleteUser);
+                    mProtocols.Active.ReadTxm(this, item2, e.Entry.ItemUser, new WSD9AsyncCom.OnCompleteEventHandler(onWriteParentItemComplete), e.Entry.OnCompleteUser);
                 }
                 else
                 {
