@@ -1267,9 +1267,8 @@ namespace BrivaNo{
 
         private void onReadAppControlComplete(object sender, WSD9AsyncCommEventArgs e) {
             if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok) {
-                // MASK_BATCH is 16, so at least 16 variables are required before indexes 5 and 6
-                // are touched.
-                if (itmAPPControl != null && itmAPPControl.Variables.Count >= MASK_BATCH) {
+                // Variables 5 and 6 must exist; a shorter item is left alone.
+                if (itmAPPControl != null && itmAPPControl.Variables.Count > 6) {
                     WSD9Variable varSet = itmAPPControl.Variables[5];//batch can be started
                     WSD9Variable varReset = itmAPPControl.Variables[6];//batch canot be stopped
                     bool flag = false;
