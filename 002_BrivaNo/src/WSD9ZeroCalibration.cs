@@ -1233,7 +1233,7 @@ public class WSD9ZeroCalibration : IWSD9Measurement
 	/// <summary>
 	/// For the batch start this needs zero-calibration variable 5 set to 0 and batch variable 6 set
 	/// to 1. The item is written only when one of the two is wrong. It is also skipped when the
-	/// item has fewer than MASK_BATCH (16) variables, or when either value is null.
+	/// item has no variables 5 and 6, or when either value is null.
 	/// </summary>
 	void onReadAppControlComplete (object sender, WSD9AsyncCommEventArgs e)
 	{
@@ -1241,7 +1241,7 @@ public class WSD9ZeroCalibration : IWSD9Measurement
 		{
 			if (itmAPPControl != null)
 			{
-				if (itmAPPControl.Variables.Count >= MASK_BATCH)
+				if (itmAPPControl.Variables.Count > 6)
 				{
 					WSD9Variable zeroCalVar = itmAPPControl.Variables[5];
 					WSD9Variable batchCalVar = itmAPPControl.Variables[6];
