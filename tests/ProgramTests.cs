@@ -399,7 +399,7 @@ namespace RCTConsole.Tests
                 m.Close();
             });
             Click(r.Explorer, "OnTransmittersManagerClick");
-            Assert.Equal(new[] { "BMI RCT1000 Transmitter1 3 True", "The transmitter BMI RCT1000 Transmitter1 answered on COM1 at 1200 baud.", "Pipe A 5 5" }, seen);
+            Assert.Equal(new[] { "BMI RCT1000 Transmitter1 3 True", "The transmitter BMI RCT1000 Transmitter1 answered on COM1 at 9600 baud.", "Pipe A 5 5" }, seen);
             Assert.Equal("1, Pipe A", TxmName(r.Main));
             Ui.OnDialog<TxmManager>(m => { Click(m, "butDeleteTxm_Click"); m.Close(); });
             Click(r.Explorer, "OnTransmittersManagerClick");

@@ -171,12 +171,12 @@ namespace TelsaVan
 		{
 			get
 			{
-				Int32 defaultIndex = WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(mBaseNode, "Default"));
+				Int32 defaultIndex = WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(GetBaudRates(), "Default"));
 				return this[defaultIndex].Value;
 			}
 			set
 			{
-				WSD9Xml.SetAttributeValue(mBaseNode, "Default", value.ToString());
+				WSD9Xml.SetAttributeValue(GetBaudRates(), "Default", value.ToString());
 			}
 		}
 		#endregion
