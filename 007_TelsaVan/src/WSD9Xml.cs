@@ -1,644 +1,515 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
 using System.Xml;
-using System.Windows.Forms;
-using SolsaVio;
 
 namespace TelsaVan
 {
-	#region WSD9BaudRates
-	/// <summary>
-	/// Every property reads or writes the XML attribute directly, so changes go straight into the
-	/// device description document. Setters also raise Changed.
-	/// </summary>
-	public class WSD9BaudRate
-	{
-		#region Constructors
-		public WSD9BaudRate(XmlNode baudRateNode, WSD9BaudRates parent)
-		{
-			mBaseNode = baudRateNode;
-			mParent = parent;
-		}
-		#endregion
-		#region Properties
-		public WSD9BaudRates Parent
-		{
-			get { return mParent; }
-		}
-		public XmlNode BaseNode
-		{
-			get { return mBaseNode; }
-			set { mBaseNode = value; }
-		}
-		public Boolean Changed
-		{
-			get { return mChanged; }
-			set { mChanged = value; }
-		}
-		public Int32 ID
-		{
-			get { return WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(mBaseNode, "ID")); }
-			set
-			{
-				mChanged = true;
-				WSD9Xml.SetAttributeValue(mBaseNode, "ID", value.ToString());
-			}
-		}
-		public Int32 Value
-		{
-			get { return WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(mBaseNode, "Value")); }
-			set
-			{
-				mChanged = true;
-				WSD9Xml.SetAttributeValue(mBaseNode, "Value", value.ToString());
-			}
-		}
-		#endregion
-		#region Attributes
-		private Boolean mChanged;
-		private WSD9BaudRates mParent;
-		private XmlNode mBaseNode;
-		#endregion
-	}
-	/// <summary>
-	/// A baud rate's ID is kept equal to its position in this list (see Reindex), because
-	/// GetBaudRate looks entries up by position.
-	/// </summary>
-	public class WSD9BaudRates : List<WSD9BaudRate>
-	{
-		#region Constructors
-		public WSD9BaudRates(XmlNode baudRatesNode, IWSD9Transmitter parent)
-		{
-			// The list is filled from the child nodes of "Bauds" below the given node, in document
-			// order.
-			Clear();
-			mBaseNode = baudRatesNode;
-			mParent = parent;
-			CreateBaudRates();
-		}
-		#endregion
-		#region Methods
-		private XmlNode GetBaudRates()
-		{
-			return WSD9Xml.GetNode(mBaseNode, "Bauds");
-		}
-		public Boolean CreateBaudRates()
-		{
-			XmlNode baudRatesNode = GetBaudRates();
-			if (baudRatesNode == null) return false;
-			IEnumerator xNodeEnumerator = baudRatesNode.GetEnumerator();
-			while (xNodeEnumerator.MoveNext())
-			{
-				WSD9BaudRate newBaudRate = new WSD9BaudRate((XmlNode)xNodeEnumerator.Current, this);
-				Add(newBaudRate);
-			}
-			return true;
-		}
-		/// <summary>
-		/// The new ID is the current count, so it matches the new entry's position. Every new entry
-		/// starts at 1200 baud.
-		/// </summary>
-		public WSD9BaudRate Add()
-		{
-			if (BaseNode == null) return null;
-			XmlNode baudsNode = GetBaudRates();
-			if (baudsNode == null) return null;
-			Int32 newID = this.Count;
-			XmlNode newNode = WSD9Xml.CreateNode(baudsNode, "Baud");
-			WSD9Xml.CreateAttribute(newNode, "ID", newID.ToString());
-			WSD9Xml.CreateAttribute(newNode, "Value", "1200");
-			WSD9BaudRate newBaud = new WSD9BaudRate(newNode, this);
-			newBaud.Changed = true;
-			this.Add(newBaud);
-			return (newBaud);
-		}
-		public WSD9BaudRate GetBaudRate(Int32 baudRateID)
-		{
-			if (baudRateID < 0) return null;
-			if (baudRateID >= this.Count) return null;
-			return this[baudRateID];
-		}
-		public Boolean RemoveBaudRate(Int32 baudRateID)
-		{
-			XmlNode baseNode = GetBaudRates();
-			if (baseNode == null) return false;
-			// At least one baud rate must always remain, so removal stops when only one child node
-			// is left.
-			if (baseNode.ChildNodes.Count <= 1) return false; // can't delete the last baud rate
-			WSD9BaudRate baudRate = GetBaudRate(baudRateID);
-			if (baudRate == null) return false;
-			try
-			{
-				baseNode.RemoveChild(baudRate.BaseNode);
-				this.Remove(baudRate);
-				// Once an entry is removed, later entries move down one place, and their ID
-				// attributes are rewritten to match.
-				Reindex();
-				return true;
-			}
-			catch
-			{
-				return false;
-			}
-		}
-		public void Reindex()
-		{
-			for (var i = 0; i < this.Count; ++i)
-			{
-				if (this[i].ID != i) { this[i].ID = i; }
-			}
-		}
-		#endregion
-		#region Properties
-		public IWSD9Transmitter Parent
-		{
-			get { return mParent; }
-			set { mParent = value; }
-		}
-		public XmlNode BaseNode
-		{
-			get { return mBaseNode; }
-			set { mBaseNode = value; }
-		}
-		/// <summary>
-		/// The attribute holds a list index, and the getter returns the baud value at that index,
-		/// for example Default="2" gives this[2].Value. An index outside the list throws. The
-		/// setter stores its argument as that index.
-		/// </summary>
-		public Int32 Default
-		{
-			get
-			{
-				Int32 defaultIndex = WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(GetBaudRates(), "Default"));
-				return this[defaultIndex].Value;
-			}
-			set
-			{
-				WSD9Xml.SetAttributeValue(GetBaudRates(), "Default", value.ToString());
-			}
-		}
-		#endregion
-		#region Attributes
-		private XmlNode mBaseNode;
-		private IWSD9Transmitter mParent;
-		#endregion
-	}
-	#endregion
-	#region WSD9DataTypes
-	public class WSD9DataType
-	{
-		#region Constructors
-		public WSD9DataType()
-		{
-			mFields = new WSD9DataTypeFields();
-		}
-		#endregion
-		#region Properties
-		public Int32 ID { get; set; }
-		public String TypeName { get; set; }
-		public WSD9DataTypeFields Fields { get { return mFields; } }
-		#endregion
-		#region Attributes
-		WSD9DataTypeFields mFields;
-		#endregion
-	}
-	public class WSD9DataTypeField
-	{
-		#region Properties
-		public Int32 ID { get; set; }
-		public String TypeName { get; set; }
-		public String DefaultTitle { get; set; }
-		public Int32 DefaultParentID { get; set; }
-		#endregion
-	}
-	public class WSD9DataTypeFields : List<WSD9DataTypeField>
-	{
-		#region Constructors
-		public WSD9DataTypeFields()
-			: base()
-		{
-		}
-		#endregion
-	}
-	/// <summary>
-	/// Only data types that have at least one child node are added. Their fields come from the
-	/// children of the first child node only.
-	/// </summary>
-	public class WSD9DataTypes : List<WSD9DataType>
-	{
-		#region Constructors
-		public WSD9DataTypes(XmlNode dataTypesNode, IWSD9Transmitter parent)
-		{
-			Clear();
-			mBaseNode = dataTypesNode;
-			mParent = parent;
-			CreateDataTypes();
-		}
-		#endregion
-		#region Methods
-		private XmlNode GetDataTypes()
-		{
-			return WSD9Xml.GetNode(mBaseNode, "DataTypes");
-        }
-        private XmlNode GetDataTypeFields()
+    /// <summary>
+    /// WSD9 XML을 처리하는 Wrapping 클래스
+    /// </summary>
+    public class WSD9Xml
+    {
+        public WSD9Xml()
         {
-            return WSD9Xml.GetNode(mBaseNode, "Fields");
         }
-        private Int32 CreateDataTypes()
-        {
-            XmlNode dataTypesNode = GetDataTypes();
-            if (dataTypesNode == null)
-            {
-                // A missing "DataTypes" node leaves the list empty instead of throwing.
-                Clear();
-                return Count;
-            }
-            Clear();
-            foreach (XmlNode node in dataTypesNode)
-            {
-                WSD9DataType newDataType = new WSD9DataType();
-                newDataType.ID = WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(node, "ID"));
-                newDataType.TypeName = WSD9Xml.GetAttributeValue(node, "Type");
-                if (node.ChildNodes.Count > 0)
-                {
-                    foreach (XmlNode fieldNode in node.ChildNodes[0].ChildNodes)
-                    {
-                        // DefaultTitle and DefaultParentID are never set from the XML here, so
-                        // they keep their default values.
-                        WSD9DataTypeField newField = new WSD9DataTypeField();
-                        newField.ID = WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(fieldNode, "ID"));
-                        newField.TypeName = WSD9Xml.GetAttributeValue(fieldNode, "Type");
-                        newDataType.Fields.Add(newField);
-                        newField = null;
-                    }
-                    Add(newDataType);
-                    newDataType = null;
-                }
-            }
-            return Count;
-        }
-        /// <summary>
-        /// IDs come from the XML and are not positions. When IDs repeat, the first in document
-        /// order wins; null means no match.
-        /// </summary>
-        public WSD9DataType GetDataType(Int32 dataTypeID)
-		{
-			WSD9DataType result = null;
-			IEnumerable<WSD9DataType> query1 = from dt in this where dt.ID == dataTypeID select dt;
-			if (query1 != null)
-			{
-				List< WSD9DataType> resultTypes = query1.ToList<WSD9DataType>();
-				if (resultTypes.Count > 0)
-				{
-					result = resultTypes[0];
-				}
-			}
-			return result;
-		}
 
-		/// <summary>
-		/// This is a case-insensitive prefix match, so "Int" finds the first type whose name starts
-		/// with "Int", for example "Int32".
-		/// </summary>
-		public WSD9DataType GetDataType(String dataTypeName)
-		{
-			WSD9DataType result = null;
-			IEnumerable<WSD9DataType> query1 = from dt in this where dt.TypeName.StartsWith(dataTypeName, StringComparison.CurrentCultureIgnoreCase) select dt;
-			if (query1 != null)
-			{
-				List<WSD9DataType> resultTypes = query1.ToList<WSD9DataType>();
-				if (resultTypes.Count > 0)
-				{
-					result = resultTypes[0];
-				}
-			}
-			return result;
-		}
-		#endregion
-		#region Properties
-		public IWSD9Transmitter Parent
-		{
-			get { return mParent; }
-			set { mParent = value; }
-		}
-        #endregion
-        #region Attributes
-        private XmlNode mBaseNode;
-		private IWSD9Transmitter mParent;
-		#endregion
-	}
-	#endregion
-	#region WSD9Dimensions
-	public class WSD9Dimension
-	{
-		#region Constructors
-		public WSD9Dimension(XmlNode DimensionNode, WSD9Dimensions Parent)
-		{
-			mBaseNode = DimensionNode;
-			mParent = Parent;
-			// The units are read at construction. A dimension without a "Units" node gets its
-			// units from whatever WSD9Units does with a null node.
-			mUnits = new WSD9Units(WSD9Xml.GetNode(mBaseNode, "Units"), this);
-		}
-		#endregion
-		#region Methods
-		/// <summary>
-		/// Sets the same flag on the dimension and all its units, so a new dimension counts as
-		/// changed as a whole.
-		/// </summary>
-		public void SetChangedFlag(Boolean Changed)
-		{
-			this.mChanged = Changed;
-			foreach (WSD9Unit unit in this.mUnits)
-			{
-				unit.Changed = Changed;
-			}
-		}
-		#endregion
-		#region Properties
-		public XmlNode BaseNode
-		{
-			get { return mBaseNode;  }
-		}
-		public WSD9Dimensions Parent
-		{
-			get { return mParent; }
-		}
-		public Boolean Changed
-		{
-			get { return mChanged; }
-			set { mChanged = value; }
-		}
-		public WSD9Units Units
-		{
-			get { return mUnits; }
-		}
-		public Int32 DimensionID
-		{
-			get { return WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(mBaseNode, "ID")); }
-			set
-			{
-				this.mChanged = true;
-				WSD9Xml.SetAttributeValue(mBaseNode, "ID", value.ToString());
-			}
-		}
-		public String Title
-		{
-			get { return WSD9Xml.GetAttributeValue(mBaseNode, "Title"); }
-			set
-			{
-				this.mChanged = true;
-				WSD9Xml.SetAttributeValue(mBaseNode, "Title", value);
-			}
-		}
-		public Int32 DefaultMetricUnitID
-		{
-			get { return WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(mBaseNode, "Metric")); }
-			set
-			{
-				this.mChanged = true;
-				WSD9Xml.SetAttributeValue(mBaseNode, "Metric", value.ToString());
-			}
-		}
-		public Int32 DefaultEnglishUnitID
-		{
-			get { return WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(mBaseNode, "English")); }
-			set
-			{
-				this.mChanged = true;
-				WSD9Xml.SetAttributeValue(mBaseNode, "English", value.ToString());
-			}
-		}
-		#endregion
-		#region Attributes
-		public WSD9Units mUnits;
-		private Boolean mChanged;
-		private WSD9Dimensions mParent;
-		private XmlNode mBaseNode;
-		#endregion
-	}
-	public class WSD9Dimensions : List<WSD9Dimension>
-	{
-		#region Constructors
-		public WSD9Dimensions(XmlNode dimensionsNode, IWSD9Transmitter parent)
-		{
-			mBaseNode = dimensionsNode;
-			mParent = parent;
-			CreateDimensions();
-		}
-		#endregion
-		#region Methods
-		private XmlNode GetDimensions()
-		{
-			return WSD9Xml.GetNode(mBaseNode, "Dimensions");
-		}
-		private Boolean CreateDimensions()
-		{
-			XmlNode dimsNode = GetDimensions();
-			if (dimsNode == null) return false;
-			foreach (XmlNode node in dimsNode)
-			{
-				WSD9Dimension newDim = new WSD9Dimension(node, this);
-				this.Add(newDim);
-			}
-			return true;
-		}
-		/// <summary>
-		/// Like baud rates, a dimension ID is its list position, and Reindex keeps the "ID"
-		/// attribute in step after removals.
-		/// </summary>
-		public WSD9Dimension GetDimension(Int32 DimensionID)
-		{
-			if (DimensionID < 0) return null;
-			if (DimensionID >= this.Count) return null;
-			return this[DimensionID];
-		}
-		public WSD9Dimension GetDimension(String dimensionTitle)
-		{
-			List<WSD9Dimension> dims = this.Where(dimension => dimension.Title.Equals(dimensionTitle, StringComparison.CurrentCultureIgnoreCase)).ToList<WSD9Dimension>();
-			if (dims.Count > 0)
-			{
-				return dims[0];
-			}
-			return null;
-		}
-		public WSD9Dimension AddDimension()
-		{
-			XmlNode dimsNode = GetDimensions();
-			if (dimsNode == null) return null;
-			// The new ID is the number of existing child nodes, which equals the new list position
-			// only while list and XML hold the same entries.
-			Int32 dimID = dimsNode.ChildNodes.Count;
-			XmlNode dimNode = WSD9Xml.CreateNode(dimsNode, "Dimension");
-			if (dimNode == null) return null;
-			WSD9Xml.CreateAttribute(dimNode, "ID", dimID.ToString());
-			WSD9Xml.CreateAttribute(dimNode, "Title", String.Format("Dimension{0}", dimID.ToString()));
-			WSD9Xml.CreateAttribute(dimNode, "Metric", "0");
-			WSD9Xml.CreateAttribute(dimNode, "English", "0");
-			// Each new dimension needs at least one unit. The base unit has ID 0 and slope 1.0
-			// with offset 0.0, so it converts a value to itself, and "Metric" and "English" both
-			// point at it.
-			XmlNode unitNode = CreateBaseUnit(dimNode);
-			WSD9Dimension newDim = new WSD9Dimension(dimNode, this);
-			newDim.SetChangedFlag(true);
-			this.Add(newDim);
-			return newDim;
-		}
-		public XmlNode CreateBaseUnit(XmlNode dimsNode)
-		{
-			XmlNode unitsNode = WSD9Xml.CreateNode(dimsNode, "Units");
-			XmlNode unitNode = WSD9Xml.CreateNode(unitsNode, "Unit");
-			Int32 unitID = 0;
-			WSD9Xml.CreateAttribute(unitNode, "ID", unitID.ToString());
-			WSD9Xml.CreateAttribute(unitNode, "Title", String.Format("Unit{0}", unitID.ToString()));
-			WSD9Xml.CreateAttribute(unitNode, "Slope", "1.0");
-			WSD9Xml.CreateAttribute(unitNode, "Offset", "0.0");
-			// The unit system is stored as the enum name text, not as a number.
-			WSD9Xml.CreateAttribute(unitNode, "UnitSystem", WSD9Utility.UnitSystemEnum.AllUnits.ToString());
-			return unitNode;
-		}
-		public Boolean RemoveDimension(Int32 dimID)
-		{
-			XmlNode dimsNode = GetDimensions();
-			if (dimsNode == null) return false;
-			WSD9Dimension dimension = GetDimension(dimID);
-			if (dimension == null) return false;
-			try
-			{
-				dimsNode.RemoveChild(dimension.BaseNode);
-				this.Remove(dimension);
-				Reindex();
-				return true;
-			}
-			catch
-			{
-				return false;
-			}
-		}
-		public void Reindex()
-		{
-			for (var i = 0; i < this.Count; ++i)
-			{
-				if (this[i].DimensionID != i) { this[i].DimensionID = i; }
-			}
-		}
-		#endregion
-		#region Properties
-		public IWSD9Transmitter Parent
-		{
-			get { return mParent; }
-			set { mParent = value; }
-		}
-		public Boolean Changed
-		{
-			// True as soon as any dimension or any of its units is flagged; the inner break only
-			// ends the unit loop, but the result stays true.
-			get 
-			{
-				Boolean bFound = false;
-				foreach (WSD9Dimension dim in this)
-				{
-					if (dim.Changed == true) { bFound = true; break; }
-					foreach (WSD9Unit unit in dim.Units)
-					{
-						if (unit.Changed == true) { bFound = true; break; }
-					}
-				}
-				return bFound;
-			}
-			set
-			{
-				foreach (WSD9Dimension dim in this)
-				{
-					dim.Changed = value;
-					foreach (WSD9Unit unit in dim.Units)
-					{
-						unit.Changed = value;
-					}
-				}
-			}
-		}
-		#endregion
-		#region Attributes
-		private IWSD9Transmitter mParent;
-		private XmlNode mBaseNode;
-		#endregion
-	}
-	#endregion
-	#region WSD9Functions
-	/// <summary>
-	/// Each function is built by reflection from the "Name" attribute. The name has to be a full
-	/// type name in the assembly that declares the parent's runtime type, and that type needs a
-	/// public parameterless constructor and must implement IWSD9Function.
-	/// </summary>
-	public class WSD9Functions : List<IWSD9Function>
-	{
-		#region Constructors
-		public WSD9Functions(XmlNode functionsNode, IWSD9Transmitter parent)
-		{
-			Clear();
-			mBaseNode = functionsNode;
-			// Parent must be assigned before CreateFunctions runs, because the type lookup and the
-			// Localizer both go through it.
-			mParent = parent;
-			CreateFunctions();
-		}
-		#endregion
-		#region Methods
-		private XmlNode GetFunctions()
-		{
-			return WSD9Xml.GetNode(mBaseNode, "Functions");
-        }
-        private Int32 CreateFunctions()
+        /// <summary>
+        /// XML문서를 생성한다.
+        /// </summary>
+        /// <returns>xml 문서</returns>
+        public static XmlDocument CreateXmlDocument()
         {
-            XmlNode functionsNode = GetFunctions();
-            if (functionsNode == null)
+            XmlDocument xmlDoc = new XmlDocument();
+
+            // An empty standalone argument leaves the standalone attribute out of the declaration.
+            // The document has no element yet, so DocumentElement is null and InsertBefore appends
+            // the declaration as the first child.
+            XmlDeclaration xmldecl = xmlDoc.CreateXmlDeclaration("1.0", "utf-8", "");
+            xmlDoc.InsertBefore(xmldecl, xmlDoc.DocumentElement);
+
+            return xmlDoc;
+        }
+
+        /// <summary>
+        /// Same as the parameterless overload, but also appends a root element named rootName after
+        /// the declaration, so the declaration stays first.
+        /// </summary>
+        public static XmlDocument CreateXmlDocument(string rootName)
+        {
+            XmlDocument xmlDoc = new XmlDocument();
+
+            XmlDeclaration xmldecl = xmlDoc.CreateXmlDeclaration("1.0", "utf-8", "");
+            xmlDoc.InsertBefore(xmldecl, xmlDoc.DocumentElement);
+            // The root must be appended after the declaration; an XmlDocument accepts only one
+            // element child, so a second AppendChild of an element would throw.
+            XmlNode rootNode = xmlDoc.CreateElement(rootName);
+            xmlDoc.AppendChild(rootNode);
+
+            return xmlDoc;
+        }
+
+        /// <summary>
+        /// XML Node를 생성한다.
+        /// </summary>
+        /// <param name="parentNode">하위 Node를 생성하려는 상위 Node</param>
+        /// <param name="nodeName">생성된 하위 Node의 이름</param>
+        /// <returns>생성된 노드</returns>
+        public static XmlNode CreateNode(XmlNode parentNode, string nodeName)
+        {
+            // A null parent returns null instead of throwing; a parent that is itself an
+            // XmlDocument has a null OwnerDocument, so it must be a node inside a document.
+            if (parentNode != null)
             {
-                Clear();
-                return Count;
+                XmlNode node = parentNode.OwnerDocument.CreateElement(nodeName);
+
+                return parentNode.AppendChild(node);
             }
-            IWSD9Function function = null;
-            foreach (XmlNode node in functionsNode)
+            return null;
+        }
+
+        /// <summary>
+        /// XML Node를 생성한다.
+        /// </summary>
+        /// <param name="parentNode">하위 Node를 생성하려는 상위 Node</param>
+        /// <param name="nodeName">생성된 하위 Node의 이름</param>
+        /// <param name="value">생성된 하위 Node의 값</param>
+        /// <returns>생성된 노드</returns>
+        public static XmlNode CreateNode(XmlNode parentNode, string nodeName, string value)
+        {
+            if (parentNode != null)
             {
-                // The "ID" attribute is read but not used. Index is the position in this list, so
-                // it stays dense even when some entries are skipped.
-                Int32 iID = WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(node, "ID"));
-                String sName = WSD9Xml.GetAttributeValue(node, "Name");
-                try
+                XmlNode node = parentNode.OwnerDocument.CreateElement(nodeName);
+                // InnerText escapes markup characters, so the value is stored as text and never
+                // parsed as child elements.
+                node.InnerText = value;
+
+                return parentNode.AppendChild(node);
+            }    
+            return null;
+        }
+
+        /// <summary>
+        /// A null beforeNode makes InsertBefore append at the end; a beforeNode that is not a child
+        /// of parentNode makes it throw.
+        /// </summary>
+        public static XmlNode CreateNode(XmlNode parentNode, string nodeName, XmlNode beforeNode)
+        {
+            if (parentNode != null)
+            {
+                XmlNode node = parentNode.OwnerDocument.CreateElement(nodeName);
+
+                return parentNode.InsertBefore(node, beforeNode);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// XML Node를 생성한다.
+        /// </summary>
+        /// <param name="parentNode">하위 Node를 생성하려는 상위 Node</param>
+        /// <param name="nodeName">생성된 하위 Node의 이름</param>
+        /// <param name="value">생성된 하위 Node의 값</param>
+        /// <returns>생성된 노드</returns>
+        public static XmlNode CreateNode(XmlNode parentNode, string nodeName, string value, XmlNode beforeNode)
+        {
+            // Combines the value and position overloads: text is set before insertion, and a null
+            // beforeNode appends at the end.
+            if (parentNode != null)
+            {
+                XmlNode node = parentNode.OwnerDocument.CreateElement(nodeName);
+                node.InnerText = value;
+
+                return parentNode.InsertBefore(node, beforeNode);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Returns null both for a null document and for a document that has no root element yet.
+        /// </summary>
+        public static XmlNode GetRootNode(XmlDocument xmlDoc)
+        {
+            if (xmlDoc != null)
+            {
+                return xmlDoc.DocumentElement;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// XML Node 속성을 생성한다.
+        /// </summary>
+        /// <param name="parentNode">속성을 생성하려는 Node</param>
+        /// <param name="attributeName">생성된 속성의 이름</param>
+        /// <param name="value">생성된 속성의 값</param>
+        /// <returns>생성된 속성</returns>
+        public static XmlAttribute CreateAttribute(XmlNode parentNode, string attributeName, string value)
+        {
+            if (parentNode != null)
+            {
+                // SetNamedItem replaces an existing attribute of the same name, so calling this
+                // twice leaves one attribute holding the last value. The returned attribute is the
+                // one attached to the node.
+                XmlAttribute attr = parentNode.OwnerDocument.CreateAttribute(attributeName);
+                attr.Value = value;
+                parentNode.Attributes.SetNamedItem(attr);    
+                return attr;
+            }
+            return null;
+        }
+
+        #region Doc GetNode()
+        /// <summary>
+        /// XML 문서에서 xPath를 이용하여 해당 Node를 반환
+        /// </summary>
+        /// <param name="doc">XML 문서</param>
+        /// <param name="xPath">Xpath</param>
+        /// <returns>지정된 Node 반환</returns>
+        public static XmlNode GetNode(XmlDocument doc, string xPath)
+        {
+            // Unlike most helpers here, there is no null check: a null doc throws, and a path
+            // matching nothing returns null.
+            return doc.SelectSingleNode(xPath); 
+        }
+        #endregion
+
+        #region Node GetNode()
+        /// <summary>
+        /// XML 노드에서 xPath를 이용하여 해당 Node를 반환
+        /// </summary>
+        /// <param name="parentNode">하위 Node를 찾으려는 Node</param>
+        /// <param name="xPath">Xpath</param>
+        /// <returns>지정된 Node 반환</returns>
+        public static XmlNode GetNode(XmlNode parentNode, string xPath)
+        {
+            // There is no null check; a relative path is evaluated from parentNode, while a path
+            // starting with "/" is evaluated from the document root.
+            return parentNode.SelectSingleNode(xPath); 
+        }
+        #endregion
+
+        #region Doc GetNodes()
+        /// <summary>
+        /// XML 문서에서 xPath를 이용하여 해당 Node List를 반환
+        /// </summary>
+        /// <param name="doc">XML 문서</param>
+        /// <param name="xPath">Xpath</param>
+        /// <returns>지정된 Node List 반환</returns>
+        public static XmlNodeList GetNodes(XmlDocument doc, string xPath)
+        {
+            // Returns an empty list, not null, when nothing matches.
+            return doc.SelectNodes(xPath); 
+        }
+        #endregion
+
+        #region Node GetNodes()
+        /// <summary>
+        /// XML 노드에서 xPath를 이용하여 해당 Node List를 반환
+        /// </summary>
+        /// <param name="parentNode">하위 Node를 찾으려는 Node</param>
+        /// <param name="xPath">Xpath</param>
+        /// <returns>지정된 Node List 반환</returns>
+        public static XmlNodeList GetNodes(XmlNode parentNode, string xPath)
+        {
+            return parentNode.SelectNodes(xPath); 
+        }
+        #endregion
+
+        #region Doc GetNodeValue()
+        /// <summary>
+        /// Xpath를 이용하여 설정된 Node의 값을 반환
+        /// </summary>
+        /// <param name="xPath">Xpath</param>
+        /// <returns>지정된 Node의 값 반환</returns>
+        public static string GetNodeValue(XmlDocument doc, string xPath)
+        {
+            // Uses node.Value, which is null for element nodes, so a path to an element returns an
+            // empty string. Only attribute, text and similar nodes yield a value, e.g. "a/@id" or
+            // "a/text()".
+            XmlNode node = doc.SelectSingleNode(xPath);
+            if (node == null)
+            {
+                return string.Empty;
+            }
+
+            if (node.Value == null)
+            {
+                return string.Empty;
+            }
+            return node.Value;
+        }
+        #endregion
+
+        #region By Node GetNodeValue()
+        /// <summary>
+        /// Xpath를 이용하여 설정된 Node의 값을 반환
+        /// </summary>
+        /// <param name="xPath">Xpath</param>
+        /// <returns>지정된 Node의 값 반환</returns>
+        public static string GetNodeValue(XmlNode parentNode, string xPath)
+        {
+            // Unlike the document overload, this returns InnerText, so an element path yields all
+            // of its descendant text concatenated.
+            XmlNode node = parentNode.SelectSingleNode(xPath);
+            if (node == null)
+            {
+                return string.Empty;
+            }
+            return node.InnerText;
+        }
+        #endregion
+
+        #region Doc GetValue()
+        /// <summary>
+        /// XPath와 속성을 이용하여 설정된 속성의 값을 반환
+        /// </summary>
+        /// <param name="xPath">Xpath</param>
+        /// <param name="attributeName">속성 이름</param>
+        /// <returns>지정된 Node의 값 반환</returns>
+        public static string GetValue(XmlDocument doc, string xPath, string attributeName)
+        {
+            // A null doc, an unmatched path or a missing attribute all return an empty string,
+            // indistinguishable from an attribute that is present but empty.
+            string returnValue = string.Empty;
+            XmlNode node = null;
+            XmlAttribute attribute = null;
+
+            if (doc != null)
+            {
+                node = GetNode(doc, xPath);
+                if (node != null)
                 {
-                    Type t = Parent.GetType().Assembly.GetType(sName);
-                    if (t != null)
+                    // Attributes is null for non-element nodes, so a path selecting a text or
+                    // attribute node throws here.
+                    attribute = node.Attributes[attributeName];
+                    if (attribute != null)
                     {
-                        function = (IWSD9Function)Activator.CreateInstance(t);
-                        if (function != null)
-                        {
-                            function.Index = Count;
-                            function.Localizer = Parent.Localizer;
-                            Add((IWSD9Function)function);
-                        }
+                        returnValue = attribute.Value;
                     }
                 }
-                catch
-                {
-                }
-                function = null;
             }
-            return Count;
+            return returnValue;
         }
         #endregion
-        #region Properties
-        public IWSD9Transmitter Parent
-		{
-			get { return mParent; }
-			set { mParent = value; }
-		}
+
+        #region By Node GetValue()
+        /// <summary>
+        /// XPath와 속성을 이용하여 설정된 속성의 값을 반환
+        /// </summary>
+        /// <param name="parentNode">하위 Node를 찾으려는 Node</param>
+        /// <param name="xPath">Xpath</param>
+        /// <param name="attributeName">속성 이름</param>
+        /// <returns>지정된 Node의 값 반환</returns>
+        public static string GetValue(XmlNode parentNode, string xPath, string attributeName)
+        {
+            string returnValue = string.Empty;
+            XmlNode node = null;
+            XmlAttribute attribute = null;
+
+            if (parentNode != null)
+            {
+                node = GetNode(parentNode, xPath);
+                if (node != null)
+                {
+                    attribute = node.Attributes[attributeName];
+                    if (attribute != null)
+                    {
+                        returnValue = attribute.Value;
+                    }
+                }
+            }
+            return returnValue;
+        }
         #endregion
-        #region Attributes
-		private XmlNode mBaseNode;
-		private IWSD9Transmitter mParent;
+
+        #region Doc SetValue()
+        /// <summary>
+        /// XPath와 속성을 이용하여 설정된 속성의 값을 설정
+        /// </summary>
+        /// <param name="xPath">Xpath</param>
+        /// <param name="attributeName">속성 이름</param>
+        /// <returns>SetValue의 성공여부</returns>
+        public static bool SetValue(XmlDocument doc, string xPath, string attributeName, string value)
+        {
+            // Only an existing attribute is changed; a missing one is not created and the method
+            // returns false. Use ModifyAttributeValue to create a missing attribute.
+            XmlNode node = null;
+            XmlAttribute attribute = null;
+            bool ret = false;
+
+            if (doc != null)
+            {
+                node = GetNode(doc, xPath);
+                if (node != null)
+                {
+                    attribute = node.Attributes[attributeName];
+                    if (attribute != null)
+                    {
+                        attribute.Value = value;
+                        ret = true;
+                    }
+                }
+            }
+            return ret;
+        }
         #endregion
-	}
-	#endregion
+
+        #region By Node SetValue()
+        /// <summary>
+        /// XPath와 속성을 이용하여 설정된 속성의 값을 설정
+        /// </summary>
+        /// <param name="parentNode">하위 Node를 찾으려는 Node</param>
+        /// <param name="xPath">Xpath</param>
+        /// <param name="attributeName">속성 이름</param>
+        /// <returns>SetValue의 성공여부</returns>
+        public static bool SetValue(XmlNode parentNode, string xPath, string attributeName, string value)
+        {
+            XmlNode node = null;
+            XmlAttribute attribute = null;
+            bool ret = false;
+
+            if (parentNode != null)
+            {
+                node = GetNode(parentNode, xPath);
+                if (node != null)
+                {
+                    attribute = node.Attributes[attributeName];
+                    if (attribute != null)
+                    {
+                        attribute.Value = value;
+                        ret = true;
+                    }
+                }
+            }
+            return ret;
+        }
+        #endregion
+
+        #region GetAttributeValue()
+        /// <summary>
+        /// 지정된 Node의 속성 값을 반환
+        /// </summary>
+        /// <param name="parentNode">하위 Node를 찾으려는 Node</param>
+        /// <param name="attributeName">속성 이름</param>
+        /// <returns>지정된 Node의 값 반환</returns>
+        public static string GetAttributeValue(XmlNode parentNode, string attributeName)
+        {
+            // An empty string is returned both when the attribute is missing and when it is empty.
+            // The out overload below tells these cases apart.
+            string returnValue = string.Empty;
+            XmlAttribute attribute = null;
+
+            if (parentNode != null)
+            {
+                attribute = parentNode.Attributes[attributeName];
+                if (attribute != null)
+                {
+                    returnValue = attribute.Value;
+                }
+            }
+            return returnValue;
+        }
+
+        public static bool GetAttributeValue(XmlNode parentNode, string attributeName, out string value)
+        {
+            XmlAttribute attribute = null;
+            bool returnValue = false;
+
+            // value is set before any check, so it is empty whenever the method returns false.
+            value = string.Empty;
+            if (parentNode != null)
+            {
+                attribute = parentNode.Attributes[attributeName];
+                if (attribute != null)
+                {
+                    value = attribute.Value;
+                    returnValue = true;
+                }
+            }
+            return returnValue;
+        }
+
+        /// <summary>
+        /// Reading has a side effect: a missing attribute is added to the node with defaultValue,
+        /// so later reads return that stored value.
+        /// </summary>
+        public static string GetAttributeValue(XmlNode parentNode, string attributeName, string defaultValue)
+        {
+            XmlAttribute attribute = null;
+            string ret = string.Empty;
+
+            if (parentNode != null)
+            {
+                if (parentNode.Attributes.GetNamedItem(attributeName) != null)
+                {
+                    attribute = parentNode.Attributes[attributeName];
+                    if (attribute != null)
+                    {
+                        ret = attribute.Value;
+                    }
+                }
+                else
+                {
+                    // CreateAttribute returns null only for a null node, which has already been
+                    // excluded, so dereferencing the result here cannot hit null.
+                    attribute = CreateAttribute(parentNode, attributeName, defaultValue);
+                    return attribute.Value;
+                }
+            }
+            return ret;
+        }
+
+        #endregion
+
+        #region SetAttributeValue()
+        /// <summary>
+        /// 지정된 Node의 속성 값을 설정
+        /// </summary>
+        /// <param name="parentNode">하위 Node를 찾으려는 Node</param>
+        /// <param name="attributeName">속성 이름</param>
+        /// <returns>SetAttributeValue의 성공여부</returns>
+        public static bool SetAttributeValue(XmlNode parentNode, string attributeName, string value)
+        {
+            // Returns false and changes nothing when the attribute is missing.
+            XmlAttribute attribute = null;
+            bool ret = false;
+
+            if (parentNode != null)
+            {
+                attribute = parentNode.Attributes[attributeName];
+                if (attribute != null)
+                {
+                    attribute.Value = value;
+                    ret = true;
+                }
+            }
+            return ret;
+        }
+        #endregion
+
+        #region Modify AttributeValue()
+        /// <summary>
+        /// Returns true for any non-null node, because a missing attribute is created rather than
+        /// reported as a failure.
+        /// </summary>
+        public static bool ModifyAttributeValue(XmlNode parentNode, string attributeName, string value)
+        {
+            XmlAttribute attribute = null;
+            bool ret = false;
+
+            if (parentNode != null)
+            {
+                ret = true;
+                attribute = parentNode.Attributes[attributeName];
+                if (attribute == null)
+                {
+                    CreateAttribute(parentNode, attributeName, value);
+                }
+                else
+                {
+                    attribute.Value = value;
+                }
+            }
+            return ret;
+        }
+        #endregion
+    }
 }
