@@ -316,7 +316,7 @@ namespace RCTConsole.Tests
                     Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(editor, "fgSource").Rows.Cast<C1.Win.C1FlexGrid.Row>().First(x => x.UserData == r.B.Item(59)).Selected = true;
                     Ui.Get<ToolStripButton>(editor, "butAddItem").PerformClick();
                     var steps = Ui.Get<WSD9Wizard.Wizard>(w, "wizSettings");
-                    foreach (var step in new[] { steps.UIStringNext, steps.UIStringNext, steps.UIStringFinsih }) Ui.Click(steps, step);
+                    foreach (var step in new[] { steps.UIStringNext, steps.UIStringNext, steps.UIStringFinish }) Ui.Click(steps, step);
                 });
                 Ui.Call(r.Form<WSD9FormGraph>().GraphControl, "lnkItemList_LinkClicked", null, null);
                 r.Form<WSD9FormGraph>().Close();

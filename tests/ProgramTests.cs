@@ -598,7 +598,7 @@ namespace RCTConsole.Tests
                 var steps = Ui.Get<WSD9Wizard.Wizard>(w, "wizSettings");
                 Ui.Click(steps, steps.UIStringNext); Ui.Click(steps, steps.UIStringNext);
                 Ui.Get<CheckBox>(w, "chkAutoStart").Checked = true;   // "Start the data logger on finish"
-                Ui.Click(steps, steps.UIStringFinsih);
+                Ui.Click(steps, steps.UIStringFinish);
             });
             Click(r.Main, "rbutNewGraph_Click");
             var form = r.Main.MdiChildren.OfType<GraphForm>().Single();

@@ -331,7 +331,7 @@ namespace WinSD9
             wizBackup.UIStringBack = WinSD9Globals.Localizer.GetText(this.Name, HKEYbutBack);
             wizBackup.UIStringNext = WinSD9Globals.Localizer.GetText(this.Name, HKEYbutNext);
             wizBackup.UIStringCancel = WinSD9Globals.Localizer.GetText(this.Name, HKEYbutCancel);
-            wizBackup.UIStringFinsih = WinSD9Globals.Localizer.GetText(this.Name, HKEYbutFinsh);
+            wizBackup.UIStringFinish = WinSD9Globals.Localizer.GetText(this.Name, HKEYbutFinsh);
 
             // Start page
 

@@ -95,7 +95,7 @@ namespace WinSD9
         #region Ribbon event handlers
 
         private void rbutNew_Click(object sender, EventArgs e) { dgGraph.ShowGrapWizard(); }
-        private void rbutOpen_Click(object sender, EventArgs e) { dgGraph.OpenGrpah(); }
+        private void rbutOpen_Click(object sender, EventArgs e) { dgGraph.OpenGraph(); }
         private void rbutSave_Click(object sender, EventArgs e) { dgGraph.SaveGraph(); }
         private void rbutSaveAs_Click(object sender, EventArgs e) { dgGraph.SaveGraphAs(); }
         private void rbutExport_Click(object sender, EventArgs e) { dgGraph.ExportGraph(); }

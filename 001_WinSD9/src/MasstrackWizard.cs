@@ -809,7 +809,7 @@ namespace WinSD9
                     UpdateToolBar();
                     // The password set by StartMasstrack is restored only after a run has
                     // finished.
-                    PasswordManager.ResotrePassword();
+                    PasswordManager.RestorePassword();
                 }
                 else
                 {
@@ -1255,7 +1255,7 @@ namespace WinSD9
             wizMasstrack.UIStringBack = GetText(HKEYbutBack);
             wizMasstrack.UIStringNext = GetText(HKEYbutNext);
             wizMasstrack.UIStringCancel = GetText(HKEYbutCancel);
-            wizMasstrack.UIStringFinsih = GetText(HKEYbutFinsh);
+            wizMasstrack.UIStringFinish = GetText(HKEYbutFinsh);
 
             #region wizPageStart
 
@@ -1781,7 +1781,7 @@ namespace WinSD9
             if (result && null != PasswordManager) {
                 PasswordManager.OnPasswordRestored -= PasswordManager_OnPasswordRestored;
                 PasswordManager.OnPasswordSet -=pwManager_OnPasswordSet; 
-                PasswordManager.ResotrePassword();
+                PasswordManager.RestorePassword();
             }
 
             return result;

@@ -303,7 +303,7 @@ namespace WinSD9
       this.wizRestore.UIStringBack = WinSD9Globals.Localizer.GetText(this.Name, HKEYbutBack);
       this.wizRestore.UIStringNext = WinSD9Globals.Localizer.GetText(this.Name, HKEYbutNext);
       this.wizRestore.UIStringCancel = WinSD9Globals.Localizer.GetText(this.Name, HKEYbutCancel);
-      this.wizRestore.UIStringFinsih = WinSD9Globals.Localizer.GetText(this.Name, HKEYbutFinsh);
+      this.wizRestore.UIStringFinish = WinSD9Globals.Localizer.GetText(this.Name, HKEYbutFinsh);
 
       //
       // Start Restore page

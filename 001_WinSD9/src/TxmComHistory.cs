@@ -80,7 +80,7 @@ namespace WinSD9
         public ViewModeEnum ViewMode { get; set; }
         public bool FormLoading { get; set; }
 
-        public TxmComHistorEventArgs ReReadOrWrittenItem { get; set; }
+        public TxmComHistoryEventArgs ReReadOrWrittenItem { get; set; }
         public System.Exception Error { get; private set; }
 
         public enum ViewModeEnum : int
@@ -1070,7 +1070,7 @@ namespace WinSD9
                     {
                         if (OnReadItem != null)
                         {
-                            TxmComHistorEventArgs eventArgs = new TxmComHistorEventArgs(historyData.Entry);
+                            TxmComHistoryEventArgs eventArgs = new TxmComHistoryEventArgs(historyData.Entry);
                             // A read replay restores only unit and decimals, because the value
                             // will come from the transmitter's answer. A write replay below also
                             // restores the value that is to be sent.
@@ -1086,7 +1086,7 @@ namespace WinSD9
 
                 case TxmComHistoryData.TxmComCommandsEnum.WriteItem:
                     {
-                        TxmComHistorEventArgs eventArgs = new TxmComHistorEventArgs(historyData.Entry);
+                        TxmComHistoryEventArgs eventArgs = new TxmComHistoryEventArgs(historyData.Entry);
                         RestoreOriginalData(historyData);
                         ReReadOrWrittenItem = eventArgs;
                         OnWriteItem(this, eventArgs);
@@ -1118,16 +1118,16 @@ namespace WinSD9
             WinSD9Globals.HelpManager.ShowHelp(this, e);
         }
 
-        public delegate void OnReadItemEventHandler(object sender, TxmComHistorEventArgs e);
-        public delegate void OnWriteItemEventHandler(object sender, TxmComHistorEventArgs e);
+        public delegate void OnReadItemEventHandler(object sender, TxmComHistoryEventArgs e);
+        public delegate void OnWriteItemEventHandler(object sender, TxmComHistoryEventArgs e);
 
-        public class TxmComHistorEventArgs : EventArgs
+        public class TxmComHistoryEventArgs : EventArgs
         {
             public WSD9ComHistoryEntry HistoryEntry { get; set; }
             public int Unit { get; set; }
             public int Decimals { get; set; }
 
-            public TxmComHistorEventArgs(WSD9ComHistoryEntry historyEntry)
+            public TxmComHistoryEventArgs(WSD9ComHistoryEntry historyEntry)
             {
                 this.HistoryEntry = historyEntry;
                 // Unit and decimals are taken from the first variable, so the entry's item must
@@ -1380,7 +1380,7 @@ namespace WinSD9
                 // Raise the change event
                 if (OnChanged != null)
                 {
-                    ComHistoryEventAgruments eventArgs = new ComHistoryEventAgruments(entry);
+                    ComHistoryEventArguments eventArgs = new ComHistoryEventArguments(entry);
                     OnChanged(this, eventArgs);
                 }
 
@@ -1413,11 +1413,11 @@ namespace WinSD9
 
             public event OnChangedEventHandler OnChanged;
 
-            public delegate void OnChangedEventHandler(object sender, ComHistoryEventAgruments e);
+            public delegate void OnChangedEventHandler(object sender, ComHistoryEventArguments e);
 
-            public class ComHistoryEventAgruments : EventArgs
+            public class ComHistoryEventArguments : EventArgs
             {
-                public ComHistoryEventAgruments(TxmComHistoryData data)
+                public ComHistoryEventArguments(TxmComHistoryData data)
                 {
                     this.Entry = data;
                 }

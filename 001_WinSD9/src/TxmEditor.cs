@@ -402,7 +402,7 @@ namespace WinSD9
                 return success;
 
             cmbTxmType.Items.Clear();
-            cmbTxmType.DataSource = transmitters.GetDislplayList();
+            cmbTxmType.DataSource = transmitters.GetDisplayList();
             cmbTxmType.DisplayMember = "DisplayMember";
            
             cmbTxmType.ValueMember = "ValueMember";

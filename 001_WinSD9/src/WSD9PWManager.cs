@@ -130,7 +130,7 @@ namespace WinSD9
         /// Enters the password that was kept by SetPassword again. OnPasswordRestored reports
         /// Done or Error when the transmitter has answered.
         /// </summary>
-        public bool ResotrePassword()
+        public bool RestorePassword()
         {
             if (!mPasswordChanged || Transmitter == null || Transmitter.PWLevelItem_1 == null)
                 return Finish(false, StateEnum.Done);

@@ -339,7 +339,7 @@ namespace WinSD9
                                        WinSD9Globals.GraphWinSD567Extension, WinSD9Globals.GraphBackupExtension, WinSD9Globals.GraphAllExtension);
             dlg.InitialDirectory = WinSD9Globals.Settings.AppFolderGraph;
             if (dlg.ShowDialog(this) == DialogResult.OK)
-                ShowGraphForm().GraphControl.OpenGrpah(dlg.FileName);
+                ShowGraphForm().GraphControl.OpenGraph(dlg.FileName);
             dlg.Dispose();
         }
 

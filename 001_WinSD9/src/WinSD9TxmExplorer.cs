@@ -649,7 +649,7 @@ namespace WinSD9
         /// but the task to load the item list after the item list of transmitter changed can not be processed here.
         /// so this method is defined. This method is used in WSD9Main.
         /// </summary>
-        public void CleaarItemsComboBox()
+        public void ClearItemsComboBox()
         {
             mItemsComboBox.Items.Clear();
             mItemsComboBox.Text = string.Empty;
@@ -666,7 +666,7 @@ namespace WinSD9
         private bool AddTransmitterItems(IWSD9Transmitter txm,
                                          WSD9Item defaultItem, bool AddHandlers)
         {
-            CleaarItemsComboBox();
+            ClearItemsComboBox();
             if (txm == null || mGroupAccess == null)
                 return false;
 
@@ -1510,7 +1510,7 @@ namespace WinSD9
         /// Gets or sets the <see cref="System.Globalization.CultureInfo"/> used in number conversions. 
         /// Just used instead of <see cref="System.Globalization.CultureInfo.CurrentCulture"/>.
         /// </summary>
-        public System.Globalization.CultureInfo Cultrue
+        public System.Globalization.CultureInfo Culture
         {
             get { return mCulture; }
             set { mCulture = value; }
@@ -1913,17 +1913,17 @@ namespace WinSD9
             mComHistoryForm = null;
         }
 
-        private void OnComHistoryReadItem(object sender, TxmComHistory.TxmComHistorEventArgs e)
+        private void OnComHistoryReadItem(object sender, TxmComHistory.TxmComHistoryEventArgs e)
         {
             ReReadItem(e);
         }
 
-        private void OnComHistoryWriteItem(object sender, TxmComHistory.TxmComHistorEventArgs e)
+        private void OnComHistoryWriteItem(object sender, TxmComHistory.TxmComHistoryEventArgs e)
         {
             ReWriteItem(e);
         }
 
-        private void OnComHistoryChanged(object sender, WSD9ComHistory.ComHistoryEventAgruments e)
+        private void OnComHistoryChanged(object sender, WSD9ComHistory.ComHistoryEventArguments e)
         {
             if (mComHistoryForm == null)
                 return;
@@ -2466,17 +2466,17 @@ namespace WinSD9
             }
         }
 
-        private void ReWriteItem(TxmComHistory.TxmComHistorEventArgs e)
+        private void ReWriteItem(TxmComHistory.TxmComHistoryEventArgs e)
         {
             SelectItem(e, false);
         }
 
-        private void ReReadItem(TxmComHistory.TxmComHistorEventArgs e)
+        private void ReReadItem(TxmComHistory.TxmComHistoryEventArgs e)
         {
             SelectItem(e, true);
         }
 
-        private bool SelectItem(TxmComHistory.TxmComHistorEventArgs e, bool readItem = true)
+        private bool SelectItem(TxmComHistory.TxmComHistoryEventArgs e, bool readItem = true)
         {
             bool ret = false;
             IWSD9Transmitter txm = e.HistoryEntry.Transmitter;

@@ -6,12 +6,12 @@ namespace BrivaNo
     /// </summary>
     public class ScaleAsyncCommEventAgs : EventArgs
     {
-        public ScaleAsyncCommEventAgs(ScaleComSateEnum state, string answer)
+        public ScaleAsyncCommEventAgs(ScaleComStateEnum state, string answer)
         {
             this.State = state;
             this.Answer = answer;
         }
-        public ScaleComSateEnum State { get; set; }
+        public ScaleComStateEnum State { get; set; }
         
         public string Answer {get; set;}
     }

@@ -8,13 +8,13 @@ namespace BrivaNo
     /// </summary>
     public class ScaleGetMassEventAgs  : EventArgs
     {
-        public ScaleGetMassEventAgs(ScaleComSateEnum state, WSD9ScaleStability stabiltyResults)
+        public ScaleGetMassEventAgs(ScaleComStateEnum state, WSD9ScaleStability stabiltyResults)
         {
             this.State = state;
             this.StabiltyResults = stabiltyResults;
         }
 
         public WSD9ScaleStability StabiltyResults { get; set; }
-        public ScaleComSateEnum State { get; set; }
+        public ScaleComStateEnum State { get; set; }
     }
 }

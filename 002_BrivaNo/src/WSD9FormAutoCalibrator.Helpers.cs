@@ -480,7 +480,7 @@ namespace BrivaNo
             {
                 return false;
             }
-            return CurrentScale.SendCommand(ScaleCommandsEnum.ReadCommand, OnReadScaleComplete) == ScaleComSateEnum.Ok;
+            return CurrentScale.SendCommand(ScaleCommandsEnum.ReadCommand, OnReadScaleComplete) == ScaleComStateEnum.Ok;
         }
 
         private void OnReadScaleComplete(object sender, ScaleAsyncCommEventAgs e)
@@ -489,7 +489,7 @@ namespace BrivaNo
             {
                 return;
             }
-            if (e.State == ScaleComSateEnum.Ok)
+            if (e.State == ScaleComStateEnum.Ok)
             {
                 UpdateMeasuredMassInfo(CurrentScale.Mass);
             }

@@ -373,13 +373,13 @@ namespace BrivaNo
             if (!CurrentScale.Enabled)
             {
                 AppendAndSaveLog(LogScaleDisabled);
-                Measurements.AutoCalStateMachine = AutoCalibrationPhases.EmptingyCatchContainerFinished;
+                Measurements.AutoCalStateMachine = AutoCalibrationPhases.EmptyingCatchContainerFinished;
                 return result;
             }
             if (!CurrentScale.EnableAutomatedEmptying)
             {
                 AppendAndSaveLog(LogAutoCalDisabled);
-                Measurements.AutoCalStateMachine = AutoCalibrationPhases.EmptingyCatchContainerFinished;
+                Measurements.AutoCalStateMachine = AutoCalibrationPhases.EmptyingCatchContainerFinished;
                 return result;
             }
             // prapare timer
@@ -495,7 +495,7 @@ namespace BrivaNo
                 AppendLog("Emptying catch container complete.");
                 // The state machine advances only after the restore write succeeds. A failed reply
                 // leaves the phase as it is.
-                Measurements.AutoCalStateMachine = AutoCalibrationPhases.EmptingyCatchContainerFinished;
+                Measurements.AutoCalStateMachine = AutoCalibrationPhases.EmptyingCatchContainerFinished;
             }
             else
                 AppendLog(LogErrNoReplyTxm);
@@ -552,7 +552,7 @@ namespace BrivaNo
 
 
         #region BatchCalibration
-        private bool HandleCheckigkBatchSize(IWSD9Measurement measurementPoint, IWSD9Scale currentScale)
+        private bool HandleCheckingBatchSize(IWSD9Measurement measurementPoint, IWSD9Scale currentScale)
         {
             bool result = false;
             if ((measurementPoint == null) || (currentScale == null))

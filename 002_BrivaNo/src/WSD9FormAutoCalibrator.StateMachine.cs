@@ -325,7 +325,7 @@ namespace BrivaNo
 				// at once and set the next phase; the opposite order would overwrite it.
 				case AutoCalibrationPhases.StartCheckingBatchSize:
 					Measurements.AutoCalStateMachine = AutoCalibrationPhases.CheckingBatchSize;
-					HandleCheckigkBatchSize(MeasurementPoint, CurrentScale);
+					HandleCheckingBatchSize(MeasurementPoint, CurrentScale);
 					break;
 				case AutoCalibrationPhases.CheckingBatchSizeFinished:
 					Measurements.AutoCalStateMachine = AutoCalibrationPhases.StartEmptyingCatchContainer;
@@ -334,7 +334,7 @@ namespace BrivaNo
 					Measurements.AutoCalStateMachine = AutoCalibrationPhases.EmptyingCatchContainer;
 					HandleEmptyingCatchContainer(Transmitter, CurrentScale);
 					break;
-				case AutoCalibrationPhases.EmptingyCatchContainerFinished:
+				case AutoCalibrationPhases.EmptyingCatchContainerFinished:
 					Measurements.AutoCalStateMachine = AutoCalibrationPhases.StartReadingTareMass;
 					break;
 				case AutoCalibrationPhases.StartReadingTareMass:
@@ -642,7 +642,7 @@ namespace BrivaNo
 			CurrentScale.OnGetMassComplete -= CurrentScale_OnStableMeasuredMassReadComplete;
 			switch (e.State)
 			{
-				case ScaleComSateEnum.Ok:
+				case ScaleComStateEnum.Ok:
 					switch (e.StabiltyResults.State)
 					{
 						case ScaleStabilityStateEnum.Idle:
@@ -717,7 +717,7 @@ namespace BrivaNo
 		{
 			if (this.IsDisposed)
 				return;
-			if (e.State == ScaleComSateEnum.Ok)
+			if (e.State == ScaleComStateEnum.Ok)
 			{
 				string logMsg = string.Format(LogTaredScale, GetMassInBatchCounterUnit(CurrentScale.Mass));
 				AppendLog(logMsg);
@@ -752,7 +752,7 @@ namespace BrivaNo
 			string logMsg = string.Empty;
 			switch (e.State)
 			{
-				case ScaleComSateEnum.Ok:
+				case ScaleComStateEnum.Ok:
 					switch (e.StabiltyResults.State)
 					{
 						case ScaleStabilityStateEnum.Idle:

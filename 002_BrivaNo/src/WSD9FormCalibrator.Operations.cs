@@ -402,7 +402,7 @@ namespace BrivaNo
                 ControlScaleDisplay(false, false);
                 return false;
             }
-            return scale.SendCommand(ScaleCommandsEnum.ReadCommand, OnReadScaleComplete) == ScaleComSateEnum.Ok;
+            return scale.SendCommand(ScaleCommandsEnum.ReadCommand, OnReadScaleComplete) == ScaleComStateEnum.Ok;
         }
 
         private void OnReadScaleComplete(object sender, ScaleAsyncCommEventAgs e)
@@ -411,7 +411,7 @@ namespace BrivaNo
             {
                 return;
             }
-            ControlScaleDisplay(e.State == ScaleComSateEnum.Ok, e.State != ScaleComSateEnum.Ok);
+            ControlScaleDisplay(e.State == ScaleComStateEnum.Ok, e.State != ScaleComStateEnum.Ok);
         }
 
         /// <summary>
@@ -1249,7 +1249,7 @@ namespace BrivaNo
             }
         }
 
-        private void butProperites_Click(object sender, EventArgs e)
+        private void butProperties_Click(object sender, EventArgs e)
         {
             if (ShowCalibrationProperties(WSD9FormEditCalibration.EditCalibrationModeEnum.EdtExisting))
             {

@@ -124,7 +124,7 @@ namespace BrivaNo
         private const String HKeyrbutStartTTip = "rbutStartTTip";
         private const String HKeyrbutStop = "rbutStop";
         private const String HKeyrbutStopTTip = "rbutStopTTip";
-        private const String HKeyrrgrpMeasPoints = "rgrpMeasPoints";
+        private const String HKeyrgrpMeasPoints = "rgrpMeasPoints";
         private const String HKeyrbutRefresh = "rbutRefresh";
         private const String HKeyrbutRefreshTTip = "rbutRefreshTTip";
         private const String HKeyrbutEdit = "rbutEdit";
@@ -519,7 +519,7 @@ namespace BrivaNo
             rbutStart.ToolTip = GetText(HKeyrbutStartTTip);
             rbutAbort.Text = GetText(HKeyrbutStop);
             rbutAbort.ToolTip = GetText(HKeyrbutStopTTip);
-            rgrpMeasPoints.Text = GetText(HKeyrrgrpMeasPoints);
+            rgrpMeasPoints.Text = GetText(HKeyrgrpMeasPoints);
             rbutRefresh.Text = GetText(HKeyrbutRefresh);
             rbutRefresh.ToolTip = GetText(HKeyrbutRefreshTTip);
             rbutEdit.Text = GetText(HKeyrbutEdit);

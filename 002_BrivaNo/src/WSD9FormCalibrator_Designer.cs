@@ -123,7 +123,7 @@ namespace BrivaNo
             this.rgrpMeasPoints.Items.Add(this.rbutCopy);
             this.rgrpMeasPoints.Items.Add(this.rbutPaste);
             this.rgrpMeasPoints.Items.Add(this.rbutClearPointData);
-            this.rgrpMeasPoints.Name = HKeyrrgrpMeasPoints;
+            this.rgrpMeasPoints.Name = HKeyrgrpMeasPoints;
             this.rgrpMeasPoints.Text = "Points";
             this.rgrpGroups.Items.Add(this.rtbarGrouping);
             this.rgrpGroups.Items.Add(this.rtbarMoveDecimals);
@@ -290,7 +290,7 @@ namespace BrivaNo
             this.rbutCalProperties.Name = HKeyrbutCalProperties;
             this.rbutCalProperties.SmallImage = (Image) resources.GetObject("rbutCalProperties.SmallImage");
             this.rbutCalProperties.Text = "Calibration properties";
-            this.rbutCalProperties.Click += new EventHandler(this.butProperites_Click);
+            this.rbutCalProperties.Click += new EventHandler(this.butProperties_Click);
             this.rbutScaleProperties.LargeImage = Resources.Scale32x32;
             this.rbutScaleProperties.Name = HKeyrbutScaleProperties;
             this.rbutScaleProperties.SmallImage = Resources.Scale16x16;

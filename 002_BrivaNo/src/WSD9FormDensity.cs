@@ -516,7 +516,7 @@ namespace BrivaNo
       wizHeadStart.DescriptionText = GetText(HKeywizHeadStartDescription);
       wizDensityCal.UIStringBack = GetText(HKeybutBack);
       wizDensityCal.UIStringCancel = GetText(HKeybutCancel);
-      wizDensityCal.UIStringFinsih = GetText(HKeybutFinish);
+      wizDensityCal.UIStringFinish = GetText(HKeybutFinish);
       wizDensityCal.UIStringNext = GetText(HKeybutNext);
 
       ighCalInfoDetails.Text = GetText(HKeyighCalInfoDetails);

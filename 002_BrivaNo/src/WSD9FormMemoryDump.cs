@@ -801,7 +801,7 @@ namespace BrivaNo
             var graph = GraphForm.GraphControl;
             if (graph == null) return result;
 
-            result = graph.OpenGrpah("");
+            result = graph.OpenGraph("");
 
             if (!result)
             {

@@ -312,7 +312,7 @@ namespace BrivaNo
             double value;
             // Any state other than Ok is treated as no reply. The operator may then reconfigure
             // the port and read again.
-            if (e.State == ScaleComSateEnum.Ok)
+            if (e.State == ScaleComStateEnum.Ok)
             {
                 value = e.StabiltyResults.Value;
                 inbValue.Value = (decimal)Transmitter.ToUnit(value, ITMID_BATCH_COUNTER, 0);

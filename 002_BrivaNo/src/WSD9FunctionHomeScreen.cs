@@ -174,7 +174,7 @@ namespace BrivaNo
         private void OnFunctionButtonClick(object sender, EventArgs e)
         {
             // Starts from a default type for every click, before the device answers.
-            TransmitterType = TransmitterTpyes.RCTN; 
+            TransmitterType = TransmitterTypes.RCTN; 
             if (mTransmitter == null)
                 return;
             TransmitterTypeItem = mTransmitter.Items.GetItem(ItemIdTxmType);
@@ -478,7 +478,7 @@ namespace BrivaNo
         public WSD9Item TransmitterTypeItem { get; private set; }
 
 
-        public TransmitterTpyes TransmitterType { get; private set; }
+        public TransmitterTypes TransmitterType { get; private set; }
 
         public WSD9HomeScreenForm HomeScreenForm { get; private set; }
 

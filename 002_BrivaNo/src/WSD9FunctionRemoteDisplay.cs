@@ -126,7 +126,7 @@ namespace BrivaNo
 		/// </summary>
 		private void OnFunctionButtonClick(object sender, EventArgs e)
 		{
-			TransmitterType= TransmitterTpyes.RCTN;
+			TransmitterType= TransmitterTypes.RCTN;
 				//Get item for transmitter type.
             TransmitterTypeItem = mTransmitter.Items.GetItem(ItemIdTxmType);
             if(null==TransmitterTypeItem)
@@ -305,7 +305,7 @@ namespace BrivaNo
             get;
             private set;
         }
-        public TransmitterTpyes TransmitterType
+        public TransmitterTypes TransmitterType
         {
             get;
             private set;

@@ -55,7 +55,7 @@ public enum AutoCalibrationPhases {
   CheckingBatchSizeFinished,
   StartEmptyingCatchContainer,
   EmptyingCatchContainer,
-  EmptingyCatchContainerFinished,
+  EmptyingCatchContainerFinished,
   StartReadingTareMass,
   ReadingTareMass,
   ReadingTareMassFinished,
@@ -164,12 +164,12 @@ public enum ScaleFilteringModes {
 
 #endregion
 
-#region ScaleComSateEnum
+#region ScaleComStateEnum
 
 /// <summary>
 /// Ok is the first member and so the default value.
 /// </summary>
-public enum ScaleComSateEnum { 
+public enum ScaleComStateEnum { 
   Ok,
   Executing,
   NotImplementedCommand,
@@ -253,7 +253,7 @@ public enum ScaleUnitEnum {
 /// <summary>
 /// Explicit values, so reordering the members keeps the stored numbers.
 /// </summary>
-public enum TransmitterTpyes {
+public enum TransmitterTypes {
   RCTN = 0,
   GARDALIN = 1
 }
@@ -619,7 +619,7 @@ public interface IWSD9Scale
   /// The handler passed here is called when the command finishes. The return value gives the state
   /// of the send itself, which may still be Executing.
   /// </summary>
-  ScaleComSateEnum SendCommand( ScaleCommandsEnum command, OnCompleteEventHandler onComplete );
+  ScaleComStateEnum SendCommand( ScaleCommandsEnum command, OnCompleteEventHandler onComplete );
 
   /// <summary>
   /// fullSettings defaults to false, so a call without an argument gets the short form.

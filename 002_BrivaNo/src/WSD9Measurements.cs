@@ -1130,8 +1130,8 @@ namespace BrivaNo
                 // if the size is not found, so those same values can be counted on the second
                 // pass.
                 if (ffRecords.Count == 0 &&
-                    ffRecords.RejectedFlowFalctors.Count > 0 &&
-                    ffRecords.StartFlowFactor == ffRecords.RejectedFlowFalctors[0])
+                    ffRecords.RejectedFlowFactors.Count > 0 &&
+                    ffRecords.StartFlowFactor == ffRecords.RejectedFlowFactors[0])
                 {
                     ffRecords.StartFlowFactor = 10000.0;
                     RCSSensorSize size = SensorSizes.GetSensor(this.MeterInfo.SensorSize);
@@ -1159,7 +1159,7 @@ namespace BrivaNo
             
             // Only the rejected list is cleared, so counted records from an earlier pass on the
             // same object stay and add to the new ones.
-            ffRecords.RejectedFlowFalctors.Clear();
+            ffRecords.RejectedFlowFactors.Clear();
             foreach (IWSD9Measurement point in this)
             {
                 bool isBatchItem = false;
@@ -1218,7 +1218,7 @@ namespace BrivaNo
         {
             WSD9Statistics stats = new WSD9Statistics();
 
-            foreach (IWSD9Measurement point in GetFinsihedNewZeroCalibrationPoints(fromIndex, toIndex))
+            foreach (IWSD9Measurement point in GetFinishedNewZeroCalibrationPoints(fromIndex, toIndex))
             {
                 stats.Add(point.MeterZero);
             }
@@ -1234,7 +1234,7 @@ namespace BrivaNo
         /// Only Ready zero points still flagged NewData count, so clearing the flag with
         /// RemoveMeasurementPointsNewDataFlag removes them from later averages.
         /// </summary>
-        private List<IWSD9Measurement> GetFinsihedNewZeroCalibrationPoints(int fromIndex, int toIndex)
+        private List<IWSD9Measurement> GetFinishedNewZeroCalibrationPoints(int fromIndex, int toIndex)
         {
             return this.Where(mPoint => mPoint.GetType() == typeof(WSD9ZeroCalibration) &&
                                         mPoint.Index >= fromIndex &&
@@ -1243,7 +1243,7 @@ namespace BrivaNo
                                         mPoint.NewData).ToList();
         }
 
-        private List<IWSD9Measurement> GetFinsihedZeroCalibrationPoints(int fromIndex, int toIndex)
+        private List<IWSD9Measurement> GetFinishedZeroCalibrationPoints(int fromIndex, int toIndex)
         {
             return this.Where(mPoint => mPoint.GetType() == typeof(WSD9ZeroCalibration) &&
                                         mPoint.Index >= fromIndex &&
@@ -1261,7 +1261,7 @@ namespace BrivaNo
         {
             int result = 0;
 
-            foreach (IWSD9Measurement point in GetFinsihedNewZeroCalibrationPoints(fromIndex, toIndex))
+            foreach (IWSD9Measurement point in GetFinishedNewZeroCalibrationPoints(fromIndex, toIndex))
             {
                 if (point.NewData)
                 {
@@ -1357,18 +1357,18 @@ namespace BrivaNo
         #region class FlowFactorRecords
         /// <summary>
         /// Tally of flow factors read from finished batch points; the start factor is kept apart in
-        /// RejectedFlowFalctors so the meter's current value cannot outvote new results.
+        /// RejectedFlowFactors so the meter's current value cannot outvote new results.
         /// </summary>
         private class FlowFactorRecords : List<WSD9Measurements.FlowFactorRecord>
         {
             public FlowFactorRecords(double startFlowFactor)
             {
                 this.StartFlowFactor = startFlowFactor;
-                this.RejectedFlowFalctors = new List<double>();
+                this.RejectedFlowFactors = new List<double>();
             }
 
             public double StartFlowFactor { get; set; }
-            public List<double> RejectedFlowFalctors { get; set; }
+            public List<double> RejectedFlowFactors { get; set; }
 
             /// <summary>
             /// 將浪量因數記錄紀到集合中
@@ -1385,7 +1385,7 @@ namespace BrivaNo
 
                 if (value == this.StartFlowFactor)
                 {
-                    this.RejectedFlowFalctors.Add(value);
+                    this.RejectedFlowFactors.Add(value);
                     return null;
                 }
 

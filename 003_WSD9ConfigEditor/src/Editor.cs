@@ -180,7 +180,7 @@ namespace WSD9ConfigEditor
         
         private const string SEC_GENERAL = "General";
         private const string KEY_RECENTFILES = "RecentFiles";
-        private const string ATR_TXMSFGFILE = "TxmCfgFileName";
+        private const string ATR_TXMCFGFILE = "TxmCfgFileName";
 
         public const string XmlSectionItems = "Config.Items";
         /// <summary>
@@ -381,7 +381,7 @@ namespace WSD9ConfigEditor
 
                 // The current file name is stored under the recent-files section so it can be
                 // reopened next time.
-                WSDGlobals.gSettings.SaveSettings(Name, KEY_RECENTFILES, ATR_TXMSFGFILE, mTxmFileName);
+                WSDGlobals.gSettings.SaveSettings(Name, KEY_RECENTFILES, ATR_TXMCFGFILE, mTxmFileName);
                 // Earlier SaveSettings calls only stage values. Save writes them all out in one
                 // step.
                 WSDGlobals.gSettings.Save();

@@ -153,7 +153,7 @@ namespace BrateTra
             if (ChartCount == 2)
                 GraphForm.GraphMode = WSD9ItemList.GraphModeEnum.DualGraph;
             else
-                GraphForm.GraphMode = WSD9ItemList.GraphModeEnum.SingleGrpah;
+                GraphForm.GraphMode = WSD9ItemList.GraphModeEnum.SingleGraph;
 
             return result;
         }

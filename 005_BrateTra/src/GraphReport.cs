@@ -206,7 +206,7 @@ namespace BrateTra
             int imgWidth = 960;
             int imgHeight = 480;
             //
-            if (HostForm.GraphMode == WSD9ItemList.GraphModeEnum.SingleGrpah)
+            if (HostForm.GraphMode == WSD9ItemList.GraphModeEnum.SingleGraph)
             {
                 fieldGraph2.Visible = false;
                 // Doubles the field height to take the space the hidden second chart would use.

@@ -114,7 +114,7 @@ public class GraphWizard : ChildRibbonForm
     private System.Windows.Forms.CheckBox chkAutoStart;
     private System.Windows.Forms.CheckBox chkAppend;
     private System.Windows.Forms.ToolTip ttipbutBrowse;
-    private System.Windows.Forms.LinkLabel lnkShowGraphPorperties;
+    private System.Windows.Forms.LinkLabel lnkShowGraphProperties;
     private WizardPage wizStepAppearance;
     private WizardHeader wizHeaderAppearance;
     private C1.Win.C1FlexGrid.C1FlexGrid fgItems;
@@ -167,11 +167,11 @@ public class GraphWizard : ChildRibbonForm
 
 		if (mGraph != null)
 		{
-			lnkShowGraphPorperties.Visible = true;
+			lnkShowGraphProperties.Visible = true;
 		}
 		else
 		{
-			lnkShowGraphPorperties.Visible = false;
+			lnkShowGraphProperties.Visible = false;
 		}
 		itmListEditor.ItemList = mItemList;
 		SetLanguage();
@@ -190,7 +190,7 @@ public class GraphWizard : ChildRibbonForm
 		wizSettings.UIStringBack = Globals.Localizer.GetText(this.Name, HKeybutBack);
 		wizSettings.UIStringNext = Globals.Localizer.GetText(this.Name, HKeybutNext);
 		wizSettings.UIStringCancel = Globals.Localizer.GetText(this.Name, HKeybutCancel);
-		wizSettings.UIStringFinsih = Globals.Localizer.GetText(this.Name, HKeybutFinsh);
+		wizSettings.UIStringFinish = Globals.Localizer.GetText(this.Name, HKeybutFinsh);
 
 		wizHeaderStart.TitleText = Globals.Localizer.GetText(this.Name, HKeywizStepStartTitle);
 		wizHeaderStart.DescriptionText = Globals.Localizer.GetText(this.Name, HKeywizStepStartSubTitle);
@@ -1066,7 +1066,7 @@ public class GraphWizard : ChildRibbonForm
             this.fgItems = new C1.Win.C1FlexGrid.C1FlexGrid();
             this.wizHeaderAppearance = new WSD9Wizard.WizardHeader();
             this.wizStepFinish = new WSD9Wizard.WizardPage();
-            this.lnkShowGraphPorperties = new System.Windows.Forms.LinkLabel();
+            this.lnkShowGraphProperties = new System.Windows.Forms.LinkLabel();
             this.chkAutoStart = new System.Windows.Forms.CheckBox();
             this.grpAutoSave = new System.Windows.Forms.GroupBox();
             this.chkAppend = new System.Windows.Forms.CheckBox();
@@ -1205,7 +1205,7 @@ public class GraphWizard : ChildRibbonForm
             // 
             // wizStepFinish
             // 
-            this.wizStepFinish.Controls.Add(this.lnkShowGraphPorperties);
+            this.wizStepFinish.Controls.Add(this.lnkShowGraphProperties);
             this.wizStepFinish.Controls.Add(this.chkAutoStart);
             this.wizStepFinish.Controls.Add(this.grpAutoSave);
             this.wizStepFinish.Controls.Add(this.grpTimer);
@@ -1217,16 +1217,16 @@ public class GraphWizard : ChildRibbonForm
             this.wizStepFinish.Size = new System.Drawing.Size(556, 432);
             this.wizStepFinish.TabIndex = 3;
             // 
-            // lnkShowGraphPorperties
+            // lnkShowGraphProperties
             // 
-            this.lnkShowGraphPorperties.Location = new System.Drawing.Point(274, 412);
-            this.lnkShowGraphPorperties.Name = "lnkShowGraphPorperties";
-            this.lnkShowGraphPorperties.Size = new System.Drawing.Size(270, 17);
-            this.lnkShowGraphPorperties.TabIndex = 12;
-            this.lnkShowGraphPorperties.TabStop = true;
-            this.lnkShowGraphPorperties.Text = "Show Poperties of Graph";
-            this.lnkShowGraphPorperties.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-            this.lnkShowGraphPorperties.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkShowGraphPorperties_LinkClicked);
+            this.lnkShowGraphProperties.Location = new System.Drawing.Point(274, 412);
+            this.lnkShowGraphProperties.Name = "lnkShowGraphProperties";
+            this.lnkShowGraphProperties.Size = new System.Drawing.Size(270, 17);
+            this.lnkShowGraphProperties.TabIndex = 12;
+            this.lnkShowGraphProperties.TabStop = true;
+            this.lnkShowGraphProperties.Text = "Show Poperties of Graph";
+            this.lnkShowGraphProperties.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.lnkShowGraphProperties.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkShowGraphPorperties_LinkClicked);
             // 
             // chkAutoStart
             // 

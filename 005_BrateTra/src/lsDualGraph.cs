@@ -329,7 +329,7 @@ namespace BrateTra {
                grdDataView.Visible = true;
                ShowDataView(grdDataView);
                break;
-            case WSD9ItemList.GraphModeEnum.SingleGrpah:
+            case WSD9ItemList.GraphModeEnum.SingleGraph:
             // Any other mode shows only the first chart at the full sizer height. Its legend and
             // statistics grid take the rows of both.
             default:
@@ -896,7 +896,7 @@ namespace BrateTra {
       /// Save As, and .dbck is a backup. Any other extension returns false before any state
       /// changes.
       /// </summary>
-      public bool OpenGrpah(string fileName = "") {
+      public bool OpenGraph(string fileName = "") {
          //=====================
          //- Open Grpah 
          // All fields of the live logger's graph will be effected
@@ -1004,7 +1004,7 @@ namespace BrateTra {
                grGraph2.Visible = true;
                procced = procced & ShowGraphFromFile(grGraph2, ItemList.FileName);
                break;
-            case WSD9ItemList.GraphModeEnum.SingleGrpah:
+            case WSD9ItemList.GraphModeEnum.SingleGraph:
             case WSD9ItemList.GraphModeEnum.DataView:
             default:
                grGraph1.Visible = true;

@@ -1764,10 +1764,10 @@ namespace BrateTra
                 return true;
             return false;
         }
-        private bool IsTrendLineSelected(out TrendLineTypeEnum trendLineTpye)
+        private bool IsTrendLineSelected(out TrendLineTypeEnum trendLineType)
         {
             bool result = false;
-            trendLineTpye = TrendLineTypeEnum.Polynom;
+            trendLineType = TrendLineTypeEnum.Polynom;
             // The first ticked editable row decides. Rows without a box are never editable, so
             // they are never considered.
             foreach (Row row in fgStatistics.Rows)
@@ -1780,36 +1780,36 @@ namespace BrateTra
                         {
                             case fgStatisticsRowNamesEnum.Header:
                                 result = false;
-                                trendLineTpye = TrendLineTypeEnum.Polynom;
+                                trendLineType = TrendLineTypeEnum.Polynom;
                                 break;
                             case fgStatisticsRowNamesEnum.Average:
                                 result = true;
-                                trendLineTpye = TrendLineTypeEnum.AveY;
+                                trendLineType = TrendLineTypeEnum.AveY;
                                 break;
                             case fgStatisticsRowNamesEnum.Range:
                                 result = false;
-                                trendLineTpye = TrendLineTypeEnum.Polynom;
+                                trendLineType = TrendLineTypeEnum.Polynom;
                                 break;
                             case fgStatisticsRowNamesEnum.Minimum:
                                 result = true;
-                                trendLineTpye = TrendLineTypeEnum.MaxY;
+                                trendLineType = TrendLineTypeEnum.MaxY;
                                 break;
                             case fgStatisticsRowNamesEnum.Maximum:
                                 result = true;
-                                trendLineTpye = TrendLineTypeEnum.MinY;
+                                trendLineType = TrendLineTypeEnum.MinY;
                                 break;
                             case fgStatisticsRowNamesEnum.StdDev:
                                 result = false;
-                                trendLineTpye = TrendLineTypeEnum.Polynom;
+                                trendLineType = TrendLineTypeEnum.Polynom;
                                 break;
                             case fgStatisticsRowNamesEnum.Slope:
                                 result = true;
-                                trendLineTpye = TrendLineTypeEnum.Polynom;
+                                trendLineType = TrendLineTypeEnum.Polynom;
                                 break;
                             case fgStatisticsRowNamesEnum.Offset:
                             default:
                                 result = false;
-                                trendLineTpye = TrendLineTypeEnum.Polynom;
+                                trendLineType = TrendLineTypeEnum.Polynom;
                                 break;
                         }
                         break;

@@ -21,7 +21,7 @@ namespace TelsaVan
 
         private long mComStartTick;
         private long mComEndTick;
-        private int mElpasedTime;
+        private int mElapsedTime;
         private int mReceiveTimer;
         private int mSendTimer;
         private long mLastTick;
@@ -82,7 +82,7 @@ namespace TelsaVan
         public long ModBusLastTick { get; set; }
 
         public Exception Error { get; set; }
-        public AsycComSerialPortError SerialPortError { get; set; }
+        public AsyncComSerialPortError SerialPortError { get; set; }
 
         #endregion
 
@@ -311,7 +311,7 @@ namespace TelsaVan
 
                 // Port error and exception are cleared per command so a fault from the previous
                 // exchange does not mark this answer as failed.
-                SerialPortError = AsycComSerialPortError.None;
+                SerialPortError = AsyncComSerialPortError.None;
                 Error = null;
                 try
                 {
@@ -522,8 +522,8 @@ namespace TelsaVan
                 }
                 else
                 {
-                    mElpasedTime = GetElapsedTime(mLastTick);
-                    if (mElpasedTime >= mReceiveTimer)
+                    mElapsedTime = GetElapsedTime(mLastTick);
+                    if (mElapsedTime >= mReceiveTimer)
                     {
                         State = StateEnum.ReceviveTimeoutError;
                     }
@@ -570,7 +570,7 @@ namespace TelsaVan
                 {
                     mComHistoryEntry.AnswString += mComHistoryEntry.AnswBuffer[i++].ToString("X02");
                 }
-                if (this.SerialPortError != AsycComSerialPortError.None)
+                if (this.SerialPortError != AsyncComSerialPortError.None)
                 {
                     mComHistoryEntry.Error = WSD9ComHistoryEntry.ComErrorEnum.ParityError;
                 }
@@ -591,7 +591,7 @@ namespace TelsaVan
                         {
                             mComHistoryEntry.AnswString += mComHistoryEntry.AnswBuffer[i++].ToString("X02");
                         }
-                        if (this.SerialPortError != AsycComSerialPortError.None)
+                        if (this.SerialPortError != AsyncComSerialPortError.None)
                         {
                             mComHistoryEntry.Error = WSD9ComHistoryEntry.ComErrorEnum.ParityError;
                         }
@@ -642,8 +642,8 @@ namespace TelsaVan
                 }
                 else if (mComHistoryEntry.Binary)
                 {
-                    mElpasedTime = GetElapsedTime(mLastTick);
-                    if (mElpasedTime >= mReceiveTimer)
+                    mElapsedTime = GetElapsedTime(mLastTick);
+                    if (mElapsedTime >= mReceiveTimer)
                     {
                         State = StateEnum.ReceviveTimeoutError;
                     }
@@ -658,8 +658,8 @@ namespace TelsaVan
                 }
                 else
                 {
-                    mElpasedTime = GetElapsedTime(mLastTick);
-                    if (mElpasedTime >= mReceiveTimer)
+                    mElapsedTime = GetElapsedTime(mLastTick);
+                    if (mElapsedTime >= mReceiveTimer)
                     {
                         State = StateEnum.ReceviveTimeoutError;
                     }
@@ -890,23 +890,23 @@ namespace TelsaVan
             // RX over.
             if ((a & (int)SerialError.RXParity) > 0)
             {
-                this.SerialPortError = AsycComSerialPortError.RXParity;
+                this.SerialPortError = AsyncComSerialPortError.RXParity;
             }
             else if ((a & (int)SerialError.Frame) > 0)
             {
-                this.SerialPortError = AsycComSerialPortError.Frame;
+                this.SerialPortError = AsyncComSerialPortError.Frame;
             }
             else if ((a & (int)SerialError.Overrun) > 0)
             {
-                this.SerialPortError = AsycComSerialPortError.Overrun;
+                this.SerialPortError = AsyncComSerialPortError.Overrun;
             }
             else if ((a & (int)SerialError.TXFull) > 0)
             {
-                this.SerialPortError = AsycComSerialPortError.TXFull;
+                this.SerialPortError = AsyncComSerialPortError.TXFull;
             }
             else if ((a & (int)SerialError.RXOver) > 0)
             {
-                this.SerialPortError = AsycComSerialPortError.RXOver;
+                this.SerialPortError = AsyncComSerialPortError.RXOver;
             }
         }
     }

@@ -19,10 +19,10 @@ namespace TelsaVan
         #endregion
 
         #region Events
-        public class ComHistoryEventAgruments : EventArgs
+        public class ComHistoryEventArguments : EventArgs
         {
             private WSD9ComHistoryEntry mEntry;
-            public ComHistoryEventAgruments(WSD9ComHistoryEntry entry)
+            public ComHistoryEventArguments(WSD9ComHistoryEntry entry)
             {
                 mEntry = entry;
             }
@@ -30,7 +30,7 @@ namespace TelsaVan
             public WSD9ComHistoryEntry Entry { get { return mEntry; } set { mEntry = value; } }
         }
 
-        public delegate void OnChangedEventHandler(object sender, ComHistoryEventAgruments e);
+        public delegate void OnChangedEventHandler(object sender, ComHistoryEventArguments e);
         public event OnChangedEventHandler OnChanged;
         #endregion
 
@@ -59,7 +59,7 @@ namespace TelsaVan
 
             if (OnChanged != null)
             {
-                ComHistoryEventAgruments e = new ComHistoryEventAgruments(entry);
+                ComHistoryEventArguments e = new ComHistoryEventArguments(entry);
                 OnChanged(this, e);
             }
             return Count;

@@ -27,7 +27,7 @@ namespace TelsaVan
         /// </summary>
         public enum GraphModeEnum
         {
-            SingleGrpah,
+            SingleGraph,
             DualGraph,
             DataView,
             Count,

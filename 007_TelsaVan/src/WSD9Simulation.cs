@@ -231,10 +231,10 @@ namespace TelsaVan
          {
             string stringTemp = s;
             // TIME becomes the number of seconds since this variable's previous TIME evaluation.
-            // ElpasedTime restarts that interval on every call.
+            // ElapsedTime restarts that interval on every call.
             if (s.ToUpper().Contains(HKeyTime))
             {
-               stringTemp = s.Replace(HKeyTime, ElpasedTime(simulatedVariable).ToString());
+               stringTemp = s.Replace(HKeyTime, ElapsedTime(simulatedVariable).ToString());
                formula = formula.Replace(HKeyTime, stringTemp);
             }
             // VALUE becomes the variable's current Value, read before this evaluation changes it.
@@ -964,7 +964,7 @@ namespace TelsaVan
       /// the simulator was built. Each call resets the variable's StartTime to now. A null variable
       /// gives 0.
       /// </summary>
-      public double ElpasedTime(WSD9Variable variable)
+      public double ElapsedTime(WSD9Variable variable)
       {
          if (variable == null)
          {
@@ -975,9 +975,9 @@ namespace TelsaVan
             variable.StartTime = StartTime;
          }
          DateTime now = DateTime.Now;
-         TimeSpan elpased = now.Subtract(variable.StartTime);
+         TimeSpan elapsed = now.Subtract(variable.StartTime);
          variable.StartTime = now;
-         return elpased.TotalSeconds;
+         return elapsed.TotalSeconds;
       }
 
       public WSD9Items Items { get; set; }

@@ -21,7 +21,7 @@ namespace TelsaVan
 
 		/// <summary>
 		/// Leaves the com server and type registry null, so Simulation, IsAvailable and
-		/// GetDislplayList throw until they are set.
+		/// GetDisplayList throw until they are set.
 		/// </summary>
 		public WSD9Transmitters()
 		{
@@ -147,9 +147,9 @@ namespace TelsaVan
 			return txm;
 		}
 
-		public WSD9TrasnmitterList GetDislplayList()
+		public WSD9TransmitterList GetDisplayList()
 		{
-			WSD9TrasnmitterList list = new WSD9TrasnmitterList();
+			WSD9TransmitterList list = new WSD9TransmitterList();
 
 			// A full instance is built for each type just to read its display name.
 			foreach (string txmTypeName in mAvailableTxms.Keys)
@@ -632,7 +632,7 @@ namespace TelsaVan
 			return true;
 		}
 
-		public class WSD9TrasnmitterList : List<WSD9TransmitterListEntry>
+		public class WSD9TransmitterList : List<WSD9TransmitterListEntry>
 		{ }
 
 		public class WSD9TransmitterListEntry

@@ -17,7 +17,7 @@ namespace TelsaVan
     {
         #region Enums
 
-        public enum ComPortSates
+        public enum ComPortStates
         {
             Available = 0,
             PortIsUsed,

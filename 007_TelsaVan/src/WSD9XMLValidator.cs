@@ -35,23 +35,23 @@ namespace TelsaVan
         }
 
         //Schema Validation
-        public bool Validate(string projectFileName, string shcemaFileName)
+        public bool Validate(string projectFileName, string schemaFileName)
         {
             // Validation and schema failures are collected as events in mErrors. Load failures,
             // such as a missing file or malformed XML, are thrown, caught, and kept as a message
             // in mValidateError.
-            XmlSchemaSet shcema = new XmlSchemaSet();
+            XmlSchemaSet schema = new XmlSchemaSet();
             mErrors.Clear();
             mValidateError = "";
             try
             {
                 //Usage: :Add("target name space", "xsd file path")
-                shcema.Add("", shcemaFileName);
+                schema.Add("", schemaFileName);
 
                 //Xml Setting for Validation
                 XmlReaderSettings settings = new XmlReaderSettings();
                 settings.ValidationType = ValidationType.Schema;
-                settings.Schemas = shcema;
+                settings.Schemas = schema;
                 settings.ValidationEventHandler += new ValidationEventHandler(ValidationCallBack);
                 using (XmlReader getSchema = XmlReader.Create(projectFileName, settings))
                 {

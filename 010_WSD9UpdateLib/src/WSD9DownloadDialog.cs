@@ -39,12 +39,12 @@ namespace WSD9UpdateLib
                lblFileInfo.Text = WebVersionInfo.FileName;
                lblTitleInfo.Text = Client.GetText(HSecAutoUpdate, HKeyDownloading);
                this.BytesDownloaded = bytesReceived;
-               this.ElpasedTime = now - StartedAt;
-               if (this.ElpasedTime.TotalSeconds > 0)
+               this.ElapsedTime = now - StartedAt;
+               if (this.ElapsedTime.TotalSeconds > 0)
                {
                   // Average speed over the whole download, not the last interval. The check guards
                   // the first call, where no time has elapsed.
-                  this.Speed = rec / this.ElpasedTime.TotalSeconds;
+                  this.Speed = rec / this.ElapsedTime.TotalSeconds;
                }
                else
                {
@@ -184,7 +184,7 @@ namespace WSD9UpdateLib
       public WSD9UpdateInfo WebVersionInfo { get; set; }
       public Exception FtpError { get; set; }
       public DownloadStatesEnum DownloadState { get; private set; }
-      public TimeSpan ElpasedTime { get; private set; }
+      public TimeSpan ElapsedTime { get; private set; }
       public DateTime StartedAt { get; private set; }
       public DateTime FinishedAt { get; private set; }
       public double Speed { get; private set; }
@@ -360,7 +360,7 @@ namespace WSD9UpdateLib
           this.DownloadState = DownloadStatesEnum.Downloading;
           this.StartedAt = DateTime.Now;
           this.FinishedAt = DateTime.Now;
-          this.ElpasedTime = TimeSpan.Zero;
+          this.ElapsedTime = TimeSpan.Zero;
           this.BytesDownloaded = 0;
           this.Speed = 0.0;
           this.UpdateForm(DownloadState, 0);

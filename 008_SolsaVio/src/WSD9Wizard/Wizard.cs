@@ -160,7 +160,7 @@ namespace WSD9Wizard
             set { mUIStringCancel = value; UpdateButtons(); }
         }
 
-        public string UIStringFinsih
+        public string UIStringFinish
         {
             get { return mUIStringFinish; }
             set { mUIStringFinish = value; UpdateButtons(); }

@@ -85,9 +85,9 @@ namespace BrivaNo.Functions.Calibrator.Scales
     /// <summary>
     /// StepMax and Step default to -1, meaning no progress is known.
     /// </summary>
-    public class WSDScale9AutoConnectEventArgs
+    public class WSD9ScaleAutoConnectEventArgs
     {
-        public WSDScale9AutoConnectEventArgs()
+        public WSD9ScaleAutoConnectEventArgs()
         {
             DateStamp = DateTime.Now;
             ComSettings = $"?";
@@ -96,7 +96,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
         }
 
 
-        public WSDScale9AutoConnectEventArgs(System.DateTime dateTime,
+        public WSD9ScaleAutoConnectEventArgs(System.DateTime dateTime,
             string comSettings = "?",
             int stepMax = -1,
             int step = -1)

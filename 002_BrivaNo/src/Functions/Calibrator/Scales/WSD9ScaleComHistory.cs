@@ -21,7 +21,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
             Command = command;
             SendDateTime = DateTime.Now;
             ComSettings = comSettings;
-            State = ScaleComSateEnum.Executing;
+            State = ScaleComStateEnum.Executing;
         }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
         {
             Answer = answer;
             ReceivedDateTime = DateTime.Now;
-            State = ScaleComSateEnum.Ok;
+            State = ScaleComStateEnum.Ok;
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
         {
             Answer = string.Empty;
             ReceivedDateTime = DateTime.Now;
-            State = ScaleComSateEnum.NotConnected;
+            State = ScaleComStateEnum.NotConnected;
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
             Command = string.Empty;
             ComSettings = string.Empty;
             PortState = string.Empty;
-            State = ScaleComSateEnum.NotConnected;
+            State = ScaleComStateEnum.NotConnected;
         }
 
         public IWSD9Scale Scale { get; set; }
@@ -66,7 +66,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
         public string Answer { get; set; }
         public string Command { get; set; }
         public string ComSettings { get; set; }
-        public ScaleComSateEnum State { get; set; }
+        public ScaleComStateEnum State { get; set; }
         public string PortState { get; set; }
     }
 

@@ -206,7 +206,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                 return;
             }
 
-            if (e.State == ScaleComSateEnum.Ok)
+            if (e.State == ScaleComStateEnum.Ok)
             {
                 HtmlMessageBox hmb = new HtmlMessageBox(GetTextApp(HKeybutMsgBoxButtonNames));
                 message = string.Format(GetText(HKeymsgScaleConnected), EditedScale.Name, EditedScale.GetComSettings(false));

@@ -107,9 +107,9 @@ namespace BrivaNo.Functions.Calibrator.Scales
             return false;
         }
 
-        public ScaleComSateEnum SendCommand(ScaleCommandsEnum commandType, OnCompleteEventHandler onComplete)
+        public ScaleComStateEnum SendCommand(ScaleCommandsEnum commandType, OnCompleteEventHandler onComplete)
         {
-            ScaleComSateEnum ret = ScaleComSateEnum.Ok;
+            ScaleComStateEnum ret = ScaleComStateEnum.Ok;
 
             var activeScaleLogEntry = new WSD9ScaleComEntry(Parent.ComHistory, this);
             Parent.ComHistory.AddNew(activeScaleLogEntry);
@@ -117,7 +117,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
 
             if (OpenComPort() == false)
             {
-                ret = ScaleComSateEnum.ComPortOpenError;
+                ret = ScaleComStateEnum.ComPortOpenError;
                 activeScaleLogEntry.SaveNoReply();
                 Parent.ComHistory.UpdateCurrent();
                 if (onComplete != null)
@@ -151,7 +151,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                         WaitForAnswer = true;
                         break;
                     default:
-                        ret = ScaleComSateEnum.NotImplementedCommand;
+                        ret = ScaleComStateEnum.NotImplementedCommand;
                         if (onComplete != null)
                         {
                             onComplete(this, new ScaleAsyncCommEventAgs(ret, string.Empty));
@@ -172,7 +172,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                     appSerialPort.Write(Command);
                     if (WaitForAnswer == false)
                     {
-                        ret = ScaleComSateEnum.Ok;
+                        ret = ScaleComStateEnum.Ok;
                         if (onComplete != null)
                         {
                             onComplete(this, new ScaleAsyncCommEventAgs(ret, string.Empty));
@@ -184,7 +184,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                         Timer.Start();
                         // Executing means the result will arrive later through OnComplete, either
                         // when ProcessAnswer finds a reply or when the wait times out.
-                        ret = ScaleComSateEnum.Executing;
+                        ret = ScaleComStateEnum.Executing;
                     }
                 }
                 catch (Exception ex)
@@ -196,7 +196,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                     }
                     // A failed write is reported as ComPortOpenError through the return value and
                     // onComplete.
-                    ret = ScaleComSateEnum.ComPortOpenError;
+                    ret = ScaleComStateEnum.ComPortOpenError;
                     if (onComplete != null)
                     {
                         onComplete(this, new ScaleAsyncCommEventAgs(ret, string.Empty));
@@ -225,7 +225,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                 Timer.Stop();
                 if (OnComplete != null)
                 {
-                    OnComplete(this, new ScaleAsyncCommEventAgs(ScaleComSateEnum.Ok, Answer));
+                    OnComplete(this, new ScaleAsyncCommEventAgs(ScaleComStateEnum.Ok, Answer));
                 }
             }
             // With the 100 ms poll and the 1 s WaitTimeout, a read gets about ten checks before it
@@ -240,7 +240,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                 }
                 if (OnComplete != null)
                 {
-                    OnComplete(this, new ScaleAsyncCommEventAgs(ScaleComSateEnum.NoReplyFromScale, Answer));
+                    OnComplete(this, new ScaleAsyncCommEventAgs(ScaleComStateEnum.NoReplyFromScale, Answer));
                 }
             }
         }
@@ -824,7 +824,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
 
         private void OnScaleComplete(object sender, ScaleAsyncCommEventAgs e)
         {
-            if (e.State == ScaleComSateEnum.Ok)
+            if (e.State == ScaleComStateEnum.Ok)
             {
                 // The X samples are the seconds elapsed since GetMass started, and the Y samples
                 // are the masses in kg.
@@ -843,7 +843,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                 }
                 if (OnGetMassUpdate != null)
                 {
-                    OnGetMassUpdate(this, new ScaleGetMassEventAgs(ScaleComSateEnum.Executing, StabilityResults));
+                    OnGetMassUpdate(this, new ScaleGetMassEventAgs(ScaleComStateEnum.Executing, StabilityResults));
                 }
                 // Sampling continues while ProcessResults leaves the state at Executing. Any other
                 // state ends the run and is sent to the caller.
@@ -853,7 +853,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                     ScaleReadTimer.Stop();
                     if (OnGetMassComplete != null)
                     {
-                        OnGetMassComplete(this, new ScaleGetMassEventAgs(ScaleComSateEnum.Ok, StabilityResults));
+                        OnGetMassComplete(this, new ScaleGetMassEventAgs(ScaleComStateEnum.Ok, StabilityResults));
                     }
                 }
                 else
@@ -872,7 +872,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                     // results hold no partial statistics.
                     StabilityResults.Clear();
                     StabilityResults.State = ScaleStabilityStateEnum.OkButNotStable;
-                    OnGetMassComplete(this, new ScaleGetMassEventAgs(ScaleComSateEnum.NoReplyFromScale, StabilityResults));
+                    OnGetMassComplete(this, new ScaleGetMassEventAgs(ScaleComStateEnum.NoReplyFromScale, StabilityResults));
                 }
             }
 

@@ -159,9 +159,9 @@ namespace BrivaNo.Functions.Calibrator.Scales
         /// <param name="commandType">The type of command to send.</param>
         /// <param name="onComplete">On Complete event handler.</param>
         /// <returns>State of communications.</returns>
-        public ScaleComSateEnum SendCommand(ScaleCommandsEnum commandType, OnCompleteEventHandler onComplete)
+        public ScaleComStateEnum SendCommand(ScaleCommandsEnum commandType, OnCompleteEventHandler onComplete)
         { 
-            ScaleComSateEnum state = ScaleComSateEnum.Ok;
+            ScaleComStateEnum state = ScaleComStateEnum.Ok;
 
             // Creat a new communications history entry.
             WSD9ScaleComEntry comEntry = new WSD9ScaleComEntry(Parent.ComHistory, this);
@@ -172,7 +172,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
             //Try open port.
             if (OpenComPort() == false)
             {
-                state = ScaleComSateEnum.ComPortOpenError;
+                state = ScaleComStateEnum.ComPortOpenError;
 
                 //Save in History no reply.
                 comEntry.SaveNoReply();
@@ -205,7 +205,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                     break;
                 default:
                     //Not allowed command.
-                    state = ScaleComSateEnum.NotImplementedCommand;
+                    state = ScaleComStateEnum.NotImplementedCommand;
 
                     //Call the on complete handler.
                     if (onComplete != null)
@@ -225,7 +225,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                 //If we don't wait for answer.
                 if (WaitForAnswer == false)
                 {
-                    state = ScaleComSateEnum.Ok;
+                    state = ScaleComStateEnum.Ok;
                     //Call the on complete handler.
                     if (onComplete != null)
                         onComplete(this, new ScaleAsyncCommEventAgs(state, string.Empty));
@@ -238,7 +238,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                     // measures the wait from it.
                     Timer.Start();
 
-                    state = ScaleComSateEnum.Executing;
+                    state = ScaleComStateEnum.Executing;
                 }
             }
             catch (System.Exception ex)
@@ -246,7 +246,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                 if (OnComOpenError != null) OnComOpenError(this, new ScaleComErrorEventArgs(ex));
                 // A write failure returns ComPortOpenError and, like the open-failure and
                 // unknown-command paths, calls onComplete.
-                state = ScaleComSateEnum.ComPortOpenError;
+                state = ScaleComStateEnum.ComPortOpenError;
                 if (onComplete != null) onComplete(this, new ScaleAsyncCommEventAgs(state, string.Empty));
             }
             return state;
@@ -286,7 +286,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
 
                     //Call the on complete handler.
                     if(OnComplete != null)
-                        OnComplete(this, new ScaleAsyncCommEventAgs(ScaleComSateEnum.Ok, Answer));
+                        OnComplete(this, new ScaleAsyncCommEventAgs(ScaleComStateEnum.Ok, Answer));
                 }                
             }
 
@@ -305,7 +305,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
 
                 //Call the on complete handler.
                 if (OnComplete != null)
-                    OnComplete(this, new ScaleAsyncCommEventAgs(ScaleComSateEnum.NoReplyFromScale, Answer));
+                    OnComplete(this, new ScaleAsyncCommEventAgs(ScaleComStateEnum.NoReplyFromScale, Answer));
             }
         }
 
@@ -926,7 +926,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
         private void OnScaleComplete(object sender, ScaleAsyncCommEventAgs e)
         {
             //Did we receive reply?
-            if (e.State == ScaleComSateEnum.Ok)
+            if (e.State == ScaleComStateEnum.Ok)
             {
                 //Store tick as measurement time.
                 double tick = DateTime.Now.Subtract(StartTime).TotalSeconds;
@@ -942,7 +942,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                     StabilityResults.ProcessResults(DrainingFilter, RepeatMax, Tolerance, FilteringMode);
 
                 //On get mass update event.
-                if (OnGetMassUpdate != null) OnGetMassUpdate(this, new ScaleGetMassEventAgs(ScaleComSateEnum.Executing, StabilityResults));
+                if (OnGetMassUpdate != null) OnGetMassUpdate(this, new ScaleGetMassEventAgs(ScaleComStateEnum.Executing, StabilityResults));
 
                 if (StabilityResults.State != ScaleStabilityStateEnum.Executing)
                 {
@@ -950,7 +950,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                     ScaleReadTimer.Stop();
 
                     //On complete results event.
-                    if (OnGetMassComplete != null) OnGetMassComplete(this, new ScaleGetMassEventAgs(ScaleComSateEnum.Ok, StabilityResults));
+                    if (OnGetMassComplete != null) OnGetMassComplete(this, new ScaleGetMassEventAgs(ScaleComStateEnum.Ok, StabilityResults));
                 }
                 else
                 {
@@ -975,7 +975,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
                     // the handler sees it.
                     StabilityResults.State = ScaleStabilityStateEnum.OkButNotStable;
 
-                    OnGetMassComplete(this, new ScaleGetMassEventAgs(ScaleComSateEnum.NoReplyFromScale, StabilityResults));
+                    OnGetMassComplete(this, new ScaleGetMassEventAgs(ScaleComStateEnum.NoReplyFromScale, StabilityResults));
                 }
             }
         }

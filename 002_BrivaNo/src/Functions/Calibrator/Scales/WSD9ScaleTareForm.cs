@@ -218,7 +218,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
 				return;
 			}
 
-			if (e.State == ScaleComSateEnum.Ok)
+			if (e.State == ScaleComStateEnum.Ok)
 			{
 				// show the mass in the weight box
 				txtWeight.Text = CurrentScale.Mass.ToString("F3");
@@ -336,7 +336,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
 
             // is the scale still connected
             //
-            if (e.State == ScaleComSateEnum.Ok)
+            if (e.State == ScaleComStateEnum.Ok)
             {
                 // show the mass in the weight box
                 txtWeight.Text = string.Format("{0:F3}", e.StabiltyResults.Value);
@@ -426,7 +426,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
 				return;
 			}
 
-			if (e.State == ScaleComSateEnum.Ok)
+			if (e.State == ScaleComStateEnum.Ok)
 			{
 				// show the mass in the weight box
 				txtWeight.Text = CurrentScale.Mass.ToString("F3");
@@ -522,7 +522,7 @@ namespace BrivaNo.Functions.Calibrator.Scales
            
             // is the scale still connected
             //
-            if (e.State == ScaleComSateEnum.Ok)
+            if (e.State == ScaleComStateEnum.Ok)
             {
                 // show the mass in the weight box
                 txtWeight.Text = string.Format("{0:F3}", e.StabiltyResults.Value);

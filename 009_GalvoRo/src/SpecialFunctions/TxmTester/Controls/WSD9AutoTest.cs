@@ -87,7 +87,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
                     rTDTestSetup.OnConstantsUploaded += RtdTestSetupForm_OnConstantsUploaded;
                     rTDTestSetup.ConstantsRead = false;
                     TransmitterTests.TesterForm.RemoteShowTest(rTDTestSetup);
-                    rTDTestSetup.UpalodConstants();
+                    rTDTestSetup.UploadConstants();
                     fAutoTestPropared = true;
                 }
             }

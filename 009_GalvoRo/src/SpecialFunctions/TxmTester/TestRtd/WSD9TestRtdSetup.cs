@@ -700,7 +700,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestRtd
         /// Starts the same read chain as Start, but without asking, even when constants are already
         /// read.
         /// </summary>
-        public void UpalodConstants()
+        public void UploadConstants()
         {
             Simulator.ReadTxm(SimRtd11Resistor, 
                 new OnCompleteEventHandler(onSimRtd11ResistorComplete));
