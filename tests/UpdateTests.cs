@@ -19,7 +19,7 @@ using Xunit;
 namespace RCTConsole.Tests
 {
     /// <summary>
-    /// Issue 11: the update check of the main window, WinSD9Main.CheckForUpdates (on demand: the Tools tab's button; when
+    /// The update check of the main window, WinSD9Main.CheckForUpdates (on demand: the Tools tab's button; when
     /// due: the window's Shown), with the program's settings, texts and version, against the update FTP stand-in
     /// (stubs/updateftp) and the registration service stand-in (stubs/regservice), both started here on free 127.0.0.1
     /// ports. The dialogs it opens are answered as a user does.
