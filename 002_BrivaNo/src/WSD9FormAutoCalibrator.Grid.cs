@@ -191,8 +191,7 @@ namespace BrivaNo
                 }
                 else
                 {
-                    // Data rows use the value of ITMID_DTZERO as their height in pixels.
-                    r.Height = ITMID_DTZERO;  // manual setting instead of grid.Rows.DefaultSize;
+                    r.Height = 20;  // manual setting instead of grid.Rows.DefaultSize;
                 }
             }
             return true;

@@ -622,7 +622,7 @@ namespace BrivaNo
         }
         else
         {
-          row.Height = ITMID_DTZERO;
+          row.Height = 20;
         }
       }
 
