@@ -1,5 +1,5 @@
 #!/bin/sh
-# Starts the RCT Console (001_WinSD9/WinSD9.exe) under Mono.
+# Starts the RCT Console (WinSD9/WinSD9.exe) under Mono.
 # - builds it with the .NET SDK when the program is missing or a source changed since the last build
 #   made here;
 # - lays the program's data files (Configuration/ of the build) into the documents folder,
@@ -11,13 +11,13 @@
 # Arguments are handed on to the program (e.g. an item list file to open).
 set -e
 ROOT=$(cd "$(dirname "$0")" && pwd)
-OUT="$ROOT/001_WinSD9/bin/Debug"
+OUT="$ROOT/WinSD9/bin/Debug"
 EXE="$OUT/WinSD9.exe"
 STAMP="$OUT/.start-build"
 
-if [ ! -f "$EXE" ] || [ ! -f "$STAMP" ] || [ -n "$(find "$ROOT"/0*/src "$ROOT"/0*/config "$ROOT"/0*/help "$ROOT"/0*/*.csproj "$ROOT/stubs" "$ROOT/Directory.Build.props" \
+if [ ! -f "$EXE" ] || [ ! -f "$STAMP" ] || [ -n "$(find "$ROOT"/*/src "$ROOT"/*/config "$ROOT"/*/help "$ROOT"/*/*.csproj "$ROOT/stubs" "$ROOT/Directory.Build.props" \
         -name bin -prune -o -name obj -prune -o -type f -newer "$STAMP" -print 2>/dev/null | head -n 1)" ]; then
-    dotnet build "$ROOT/001_WinSD9/WinSD9.csproj"
+    dotnet build "$ROOT/WinSD9/WinSD9.csproj"
     touch "$STAMP"
 fi
 

@@ -22,9 +22,9 @@ namespace RCTConsole.Tests
         public RealBrivaNo()
         {
             string repo = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(repo, "002_BrivaNo"))) repo = Path.GetDirectoryName(repo);
+            while (!Directory.Exists(Path.Combine(repo, "BrivaNo"))) repo = Path.GetDirectoryName(repo);
             string config = Directory.CreateDirectory(Path.Combine(Dir.Path, "Configuration")).FullName;
-            foreach (var f in Directory.GetFiles(Path.Combine(repo, "002_BrivaNo", "config")))
+            foreach (var f in Directory.GetFiles(Path.Combine(repo, "BrivaNo", "config")))
                 File.Copy(f, Path.Combine(config, Path.GetFileName(f)));
             File.WriteAllText(Path.Combine(config, "winsd9.xml"), "<Settings />");
             PlugIns = Directory.CreateDirectory(Path.Combine(Dir.Path, "Transmitters")).FullName;

@@ -31,8 +31,8 @@ namespace RCTConsole.Tests
         {
             string repo = Repo.Root;
             Config = Directory.CreateDirectory(Path.Combine(dir.Path, "Configuration")).FullName;
-            foreach (var f in Directory.GetFiles(Path.Combine(repo, "002_BrivaNo", "config"), "BrivaNo*")
-                              .Concat(Directory.GetFiles(Path.Combine(repo, "003_WSD9ConfigEditor", "config"))))
+            foreach (var f in Directory.GetFiles(Path.Combine(repo, "BrivaNo", "config"), "BrivaNo*")
+                              .Concat(Directory.GetFiles(Path.Combine(repo, "WSD9ConfigEditor", "config"))))
                 File.Copy(f, Path.Combine(Config, Path.GetFileName(f)));
             File.WriteAllText(Path.Combine(Config, "winsd9.xml"), "<Settings />");
             if (german)
@@ -116,7 +116,7 @@ namespace RCTConsole.Tests
     public class ConfigEditorTests
     {
         // The items that the shipped BrivaNo.xml defines.
-        static readonly int ItemCount = System.Xml.Linq.XDocument.Load(Path.Combine(Repo.Root, "002_BrivaNo", "config", "BrivaNo.xml")).Root.Element("Items").Elements("Item").Count();
+        static readonly int ItemCount = System.Xml.Linq.XDocument.Load(Path.Combine(Repo.Root, "BrivaNo", "config", "BrivaNo.xml")).Root.Element("Items").Elements("Item").Count();
         static T In<T>(Form f, string name) => (T)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
         static object P(string type, string name) => ConfigEditorRun.Property(type, name);
 

@@ -13,9 +13,9 @@ namespace RCTConsole.Tests
 {
     public class DMXDisplayTests
     {
-        /// <summary>The character set the program ships (001_WinSD9/config/charset.xml).</summary>
-        private static readonly string Charset = Path.Combine(Repo(AppDomain.CurrentDomain.BaseDirectory), "001_WinSD9", "config", "charset.xml");
-        private static string Repo(string dir) => Directory.Exists(Path.Combine(dir, "001_WinSD9")) ? dir : Repo(Path.GetDirectoryName(dir));
+        /// <summary>The character set the program ships (WinSD9/config/charset.xml).</summary>
+        private static readonly string Charset = Path.Combine(Repo(AppDomain.CurrentDomain.BaseDirectory), "WinSD9", "config", "charset.xml");
+        private static string Repo(string dir) => Directory.Exists(Path.Combine(dir, "WinSD9")) ? dir : Repo(Path.GetDirectoryName(dir));
 
         /// <summary>
         /// Reads the dots drawn in character cell (row, column) of the display, one byte a dot row, bit 4 leftmost:

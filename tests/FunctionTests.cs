@@ -32,7 +32,7 @@ namespace RCTConsole.Tests
         {
             string config = WSD9Utility.WinSD9_CONFIGDIR;
             foreach (var f in new[] { "charset.xml", "GraphReportDef.xml" })
-                File.Copy(Path.Combine(Repo.Root, "001_WinSD9", "config", f), Path.Combine(config, f));
+                File.Copy(Path.Combine(Repo.Root, "WinSD9", "config", f), Path.Combine(config, f));
             Settings = new WSD9Settings(Path.Combine(config, "winsd9.xml"));
             Settings.GetPassword();
             Settings.AppFolderConfiguration = Settings.AppFolderGraph = Settings.AppFolderExport = config;

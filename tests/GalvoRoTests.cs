@@ -44,12 +44,12 @@ namespace RCTConsole.Tests
         public TesterRun()
         {
             string bin = AppDomain.CurrentDomain.BaseDirectory, repo = bin;   // as BrivaNoTests loads BrivaNo
-            while (!Directory.Exists(Path.Combine(repo, "009_GalvoRo"))) repo = Path.GetDirectoryName(repo);
+            while (!Directory.Exists(Path.Combine(repo, "GalvoRo"))) repo = Path.GetDirectoryName(repo);
             Config = Directory.CreateDirectory(Path.Combine(dir.Path, "Configuration")).FullName;
-            foreach (string part in new[] { "002_BrivaNo", "009_GalvoRo" })
+            foreach (string part in new[] { "BrivaNo", "GalvoRo" })
                 foreach (var f in Directory.GetFiles(Path.Combine(repo, part, "config")))
                     File.Copy(f, Path.Combine(Config, Path.GetFileName(f)));
-            File.Copy(Path.Combine(repo, "001_WinSD9", "config", "charset.xml"), Path.Combine(Config, "charset.xml"));   // the LCD's characters
+            File.Copy(Path.Combine(repo, "WinSD9", "config", "charset.xml"), Path.Combine(Config, "charset.xml"));   // the LCD's characters
             File.WriteAllText(Path.Combine(Config, "winsd9.xml"), "<Settings />");
             string plugIns = Directory.CreateDirectory(Path.Combine(dir.Path, "Transmitters")).FullName;
             foreach (string dll in new[] { "BrivaNo.dll", "GalvoRo.dll" }) File.Copy(Path.Combine(bin, dll), Path.Combine(plugIns, dll));

@@ -43,10 +43,10 @@ namespace RCTConsole.Tests
             Errors.Clear();
             // The data files as start.sh lays them, with the given recent transmitters and no update check.
             string repo = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(repo, "001_WinSD9"))) repo = Path.GetDirectoryName(repo);
+            while (!Directory.Exists(Path.Combine(repo, "WinSD9"))) repo = Path.GetDirectoryName(repo);
             if (Directory.Exists(Docs)) Directory.Delete(Docs, true);
             string config = Directory.CreateDirectory(Path.Combine(Docs, "Configuration")).FullName, settings = Path.Combine(config, "winsd9.xml");
-            foreach (var f in Directory.GetFiles(Path.Combine(repo, "001_WinSD9", "bin", "Debug", "Configuration")))
+            foreach (var f in Directory.GetFiles(Path.Combine(repo, "WinSD9", "bin", "Debug", "Configuration")))
                 File.Copy(f, Path.Combine(config, Path.GetFileName(f)));
             File.WriteAllText(settings, File.ReadAllText(settings).Replace("<RecentTransmitters />", "<RecentTransmitters>" + recentTxms + "</RecentTransmitters>")
                 .Replace("<Enabled Value=\"true\" />", "<Enabled Value=\"false\" />"));
@@ -59,7 +59,7 @@ namespace RCTConsole.Tests
             WinSD9Globals.Localizer.Languages.ActiveLanguageID = WinSD9Globals.Settings.UICultureName;
             WSD9Utility.HostLanguage = WinSD9Globals.Localizer.Languages.ActiveLanguage;
             WinSD9Globals.HelpManager = new WSD9HelpManager.HelpManager { Localizer = WinSD9Globals.Localizer, Settings = WinSD9Globals.Settings,
-                ExecutablePath = Path.Combine(repo, "001_WinSD9", "bin", "Debug", "WinSD9.exe"), HelpBaseFileName = WinSD9Globals.WinSD9_HELP_FILENAME,
+                ExecutablePath = Path.Combine(repo, "WinSD9", "bin", "Debug", "WinSD9.exe"), HelpBaseFileName = WinSD9Globals.WinSD9_HELP_FILENAME,
                 HelpFolderName = WinSD9Globals.WinSD9_HELP_FOLDERNAME, HelpNodeName = WinSD9Globals.WinSD9_HELP_NODENAME };
             WinSD9Globals.CheckAppFolders();
             WinSD9Globals.ComPorts = new WSD9ComPorts(true);

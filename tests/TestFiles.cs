@@ -25,6 +25,6 @@ namespace RCTConsole.Tests
     {
         public static readonly string Root = Find(AppDomain.CurrentDomain.BaseDirectory);
 
-        static string Find(string dir) => Directory.Exists(System.IO.Path.Combine(dir, "001_WinSD9")) ? dir : Find(System.IO.Path.GetDirectoryName(dir));
+        static string Find(string dir) => Directory.Exists(System.IO.Path.Combine(dir, "WinSD9")) ? dir : Find(System.IO.Path.GetDirectoryName(dir));
     }
 }

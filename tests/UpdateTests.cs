@@ -48,10 +48,10 @@ namespace RCTConsole.Tests
         public UpdateRun(bool registered, params string[] zips)
         {
             string repo = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(repo, "010_WSD9UpdateLib"))) repo = Path.GetDirectoryName(repo);
+            while (!Directory.Exists(Path.Combine(repo, "WSD9UpdateLib"))) repo = Path.GetDirectoryName(repo);
             string config = Directory.CreateDirectory(Path.Combine(Dir.Path, "Configuration")).FullName;
             foreach (string f in new[] { "winsd9.xml", "winsd9.locx", "winsd9_en-US.locx" })
-                File.Copy(Path.Combine(repo, "001_WinSD9", "config", f), Path.Combine(config, f));
+                File.Copy(Path.Combine(repo, "WinSD9", "config", f), Path.Combine(config, f));
             Settings = new WSD9Settings(Path.Combine(config, "winsd9.xml"));
             Localizer = new WSD9Localizer(Path.Combine(config, "winsd9.locx"));
             WinSD9Globals.Settings = Settings;

@@ -21,7 +21,7 @@ if [ -f "$pids" ]; then
 fi
 [ "$1" = stop ] && exit 0
 
-config=${1:-$here/../../002_BrivaNo/config/BrivaNo.xml}
+config=${1:-$here/../../BrivaNo/config/BrivaNo.xml}
 [ $# -gt 0 ] && shift
 
 # Mono's SerialPort.Open sets RTS through ioctls a pty refuses; the shim answers them (see ptyshim.c).

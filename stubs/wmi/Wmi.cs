@@ -1,5 +1,5 @@
 // Stands in for WMI (System.Management's ManagementObjectSearcher), which Mono does not implement: only what
-// 010_WSD9UpdateLib calls. "Select * from Win32_..." is answered from this machine for the tables and properties
+// WSD9UpdateLib calls. "Select * from Win32_..." is answered from this machine for the tables and properties
 // WSD9SystemInfo asks: Win32_Processor ProcessorId (/proc/cpuinfo, or the ARM MIDR), Win32_BaseBoard and Win32_BIOS
 // (/sys/class/dmi/id), Win32_DiskDrive Signature (a disk's MBR) and Win32_PhysicalMedia SerialNumber (/sys/block),
 // Win32_VideoController Caption (PCI display devices, named from pci.ids), Win32_OperatingSystem SerialNumber
