@@ -439,13 +439,10 @@ namespace WSD9ConfigEditor
             }
 
             // Test for 0-9, A-Z
-            if ((e.KeyCode >= Keys.A && e.KeyCode <= Keys.Z) || (e.KeyCode >= Keys.D0 && e.KeyCode <= Keys.D9))
+            string keyText = GetEditKeyText(e.KeyCode);
+            if (keyText != null)
             {
-                StartEditDimProperty(((char)e.KeyCode).ToString());
-            }
-            else if (e.KeyCode >= Keys.NumPad0 && e.KeyCode <= Keys.NumPad9)
-            {
-                StartEditDimProperty(((char)('0' + (e.KeyCode - Keys.NumPad0))).ToString());
+                StartEditDimProperty(keyText);
             }
         }
 

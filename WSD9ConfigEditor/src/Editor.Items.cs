@@ -218,18 +218,28 @@ namespace WSD9ConfigEditor
         {
             // Return edits with the current cell value. A letter or digit key starts the edit with
             // that character.
+            string keyText = GetEditKeyText(e.KeyCode);
             if (e.KeyCode == Keys.Return)
             {
                 StartEditItemProperty(string.Empty);
             }
-            else if ((e.KeyCode >= Keys.A && e.KeyCode <= Keys.Z) || (e.KeyCode >= Keys.D0 && e.KeyCode <= Keys.D9))
+            else if (keyText != null)
             {
-                StartEditItemProperty(((char)e.KeyCode).ToString());
+                StartEditItemProperty(keyText);
             }
-            else if (e.KeyCode >= Keys.NumPad0 && e.KeyCode <= Keys.NumPad9)
-            {
-                StartEditItemProperty(((char)('0' + (e.KeyCode - Keys.NumPad0))).ToString());
-            }
+        }
+
+        /// <summary>
+        /// The character that a letter, digit or numpad digit key types, or null for any other key.
+        /// The grids' key handlers start an edit with it.
+        /// </summary>
+        private static string GetEditKeyText(Keys key)
+        {
+            if ((key >= Keys.A && key <= Keys.Z) || (key >= Keys.D0 && key <= Keys.D9))
+                return ((char)key).ToString();
+            if (key >= Keys.NumPad0 && key <= Keys.NumPad9)
+                return ((char)('0' + (key - Keys.NumPad0))).ToString();
+            return null;
         }
 
         /// <summary>

@@ -42,12 +42,11 @@ namespace WSD9ConfigEditor
 
 		private void fgLists_KeyDown(object sender, KeyEventArgs e)
 		{
+			string keyText = GetEditKeyText(e.KeyCode);
 			if (e.KeyCode == Keys.Enter)
 				StartEditListProperty(string.Empty);
-			else if ((e.KeyCode >= Keys.A && e.KeyCode <= Keys.Z) || (e.KeyCode >= Keys.D0 && e.KeyCode <= Keys.D9))
-				StartEditListProperty(((char) e.KeyCode).ToString());
-			else if (e.KeyCode >= Keys.NumPad0 && e.KeyCode <= Keys.NumPad9)
-				StartEditListProperty(((char) ('0' + (e.KeyCode - Keys.NumPad0))).ToString());
+			else if (keyText != null)
+				StartEditListProperty(keyText);
 		}
 
 		private void fgLists_AfterEdit(object sender, RowColEventArgs e)
