@@ -1722,6 +1722,20 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDrive
         {
             // A communication error during a drive test detaches the handlers, hides progress,
             // raises OnCommError and restores the amplitude and driver constants.
+            EndDriveTestWithComError(e);
+
+            DetachFullScaleDriveTestDataLoggerEvents(FullScaleDriveTestDataLogger);
+
+            TestForm.ProgressBar.Visible = false;
+            TestForm.ProgressLabel.Visible = false;
+        }
+
+        /// <summary>
+        /// Marks the run as ended by a communication error, raises OnCommError and restores the
+        /// simulator amplitude and the driver constants.
+        /// </summary>
+        private void EndDriveTestWithComError(WSD9AsyncCommEventArgs e)
+        {
             State = DriveCalStateEnum.ComError;
             if (OnCommError != null)
             {
@@ -1729,11 +1743,6 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDrive
             }
             SetBackOrigianlAmplitude();
             SetBackDriverConstants();
-
-            DetachFullScaleDriveTestDataLoggerEvents(FullScaleDriveTestDataLogger);
-
-            TestForm.ProgressBar.Visible = false;
-            TestForm.ProgressLabel.Visible = false;
         }
 
         void FullScaleDriveTest_OnAbortedByUser(object sender, EventArgs e)
@@ -1759,27 +1768,7 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDrive
 
                 if (UpdateZeroDriveTest())
                 {
-                    // Qualify and calculate statistics of reading which have collected after disactivating the drive.
-                    QualifyZeroDriveTest(e.Samples);
-                    // This second detach has no effect, because UpdateZeroDriveTest has already
-                    // detached the handlers.
-                    DetachZeroDriveTestDataLoggerEvents(NullDriveTestDataLogger);
-
-                    if (OnFinished != null)
-                    {
-                        OnFinished(this, new SimDriveCalibrationEventArgs(100, 100));
-                    }
-
-                    // The run is marked Finished here and when the zero logger finishes.
-                    State = DriveCalStateEnum.Finished;
-
-                    TestForm.ProgressBar.Visible = false;
-                    TestForm.ProgressLabel.Visible = false;
-
-                    // After the zero test completes, the simulator amplitude and the driver
-                    // constants are restored.
-                    SetBackOrigianlAmplitude();
-                    SetBackDriverConstants();
+                    FinishZeroDriveTest(e.Samples);
                 }
                 else
                 {
@@ -1821,9 +1810,19 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDrive
         {
             // For completely and precisely shutting down the amplitude, one more update should be invoked.
             UpdateZeroDriveTest();
+            FinishZeroDriveTest(e.Samples);
+        }
 
+        /// <summary>
+        /// Ends the run once the zero test is over, whether an update or the zero logger finishing
+        /// ends it.
+        /// </summary>
+        private void FinishZeroDriveTest(WSD9Samples samples)
+        {
             // Qualify and calculate statistics of reading which have collected after disactivating the drive.
-            QualifyZeroDriveTest(e.Samples);
+            QualifyZeroDriveTest(samples);
+            // UpdateZeroDriveTest may have detached the handlers already; detaching again does no
+            // harm.
             DetachZeroDriveTestDataLoggerEvents(NullDriveTestDataLogger);
 
             if (OnFinished != null)
@@ -1836,19 +1835,15 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestDrive
             TestForm.ProgressBar.Visible = false;
             TestForm.ProgressLabel.Visible = false;
 
+            // After the zero test completes, the simulator amplitude and the driver
+            // constants are restored.
             SetBackOrigianlAmplitude();
             SetBackDriverConstants();
         }
 
         void ZeroDriveTestsDataLogger_OnCommError(object sender, WSD9AsyncCommEventArgs e)
         {
-            State = DriveCalStateEnum.ComError;
-            if (OnCommError != null)
-            {
-                OnCommError(this, e);
-            }
-            SetBackOrigianlAmplitude();
-            SetBackDriverConstants();
+            EndDriveTestWithComError(e);
 
             DetachZeroDriveTestDataLoggerEvents(NullDriveTestDataLogger);
 
