@@ -1013,6 +1013,7 @@ namespace BrivaNo
                                 case "command":
                                 case "switch":
                                 case "password":
+                                default:
                                     //--- we just need the list element with matching item value as ELEMENT ID 
                                     lle = lList.ListElements.GetElement(WSD9Utility.lsCInt(lVar.Value.ToString()));
                                     if (lle == null)
@@ -1042,13 +1043,6 @@ namespace BrivaNo
                                         break;
                                     }
                                     RetVal = iItem.TitleForList;
-                                    break;
-                                default:
-                                    lle = lList.ListElements.GetElement(WSD9Utility.lsCInt(lVar.Value.ToString()));
-                                    if (lle != null)
-                                    {
-                                        RetVal = lle.Title;
-                                    }
                                     break;
                             }
                             if (ItemDisplayMode == WSD9Utility.ItemDisplayMode.UnitOnly)
