@@ -241,22 +241,20 @@ namespace WSD9UpdateLib
                         }
                     }
 
+                // A stored folder that no longer exists is recreated, so a saved path survives
+                // the folder being deleted.
+                if (!Directory.Exists(Client.DownloadFolder))
                     {
-                    // A stored folder that no longer exists is recreated, so a saved path survives
-                    // the folder being deleted.
-                    if (!Directory.Exists(Client.DownloadFolder))
-                        {
-                        Directory.CreateDirectory(Client.DownloadFolder);
-                        }
-                    Client.DownloadInfoFullFileName = 
-                        Path.Combine(Client.DownloadFolder, fileName);
-
-                    // This call only starts the download and returns at once.
-                    // Client_DownloadFileCompleted reads the file from DownloadInfoFullFileName,
-                    // so that path must be set first.
-                    Client.DownloadFileAsync(newUri, Client.DownloadInfoFullFileName);
-                    result = true;
+                    Directory.CreateDirectory(Client.DownloadFolder);
                     }
+                Client.DownloadInfoFullFileName = 
+                    Path.Combine(Client.DownloadFolder, fileName);
+
+                // This call only starts the download and returns at once.
+                // Client_DownloadFileCompleted reads the file from DownloadInfoFullFileName,
+                // so that path must be set first.
+                Client.DownloadFileAsync(newUri, Client.DownloadInfoFullFileName);
+                result = true;
                 }
             catch (Exception ex)
                 {
