@@ -79,6 +79,25 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void ItemListOpensABackupWithAnItemTheTransmitterDoesNotKnow()
+        {
+            using (var b = new RealBrivaNo())
+            {
+                var list = new WSD9ItemList(null);
+                foreach (int id in new[] { 59, 3, 47 })
+                    list.AddItem(new WSD9ItemListElement(list) { Transmitter = b.Txm, Item = b.Item(id) });
+                var backup = new XmlDocument();
+                backup.LoadXml("<Backup />");
+                Assert.True(list.Append(backup));                            // as the backup wizard saves it
+                backup.SelectSingleNode("//Item[@ID='3']").Attributes["ID"].Value = "9999";   // an item of another transmitter version
+
+                var opened = new WSD9ItemList(null);
+                Assert.True(opened.Open(b.Transmitters, backup));
+                Assert.Equal(new[] { 59, 47 }, opened.Select(e => e.Item.ItemID));
+            }
+        }
+
+        [Fact]
         public void MasstrackAppendsRecordsAndReadsThemBack()
         {
             using (var b = new RealBrivaNo())

@@ -1126,6 +1126,8 @@ namespace TelsaVan
 
                     foreach (XmlNode node2 in itemsNode.ChildNodes)
                     {
+                        loadItemNode = false;
+
                         int itemID = WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(node2, HKEY_ITEMID));
                         item = txm.Items.GetItem(itemID);
 
@@ -1138,10 +1140,10 @@ namespace TelsaVan
                             }
                         }
 
+                        loadItem = false;
+
                         if (loadItemNode)
                         {
-                            loadItem = false;
-
                             foreach (XmlNode node3 in itemNode.ChildNodes)
                             {
                                 int varID = WSD9Utility.lsCInt(WSD9Xml.GetAttributeValue(node3, HKEY_VARID));
