@@ -46,6 +46,7 @@ namespace RCTConsole.Tests
                 double percent = Convert.ToDouble(b.Item(58).Variables[0].Value);
                 Assert.Equal(Convert.ToDouble(b.Item(59).Variables[0].Value) / Convert.ToDouble(b.Item(47).Variables[0].Value), percent, 3);
                 Assert.Equal(4 + percent * 16, current, 3);
+                Assert.Equal(2, sim.Calculate(deviation, "ITM1+ITM16"), 9);   // communication address 1, sensor size 1
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 namespace TelsaVan
 {
@@ -332,7 +333,7 @@ namespace TelsaVan
                      // The referenced variable is simulated before its value is put into the
                      // formula. This can recurse into that variable's own expression.
                      ExecuteVariableSimulation(itemVariable, entry);
-                     formula = formula.Replace(stringTemp, itemVariable.Value.ToString());
+                     formula = Regex.Replace(formula, @"(?<![\w@])" + Regex.Escape(stringTemp) + @"(?!\w)", itemVariable.Value.ToString());
                   }
                }
             }
