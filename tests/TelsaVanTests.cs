@@ -60,6 +60,18 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void LocalizerKeepsTheErrorOfALanguageFileThatFailsToLoad()
+        {
+            using (var dir = new TestFolder())
+            {
+                dir.File("test.lang.xml", "<languages><language id='en-US' imageName='en' displayName='English' englishName='English' nativeName='English' /></languages>");
+                Ui.When(f => f.Text == "ScrewDRIVER9", f => f.Close());         // the message that reports it
+                var localizer = new WSD9Localizer(dir.File("test.locx", "<localization><file fileName='test.lang.xml' /><file fileName='missing.lang.xml' /></localization>"));
+                Assert.IsType<FileNotFoundException>(localizer.LastError);
+            }
+        }
+
+        [Fact]
         public void StatisticsComputeAverageDeviationRangeSlopeAndOffset()
         {
             var stat = new WSD9Statistics();

@@ -63,8 +63,8 @@ namespace TelsaVan
             try
             {
                 mDoc.Load(mFileName);
-                InitLanguages(mDoc);
                 mError = null;
+                InitLanguages(mDoc);
                 // Loading the documents does not count as an edit, so the first (active) language
                 // starts unchanged; if no language was loaded this line throws and the exception
                 // ends up in LastError.
