@@ -1,4 +1,7 @@
+using System.Globalization;
 using System.IO;
+using System.Threading;
+using System.Xml;
 using TelsaVan;
 using Xunit;
 
@@ -69,6 +72,25 @@ namespace RCTConsole.Tests
                 var localizer = new WSD9Localizer(dir.File("test.locx", "<localization><file fileName='test.lang.xml' /><file fileName='missing.lang.xml' /></localization>"));
                 Assert.IsType<FileNotFoundException>(localizer.LastError);
             }
+        }
+
+        [Fact]
+        public void UnitKeepsSlopeAndOffsetReadableOnAnotherMachine()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Unit ID='1' Title='g/s' Slope='1000' Offset='0' />");
+            var unit = new WSD9Unit(doc.DocumentElement, null);
+            var culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("fa-IR");   // "/" as its decimal separator
+                unit.Slope = 1.5;
+                unit.Offset = 0.25;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                Assert.Equal(1.5, unit.Slope);
+                Assert.Equal(0.25, unit.Offset);
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
         }
 
         [Fact]

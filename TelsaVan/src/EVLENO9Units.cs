@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 
@@ -43,14 +44,12 @@ namespace TelsaVan
         public double Slope 
         { 
             get { return WSD9Utility.lsCDbl(WSD9Xml.GetAttributeValue(mBaseNode, "Slope")); } 
-            // value.ToString() uses the current culture, so the decimal separator written depends
-            // on the machine's settings.
-            set { mChanged = true; WSD9Xml.SetAttributeValue(mBaseNode, "Slope", value.ToString()); } 
+            set { mChanged = true; WSD9Xml.SetAttributeValue(mBaseNode, "Slope", value.ToString(CultureInfo.InvariantCulture)); } 
         }
         public double Offset 
         { 
             get { return WSD9Utility.lsCDbl(WSD9Xml.GetAttributeValue(mBaseNode, "Offset")); } 
-            set { mChanged = true; WSD9Xml.SetAttributeValue(mBaseNode, "Offset", value.ToString()); } 
+            set { mChanged = true; WSD9Xml.SetAttributeValue(mBaseNode, "Offset", value.ToString(CultureInfo.InvariantCulture)); } 
         }
         public WSD9Utility.UnitSystemEnum UnitSystem
         {
