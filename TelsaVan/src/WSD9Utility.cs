@@ -93,9 +93,9 @@ namespace TelsaVan
             public TimeSpan Finish()
             {
                 mEndTime = (int)(System.Environment.TickCount & int.MaxValue);
-                // If the masked counter wraps between Start and Finish, this difference becomes
-                // negative and the measured span is meaningless.
-                int CountDown = mEndTime - mStartTime;
+                // The difference is masked too, so a counter that wraps between Start and Finish
+                // still gives the milliseconds that passed.
+                int CountDown = (mEndTime - mStartTime) & int.MaxValue;
                 // 10000 ticks are one millisecond. Example: a difference of 1500 ms gives 1.5 s.
                 mElapsedTime = new TimeSpan(CountDown * 10000L);
 
