@@ -453,6 +453,26 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void ABrowserWhoseCloseIsCancelledAtTheSavePromptDuringARefreshRefreshesAgainWhenStarted()
+        {
+            using var r = new WinSD9Run();
+            Click(r.Explorer, "OnTxmBrowserButton_Click");
+            var b = r.Main.MdiChildren.OfType<TxmBrowser>().Single();
+            Ui.OnDialog<ItemListEditor>(d => { Ui.Get<WSD9ItemListEditor>(d, "itmListEditor").AddItemByItemNumber("59"); Click(d, "butOK_Click"); });
+            Click(b, "butAdd_Click"); Settle();
+            Ui.Call(b, "UpdateRefreshTime", "1"); Click(b, "butStart_Click");
+            bool cancelled = false;   // Yes to save, then the save dialog cancelled
+            Ui.When(f => f.GetType().Name == "DialogForm", f => { Ui.Get<Button>(Ui.Get<CommonDialog>(f, "owner"), "cancelButton").PerformClick(); cancelled = true; });
+            b.Close(); Ui.Until(() => cancelled); Settle();
+            int reads = 0;
+            r.Txm.ComHistory.OnChanged += (s, e) => reads++;
+            Click(b, "butStart_Click");
+            Assert.True(Ui.Until(() => reads >= 2, 5));   // read at once and again a second later
+            Click(b, "butStop_Click");
+            Assert.False(b.IsDisposed);
+        }
+
+        [Fact]
         public void TheItemListEditorListsAndAddsItemsOfABrivaNoAndAGalvoRoTransmitter()
         {
             using var r = new WinSD9Run(BrivaNoTxm + "<TXM ID=\"1\" Name=\"Box\" TxmType=\"GalvoRo.GalvoRo\" ComAddress=\"70\" Port=\"COM1\" Baud=\"9600\" Protocol=\"0\" Active=\"False\" />");

@@ -2085,6 +2085,7 @@ namespace WinSD9
             if (CloseMe)
             {
                 tmrUpdate.Stop();
+                CloseMe = false;
                 // Every element's transmitter has its ComServer reset, so a transmitter that
                 // appears in several elements is reset once per element.
                 foreach (WSD9ItemListElement wile in ItemList)
