@@ -473,6 +473,21 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void AUnitChosenInTheBrowserForAVariableLinkedToAListItemIsSetOnTheItemThatListChose()
+        {
+            using var r = new WinSD9Run();
+            var b = new TxmBrowser(r.Txm, r.Txm.Items.GetItem(93)) { MdiParent = r.Main };
+            b.Show(); Settle();
+            var home = r.Txm.Items.GetItem(700).Variables[0];   // a list of items, as set in the configuration editor
+            home.Value = home.SimulatedValue = 59;
+            r.Txm.Items.GetItem(93).Variables[0].ParentID = 700;
+            var grid = Ui.Get<Grid>(b, "fgItems");
+            Assert.True((bool)Ui.Call(b, "SetEditMode", 2, 2));
+            grid.StartEditing(2, 2); grid.Editor.Text = "t/h"; grid.FinishEditing(); Settle();
+            Assert.Equal(3, r.Txm.Items.GetItem(59).Variables[0].Unit);
+        }
+
+        [Fact]
         public void TheItemListEditorListsAndAddsItemsOfABrivaNoAndAGalvoRoTransmitter()
         {
             using var r = new WinSD9Run(BrivaNoTxm + "<TXM ID=\"1\" Name=\"Box\" TxmType=\"GalvoRo.GalvoRo\" ComAddress=\"70\" Port=\"COM1\" Baud=\"9600\" Protocol=\"0\" Active=\"False\" />");

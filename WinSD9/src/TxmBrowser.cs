@@ -1884,7 +1884,7 @@ namespace WinSD9
                         }
                         else
                         {
-                            int axisTypeItemID = WSD9Utility.lsCInt(variable.Value);
+                            int axisTypeItemID = WSD9Utility.lsCInt(transmitter.Items.GetItem(variable.ParentID).Variables[0].Value);
                             WSD9Item axisType = transmitter.Items.GetItem(axisTypeItemID);
                             axisType.Variables[0].Unit = txmUnit.UnitID;
                         }
