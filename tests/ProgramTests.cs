@@ -600,6 +600,20 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void MasstrackReadsTheLastItemAgainWhenItsReadIsNeverAnsweredAndFinishes()
+        {
+            using var r = new WinSD9Run();
+            Click(r.Main, "rbutMasstrack_Click");
+            var w = r.Main.MdiChildren.OfType<MasstrackWizard>().Single();
+            Ui.Get<Grid>(w, "fgTransmitters").SetData(1, 0, true); Ui.Get<ToolStripTextBox>(w, "txtSampleCount").Text = "2";
+            Ui.Get<WSD9Wizard.Wizard>(w, "wizMasstrack").StepNext();
+            bool lost = false;   // the reads of the last item are lost as soon as they are sent
+            Ui.Get<Timer>(w, "tmrMasstrack").Tick += (s, e) => { if (!lost && w.SentElementIndex == w.ItemList.Count) { lost = true; r.Txm.ComServer.Reset(); } };
+            Click(w, "butStart_Click");
+            Assert.True(Ui.Until(() => File.Exists(Path.Combine(WinSD9Globals.Settings.AppFolderMasstrack, "MF654321.mtcx")), 20) && lost);
+        }
+
+        [Fact]
         public void TheHistorianShowsTheWrittenValuesFiltersGroupsAndExportsThem()
         {
             using var r = new WinSD9Run();

@@ -1075,7 +1075,7 @@ namespace WinSD9
         private bool ExecuteMasstrack()
         {
             bool result = false;
-            if (SentElementIndex < this.ItemList.Count)
+            if (ReceivedElementIndex < this.ItemList.Count)
             {
                 // Only one element is in flight at a time. The next element is sent only after
                 // OnReadComplete has advanced ReceivedElementIndex to match SentElementIndex;
@@ -1124,7 +1124,7 @@ namespace WinSD9
                     // = 500 ms and Wait = 2, a single read gives up after 2 × 3 = 6 s, which is 12
                     // ticks.
                     ComTimeOut = ComTimeOut + this.Interval / 1000.0;
-                    WSD9ItemListElement element2 = ItemList[SentElementIndex];
+                    WSD9ItemListElement element2 = ItemList[ReceivedElementIndex];
                     if (ComTimeOut > (element2.Item.Wait * tries))
                     {
                         // Setting the sent index back to the received index reopens the send
@@ -1137,8 +1137,8 @@ namespace WinSD9
             }
             else
             {
-                // This branch runs once every element has been sent. Only after every reply has
-                // also been counted does it close the run and append the record.
+                // This branch runs once every reply has been counted. It closes the run and appends
+                // the record.
                 if (ReceivedElementIndex >= this.ItemList.Count)
                 {
                     // Masstrack on valmis.
