@@ -675,6 +675,18 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void AFailedPasswordCheckOfTheFirstTransmitterIsNotUndoneByALaterOne()
+        {
+            using var r = new WinSD9Run(BrivaNoTxm + "<TXM ID=\"1\" Name=\"Flow 2\" TxmType=\"BrivaNo.BrivaNo\" ComAddress=\"2\" Port=\"COM1\" Baud=\"9600\" Protocol=\"0\" Active=\"True\" />");
+            var txms = WinSD9Globals.Transmitters.ToList();
+            txms[0].PasswordItem.Variables[0].SimulatedValue = 2;   // the first is at level 2, and the user cancels its password
+            var list = new WSD9ItemList(null);
+            foreach (var t in txms) list.AddItem(new WSD9ItemListElement(list) { Transmitter = t, Item = t.Items.GetItem(93) });
+            Ui.OnDialog<BrivaNo.PasswordDialog>(d => Click(d, "butCancel_Click"));
+            Assert.False(new TxmComFunctions().CheckAllTransmitters(list, TxmComFunctions.CheckTxmModeEnum.CheckPasswordLevel_4));
+        }
+
+        [Fact]
         public void TheBackupAndRestoreWizardsTakeTheWaitTimeTyped()
         {
             using var r = new WinSD9Run();

@@ -64,13 +64,16 @@ namespace WinSD9
                     checkedTxm.Connected = false;
                     if (AccessItem(TxmComFunctions.ItemAccessModeEnum.Read, checkedTxm, checkedTxm.SWVersionItem, 2000))
                     {
-                        // The result is overwritten per transmitter, so a failed password check on
-                        // an earlier transmitter can be replaced by a later success; only a failed
-                        // read stops the loop.
+                        // A failed connection or password check stops the loop, as a failed read
+                        // does, so a later transmitter cannot replace it with a success.
                         result = checkedTxm.Connected;
                         if (result && checkMode != CheckTxmModeEnum.CheckConnectedOnly)
                         {
                             result = IsPasswordSet(checkedTxm, (int)checkMode);
+                        }
+                        if (!result)
+                        {
+                            break;
                         }
                     }
                     else
