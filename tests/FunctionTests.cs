@@ -329,6 +329,24 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void MemoryDumpAsksAgainOnCloseWhenTheSaveWasCancelled()
+        {
+            using (var r = new FunctionRun())
+            {
+                r.EnterPassword();
+                r.B.Txm.Protocols.Active = r.B.Txm.Protocols.OfType<WSD9ProtocolSyrinexMassmeter>().Single();
+                r.Click("Memory Dump");
+                var form = r.Function<WSD9FunctionMemoryDump>().frmMemoryViewer;
+                form.Changed = true;                       // as after an upload
+                Func<Form, bool> fileDialog = f => f.GetType().Name == "DialogForm";
+                Ui.When(fileDialog, f => { Ui.When(fileDialog, g => Ui.Click(g, "Cancel")); Ui.Click(f, "Cancel"); });   // Yes to save, then no file
+                form.Close();
+                Assert.Equal(1, r.Messages.Count);
+                Assert.True(form.Visible && form.Changed);   // the next close asks again
+            }
+        }
+
+        [Fact]
         public void RemoteDisplayShowsBothKindsAndSendsKeys()
         {
             using (var r = new FunctionRun())

@@ -781,8 +781,8 @@ namespace BrivaNo
                 GraphForm.Close();
                 GraphForm = null;
             }
-            // Changed is cleared even when SaveGraphAs reports false.
-            Changed = false;
+            // Changed is cleared only when SaveGraphAs reports success.
+            if (result) Changed = false;
             return result;
         }
 
