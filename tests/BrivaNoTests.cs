@@ -141,6 +141,22 @@ namespace RCTConsole.Tests
             }
         }
 
+        [Fact]
+        public void HomeScreenRefreshShowsEachMemberInItsOwnRow()
+        {
+            using (var b = new RealBrivaNo())
+            {
+                var form = new WSD9HomeScreenForm(b.Txm, b.Txm.Localizer, new WSD9Settings(Path.Combine(WSD9Utility.WinSD9_CONFIGDIR, "winsd9.xml")));
+                form.Show();
+                Assert.True(Ui.Until(() => form.HomeScreenMembers != null));
+                b.Txm.ComServer = null;   // the line is gone: no read answer redraws a row
+                Ui.Call(form, "RefreshButton_Click", null, null);
+                var grid = Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(form, "MembersFlexGrid");
+                Assert.Equal(form.HomeScreenMembers.Select(m => m.DisplayItem?.TitleForList ?? ""), Enumerable.Range(1, 8).Select(row => grid[row, 0]));
+                form.Close();
+            }
+        }
+
         /// <summary>Queues a request built by protocol and returns its entry without sending it.</summary>
         private static WSD9ComHistoryEntry Request(RealBrivaNo b, IWSD9Protocol protocol, WSD9Item item, bool write = false)
         {

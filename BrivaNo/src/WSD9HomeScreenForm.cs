@@ -289,13 +289,12 @@ namespace BrivaNo
                 return result;
             }
 
-            // rowIndex is never incremented, so every member is written to the first data row.
             int rowIndex = grid.Rows.Fixed;
 
             result = true;
             foreach (WSD9HomeScreenMember member in this.HomeScreenMembers)
             {
-                result &= ShowHomeScreenMember(member, grid, rowIndex);
+                result &= ShowHomeScreenMember(member, grid, rowIndex++);
             }
 
             HandleToolbarVisibility();
