@@ -157,6 +157,24 @@ namespace RCTConsole.Tests
             }
         }
 
+        [Fact]
+        public void SensorSizeEditorKeepsTheValuesTypedWhenASensorIsAdded()
+        {
+            using (var b = new RealBrivaNo())
+            {
+                var sizes = new BrivaNo.Functions.SensorSizeTable.RCSSensorSizes(b.Txm);
+                sizes.CreateDefaultSizes();
+                var form = new BrivaNo.Functions.SensorSizeTable.SensorSizeEditorForm(sizes, b.Txm.Localizer, new WSD9Settings(Path.Combine(WSD9Utility.WinSD9_CONFIGDIR, "winsd9.xml")));
+                form.Show();
+                var grid = Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(form, "fgSensorSizes");
+                int name = grid.Cols["Name"].Index;
+                grid[1, name] = "Typed";
+                FunctionRun.Press(form, "butAdd");
+                Assert.Equal(new object[] { "Typed", "RCS-" + sizes.Count }, new[] { grid[1, name], grid[grid.Rows.Count - 1, name] });
+                form.Close();
+            }
+        }
+
         /// <summary>Queues a request built by protocol and returns its entry without sending it.</summary>
         private static WSD9ComHistoryEntry Request(RealBrivaNo b, IWSD9Protocol protocol, WSD9Item item, bool write = false)
         {

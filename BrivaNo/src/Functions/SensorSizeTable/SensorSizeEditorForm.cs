@@ -1027,7 +1027,7 @@ namespace BrivaNo.Functions.SensorSizeTable
 
         private void butAdd_Click(object sender, EventArgs e)
         {
-            AddNewSensorSize();
+            if (Save()) AddNewSensorSize();
         }
 
         private void butEdit_Click(object sender, EventArgs e)
@@ -1037,12 +1037,12 @@ namespace BrivaNo.Functions.SensorSizeTable
 
         private void butDelete_Click(object sender, EventArgs e)
         {
-            DeleteSensorSize();
+            if (Save()) DeleteSensorSize();
         }
 
         private void butUnits_Click(object sender, EventArgs e)
         {
-            EditUnits();
+            if (Save()) EditUnits();
         }  
 
         /// <summary>
