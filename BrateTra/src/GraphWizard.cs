@@ -181,6 +181,9 @@ public class GraphWizard : ChildRibbonForm
 	private void GraphWizard_Load(object sender, EventArgs e)
 	{
 		ChangeTheme();
+		// ChangeTheme refills the combo boxes, which drops their selections, and the caller sets
+		// AxisXUnit after the constructor: the settings are shown again.
+		ShowSettings();
 
 	}
 
