@@ -275,7 +275,7 @@ public class GraphWizard : ChildRibbonForm
 				dtStartDate.Enabled = true;
 				// The date and time pickers are fed separately; SaveSettings joins the date part
 				// of one with the time of day of the other.
-				dtStartTime.Value = mItemList.StartAt.ToLocalTime();
+				dtStartTime.Value = mItemList.StartAt;
 				dtStartTime.Enabled = true;
 
 				if (mItemList.FinishAt.ToOADate() == -1)
@@ -286,7 +286,7 @@ public class GraphWizard : ChildRibbonForm
 				}
 				dtFinishDate.Value = mItemList.FinishAt.Date;
 				dtFinishDate.Enabled = true;
-				dtFinishTime.Value = mItemList.FinishAt.ToLocalTime();
+				dtFinishTime.Value = mItemList.FinishAt;
 				dtFinishTime.Enabled = true;
 
 				nudInterval.Value = (decimal)mItemList.Interval.TotalSeconds;
@@ -302,7 +302,7 @@ public class GraphWizard : ChildRibbonForm
 				}
 				dtStartDate.Value = mItemList.StartAt.Date;
 				dtStartDate.Enabled = true;
-				dtStartTime.Value = mItemList.StartAt.ToLocalTime();
+				dtStartTime.Value = mItemList.StartAt;
 				dtStartTime.Enabled = true;
 
 				// FromStartForInterval mode has no finish time, so the finish pickers just show the current
