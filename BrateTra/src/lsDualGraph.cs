@@ -1774,7 +1774,7 @@ namespace BrateTra {
          int dwMilliseconds = (Environment.TickCount & Int32.MaxValue) - LastTickCount;
          // TimeSpan ticks are 100 ns, so milliseconds are multiplied by 10000. For example, 1500
          // ms becomes 15,000,000 ticks, which is 1.5 s.
-         TimeSpan ele = new TimeSpan(dwMilliseconds * 10000);
+         TimeSpan ele = new TimeSpan(dwMilliseconds * 10000L);
          float totalSeconds = (float)ele.TotalSeconds;
          LastTickCount = Environment.TickCount & Int32.MaxValue;
 
