@@ -1357,10 +1357,11 @@ namespace BrateTra
                                 int oldUnitId = item.Variables[0].Unit;
 
                                 // fire event before change value 
-                                if (OnYUnitChanged != null) { OnYUnitChanged.Invoke(this, new lsGraphYUnitEventArgs(element, unitIndex)); }
-                                // e.Cancel is the grid's edit flag. When it is set, the old unit
+                                lsGraphYUnitEventArgs unitArgs = new lsGraphYUnitEventArgs(element, unitIndex);
+                                if (OnYUnitChanged != null) { OnYUnitChanged.Invoke(this, unitArgs); }
+                                // A subscriber that sets Cancel vetoes the change: the old unit
                                 // is written back and the variable is not marked changed.
-                                if (!e.Cancel)
+                                if (!unitArgs.Cancel)
                                 {
                                     item.Variables[0].Unit = unitIndex;
                                     item.Variables[0].Changed = true;
