@@ -348,6 +348,7 @@ namespace RCTConsole.Tests
             Assert.Equal(3, phase.PhaseResults.Count(v => !v.Dirty));
             double written = Convert.ToDouble(r.Read(r.Dut, 20));          // the start average, written to the device
             Assert.All(new[] { written, phase.StartZeroResults.Average.Value, phase.EndZeroResults.Average.Value }, v => Assert.Equal(0.0012, v, 6));
+            Assert.Equal(0.01, Convert.ToDouble(r.Read(r.Dut, 29)), 6);   // the zero start limit, back from the 1.0 of the runs
             r.Tester.ExportToExcel(false);                                  // as the auto test exports
             var book = new C1.C1Excel.C1XLBook();
             book.Load(r.Tests.ExportFileName);

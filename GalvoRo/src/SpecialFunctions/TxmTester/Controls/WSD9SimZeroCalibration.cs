@@ -384,13 +384,14 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
         }
 
         /// <summary>
-        /// The zero phase value is read but not used here. The zero start limit written next still
-        /// holds the temporary value written before the start.
+        /// The zero phase value is read but not used here. The zero start limit written next goes
+        /// back from the temporary value written before the start to its default.
         /// </summary>
         private void onTxmReadZeroPhaseComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
+                this.TxmZeroStartLimit.BaseValue = defZeroStartLimit;
                 this.Transmitter.WriteTxm(this.TxmZeroStartLimit, onTxmZeroCalComplete);
                 return;
             }
