@@ -358,6 +358,22 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void PhaseResponseAbortedDuringTheZeroPhaseWaitStartsNoPhaseTest()
+        {
+            using var r = new TesterRun();
+            r.OpenConnected();
+            r.ShortSettings();                                              // no start zero runs: the device's own phase becomes its zero
+            var phase = r.Test<WSD9TestPhaseResponse>();
+            r.ShowPage(phase);
+            TesterRun.Press(phase, "butStart");
+            Assert.True(Ui.Until(() => phase.WaitTimer != null));
+            TesterRun.Press(phase, "butAbort");
+            Ui.Pump(6000);                                                  // past the 5 s wait
+            Assert.Null(phase.DataLogger);
+            Assert.Equal(TestStateEnum.Idle, phase.TestState);
+        }
+
+        [Fact]
         public void AutoTestRunsEveryTestThenSavesExportsAnExcelReportAndWritesItsLog()
         {
             using var r = new TesterRun();

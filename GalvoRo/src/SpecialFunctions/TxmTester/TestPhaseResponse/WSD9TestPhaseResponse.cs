@@ -744,7 +744,8 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestPhaseResponse
 
     public TestStateEnum Abort()
     {
-      // Both helpers are stopped and unhooked, so no later event from them reaches this control.
+      // Both helpers and the zero phase wait are stopped and unhooked, so no later event from them
+      // reaches this control.
       if (ZeroCalibration != null)
       {
         ZeroCalibration.Abort();
@@ -754,6 +755,12 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestPhaseResponse
       {
         DataLogger.Abort();
         DetachDataLoggerEvents();
+      }
+      if (WaitTimer != null)
+      {
+        WaitTimer.Stop();
+        WaitTimer.Tick -= ClearSimulatorPhase_Tick;
+        WaitTimer = null;
       }
 
       State = StateEnum.AbortedByUser;
