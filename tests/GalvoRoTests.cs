@@ -413,6 +413,7 @@ namespace RCTConsole.Tests
             string file = r.Tests.FullFileName;
             Assert.Equal(r.Config, Path.GetDirectoryName(file));
             Assert.Contains("<TransmitterTests>", File.ReadAllText(file));
+            Assert.False(r.Test<WSD9TestAnaInSetup>().SaveTest(new System.Xml.XmlDocument()));   // a node its values cannot be written into
             string other = r.Tests.FullFileName = Path.Combine(r.Config, "other.tstx");   // saved again under another name, which goes first
             TesterRun.Press(r.Tester, "butSaveProject");
             r.Tester.Close();

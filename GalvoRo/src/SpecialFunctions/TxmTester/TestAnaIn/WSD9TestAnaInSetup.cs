@@ -412,7 +412,6 @@ public partial class WSD9TestAnaInSetup : UserControl, IWSD9TransmitterTest
     Error = ex;
     ret = false;
     }
-  ret = true;
   return ret;
   }
 
