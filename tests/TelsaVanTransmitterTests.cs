@@ -139,6 +139,12 @@ namespace RCTConsole.Tests
                 b.Txm.Protocols.Active.OnReceived += (s, e) => historian.SaveItem(e);   // as the explorer does
                 var maxFlow = b.Item(47);                                     // Historian="1"
                 Assert.Equal(Ok, b.Access(maxFlow)?.Result);                  // a read is not recorded
+                var second = b.Transmitters.CreateInstance("BrivaNo.BrivaNo");
+                Assert.True(second.Load(), second.ErrorText);
+                second.ComServer = b.Transmitters.ComServer; second.ComAddress = 2; b.Transmitters.Add(second);
+                second.Protocols.Active.OnReceived += (s, e) => historian.SaveItem(e);
+                Assert.True(second.SetItemValue("1200", second.Items.GetItem(47), 0));
+                Assert.True(second.WriteTxm(second.Items.GetItem(47), null, true));   // answered while the first one's serial numbers are read
                 Assert.True(b.Txm.SetItemValue("1200", maxFlow, 0));
                 Assert.Equal(Ok, b.Access(maxFlow, write: true)?.Result);
                 Assert.True(b.Txm.SetItemValue("2", b.Item(1), 0));
@@ -149,11 +155,15 @@ namespace RCTConsole.Tests
 
                 var saved = new XmlDocument();
                 saved.Load(historian.HistorianFileName);
-                var entry = Assert.Single(saved.SelectNodes("Historian/Entry").Cast<XmlNode>());
-                Assert.Equal("47", entry.SelectSingleNode("Item/@ID").Value);
-                Assert.Equal("0.3333333", entry.SelectSingleNode("Item/Variables/Variable").InnerText);   // 1200 kg/h in kg/s
-                Assert.Equal("654321", entry.Attributes["SN"].Value);        // serial numbers are read first
-                Assert.Equal("123456", entry.Attributes["SE"].Value);
+                var entries = saved.SelectNodes("Historian/Entry").Cast<XmlNode>();
+                Assert.Equal(new[] { "1", "2" }, entries.Select(entry => entry.Attributes["CA"].Value));
+                Assert.All(entries, entry =>
+                {
+                    Assert.Equal("47", entry.SelectSingleNode("Item/@ID").Value);
+                    Assert.Equal("0.3333333", entry.SelectSingleNode("Item/Variables/Variable").InnerText);   // 1200 kg/h in kg/s
+                    Assert.Equal("654321", entry.Attributes["SN"].Value);    // serial numbers are read first
+                    Assert.Equal("123456", entry.Attributes["SE"].Value);
+                });
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Xml;
 using System.IO;
 
@@ -235,12 +236,11 @@ namespace TelsaVan
             {
                 try
                 {
-                    HistorianItem = null;
                     if (CheckSerialNumbers(e))
                         retValue = AppendEntry(hItem);
                     else
                     {
-                        HistorianItem = hItem;
+                        HistorianItems.Add(hItem);
                         retValue = false;
                     }
                 }
@@ -278,7 +278,6 @@ namespace TelsaVan
         {
             bool retValue = true;
             var transmitter = e.Entry.Transmitter;
-            SerialNumberReadState = 0;
             if (transmitter.TransmitterSerialNumberItem != null)
             {
                 if (transmitter.TransmitterSerialNumberItem.IsDirty())
@@ -302,15 +301,16 @@ namespace TelsaVan
             return retValue;
         }
         /// <summary>
-        /// The deferred entry is appended when the last pending read completes, whatever its
-        /// outcome, so it records the serial numbers read back.
+        /// The deferred entries are appended when the last pending read completes, whatever its
+        /// outcome, so they record the serial numbers read back.
         /// </summary>
         private void OnReadSerialNUmber(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
             SerialNumberReadState--;
             if (SerialNumberReadState <= 0)
             {
-                AppendEntry(HistorianItem);
+                HistorianItems.ForEach(item => AppendEntry(item));
+                HistorianItems.Clear();
             }
         }
 
@@ -437,7 +437,7 @@ namespace TelsaVan
         public Exception Error { get; set; }
         public string ColumnGrouping { get; set; }
         private int SerialNumberReadState { get; set; }
-        private WSD9Item HistorianItem { get; set; }
+        private List<WSD9Item> HistorianItems { get; } = new List<WSD9Item>();
         #endregion
     }
 }
