@@ -80,6 +80,20 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void ItemListCopyKeepsTheUnsavedEditsOfItsItems()
+        {
+            using (var b = new RealBrivaNo())
+            {
+                var list = new WSD9ItemList(null);
+                list.AddItem(new WSD9ItemListElement(list) { Transmitter = b.Txm, Item = b.Item(59) });
+                list.Changed = false;                                         // as after saving it
+                b.Item(59).Historian = true;                                  // edited in the configuration editor
+                list.Clone();                                                 // as the graph wizard does
+                Assert.True(b.Item(59).Changed);
+            }
+        }
+
+        [Fact]
         public void ItemListOpensABackupWithAnItemTheTransmitterDoesNotKnow()
         {
             using (var b = new RealBrivaNo())

@@ -305,8 +305,8 @@ namespace TelsaVan
 		#region Methods Declaration
 		/// <summary>
 		/// Clone copies the display and settings fields but not Dirty, Tag, TagX or Statistics, and
-		/// it clears Changed last because the initializers above set it. The WSD9Item reference is
-		/// shared, not copied, so Changed = false also resets the shared item's flags.
+		/// it clears its own change flag last because the initializers above set it. The WSD9Item
+		/// reference is shared, not copied, so the shared item's flags are left as they are.
 		/// </summary>
 		public WSD9ItemListElement Clone()
 		{
@@ -322,7 +322,7 @@ namespace TelsaVan
 				Visible = this.mVisible,
 				VisibilityChart1 = this.mVisibilityChart1,
 				VisibilityChart2 = this.mVisibilityChart2,
-				Changed = false
+				mChanged = false
 			};
 		}
 
