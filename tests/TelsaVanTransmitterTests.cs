@@ -94,6 +94,17 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void ItemListEditorGivenNoTransmitterListsTheItemsOfTheFirst()
+        {
+            using (var b = new RealBrivaNo())
+            using (var editor = new WSD9ItemListEditor())
+            {
+                editor.Install(b.Transmitters, null, null, b.Dir.Path);
+                Assert.Equal(b.Txm.Items.Count + 1, Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(editor, "fgSource").Rows.Count);
+            }
+        }
+
+        [Fact]
         public void ItemListOpensABackupWithAnItemTheTransmitterDoesNotKnow()
         {
             using (var b = new RealBrivaNo())

@@ -860,6 +860,7 @@ namespace TelsaVan
       else if(cmdTxms.Items.Count > 0) 
       {
         cmdTxms.SelectedIndex = 0;
+        mTransmitter = cmdTxms.SelectedItem as IWSD9Transmitter;
       }
 
       // This only disables the combo; nothing here enables it again.
