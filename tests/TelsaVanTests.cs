@@ -94,6 +94,17 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void HexTryMethodsRefuseMoreDigitsThanFit()
+        {
+            byte b = 0; ushort u = 0; uint i = 0;
+            Assert.False(WSD9Utility.lsTryToByte("1FF", ref b));
+            Assert.False(WSD9Utility.lsTryToUInt16("1FFFF", ref u));
+            Assert.False(WSD9Utility.lsTryToUInt32("1FFFFFFFF", ref i));
+            Assert.True(WSD9Utility.lsTryToByte("A5", ref b));
+            Assert.Equal(0xA5, b);
+        }
+
+        [Fact]
         public void StatisticsComputeAverageDeviationRangeSlopeAndOffset()
         {
             var stat = new WSD9Statistics();

@@ -724,12 +724,11 @@ namespace TelsaVan
         {
             bool retVal = false;
 
-            // IsHex has already rejected non-hex characters, but Convert can still throw
-            // OverflowException when there are too many digits, for example "1FF" for a byte.
+            // IsHex has already rejected non-hex characters; too many digits, for example "1FF"
+            // for a byte, give false.
             if (IsHex(value))
             {
-                result = Convert.ToByte(value, 16);
-                retVal = true;
+                retVal = byte.TryParse(value, System.Globalization.NumberStyles.AllowHexSpecifier, null, out result);
             }
 
             return retVal;
@@ -741,8 +740,7 @@ namespace TelsaVan
 
             if (IsHex(value))
             {
-                result = Convert.ToUInt16(value, 16);
-                retVal = true;
+                retVal = UInt16.TryParse(value, System.Globalization.NumberStyles.AllowHexSpecifier, null, out result);
             }
 
             return retVal;
@@ -754,8 +752,7 @@ namespace TelsaVan
 
             if (IsHex(value))
             {
-                result = Convert.ToUInt32(value, 16);
-                retVal = true;
+                retVal = UInt32.TryParse(value, System.Globalization.NumberStyles.AllowHexSpecifier, null, out result);
             }
 
             return retVal;
