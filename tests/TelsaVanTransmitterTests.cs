@@ -20,7 +20,7 @@ namespace RCTConsole.Tests
             {
                 var sim = new WSD9Simulation { Items = b.Txm.Items };
                 var read = new WSD9ComHistoryEntry { CmdLetter = 'R' };
-                Func<WSD9Item, object> simulate = item => { sim.ExecuteSimulation(item, read); return item.Variables[0].Value; };
+                Func<WSD9Item, object> simulate = item => { Assert.True(sim.ExecuteSimulation(item, read)); return item.Variables[0].Value; };
                 Func<WSD9Simulation.SimulationModeEnum, string, WSD9Item> first = (mode, type) => b.Txm.Items.First(i =>
                     i.Variables.Count == 1 && i.Variables[0].SimulationMode == mode && i.Variables[0].Expression == ""
                     && b.Txm.DataTypes.GetDataType(i.Variables[0].ItemDataType).TypeName == type);

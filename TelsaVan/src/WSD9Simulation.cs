@@ -447,23 +447,27 @@ namespace TelsaVan
             case SimulationModeEnum.Off:
                result = false;
                break;
-            // Each mode's own pass runs first, then the expression pass. The flag returned is the
-            // expression pass's result.
+            // Each mode's own pass runs first, then the expression pass when an expression is
+            // configured. The flag returned is the last pass's result.
             case SimulationModeEnum.Fixed:
                result = SimulateFixedMode(variable, executeMode, newValue);
-               result = SimulateExpression(variable, executeMode, newValue);
+               if (!string.IsNullOrEmpty(variable.Expression))
+                  result = SimulateExpression(variable, executeMode, newValue);
                break;
             case SimulationModeEnum.Deviation:
                result = SimulateDeviationMode(variable, executeMode, newValue);
-               result = SimulateExpression(variable, executeMode, newValue);
+               if (!string.IsNullOrEmpty(variable.Expression))
+                  result = SimulateExpression(variable, executeMode, newValue);
                break;
             case SimulationModeEnum.Incremental:
                result = SimulateIncrementalMode(variable, executeMode, newValue);
-               result = SimulateExpression(variable, executeMode, newValue);
+               if (!string.IsNullOrEmpty(variable.Expression))
+                  result = SimulateExpression(variable, executeMode, newValue);
                break;
             case SimulationModeEnum.IncrementalDeviation:
                result = SimulateIncrementalDeviationMode(variable, executeMode, newValue);
-               result = SimulateExpression(variable, executeMode, newValue);
+               if (!string.IsNullOrEmpty(variable.Expression))
+                  result = SimulateExpression(variable, executeMode, newValue);
                break;
             case SimulationModeEnum.Expression:
                result = SimulateExpression(variable, executeMode, newValue);
