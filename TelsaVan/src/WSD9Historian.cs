@@ -272,12 +272,15 @@ namespace TelsaVan
         public string Company { get; private set; }
         /// <summary>
         /// Starts an asynchronous re-read for each dirty serial-number item and counts the pending
-        /// reads in SerialNumberReadState. Returns true only when none were needed.
+        /// reads in SerialNumberReadState, counting from 0 when no entry is waiting for them.
+        /// Returns true only when none were needed.
         /// </summary>
         private bool CheckSerialNumbers(WSD9TxmComEventArgs e)
         {
             bool retValue = true;
             var transmitter = e.Entry.Transmitter;
+            if (HistorianItems.Count == 0)
+                SerialNumberReadState = 0;
             if (transmitter.TransmitterSerialNumberItem != null)
             {
                 if (transmitter.TransmitterSerialNumberItem.IsDirty())
