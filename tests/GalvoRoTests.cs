@@ -374,6 +374,21 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void PhaseResponseWithEndZeroRunsOnlyShowsTheirStatistics()
+        {
+            using var r = new TesterRun();
+            r.OpenConnected();
+            r.ShortSettings();
+            r.Test<WSD9TestPhaseResponseSetup>().EndZeroCalRepeat = 1;
+            var phase = r.Test<WSD9TestPhaseResponse>();
+            r.Run(phase, 90);
+            var average = phase.EndZeroResults.Average;
+            var grid = Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(phase, "fgResults");
+            Assert.Equal(average.ToString(), grid[average.Row, average.Column]);
+            Assert.Null(grid[average.Row, average.Column + 1]);            // no start average to take it from
+        }
+
+        [Fact]
         public void AutoTestRunsEveryTestThenSavesExportsAnExcelReportAndWritesItsLog()
         {
             using var r = new TesterRun();

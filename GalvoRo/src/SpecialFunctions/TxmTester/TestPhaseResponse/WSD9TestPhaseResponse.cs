@@ -456,9 +456,9 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestPhaseResponse
         fgResults.SetCellStyle(idx, (int)ZCalColIdEnum.Run, rightStyle);
       }
 
-      // Average, range and standard-deviation rows exist only when a start calibration is
-      // configured. With StartZeroCalRepeat 0 their positions are not assigned here.
-      if (Setup.StartZeroCalRepeat > 0)
+      // Average, range and standard-deviation rows exist only when a start or end calibration is
+      // configured. With both repeat counts 0 their positions are not assigned here.
+      if (rc > 0)
       {
         // Start Zero Point Average
         fgResults.Rows.Add();
@@ -1085,10 +1085,11 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestPhaseResponse
       fgResults.Row = zeroResults.StdDev.Row;
       fgResults.Col = zeroResults.StdDev.Column;
 
-      // Only during the end calibration: start minus end of average, range and standard deviation
-      // goes into the column right of AfterTest, i.e. the ZeroShift column. It is formatted with
-      // the first set point's dimension, unit and decimals, e.g. averages 0.10 and 0.04 give 0.06.
-      if (State == StateEnum.RunEndZeroCalibration)
+      // Only during the end calibration after start runs: start minus end of average, range and
+      // standard deviation goes into the column right of AfterTest, i.e. the ZeroShift column. It
+      // is formatted with the first set point's dimension, unit and decimals, e.g. averages 0.10
+      // and 0.04 give 0.06.
+      if (State == StateEnum.RunEndZeroCalibration && Setup.StartZeroCalRepeat > 0)
       {
         //delta value is not int, therfore a workaround is needed.
         WSD9FPValue deltaValue = new WSD9FPValue(Transmitter, PhaseSetPoints[0].Dimension, PhaseSetPoints[0].Unit, PhaseSetPoints[0].Decimals);
