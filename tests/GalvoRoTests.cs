@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using C1.Win.C1InputPanel;
 using GalvoRo.SpecialFunctions.TxmTester;
+using GalvoRo.SpecialFunctions.TxmTester.Controls;
 using GalvoRo.SpecialFunctions.TxmTester.GeneralSettings;
 using GalvoRo.SpecialFunctions.TxmTester.SNGLib;
 using GalvoRo.SpecialFunctions.TxmTester.TestAnaIn;
@@ -386,6 +387,20 @@ namespace RCTConsole.Tests
             var grid = Ui.Get<C1.Win.C1FlexGrid.C1FlexGrid>(phase, "fgResults");
             Assert.Equal(average.ToString(), grid[average.Row, average.Column]);
             Assert.Null(grid[average.Row, average.Column + 1]);            // no start average to take it from
+        }
+
+        [Fact]
+        public void PhaseResponseStopsAtACommunicationError()
+        {
+            using var r = new TesterRun();
+            r.OpenConnected();
+            r.ShortSettings();
+            var failed = new WSD9AsyncCom.WSD9AsyncCommEventArgs(WSD9ComHistoryEntry.ComErrorEnum.ReceiveTimeOut, null);
+            var zero = new WSD9SimZeroCalibration(r.Sim, r.Dut, r.Sim.Localizer);   // the simulator's zero phase write fails
+            bool zeroFailed = false;
+            zero.OnCommError += (s, e) => zeroFailed = true;
+            Ui.Call(zero, "onSimWirteZeroPhaseComplete", null, failed);
+            Assert.True(zeroFailed);
         }
 
         [Fact]

@@ -200,13 +200,14 @@ namespace GalvoRo.SpecialFunctions.TxmTester.Controls
             RaiseOnCommError(e);
             return;
         }
-        /// <summary>
-        /// The result of this write is not checked, so the chain continues to the amplitude write
-        /// even if the zero phase write failed.
-        /// </summary>
         private void onSimWirteZeroPhaseComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
         {
-            this.Simulator.WriteTxm(this.SimAmplitude, onSimWirteAmplitudeComplete);
+            if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
+            {
+                this.Simulator.WriteTxm(this.SimAmplitude, onSimWirteAmplitudeComplete);
+                return;
+            }
+            RaiseOnCommError(e);
             return;
         }
 
