@@ -401,6 +401,15 @@ namespace RCTConsole.Tests
             zero.OnCommError += (s, e) => zeroFailed = true;
             Ui.Call(zero, "onSimWirteZeroPhaseComplete", null, failed);
             Assert.True(zeroFailed);
+            var phase = r.Test<WSD9TestPhaseResponse>();                    // a read of the data logger fails
+            r.ShowPage(phase);
+            TesterRun.Press(phase, "butStart");
+            Assert.True(Ui.Until(() => phase.DataLogger?.State == WSD9SimDataLogger.DLogStateEnum.Running, 30));
+            Ui.Call(phase.DataLogger, "onTxmReadItemsComplete", null, failed);
+            Assert.True(Ui.Until(() => r.Messages.Count > 0));
+            Assert.StartsWith("Communication error", r.Messages.Single());
+            Assert.Equal(TestStateEnum.Idle, phase.TestState);
+            Assert.True(r.TesterControl("MenuBar").Enabled);
         }
 
         [Fact]

@@ -1609,6 +1609,8 @@ namespace GalvoRo.SpecialFunctions.TxmTester.TestPhaseResponse
 
     void DataLogger_OnCommError(object sender, WSD9AsyncCommEventArgs e)
     {
+      ShowCommError();
+      DetachDataLoggerEvents();
     }
 
     void DataLogger_OnAbortedByUser(object sender, EventArgs e)
