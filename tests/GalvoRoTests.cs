@@ -300,6 +300,18 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void AnalogInputSetupKeepsTheSecondInputOffWhenShownOrUnprotected()
+        {
+            using var r = new TesterRun();
+            r.OpenConnected();
+            var setup = r.Test<WSD9TestAnaInSetup>();
+            setup.Voltage2TestEnabled = false;                              // as a loaded test set it
+            r.ShowPage(setup);
+            Ui.Get<InputCheckBox>(setup, "chkWriteProtected").Checked = false;
+            Assert.False(setup.Voltage2TestEnabled);
+        }
+
+        [Fact]
         public void RtdErrorsAndOffsetsShowInTheDevicesTemperatureUnit()
         {
             using var r = new TesterRun();

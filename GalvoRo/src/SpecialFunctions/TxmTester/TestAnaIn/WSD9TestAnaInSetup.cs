@@ -299,8 +299,8 @@ public partial class WSD9TestAnaInSetup : UserControl, IWSD9TransmitterTest
     
 
   /// <summary>
-  /// The second-input flag is decided here by transmitter type on every call, whatever LoadTest
-  /// read. For GARDALIN its box stays disabled even when unprotected.
+  /// For GARDALIN the second-input flag is cleared here on every call, whatever LoadTest read, and
+  /// its box stays disabled even when unprotected. Otherwise the flag is kept as it is.
   /// </summary>
   private void HandleWriteProtect(bool writeProtected)
     {
@@ -315,7 +315,6 @@ public partial class WSD9TestAnaInSetup : UserControl, IWSD9TransmitterTest
       case TestedTxmTypeEnum.RCTN:
       default:
         // WSD9 transmitter has two analog inputs
-        Voltage2TestEnabled = true;
         chkTestAnalog2In.Enabled = !writeProtected;
         chkTestAnalog2In.Checked = Voltage2TestEnabled;
         break;
@@ -433,8 +432,8 @@ public partial class WSD9TestAnaInSetup : UserControl, IWSD9TransmitterTest
     Error = null;
     ret = true;
     // Write protection is read before the two input flags. If FormLoading is false, this change
-    // fires the write-protect handler, which resets the second-input flag. The next lines then
-    // overwrite it with the stored value.
+    // fires the write-protect handler, which clears the second-input flag for GARDALIN. The next
+    // lines then overwrite it with the stored value.
     s = WSD9Xml.GetNodeValue(testNode, XKEY_WriteProtected);
     chkWriteProtected.Checked = WSD9Utility.lsCBool(s);
     s = WSD9Xml.GetNodeValue(testNode, XKEY_Voltage1TestEnabled);
