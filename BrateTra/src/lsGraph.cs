@@ -955,7 +955,7 @@ namespace BrateTra
                         seriesCollectionY1[element.Index].Display = SeriesDisplayEnum.Exclude;
                         HideTrendLines(element.Index, grGraph.ChartGroups.Group0);
                         seriesCollectionY2[element.Index].Display = SeriesDisplayEnum.Show;
-                        HideTrendLines(element.Index, grGraph.ChartGroups.Group1);
+                        HandleTrendLineVisibility(element, grGraph.ChartGroups.Group1);
                         cmbYaxes.SelectedIndex = -1;
                         cmbYaxes.SelectedIndex = element.Index;
                         break;
