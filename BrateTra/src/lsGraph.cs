@@ -1436,12 +1436,6 @@ namespace BrateTra
                         }
                     }
                 }
-                if (cmbYaxes.Items.Count > 0 && firstYwidth > -1)
-                {
-                    // Setting the selection raises SelectedIndexChanged, which fills the
-                    // statistics for that series.
-                    cmbYaxes.SelectedIndex = firstYwidth;
-                }
             }
             fgStatistics.Clear();
             fgStatistics.Cols.Count = (int)fgStatisticsColNamesEnum.ColumnCount;
@@ -1509,6 +1503,12 @@ namespace BrateTra
             fgStatistics.Rows[rows].AllowEditing = false;
             fgStatistics.SetCellCheck(rows, cols - 1, CheckEnum.None);
 
+            if (cmbYaxes.Items.Count > 0 && firstYwidth > -1)
+            {
+                // Setting the selection once the grid is built raises SelectedIndexChanged, which
+                // fills the statistics for that series.
+                cmbYaxes.SelectedIndex = firstYwidth;
+            }
             return true;
         }
         /// <summary>
