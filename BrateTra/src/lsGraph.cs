@@ -1219,7 +1219,7 @@ namespace BrateTra
             bool status = false;
             TrendLineTypeEnum trendLineType = TrendLineTypeEnum.Polynom;
             // At most one statistics row is ticked. It decides whether the slope line or the other
-            // line is shown for this series.
+            // line is shown for this series, and which statistic the other line draws.
             bool statisticsLineSelected = IsTrendLineSelected(out trendLineType);
             TrendLine line = null;
             if (statisticsLineSelected)
@@ -1232,6 +1232,7 @@ namespace BrateTra
                 {
                     line = GetTrendLine(element.Index, false, chartGroup);
                 }
+                line.TrendLineType = trendLineType;
                 line.Visible = true;
                 return status;
             }
@@ -1793,11 +1794,11 @@ namespace BrateTra
                                 break;
                             case fgStatisticsRowNamesEnum.Minimum:
                                 result = true;
-                                trendLineType = TrendLineTypeEnum.MaxY;
+                                trendLineType = TrendLineTypeEnum.MinY;
                                 break;
                             case fgStatisticsRowNamesEnum.Maximum:
                                 result = true;
-                                trendLineType = TrendLineTypeEnum.MinY;
+                                trendLineType = TrendLineTypeEnum.MaxY;
                                 break;
                             case fgStatisticsRowNamesEnum.StdDev:
                                 result = false;
