@@ -1881,14 +1881,15 @@ namespace BrateTra
         private TrendLinesCollection GetTrendLineList(WSD9ItemListElement element, C1Chart chart)
         {
             TrendLinesCollection result = null;
-            // VisibilityChart1 is tested before VisibilityChart2 whatever the GraphType. Group 0
-            // is used when the element is hidden on both graphs.
-            if (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY1)
+            // The primary graph goes by VisibilityChart1, the secondary graph and a series hidden
+            // on the primary one by VisibilityChart2. Group 0 is used when the element is hidden
+            // on both graphs.
+            if (GraphType == GraphTypeEnum.Primary && element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY1)
             {
                 result = chart.ChartGroups.Group0.ChartData.TrendsList;
                 return result;
             }
-            if (element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY2)
+            if (GraphType == GraphTypeEnum.Primary && element.VisibilityChart1 == WSD9ItemListElement.VisibilityEnum.ShowOnY2)
             {
                 result = chart.ChartGroups.Group1.ChartData.TrendsList;
                 return result;
