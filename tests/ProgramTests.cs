@@ -488,6 +488,18 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void AReadThatTimesOutInTheBrowserKeepsItsItemWhenAnotherWasEdited()
+        {
+            using var r = new WinSD9Run();
+            var b = new TxmBrowser(r.Txm, "59,65") { MdiParent = r.Main };
+            b.Show(); Settle();
+            Assert.True((bool)Ui.Call(b, "SetEditMode", 2, 1));   // 59 edited, so its backup is kept
+            var entry = new WSD9ComHistoryEntry { Item = r.Txm.Items.GetItem(65) };   // a later read of 65 gets no answer
+            Ui.Call(b, "OnItemReadComplete", WinSD9Globals.Transmitters.ComServer, new WSD9AsyncCom.WSD9AsyncCommEventArgs(WSD9ComHistoryEntry.ComErrorEnum.ReceiveTimeOut, entry));
+            Assert.Equal(new[] { 59, 65 }, Ui.Get<WSD9ItemList>(b, "ItemList").Select(e => e.Item.ItemID));
+        }
+
+        [Fact]
         public void TheItemListEditorListsAndAddsItemsOfABrivaNoAndAGalvoRoTransmitter()
         {
             using var r = new WinSD9Run(BrivaNoTxm + "<TXM ID=\"1\" Name=\"Box\" TxmType=\"GalvoRo.GalvoRo\" ComAddress=\"70\" Port=\"COM1\" Baud=\"9600\" Protocol=\"0\" Active=\"False\" />");

@@ -889,10 +889,10 @@ namespace WinSD9
                 return;
             }
 
-            // If Timeout and backup available, restore data
+            // If Timeout and a backup of this element's item available, restore data
             if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.ReceiveTimeOut)
             {
-                if (BackupItem != null)
+                if ((BackupItem != null) && (BackupItem.ItemID == wile.Item.ItemID) && (BackupItem.Parent == wile.Item.Parent))
                 {
                     wile.Item = BackupItem.Clone();
                     wile.Changed = false;
