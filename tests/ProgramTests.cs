@@ -409,6 +409,22 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void ATransmitterChosenBeforeAnyItemIsShownBecomesTheActiveOne()
+        {
+            using var r = new WinSD9Run("");
+            Ui.OnDialog<TxmManager>(m =>
+            {
+                for (int i = 0; i < 2; i++) { Ui.OnDialog<TxmEditor>(e => Click(e, "butOK_Click")); Click(m, "butNewTxm_Click"); }
+                m.Close();
+            });
+            Click(r.Explorer, "OnTransmittersManagerClick");   // the new one's item is being read, nothing shown yet
+            var first = ((RibbonToggleGroup)r.Ex<RibbonSplitButton>("mSplitButTxms").Items["rtgTxms"]).Items[0];
+            Click(r.Explorer, "OnTransmitterMenuItemClick", first);
+            Assert.Equal((0, "1, BMI RCT1000 Transmitter1"), (r.Txm.Index, TxmName(r.Main)));
+            Settle();
+        }
+
+        [Fact]
         public void AnAddressTypedIntoTheTransmitterEditorIsTakenWithoutEnter()
         {
             using var r = new WinSD9Run("");

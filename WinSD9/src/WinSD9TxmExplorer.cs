@@ -1555,7 +1555,8 @@ namespace WinSD9
             try
             {
                 // Clear the most frequently used items
-                MostFrequentlyUsedItems.Clear();
+                if (MostFrequentlyUsedItems != null)
+                    MostFrequentlyUsedItems.Clear();
                 // Get the new transmitter from tag field
                 IWSD9Transmitter txm = ((RibbonToggleButton)sender).Tag as IWSD9Transmitter;
                 // Activate the transmitter
