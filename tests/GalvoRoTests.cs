@@ -578,5 +578,16 @@ namespace RCTConsole.Tests
             Assert.Matches(@"^The document TXM-123456_\S+\.tstx could not be opened\.$", r.Messages.Single());
             Assert.Null(Ui.Get<object>(r.Function, "TesterForm"));
         }
+
+        [Fact]
+        public void AListVariableOfAFunctionNotNamedShowsItsElementTitle()
+        {
+            using var r = new TesterRun();
+            r.Sim.ItemFunctions.Add(new WSD9ItemFunction { ID = 10, TypeName = "Status" });   // as a configuration may list one more
+            var item = r.Sim.Items.GetItem(20);                                                // RTD 1 resistor selection, list RtdResistor
+            item.Variables[0].ItemFunction = 10;
+            r.Read(r.Sim, 20);
+            Assert.Equal("Resistor 1", r.Sim.GetItemValue(item, 0, WSD9Utility.ItemDisplayMode.ValueOnly, true));
+        }
     }
 }

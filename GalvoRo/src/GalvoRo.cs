@@ -894,8 +894,9 @@ namespace GalvoRo
                                     case "command":
                                     case "switch":
                                     case "password":
-                                        // For these functions the stored value is the element
-                                        // index, parsed as an integer.
+                                    default:
+                                        // For these functions, and any other, the stored value is
+                                        // the element index, parsed as an integer.
                                         listElement = list.ListElements.GetElement(WSD9Utility.lsCInt(variable.Value.ToString()));
                                         if (listElement != null)
                                         {
@@ -925,10 +926,6 @@ namespace GalvoRo
                                                 result = item.TitleForList;
                                             }
                                         }
-                                        break;
-
-                                    default:
-                                        result = listElement.Title;
                                         break;
                                 }
                                 // In title-only mode a list variable has no unit, so the list text
