@@ -589,5 +589,22 @@ namespace RCTConsole.Tests
             r.Read(r.Sim, 20);
             Assert.Equal("Resistor 1", r.Sim.GetItemValue(item, 0, WSD9Utility.ItemDisplayMode.ValueOnly, true));
         }
+
+        [Fact]
+        public void AVariableLinkedThroughAListItemTakesTheUnitOfTheItemTheListNames()
+        {
+            using var r = new TesterRun();
+            // the unread list item's first element names the item with dimension and unit; the linked variable's own unit stays 0
+            foreach (var (txm, listItem, named, linked, unitID, unit) in new[] { (r.Sim, 20, 30, 31, 1, "min"), (r.Dut, 700, 59, 93, 3, "t/h") })
+            {
+                var key = txm.Items.GetItem(listItem).Variables[0];
+                txm.Lists.GetList(key.List).ListElements[0].Value = named.ToString();
+                txm.Items.GetItem(named).Variables[0].Unit = unitID;   // as the browser sets a unit chosen there
+                var variable = txm.Items.GetItem(linked).Variables[0];
+                variable.ParentID = listItem;
+                variable.Unit = 0;
+                Assert.Equal(unit, txm.GetUnit(txm.Items.GetItem(linked), variable).Title);
+            }
+        }
     }
 }

@@ -1315,8 +1315,8 @@ namespace BrivaNo
                 Dim = itemWithKey.Variables[0].Dimension;
                 UnitID = itemWithKey.Variables[0].Unit;
                 // A key item without a dimension but with a list points to the item selected in
-                // that list. Its dimension is used, but the unit ID comes from the first variable
-                // of the requested item. An unread key item uses the first list element.
+                // that list. Its dimension and unit are used. An unread key item uses the first
+                // list element.
                 if (Dim == 0 && !String.IsNullOrEmpty(itemWithKey.Variables[0].List))
                 {
                     var list = Lists.GetList(itemWithKey.Variables[0].List);
@@ -1337,7 +1337,7 @@ namespace BrivaNo
                             if (refItem != null)
                             {
                                 Dim = refItem.Variables[0].Dimension;
-                                UnitID = Item.Variables[0].Unit;
+                                UnitID = refItem.Variables[0].Unit;
                             }
                         }
                     }

@@ -1229,7 +1229,7 @@ namespace GalvoRo
                                 if (item3 != null)
                                 {
                                     dimensionID = item3.Variables[0].Dimension;
-                                    unitID = Item.Variables[0].Unit;
+                                    unitID = item3.Variables[0].Unit;
                                 }
                             }
                         }
