@@ -606,5 +606,22 @@ namespace RCTConsole.Tests
                 Assert.Equal(unit, txm.GetUnit(txm.Items.GetItem(linked), variable).Title);
             }
         }
+
+        [Fact]
+        public void AnItemWithAParentReadOrWrittenBeforeTheLinkIsUpHasItsParentReadFirst()
+        {
+            using var r = new TesterRun();
+            foreach (var (txm, parent, id) in new[] { (r.Sim, 20, 17), (r.Dut, 700, 93) })
+            {
+                var item = txm.Items.GetItem(id);
+                item.Variables[0].ParentID = parent;
+                r.Read(txm, id);
+                txm.Connected = false;   // as a failed transmitter check leaves it
+                bool written = false;
+                txm.WriteTxm(item, (s, e) => written = true);
+                Assert.True(Ui.Until(() => written));
+                Assert.Equal(new[] { id, parent, 3, id, parent, 3 }, txm.ComHistory.Select(h => h.Item.ItemID));   // latest first: version, parent, item
+            }
+        }
     }
 }

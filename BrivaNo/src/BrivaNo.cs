@@ -366,9 +366,9 @@ namespace BrivaNo
             {
                 WSD9Item parentItem = null;
                 //cehck for parent Item
-                if (e.Entry.Item.Variables[0].ParentID > 0)
+                if (e.Entry.ItemUser.Variables[0].ParentID > 0)
                 {
-                    parentItem = Items.GetItem(e.Entry.Item.Variables[0].ParentID);
+                    parentItem = Items.GetItem(e.Entry.ItemUser.Variables[0].ParentID);
                 }
                 if (parentItem != null)
                 {
@@ -568,9 +568,9 @@ namespace BrivaNo
                 WSD9Item parentItem = null;
 
                 //cehck for parent Item
-                if (e.Entry.Item.Variables[0].ParentID > 0)
+                if (e.Entry.ItemUser.Variables[0].ParentID > 0)
                 {
-                    parentItem = Items.GetItem(e.Entry.Item.Variables[0].ParentID);
+                    parentItem = Items.GetItem(e.Entry.ItemUser.Variables[0].ParentID);
                 }
                 if (parentItem != null)
                 {

@@ -235,9 +235,9 @@ namespace GalvoRo
             if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 WSD9Item item2 = null;
-                if (e.Entry.Item.Variables[0].ParentID > 0)
+                if (e.Entry.ItemUser.Variables[0].ParentID > 0)
                 {
-                    item2 = Items.GetItem(e.Entry.Item.Variables[0].ParentID);
+                    item2 = Items.GetItem(e.Entry.ItemUser.Variables[0].ParentID);
                 }
                 if (item2 != null)
                 {
@@ -406,9 +406,9 @@ namespace GalvoRo
             if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
                 WSD9Item item2 = null;
-                if (e.Entry.Item.Variables[0].ParentID > 0)
+                if (e.Entry.ItemUser.Variables[0].ParentID > 0)
                 {
-                    item2 = Items.GetItem(e.Entry.Item.Variables[0].ParentID);
+                    item2 = Items.GetItem(e.Entry.ItemUser.Variables[0].ParentID);
                 }
                 if (item2 != null)
                 {
