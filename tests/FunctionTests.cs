@@ -181,6 +181,27 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void ThermometerWidgetReadsItsScaleItemsOnceThenItsValue()
+        {
+            using (var r = new FunctionRun())
+            {
+                Func<WSD9Item, WSD9Item, WSD9Widget> show = (minimum, maximum) =>
+                {
+                    var widget = new WSD9Widget(r.Function<WSD9FunctionDashboard>()) { Type = typeof(WSD9ThermometerWidgetForm), Item = r.B.Item(65).Clone(), MinimumItem = minimum, MaximumItem = maximum };
+                    r.Com.Clear();
+                    widget.Show();
+                    Ui.Pump(1500);
+                    Assert.True(widget.Initialized);
+                    Assert.Equal(1, r.Com.Count(h => h.Item == widget.Item));   // the value, read once
+                    return widget;
+                };
+                // A dashboard file may leave the maximum item empty: the scale keeps its top of 250.
+                var noMaximum = show(r.B.Item(67).Clone(), null);
+                Assert.Equal(250, Ui.Get<C1.Win.C1Gauge.C1LinearGauge>(noMaximum.WidgetForm, "linearGauge").Maximum);
+            }
+        }
+
+        [Fact]
         public void HomeScreenShowsTheItemsChosenOnTheTransmitterOrSaysNotSupported()
         {
             using (var r = new FunctionRun())

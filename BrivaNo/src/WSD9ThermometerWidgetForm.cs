@@ -189,7 +189,7 @@ namespace BrivaNo
         private void InitializeWidget()
         {
             var minimumValue = WSD9Utility.lsCDbl(Widget.Function.Transmitter.GetItemValue(Widget.MinimumItem, 0, WSD9Utility.ItemDisplayMode.ValueOnly));
-            var maximumValue = WSD9Utility.lsCDbl(Widget.Function.Transmitter.GetItemValue(Widget.MaximumItem, 0, WSD9Utility.ItemDisplayMode.ValueOnly));
+            var maximumValue = Widget.MaximumItem == null ? linearGauge.Maximum : WSD9Utility.lsCDbl(Widget.Function.Transmitter.GetItemValue(Widget.MaximumItem, 0, WSD9Utility.ItemDisplayMode.ValueOnly));
 
             // The upper limit for the auto scaler is 1000.
             var scaleValues = new WSD9AutoScaler(minimumValue, maximumValue, 1000);
@@ -239,7 +239,7 @@ namespace BrivaNo
 
             if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
-                if (!Widget.MaximumItem.Dirty)
+                if (Widget.MaximumItem == null || !Widget.MaximumItem.Dirty)
                 {
                     InitializeWidget();
                 }
