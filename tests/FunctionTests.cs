@@ -198,6 +198,8 @@ namespace RCTConsole.Tests
                 // A dashboard file may leave the maximum item empty: the scale keeps its top of 250.
                 var noMaximum = show(r.B.Item(67).Clone(), null);
                 Assert.Equal(250, Ui.Get<C1.Win.C1Gauge.C1LinearGauge>(noMaximum.WidgetForm, "linearGauge").Maximum);
+                show(null, r.B.Item(68).Clone());
+                show(null, null);
             }
         }
 

@@ -164,6 +164,12 @@ namespace BrivaNo
 
                 Widget.Function.Transmitter.ReadTxm(Widget.MaximumItem, OnReadMaximumItemComplete);
             }
+
+            // With neither item there is nothing to read: the fixed scale is set up at once.
+            if (Widget.MinimumItem == null && Widget.MaximumItem == null)
+            {
+                InitializeWidget();
+            }
         }
 
         private void OnReadMaximumItemComplete(object sender, WSD9AsyncCom.WSD9AsyncCommEventArgs e)
@@ -188,7 +194,7 @@ namespace BrivaNo
 
         private void InitializeWidget()
         {
-            var minimumValue = WSD9Utility.lsCDbl(Widget.Function.Transmitter.GetItemValue(Widget.MinimumItem, 0, WSD9Utility.ItemDisplayMode.ValueOnly));
+            var minimumValue = Widget.MinimumItem == null ? linearGauge.Minimum : WSD9Utility.lsCDbl(Widget.Function.Transmitter.GetItemValue(Widget.MinimumItem, 0, WSD9Utility.ItemDisplayMode.ValueOnly));
             var maximumValue = Widget.MaximumItem == null ? linearGauge.Maximum : WSD9Utility.lsCDbl(Widget.Function.Transmitter.GetItemValue(Widget.MaximumItem, 0, WSD9Utility.ItemDisplayMode.ValueOnly));
 
             // The upper limit for the auto scaler is 1000.
