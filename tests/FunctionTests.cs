@@ -200,6 +200,9 @@ namespace RCTConsole.Tests
                 Assert.Equal(250, Ui.Get<C1.Win.C1Gauge.C1LinearGauge>(noMaximum.WidgetForm, "linearGauge").Maximum);
                 show(null, r.B.Item(68).Clone());
                 show(null, null);
+                var afterParent = r.B.Item(67).Clone();
+                afterParent.Variables[0].ParentID = 1;     // read after its parent item, so after the maximum
+                show(afterParent, r.B.Item(68).Clone());
             }
         }
 

@@ -178,9 +178,9 @@ namespace BrivaNo
 
             if (e.Result == WSD9ComHistoryEntry.ComErrorEnum.Ok)
             {
-                // Initialization runs only after the maximum read has finished, whichever of the
-                // two reads completes last.
-                if (!Widget.MaximumItem.Dirty)
+                // Initialization runs only after both reads have finished, whichever of the two
+                // completes last.
+                if (Widget.MinimumItem == null || !Widget.MinimumItem.Dirty)
                 {
                     InitializeWidget();
                 }
