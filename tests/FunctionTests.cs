@@ -373,6 +373,32 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void MemoryDumpOpensAFileWithARecordLeftOut()
+        {
+            using (var r = new FunctionRun())
+            {
+                r.EnterPassword();
+                r.B.Txm.Protocols.Active = r.B.Txm.Protocols.OfType<WSD9ProtocolSyrinexMassmeter>().Single();
+                r.Click("Memory Dump");
+                var form = r.Function<WSD9FunctionMemoryDump>().frmMemoryViewer;
+                // An upload of records that hold their number i as time and values, but no number as record 1's driver level.
+                var answer = Enumerable.Range(0, 512).SelectMany(i => Enumerable.Range(0, 8).SelectMany(j => Enumerable.Reverse(BitConverter.GetBytes(i == 1 && j == 1 ? float.NaN : i))));
+                var entry = new WSD9ComHistoryEntry { AnswString = new string(answer.Select(b => (char)b).ToArray()) };
+                Ui.Call(form, "onDlogReadDataComplete", null, new WSD9AsyncCom.WSD9AsyncCommEventArgs(WSD9ComHistoryEntry.ComErrorEnum.Ok, entry));
+                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
+                string dlgx = Path.Combine(WSD9Utility.WinSD9_CONFIGDIR, "gap.dlgx");
+                FunctionRun.OnFileDialog(dlgx);
+                r.Click("Save the data logger file");
+                FunctionRun.OnFileDialog(dlgx);
+                r.Click("Open a data logger file");
+                Assert.Equal(511, form.Samples.Count);     // record 1 is left out
+                r.Click("Show the graph");
+                var graph = r.Form<WSD9FormGraph>().GraphControl.Graph1.Chart.ChartGroups[0].ChartData.SeriesList[0];
+                Assert.Equal(511, ((System.Drawing.PointF[])graph.PointData.CopyDataOut()).Length);
+            }
+        }
+
+        [Fact]
         public void RemoteDisplayShowsBothKindsAndSendsKeys()
         {
             using (var r = new FunctionRun())

@@ -879,7 +879,7 @@ namespace BrivaNo
 
                 if (pointOk)
                 {
-                    var sample = new WSD9Sample(Samples) {Index = i};
+                    var sample = new WSD9Sample(Samples) {Index = Samples.Count};
                     sample.Values.Clear();
                     foreach (var element in ItemList)
                     {
