@@ -392,6 +392,7 @@ namespace RCTConsole.Tests
                 FunctionRun.OnFileDialog(dlgx);
                 r.Click("Open a data logger file");
                 Assert.Equal(511, form.Samples.Count);     // record 1 is left out
+                Assert.Equal(new[] { 0.0, 2, 3 }, form.Samples.Take(3).Select(s => Math.Round(s.Values[2], 3)));   // each sample keeps its record's values
                 r.Click("Show the graph");
                 var graph = r.Form<WSD9FormGraph>().GraphControl.Graph1.Chart.ChartGroups[0].ChartData.SeriesList[0];
                 Assert.Equal(511, ((System.Drawing.PointF[])graph.PointData.CopyDataOut()).Length);

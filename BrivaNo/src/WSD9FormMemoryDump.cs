@@ -883,9 +883,9 @@ namespace BrivaNo
                     sample.Values.Clear();
                     foreach (var element in ItemList)
                     {
-                        // Placeholders first: the values are filled per item afterwards by item
-                        // index.
-                        sample.Values.Add(0);
+                        // The graph's values of this row first: they are turned into base
+                        // values per item afterwards by item index.
+                        sample.Values.Add(pointsOfSeries[element.Index][i].Y);
                     }
                     var sec = pointsOfSeries[0][i].X;
                     try
@@ -908,8 +908,8 @@ namespace BrivaNo
                 WSD9Unit unit = element.Transmitter != null && element.Item != null ? element.Transmitter.GetUnit(element.Item, element.Item.Variables[0]) : null;
                 for (int i = 0; i < Samples.Count; i++)
                 {
-                    // Values are copied by the sample's position in Samples.
-                    float value = pointsOfSeries[element.Index][i].Y;
+                    // The sample's own row, whichever rows were dropped before it.
+                    float value = (float) Samples[i].Values[element.Index];
                     Samples[i].Values[element.Index] = unit != null && unit.Slope != 0 ? (value - unit.Offset) / unit.Slope : value;
                 }
             }
