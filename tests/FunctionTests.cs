@@ -373,7 +373,7 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
-        public void MemoryDumpOpensAFileWithARecordLeftOut()
+        public void MemoryDumpOpensAFileWithARecordLeftOutAndKeepsTheGraphWindowOnCancel()
         {
             using (var r = new FunctionRun())
             {
@@ -396,6 +396,18 @@ namespace RCTConsole.Tests
                 r.Click("Show the graph");
                 var graph = r.Form<WSD9FormGraph>().GraphControl.Graph1.Chart.ChartGroups[0].ChartData.SeriesList[0];
                 Assert.Equal(511, ((System.Drawing.PointF[])graph.PointData.CopyDataOut()).Length);
+
+                // An open cancelled keeps the graph window as it was: shown, or none.
+                Func<Form> graphForm = () => Ui.Get<Form>(form, "GraphForm");
+                Func<Form, bool> fileDialog = f => f.GetType().Name == "DialogForm";
+                Ui.When(fileDialog, f => Ui.Click(f, "Cancel"));
+                r.Click("Open a data logger file");
+                Assert.True(graphForm()?.Visible);
+                graphForm().Close();
+                Ui.When(fileDialog, f => Ui.Click(f, "Cancel"));
+                r.Click("Open a data logger file");
+                r.Click("Show the graph");
+                Assert.True(graphForm().Visible);
             }
         }
 

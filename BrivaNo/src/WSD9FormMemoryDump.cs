@@ -805,7 +805,7 @@ namespace BrivaNo
 
             if (!result)
             {
-                if (graphIsOpen)
+                if (!graphIsOpen)
                 {
                     GraphForm.Close();
                     GraphForm = null;
