@@ -190,8 +190,8 @@ namespace RCTConsole.Tests
                     var widget = new WSD9Widget(r.Function<WSD9FunctionDashboard>()) { Type = typeof(WSD9ThermometerWidgetForm), Item = r.B.Item(65).Clone(), MinimumItem = minimum, MaximumItem = maximum };
                     r.Com.Clear();
                     widget.Show();
-                    Ui.Pump(1500);
-                    Assert.True(widget.Initialized);
+                    Assert.True(Ui.Until(() => widget.Initialized && r.Com.Any(h => h.Item == widget.Item)));
+                    Ui.Pump(1500);   // time for a second read of the value
                     Assert.Equal(1, r.Com.Count(h => h.Item == widget.Item));   // the value, read once
                     return widget;
                 };
