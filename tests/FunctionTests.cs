@@ -196,8 +196,11 @@ namespace RCTConsole.Tests
                     return widget;
                 };
                 // A dashboard file may leave the maximum item empty: the scale keeps its top of 250.
-                var noMaximum = show(r.B.Item(67).Clone(), null);
-                Assert.Equal(250, Ui.Get<C1.Win.C1Gauge.C1LinearGauge>(noMaximum.WidgetForm, "linearGauge").Maximum);
+                var minimum = r.B.Item(67).Clone();
+                minimum.Variables[0].SimulatedValue = -20f;   // the scale starts at the lower limit read
+                var noMaximum = show(minimum, null);
+                var gauge = Ui.Get<C1.Win.C1Gauge.C1LinearGauge>(noMaximum.WidgetForm, "linearGauge");
+                Assert.Equal(new[] { -20.0, 250 }, new[] { gauge.Minimum, gauge.Maximum });
                 show(null, r.B.Item(68).Clone());
                 show(null, null);
                 var afterParent = r.B.Item(67).Clone();

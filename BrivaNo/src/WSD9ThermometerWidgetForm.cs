@@ -220,6 +220,7 @@ namespace BrivaNo
 
             labels.Interval = majorInterval;
 
+            linearGauge.Minimum = minimumValue;
             linearGauge.Maximum = maximumValue;
 
             var widgetValueLabel = linearGauge.FaceShapes[4] as C1GaugeCaption;
