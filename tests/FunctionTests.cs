@@ -415,6 +415,25 @@ namespace RCTConsole.Tests
         }
 
         [Fact]
+        public void MemoryDumpShowsAnUploadFromATransmitterWithoutOneOfItsItems()
+        {
+            using (var r = new FunctionRun())
+            {
+                r.EnterPassword();
+                r.B.Txm.Protocols.Active = r.B.Txm.Protocols.OfType<WSD9ProtocolSyrinexMassmeter>().Single();
+                r.B.Txm.Items.Remove(r.B.Item(185));       // no coil B voltage, the third value of a record
+                r.Click("Memory Dump");
+                var form = r.Function<WSD9FunctionMemoryDump>().frmMemoryViewer;
+                // An upload of records that hold their slot number j in each slot.
+                var answer = Enumerable.Range(0, 512).SelectMany(i => Enumerable.Range(0, 8).SelectMany(j => Enumerable.Reverse(BitConverter.GetBytes((float)j))));
+                var entry = new WSD9ComHistoryEntry { AnswString = new string(answer.Select(b => (char)b).ToArray()) };
+                Ui.Call(form, "onDlogReadDataComplete", null, new WSD9AsyncCom.WSD9AsyncCommEventArgs(WSD9ComHistoryEntry.ComErrorEnum.Ok, entry));
+                Assert.Equal(512, form.Samples.Count);
+                Assert.Equal(new[] { 1.0, 2, 4, 5, 6, 7 }, form.Samples[511].Values);   // each item keeps its own slot
+            }
+        }
+
+        [Fact]
         public void RemoteDisplayShowsBothKindsAndSendsKeys()
         {
             using (var r = new FunctionRun())

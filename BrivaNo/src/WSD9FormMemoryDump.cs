@@ -69,6 +69,8 @@ namespace BrivaNo
         public const int ItmIdTemperature = 65;
         public const int ItmIdPhaseFiltered = 33;
         public const int ItmIdPhaseRaw = 30;
+        // The items in slots 1–7 of a logger record, in the order InitDataLogger adds them.
+        private static readonly int[] DataLoggerItemIds = { ItmIdDriverOutput, ItmIdCoilAVoltage, ItmIdCoilBVoltage, ItmIdTubeFrequency, ItmIdTemperature, ItmIdPhaseFiltered, ItmIdPhaseRaw };
 
         public const int DataLoggerRecordCount = 512;
         public const int DataLoggerItemCountInRecord = 8;
@@ -563,7 +565,7 @@ namespace BrivaNo
         public bool ReadData()
         {
             // InitDataLogger rebuilds ItemList and bumps the file index before every upload.
-            // ShowData(grid, string) relies on the seven items being in their fixed order.
+            // ShowData(grid, string) finds the item of each record slot in it.
             InitDataLogger();
                
             ShowProgressBar();
@@ -1180,8 +1182,8 @@ namespace BrivaNo
                 SampleItemList = ItemList;
                 grid.BeginUpdate();
                 // The answer is walked in 32-byte records (8 items × 4 bytes). A 16384-byte answer
-                // yields 512 rows. Slot 0 of each record is the sample time, and slots 1–7 map to
-                // ItemList[0..6] in the order InitDataLogger added them.
+                // yields 512 rows. Slot 0 of each record is the sample time, and slots 1–7 hold the
+                // items of DataLoggerItemIds; a slot whose item the transmitter lacks is skipped.
                 for (var i = 0; i < answer.Length; i += DataLoggerItemCountInRecord*DataLoggerByteCountInItem)
                 {
                     var sample = new WSD9Sample(Samples) {Index = i/(DataLoggerItemCountInRecord*DataLoggerByteCountInItem)};
@@ -1216,7 +1218,8 @@ namespace BrivaNo
                             // Each value is written into the transmitter item and read back
                             // through GetItemValue, so the grid shows the item's formatted base
                             // value rather than the raw float.
-                            var element = ItemList[j - 1];
+                            var element = ItemList.Find(e => e.Item.ItemID == DataLoggerItemIds[j - 1]);
+                            if (element == null) continue;
                             data = GetFloat(answer, itemStartIndex);
                             element.Item.Dirty = false;
                             element.Item.Variables[0].Value = data;
