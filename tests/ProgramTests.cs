@@ -352,7 +352,11 @@ namespace RCTConsole.Tests
             var history = r.Main.MdiChildren.OfType<TxmComHistory>().Single();
             var box = Ui.Get<ToolStripTextBox>(history, "txtCapacity");
             Assert.Same(box.TextBox, box.Owner.GetChildAtPoint(new System.Drawing.Point(box.Bounds.X + 25, box.Bounds.Y + 5)));   // where the user clicks into it
-            box.Text = "33"; Ui.Call(history, "txtCapacity_KeyDown", box, new KeyEventArgs(Keys.Return));
+            box.Text = "3003"; box.TextBox.Focus(); box.TextBox.SelectionStart = 2;
+            foreach (var (msg, key) in new[] { (0x100, Keys.Back), (0x102, Keys.Back), (0x100, Keys.Delete) })   // Backspace and Delete as the message loop hands them to the box
+                typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box.TextBox, new object[] { Message.Create(box.TextBox.Handle, msg, (IntPtr)key, IntPtr.Zero) });
+            Assert.Equal("33", box.Text);
+            Ui.Call(history, "txtCapacity_KeyDown", box, new KeyEventArgs(Keys.Return));
             for (int i = 0; i < 36; i++) r.Pick(i % 2 == 0 ? 65 : 70);
             Assert.Equal(("33 entries", 33), (Ui.Get<RibbonLabel>(history, "rlblItemCount").Text, Ui.Get<Grid>(history, "fgComHistoryView").Rows.Count - 1));
         }

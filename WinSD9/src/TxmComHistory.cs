@@ -978,10 +978,10 @@ namespace WinSD9
             }
             else
             {
-                // Only keys whose code is a digit character get through. Keypad digits report
-                // codes 0x60 to 0x69, which are not digit characters, so they are suppressed as
-                // well.
-                if (char.IsDigit((char)e.KeyValue) == false)
+                // Only keys whose code is a digit character, Backspace and Delete get through.
+                // Keypad digits report codes 0x60 to 0x69, which are not digit characters, so they
+                // are suppressed as well.
+                if (char.IsDigit((char)e.KeyValue) == false && e.KeyCode != Keys.Back && e.KeyCode != Keys.Delete)
                 {
                     e.SuppressKeyPress = true;
                 }
