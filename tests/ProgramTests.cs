@@ -505,6 +505,8 @@ namespace RCTConsole.Tests
             Assert.True((bool)Ui.Call(b, "SetEditMode", 2, 2));
             grid.StartEditing(2, 2); grid.Editor.Text = "t/h"; grid.FinishEditing(); Settle();
             Assert.Equal(3, r.Txm.Items.GetItem(59).Variables[0].Unit);
+            home.Value = 999;   // an item this transmitter does not have: no unit to offer
+            Assert.False((bool)Ui.Call(b, "SetEditMode", 2, 2));
         }
 
         [Fact]

@@ -1653,7 +1653,8 @@ namespace WinSD9
         /// Builds the unit combo from the variable's dimension. A positive ParentID names another
         /// item whose first variable is a list; a negative ParentID names, by its absolute value, a
         /// variable of this same item. In both cases the list value is an item ID whose first
-        /// variable's dimension replaces this variable's dimension before the units are listed.
+        /// variable's dimension replaces this variable's dimension before the units are listed. A list
+        /// value that names no item of the transmitter has no units, so editing is refused.
         /// </summary>
         private bool StartEditUnit(int colID, IWSD9Transmitter transmitter, WSD9Item item, WSD9Variable variable)
         {
@@ -1672,6 +1673,10 @@ namespace WinSD9
                         {
                             int vID = WSD9Utility.lsCInt(fountFiriableInFoundItem.Value.ToString());
                             WSD9Item itemByValue = transmitter.Items.GetItem(vID);
+                            if (itemByValue == null)
+                            {
+                                return ret;
+                            }
                             variable.Dimension = itemByValue.Variables[0].Dimension;
                         }
                     }
@@ -1688,6 +1693,10 @@ namespace WinSD9
                         {
                             int vID = WSD9Utility.lsCInt(fountFiriableInFoundItem.Value.ToString());
                             WSD9Item itemByValue = transmitter.Items.GetItem(vID);
+                            if (itemByValue == null)
+                            {
+                                return ret;
+                            }
                             variable.Dimension = itemByValue.Variables[0].Dimension;
                         }
                     }
