@@ -556,8 +556,8 @@ namespace BrateTra {
 
       /// <summary>
       /// A return of true means "do not close now". This happens when the user cancels the save
-      /// prompt, and also when sampling is running. In that case ClosingMe is set, the timer is
-      /// asked to shut down, and OnClose is raised later from DlogTimer_OnClose.
+      /// prompt or the save fails, and also when sampling is running. In that case ClosingMe is
+      /// set, the timer is asked to shut down, and OnClose is raised later from DlogTimer_OnClose.
       /// </summary>
       public bool CanClose() {
          bool procced = false;
@@ -1181,8 +1181,9 @@ namespace BrateTra {
       }
 
       /// <summary>
-      /// Returns true only when the user picks Cancel. With checkNullSampleCount set and no sample
-      /// taken yet, there is no prompt and the result is false.
+      /// Returns true only when the user picks Cancel, or picks Yes and the graph is not saved.
+      /// With checkNullSampleCount set and no sample taken yet, there is no prompt and the result
+      /// is false.
       /// </summary>
       public bool IsCloseCancelled(bool checkNullSampleCount) {
          bool procced = false;
@@ -1200,12 +1201,10 @@ namespace BrateTra {
                   // reset.
                   if (tmrSampling.Enabled) {
                      LoggerPause();
-                     SaveGraph();
+                     procced = !SaveGraph();
                      LoggerStart();
-                     procced = false;
                   } else {
-                     SaveGraph();
-                     procced = false;
+                     procced = !SaveGraph();
                   }
                   break;
                case DialogResult.No:
@@ -1243,7 +1242,8 @@ namespace BrateTra {
                Changed = false;
                Options.Changed = false;
                ItemList.Changed = false;
-            } catch {
+            } catch (Exception xcp) {
+               MessageBox.Show(xcp.Message, Globals.Localizer.GetText(HSecGraph, HkeysavePFTitle), MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                procced = false;
             }
          } else {
