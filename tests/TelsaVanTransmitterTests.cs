@@ -47,6 +47,9 @@ namespace RCTConsole.Tests
                 Assert.Equal(Convert.ToDouble(b.Item(59).Variables[0].Value) / Convert.ToDouble(b.Item(47).Variables[0].Value), percent, 3);
                 Assert.Equal(4 + percent * 16, current, 3);
                 Assert.Equal(2, sim.Calculate(deviation, "ITM1+ITM16"), 9);   // communication address 1, sensor size 1
+                // An item referencing itself, or one referencing it back, is not evaluated again: its value so far is used.
+                b.Item(58).Variables[0].Expression = "ITM58+ITM120-4";
+                Assert.Equal(4 + (percent + current - 4) * 16, Convert.ToDouble(simulate(b.Item(120))), 3);
             }
         }
 

@@ -16,6 +16,8 @@ namespace TelsaVan
       const string HkeyAutoIncrement = "+=";
       const string HKeyVariableSeparator ="_";
       List<string> OperationOrder = new List<string>();
+      // The variables whose formulas are being evaluated, outermost first.
+      List<WSD9Variable> EvaluatingVariables = new List<WSD9Variable>();
       #endregion
 
       #region Constructor
@@ -49,6 +51,7 @@ namespace TelsaVan
          Error = null;
          try
          {
+            EvaluatingVariables.Add(simulatedVariable);
             string expression = ParseFormula(simulatedVariable, formula);
             // Brackets are resolved innermost first. The last "(" has no other "(" after it, so
             // the first ")" after it closes it. Example: "2*(3+(1+1))" becomes "2*(3+2)", then
@@ -85,6 +88,10 @@ namespace TelsaVan
          {
             Error = ex;
             return 0;
+         }
+         finally
+         {
+            EvaluatingVariables.Remove(simulatedVariable);
          }
       }
 
@@ -317,8 +324,9 @@ namespace TelsaVan
                   if (isIndirectItemReference && itemVariable != null)
                   {
                      // For an indirect reference, the pointer variable is simulated first, so the
-                     // id read from its Value is current.
-                     ExecuteVariableSimulation(itemVariable, entry);
+                     // id read from its Value is current, unless its formula is being evaluated.
+                     if (!EvaluatingVariables.Contains(itemVariable))
+                        ExecuteVariableSimulation(itemVariable, entry);
 
                      itemID = WSD9Utility.lsCInt(itemVariable.Value.ToString());
                      item = Items.GetItem(itemID);
@@ -331,8 +339,11 @@ namespace TelsaVan
                   if (itemVariable != null)
                   {
                      // The referenced variable is simulated before its value is put into the
-                     // formula. This can recurse into that variable's own expression.
-                     ExecuteVariableSimulation(itemVariable, entry);
+                     // formula. This can recurse into that variable's own expression. A variable
+                     // whose formula is being evaluated, such as the one referencing itself, is not
+                     // simulated again: its current Value is used, as for VALUE.
+                     if (!EvaluatingVariables.Contains(itemVariable))
+                        ExecuteVariableSimulation(itemVariable, entry);
                      formula = Regex.Replace(formula, @"(?<![\w@])" + Regex.Escape(stringTemp) + @"(?!\w)", itemVariable.Value.ToString());
                   }
                }
