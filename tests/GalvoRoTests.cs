@@ -623,5 +623,24 @@ namespace RCTConsole.Tests
                 Assert.Equal(new[] { id, parent, 3, id, parent, 3 }, txm.ComHistory.Select(h => h.Item.ItemID));   // latest first: version, parent, item
             }
         }
+
+        [Fact]
+        public void AClockSyncWhoseDateWriteFailsAfterTheVersionReadReportsNoAnswer()
+        {
+            using var r = new TesterRun();
+            var pc = new DateTime(2024, 5, 6, 7, 8, 9);
+            foreach (var txm in new[] { r.Sim, r.Dut })
+            {
+                var synced = new List<WSD9SyncClockEventArgs>();
+                txm.OnSyncClock += (s, e) => synced.Add(e);
+                txm.Connected = false;   // the version is read before the date is written
+                txm.SynchronizeTxmClock(pc);
+                Assert.True(Ui.Until(() => synced.Count == 1));
+                var date = txm.ComHistory.Single(h => h.Item.ItemID == 217 && h.CmdLetter == 'W');   // its answer taken as lost
+                Ui.Call(txm, "onWriteUserItemComplete", null, new WSD9AsyncCom.WSD9AsyncCommEventArgs(WSD9ComHistoryEntry.ComErrorEnum.ReceiveTimeOut, date));
+                Assert.Equal(new[] { WSD9SyncClockEventArgs.SyncClockEnum.Success, WSD9SyncClockEventArgs.SyncClockEnum.NoAnswer }, synced.Select(e => e.State).ToArray());
+                Assert.Equal(pc, synced[1].Clock);
+            }
+        }
     }
 }

@@ -579,7 +579,7 @@ namespace BrivaNo
                 }
                 else
                 {
-                    Protocols.Active.WriteTxm(this, e.Entry.ItemUser, null, onWriteUserItemComplete, e.Entry.OnCompleteUser);
+                    Protocols.Active.WriteTxm(this, e.Entry.ItemUser, e.Entry.ItemUser, onWriteUserItemComplete, e.Entry.OnCompleteUser);
                 }
             }
             else

@@ -416,7 +416,7 @@ namespace GalvoRo
                 }
                 else
                 {
-                    mProtocols.Active.WriteTxm(this, e.Entry.ItemUser, null, new WSD9AsyncCom.OnCompleteEventHandler(onWriteUserItemComplete), e.Entry.OnCompleteUser);
+                    mProtocols.Active.WriteTxm(this, e.Entry.ItemUser, e.Entry.ItemUser, new WSD9AsyncCom.OnCompleteEventHandler(onWriteUserItemComplete), e.Entry.OnCompleteUser);
                 }
             }
             else
