@@ -642,5 +642,25 @@ namespace RCTConsole.Tests
                 Assert.Equal(pc, synced[1].Clock);
             }
         }
+
+        [Fact]
+        public void AWholeNumberVariableWithAUnitTakesAValueInThatUnitWhoseBaseValueFitsItsType()
+        {
+            using var r = new TesterRun();
+            foreach (var txm in new[] { r.Sim, r.Dut })
+                foreach (int type in new[] { 0, 1, 2 })   // byte, uint, ulong
+                {
+                    var item = txm.Items.GetItem(1);
+                    var variable = item.Variables[0];
+                    variable.ItemDataType = type;
+                    variable.Dimension = 3;                               // a temperature in °C
+                    variable.Unit = 1;                                    // shown in °F
+                    Assert.True(txm.SetItemValue("300", item, 0));        // 148.9 °C
+                    Assert.Equal(148, Convert.ToInt32(variable.Value));
+                    Assert.True(txm.SetItemValue(212.5.ToString(), item, 0)); // 100.3 °C, typed in the culture in use
+                    Assert.Equal(100, Convert.ToInt32(variable.Value));
+                    Assert.False(txm.SetItemValue("0", item, 0));         // -17.8 °C fits none
+                }
+        }
     }
 }

@@ -1558,55 +1558,74 @@ namespace BrivaNo
         }
 
         /// <summary>
-        /// byte.TryParse accepts only integers from 0 to 255, so a display value outside that range
-        /// or with decimals is rejected even when it would convert into range. The cast truncates
-        /// toward zero.
+        /// The value is in the display unit, so with a dimension it may have decimals or lie
+        /// outside 0 to 255: only the base value converted from it must fit ("300" in °F gives
+        /// 148 °C), and the cast truncates toward zero. Without a dimension the value is the base
+        /// value itself and must be an integer from 0 to 255.
         /// </summary>
         private bool GetBaseValue(string Value, int Dimension, double Slope, double Offset, ref byte Result)
         {
             bool bRetVal = false;
-            byte number = 0;
-            if (byte.TryParse(Value, out number))
+            double number = 0;
+            if (Double.TryParse(Value, out number))
             {
                 if (Dimension > 0)
                 {
                     //--- be sure not to be divided through zero
                     if (Slope > 0)
                     {
-                        Result = (byte)((double)((number - Offset) / Slope));
+                        number = (number - Offset) / Slope;
+                    }
+                    else
+                    {
+                        number = 0;
+                    }
+                    bRetVal = (number >= byte.MinValue) && (number <= byte.MaxValue);
+                    if (bRetVal)
+                    {
+                        Result = (byte)number;
                     }
                 }
                 else
                 {
-                    Result = number;
+                    bRetVal = byte.TryParse(Value, out Result);
                 }
-                bRetVal = true;
             }
             return bRetVal;
         }
 
         /// <summary>
-        /// uint.TryParse rejects negative and decimal text. The cast truncates, so 10.9 becomes 10.
+        /// As for byte: with a dimension only the converted base value must fit the type, and the
+        /// cast truncates, so 10.9 becomes 10. Without a dimension only whole non-negative text is
+        /// taken.
         /// </summary>
         private bool GetBaseValue(string Value, int Dimension, double Slope, double Offset, ref uint Result)
         {
             bool bRetVal = false;
-            uint number = 0;
-            if (uint.TryParse(Value, out number))
+            double number = 0;
+            if (Double.TryParse(Value, out number))
             {
                 if (Dimension > 0)
                 {
                     //--- be sure not to be divided through zero
                     if (Slope > 0)
                     {
-                        Result = (uint)((number - Offset) / Slope);
+                        number = (number - Offset) / Slope;
+                    }
+                    else
+                    {
+                        number = 0;
+                    }
+                    bRetVal = (number >= uint.MinValue) && (number <= uint.MaxValue);
+                    if (bRetVal)
+                    {
+                        Result = (uint)number;
                     }
                 }
                 else
                 {
-                    Result = number;
+                    bRetVal = uint.TryParse(Value, out Result);
                 }
-                bRetVal = true;
             }
             return bRetVal;
         }
@@ -1614,22 +1633,30 @@ namespace BrivaNo
         private bool GetBaseValue(string Value, int Dimension, double Slope, double Offset, ref ulong Result)
         {
             bool bRetVal = false;
-            ulong number = 0;
-            if (ulong.TryParse(Value, out number))
+            double number = 0;
+            if (Double.TryParse(Value, out number))
             {
                 if (Dimension > 0)
                 {
                     //--- be sure not to be divided through zero
                     if (Slope > 0)
                     {
-                        Result = (ulong)((number - Offset) / Slope);
+                        number = (number - Offset) / Slope;
+                    }
+                    else
+                    {
+                        number = 0;
+                    }
+                    bRetVal = (number >= ulong.MinValue) && (number <= ulong.MaxValue);
+                    if (bRetVal)
+                    {
+                        Result = (ulong)number;
                     }
                 }
                 else
                 {
-                    Result = number;
+                    bRetVal = ulong.TryParse(Value, out Result);
                 }
-                bRetVal = true;
             }
             return bRetVal;
         }

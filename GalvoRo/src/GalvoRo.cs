@@ -1488,24 +1488,33 @@ namespace GalvoRo
             bool success = false;
             Result = 0;
 
-            byte tempValue = 0;
-            // Parsing uses the target type, so the input must already be a whole number within
-            // that type's range ("1.5", "-1" and "300" all fail here). After the conversion the
-            // fraction is cut off by the cast.
-            if (byte.TryParse(Value, out tempValue))
+            double tempValue = 0;
+            // The input is in the display unit, so with a dimension it may have a fraction or lie
+            // outside the type's range: only the base value converted from it must fit ("300" in
+            // °F gives 148 °C), and the cast cuts its fraction off. Without a dimension the input
+            // is the base value itself and must be a whole number within the type's range.
+            if (double.TryParse(Value, out tempValue))
             {
                 if (Dimension > 0)
                 {
                     if (Slope > 0)
                     {
-                        Result = (byte)((tempValue - Offset) / Slope );
+                        tempValue = (tempValue - Offset) / Slope ;
+                    }
+                    else
+                    {
+                        tempValue = 0;
+                    }
+                    success = (tempValue >= byte.MinValue) && (tempValue <= byte.MaxValue);
+                    if (success)
+                    {
+                        Result = (byte)tempValue;
                     }
                 }
                 else
                 {
-                    Result = tempValue;
+                    success = byte.TryParse(Value, out Result);
                 }
-                success = true;
             }
             return success;
         }
@@ -1516,22 +1525,31 @@ namespace GalvoRo
             bool success = false;
             Result = 0;
 
-            uint tempValue = 0;
-            // Whole non-negative numbers only. The converted result is truncated toward zero.
-            if (uint.TryParse(Value, out tempValue))
+            double tempValue = 0;
+            // As for byte: with a dimension only the converted base value must fit the type, its
+            // fraction cut off; without a dimension only whole non-negative numbers are taken.
+            if (double.TryParse(Value, out tempValue))
             {
                 if (Dimension > 0)
                 {
                     if (Slope > 0)
                     {
-                        Result = (uint)((tempValue - Offset) / Slope );
+                        tempValue = (tempValue - Offset) / Slope ;
+                    }
+                    else
+                    {
+                        tempValue = 0;
+                    }
+                    success = (tempValue >= uint.MinValue) && (tempValue <= uint.MaxValue);
+                    if (success)
+                    {
+                        Result = (uint)tempValue;
                     }
                 }
                 else
                 {
-                    Result = tempValue;
+                    success = uint.TryParse(Value, out Result);
                 }
-                success = true;
             }
             return success;
         }
@@ -1541,22 +1559,31 @@ namespace GalvoRo
             bool success = false;
             Result = 0;
 
-            ulong tempValue = 0;
-            // Whole non-negative numbers only. The converted result is truncated toward zero.
-            if (ulong.TryParse(Value, out tempValue))
+            double tempValue = 0;
+            // As for byte: with a dimension only the converted base value must fit the type, its
+            // fraction cut off; without a dimension only whole non-negative numbers are taken.
+            if (double.TryParse(Value, out tempValue))
             {
                 if (Dimension > 0)
                 {
                     if (Slope > 0)
                     {
-                        Result = (ulong)((tempValue - Offset) / Slope );
+                        tempValue = (tempValue - Offset) / Slope ;
+                    }
+                    else
+                    {
+                        tempValue = 0;
+                    }
+                    success = (tempValue >= ulong.MinValue) && (tempValue <= ulong.MaxValue);
+                    if (success)
+                    {
+                        Result = (ulong)tempValue;
                     }
                 }
                 else
                 {
-                    Result = tempValue;
+                    success = ulong.TryParse(Value, out Result);
                 }
-                success = true;
             }
             return success;
         }
