@@ -1567,29 +1567,17 @@ namespace BrivaNo
         {
             bool bRetVal = false;
             double number = 0;
-            if (Double.TryParse(Value, out number))
+            if (Dimension > 0)
             {
-                if (Dimension > 0)
+                bRetVal = GetBaseValue(Value, Dimension, Slope, Offset, ref number) && (number >= byte.MinValue) && (number <= byte.MaxValue);
+                if (bRetVal)
                 {
-                    //--- be sure not to be divided through zero
-                    if (Slope > 0)
-                    {
-                        number = (number - Offset) / Slope;
-                    }
-                    else
-                    {
-                        number = 0;
-                    }
-                    bRetVal = (number >= byte.MinValue) && (number <= byte.MaxValue);
-                    if (bRetVal)
-                    {
-                        Result = (byte)number;
-                    }
+                    Result = (byte)number;
                 }
-                else
-                {
-                    bRetVal = byte.TryParse(Value, out Result);
-                }
+            }
+            else
+            {
+                bRetVal = byte.TryParse(Value, out Result);
             }
             return bRetVal;
         }
@@ -1603,29 +1591,17 @@ namespace BrivaNo
         {
             bool bRetVal = false;
             double number = 0;
-            if (Double.TryParse(Value, out number))
+            if (Dimension > 0)
             {
-                if (Dimension > 0)
+                bRetVal = GetBaseValue(Value, Dimension, Slope, Offset, ref number) && (number >= uint.MinValue) && (number <= uint.MaxValue);
+                if (bRetVal)
                 {
-                    //--- be sure not to be divided through zero
-                    if (Slope > 0)
-                    {
-                        number = (number - Offset) / Slope;
-                    }
-                    else
-                    {
-                        number = 0;
-                    }
-                    bRetVal = (number >= uint.MinValue) && (number <= uint.MaxValue);
-                    if (bRetVal)
-                    {
-                        Result = (uint)number;
-                    }
+                    Result = (uint)number;
                 }
-                else
-                {
-                    bRetVal = uint.TryParse(Value, out Result);
-                }
+            }
+            else
+            {
+                bRetVal = uint.TryParse(Value, out Result);
             }
             return bRetVal;
         }
@@ -1634,29 +1610,17 @@ namespace BrivaNo
         {
             bool bRetVal = false;
             double number = 0;
-            if (Double.TryParse(Value, out number))
+            if (Dimension > 0)
             {
-                if (Dimension > 0)
+                bRetVal = GetBaseValue(Value, Dimension, Slope, Offset, ref number) && (number >= ulong.MinValue) && (number <= ulong.MaxValue);
+                if (bRetVal)
                 {
-                    //--- be sure not to be divided through zero
-                    if (Slope > 0)
-                    {
-                        number = (number - Offset) / Slope;
-                    }
-                    else
-                    {
-                        number = 0;
-                    }
-                    bRetVal = (number >= ulong.MinValue) && (number <= ulong.MaxValue);
-                    if (bRetVal)
-                    {
-                        Result = (ulong)number;
-                    }
+                    Result = (ulong)number;
                 }
-                else
-                {
-                    bRetVal = ulong.TryParse(Value, out Result);
-                }
+            }
+            else
+            {
+                bRetVal = ulong.TryParse(Value, out Result);
             }
             return bRetVal;
         }

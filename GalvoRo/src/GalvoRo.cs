@@ -1493,28 +1493,17 @@ namespace GalvoRo
             // outside the type's range: only the base value converted from it must fit ("300" in
             // °F gives 148 °C), and the cast cuts its fraction off. Without a dimension the input
             // is the base value itself and must be a whole number within the type's range.
-            if (double.TryParse(Value, out tempValue))
+            if (Dimension > 0)
             {
-                if (Dimension > 0)
+                success = GetBaseValue(Value, Dimension, Slope, Offset, out tempValue) && (tempValue >= byte.MinValue) && (tempValue <= byte.MaxValue);
+                if (success)
                 {
-                    if (Slope > 0)
-                    {
-                        tempValue = (tempValue - Offset) / Slope ;
-                    }
-                    else
-                    {
-                        tempValue = 0;
-                    }
-                    success = (tempValue >= byte.MinValue) && (tempValue <= byte.MaxValue);
-                    if (success)
-                    {
-                        Result = (byte)tempValue;
-                    }
+                    Result = (byte)tempValue;
                 }
-                else
-                {
-                    success = byte.TryParse(Value, out Result);
-                }
+            }
+            else
+            {
+                success = byte.TryParse(Value, out Result);
             }
             return success;
         }
@@ -1528,28 +1517,17 @@ namespace GalvoRo
             double tempValue = 0;
             // As for byte: with a dimension only the converted base value must fit the type, its
             // fraction cut off; without a dimension only whole non-negative numbers are taken.
-            if (double.TryParse(Value, out tempValue))
+            if (Dimension > 0)
             {
-                if (Dimension > 0)
+                success = GetBaseValue(Value, Dimension, Slope, Offset, out tempValue) && (tempValue >= uint.MinValue) && (tempValue <= uint.MaxValue);
+                if (success)
                 {
-                    if (Slope > 0)
-                    {
-                        tempValue = (tempValue - Offset) / Slope ;
-                    }
-                    else
-                    {
-                        tempValue = 0;
-                    }
-                    success = (tempValue >= uint.MinValue) && (tempValue <= uint.MaxValue);
-                    if (success)
-                    {
-                        Result = (uint)tempValue;
-                    }
+                    Result = (uint)tempValue;
                 }
-                else
-                {
-                    success = uint.TryParse(Value, out Result);
-                }
+            }
+            else
+            {
+                success = uint.TryParse(Value, out Result);
             }
             return success;
         }
@@ -1562,28 +1540,17 @@ namespace GalvoRo
             double tempValue = 0;
             // As for byte: with a dimension only the converted base value must fit the type, its
             // fraction cut off; without a dimension only whole non-negative numbers are taken.
-            if (double.TryParse(Value, out tempValue))
+            if (Dimension > 0)
             {
-                if (Dimension > 0)
+                success = GetBaseValue(Value, Dimension, Slope, Offset, out tempValue) && (tempValue >= ulong.MinValue) && (tempValue <= ulong.MaxValue);
+                if (success)
                 {
-                    if (Slope > 0)
-                    {
-                        tempValue = (tempValue - Offset) / Slope ;
-                    }
-                    else
-                    {
-                        tempValue = 0;
-                    }
-                    success = (tempValue >= ulong.MinValue) && (tempValue <= ulong.MaxValue);
-                    if (success)
-                    {
-                        Result = (ulong)tempValue;
-                    }
+                    Result = (ulong)tempValue;
                 }
-                else
-                {
-                    success = ulong.TryParse(Value, out Result);
-                }
+            }
+            else
+            {
+                success = ulong.TryParse(Value, out Result);
             }
             return success;
         }
